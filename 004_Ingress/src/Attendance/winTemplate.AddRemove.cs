@@ -23,7 +23,7 @@ namespace Ingress.Attendance
         private void TemplateItemAdd()
         {
             // Guard flag; when it is set, no add is performed at all.
-            if (kIhHMLKZ2ce) return;
+            if (isRenaming) return;
 
             String name = string.Empty;
             Int64 newID = 0;
@@ -50,7 +50,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Detail" };
-                        tbNewTabItem.ContextMenu = cyOHM8j9SwZ;
+                        tbNewTabItem.ContextMenu = cmnuTemplate;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -61,11 +61,11 @@ namespace Ingress.Attendance
                         clsFuncs.SetHeaderText(mySelectedItem, clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1, ((Object[])mySelectedItem.Header)[1].ToString());
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
-                        // From here on the new child is the current node. CGFHMtF5yet holds its id
+                        // From here on the new child is the current node. iSelectedTemplateID holds its id
                         // narrowed to Int32, and Convert.ToInt32 throws OverflowException if the
                         // Int64 id exceeds Int32.MaxValue.
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         // tbNewTabItem is never null at this point, and Parent is set by the
                         // Items.Add above. The selection and panel refresh therefore run whenever
@@ -89,7 +89,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Detail" };
-                        tbNewTabItem.ContextMenu = oNkHMKNecTg;
+                        tbNewTabItem.ContextMenu = cmnuTimeCalculation;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -98,7 +98,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -117,7 +117,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -126,7 +126,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -148,7 +148,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -175,7 +175,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -184,7 +184,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -211,7 +211,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -231,7 +231,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -240,7 +240,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -258,7 +258,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -267,7 +267,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -285,7 +285,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -294,7 +294,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -313,7 +313,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -322,7 +322,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {
@@ -340,7 +340,7 @@ namespace Ingress.Attendance
                     {
                         TreeViewItem tbNewTabItem = clsFuncs.CreateItem(name, string.Empty, false, false);
                         tbNewTabItem.Tag = new Object[] { newID, name, "", "Item" };
-                        tbNewTabItem.ContextMenu = a7YHMSKNKlk;
+                        tbNewTabItem.ContextMenu = cmnuPayroll;
 
                         mySelectedItem.Items.Add(tbNewTabItem);
                         mySelectedItem.IsExpanded = true;
@@ -349,7 +349,7 @@ namespace Ingress.Attendance
                         ((Object[])mySelectedItem.Tag)[4] = clsCommon.ToInt(((Object[])mySelectedItem.Tag)[4]) + 1;
 
                         mySelectedItem = tbNewTabItem;
-                        CGFHMtF5yet = System.Convert.ToInt32(newID);
+                        iSelectedTemplateID = System.Convert.ToInt32(newID);
 
                         if (tbNewTabItem != null && tbNewTabItem.Parent != null)
                         {

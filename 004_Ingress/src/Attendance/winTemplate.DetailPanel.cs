@@ -61,109 +61,109 @@ namespace Ingress.Attendance
 																{
 																	// This is the fallback for any status not matched
 																	// above, as well as the USA case.
-																	this.KGxHMCnHuVx = new pnlTemplatePayrollUSA();
-																	this.KGxHMCnHuVx.ShowPanelByDoubleClick(iTemplateID);
-																	this.stackPanel1.Children.Add(this.KGxHMCnHuVx);
+																	this.ucPayrollUSA = new pnlTemplatePayrollUSA();
+																	this.ucPayrollUSA.ShowPanelByDoubleClick(iTemplateID);
+																	this.stackPanel1.Children.Add(this.ucPayrollUSA);
 																}
 																else
 																{
-																	this.vW5HMhu0B51 = new pnlTemplatePayrollVip();
-																	this.vW5HMhu0B51.ShowPanelByDoubleClick(iTemplateID);
-																	this.stackPanel1.Children.Add(this.vW5HMhu0B51);
+																	this.ucPayrollVip = new pnlTemplatePayrollVip();
+																	this.ucPayrollVip.ShowPanelByDoubleClick(iTemplateID);
+																	this.stackPanel1.Children.Add(this.ucPayrollVip);
 																}
 															}
 															else
 															{
-																this.s5IHMT5niuE = new pnlTemplatePayrollPastel();
-																this.s5IHMT5niuE.ShowPanelByDoubleClick(iTemplateID);
-																this.stackPanel1.Children.Add(this.s5IHMT5niuE);
+																this.ucPayrollPastel = new pnlTemplatePayrollPastel();
+																this.ucPayrollPastel.ShowPanelByDoubleClick(iTemplateID);
+																this.stackPanel1.Children.Add(this.ucPayrollPastel);
 															}
 														}
 														else
 														{
-															this.NstHMDhX9Yv = new pnlTemplatePayrollDatev();
-															this.NstHMDhX9Yv.ShowPanelByDoubleClick(iTemplateID);
-															this.stackPanel1.Children.Add(this.NstHMDhX9Yv);
+															this.ucPayrollDatev = new pnlTemplatePayrollDatev();
+															this.ucPayrollDatev.ShowPanelByDoubleClick(iTemplateID);
+															this.stackPanel1.Children.Add(this.ucPayrollDatev);
 														}
 													}
 													else
 													{
-														this.d8tHMwQs8ML = new pnlTemplatePayrollReckon();
-														this.d8tHMwQs8ML.ShowPanelByDoubleClick(iTemplateID);
-														this.stackPanel1.Children.Add(this.d8tHMwQs8ML);
+														this.ucPayrollReckon = new pnlTemplatePayrollReckon();
+														this.ucPayrollReckon.ShowPanelByDoubleClick(iTemplateID);
+														this.stackPanel1.Children.Add(this.ucPayrollReckon);
 													}
 												}
 												else
 												{
-													this.g0fHMjqLGJD = new pnlTemplatePayrollMyob();
-													this.g0fHMjqLGJD.ShowPanelByDoubleClick(iTemplateID);
-													this.stackPanel1.Children.Add(this.g0fHMjqLGJD);
+													this.ucPayrollMyob = new pnlTemplatePayrollMyob();
+													this.ucPayrollMyob.ShowPanelByDoubleClick(iTemplateID);
+													this.stackPanel1.Children.Add(this.ucPayrollMyob);
 												}
 											}
 											else
 											{
-												this.xYwHMnN7LuM = new pnlTemplatePayrollUnipay();
-												this.xYwHMnN7LuM.ShowPanelByDoubleClick(iTemplateID);
-												this.stackPanel1.Children.Add(this.xYwHMnN7LuM);
+												this.ucPayrollUnipay = new pnlTemplatePayrollUnipay();
+												this.ucPayrollUnipay.ShowPanelByDoubleClick(iTemplateID);
+												this.stackPanel1.Children.Add(this.ucPayrollUnipay);
 											}
 										}
 										else
 										{
-											this.PQRHMWHHIN1 = new pnlTemplatePayrollGarlero();
-											this.PQRHMWHHIN1.ShowPanelByDoubleClick(iTemplateID);
-											this.stackPanel1.Children.Add(this.PQRHMWHHIN1);
+											this.ucPayrollGarlero = new pnlTemplatePayrollGarlero();
+											this.ucPayrollGarlero.ShowPanelByDoubleClick(iTemplateID);
+											this.stackPanel1.Children.Add(this.ucPayrollGarlero);
 										}
 									}
 									else
 									{
-										this.qibHMeZfkIp = new global::Ingress.Attendance.Payroll.pnlTemplatePayrollMillion();
-										this.qibHMeZfkIp.ShowPanelByDoubleClick(iTemplateID);
-										this.stackPanel1.Children.Add(this.qibHMeZfkIp);
+										this.ucPayrollMillion = new global::Ingress.Attendance.Payroll.pnlTemplatePayrollMillion();
+										this.ucPayrollMillion.ShowPanelByDoubleClick(iTemplateID);
+										this.stackPanel1.Children.Add(this.ucPayrollMillion);
 									}
 								}
 								else
 								{
-									this.HxIHMoRurF3 = new pnlTemplatePayrollSQL();
-									this.HxIHMoRurF3.ShowPanelByDoubleClick(iTemplateID);
-									this.stackPanel1.Children.Add(this.HxIHMoRurF3);
+									this.ucPayrollSQL = new pnlTemplatePayrollSQL();
+									this.ucPayrollSQL.ShowPanelByDoubleClick(iTemplateID);
+									this.stackPanel1.Children.Add(this.ucPayrollSQL);
 								}
 							}
 							else
 							{
-								this.t4aHMxqyfP9 = new pnlTemplatePayrollWc7();
-								this.t4aHMxqyfP9.ShowPanelByDoubleClick(iTemplateID);
-								this.stackPanel1.Children.Add(this.t4aHMxqyfP9);
+								this.ucPayrollWc7 = new pnlTemplatePayrollWc7();
+								this.ucPayrollWc7.ShowPanelByDoubleClick(iTemplateID);
+								this.stackPanel1.Children.Add(this.ucPayrollWc7);
 							}
 						}
 						else
 						{
-							this.z04HMZyQvZR = new pnlTemplatePayroll();
-							this.z04HMZyQvZR.ShowPanelByDoubleClick(iTemplateID);
-							this.stackPanel1.Children.Add(this.z04HMZyQvZR);
+							this.ucPayroll = new pnlTemplatePayroll();
+							this.ucPayroll.ShowPanelByDoubleClick(iTemplateID);
+							this.stackPanel1.Children.Add(this.ucPayroll);
 						}
 					}
 					else
 					{
 						// Two different status values share this detail panel. It is the only
 						// panel that also receives the status, so it can tell the two cases apart.
-						this.TDPHM7pUdBF = new pnlTemplateDetails2();
-						this.TDPHM7pUdBF.ShowPanelByDoubleClick(iTemplateID, sStatusCurrent);
-						this.stackPanel1.Children.Add(this.TDPHM7pUdBF);
+						this.ucTemplateDetails = new pnlTemplateDetails2();
+						this.ucTemplateDetails.ShowPanelByDoubleClick(iTemplateID, sStatusCurrent);
+						this.stackPanel1.Children.Add(this.ucTemplateDetails);
 					}
 				}
 				else
 				{
 					// Same panel and call as the other shared branch.
-					this.TDPHM7pUdBF = new pnlTemplateDetails2();
-					this.TDPHM7pUdBF.ShowPanelByDoubleClick(iTemplateID, sStatusCurrent);
-					this.stackPanel1.Children.Add(this.TDPHM7pUdBF);
+					this.ucTemplateDetails = new pnlTemplateDetails2();
+					this.ucTemplateDetails.ShowPanelByDoubleClick(iTemplateID, sStatusCurrent);
+					this.stackPanel1.Children.Add(this.ucTemplateDetails);
 				}
 			}
 			else
 			{
-				this.KGxHMCnHuVx = new pnlTemplatePayrollUSA();
-				this.KGxHMCnHuVx.ShowPanelByDoubleClick(iTemplateID);
-				this.stackPanel1.Children.Add(this.KGxHMCnHuVx);
+				this.ucPayrollUSA = new pnlTemplatePayrollUSA();
+				this.ucPayrollUSA.ShowPanelByDoubleClick(iTemplateID);
+				this.stackPanel1.Children.Add(this.ucPayrollUSA);
 			}
 			base.Cursor = global::System.Windows.Input.Cursors.Arrow;
 		}
@@ -265,56 +265,56 @@ namespace Ingress.Attendance
 			string a = ((object[])winTemplate.mySelectedItem.Tag)[3].ToString();
 			if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767822))
 			{
-				this.z04HMZyQvZR.EnabledController(isEnabled);
+				this.ucPayroll.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767840))
 			{
-				this.t4aHMxqyfP9.EnabledController(isEnabled);
+				this.ucPayrollWc7.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767864))
 			{
-				this.HxIHMoRurF3.EnabledController(isEnabled);
+				this.ucPayrollSQL.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767888))
 			{
-				this.qibHMeZfkIp.EnabledController(isEnabled);
+				this.ucPayrollMillion.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767920))
 			{
-				this.PQRHMWHHIN1.EnabledController(isEnabled);
+				this.ucPayrollGarlero.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767958))
 			{
-				this.KGxHMCnHuVx.EnabledController(isEnabled);
+				this.ucPayrollUSA.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1767982))
 			{
-				this.xYwHMnN7LuM.EnabledController(isEnabled);
+				this.ucPayrollUnipay.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768012))
 			{
-				this.g0fHMjqLGJD.EnabledController(isEnabled);
+				this.ucPayrollMyob.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768038))
 			{
-				this.d8tHMwQs8ML.EnabledController(isEnabled);
+				this.ucPayrollReckon.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768068))
 			{
-				this.NstHMDhX9Yv.EnabledController(isEnabled);
+				this.ucPayrollDatev.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768096))
 			{
-				this.s5IHMT5niuE.EnabledController(isEnabled);
+				this.ucPayrollPastel.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768126))
 			{
-				this.vW5HMhu0B51.EnabledController(isEnabled);
+				this.ucPayrollVip.EnabledController(isEnabled);
 			}
 			else if (a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768150)
 				|| a == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1768168))
 			{
-				this.TDPHM7pUdBF.EnabledController(isEnabled);
+				this.ucTemplateDetails.EnabledController(isEnabled);
 			}
 		}
 	}

@@ -183,7 +183,7 @@ namespace Ingress.Attendance
                                 // Setting the flag before wiring LostFocus means the later focus
                                 // loss commits the edit; CancelEditTemplate clears it first, so
                                 // its own focus change does not also commit.
-                                kIhHMLKZ2ce = true;
+                                isRenaming = true;
 
                                 txt.Visibility = Visibility.Visible;
 
@@ -213,7 +213,7 @@ namespace Ingress.Attendance
                             }
                             else
                             {
-                                kIhHMLKZ2ce = false;
+                                isRenaming = false;
 
                                 // The saved name is captured before validation so an empty or
                                 // duplicate entry can restore both controls to it.
@@ -306,7 +306,7 @@ namespace Ingress.Attendance
 
                             // Clearing the flag first stops txt_LostFocus from committing the
                             // discarded text when focus moves away.
-                            kIhHMLKZ2ce = false;
+                            isRenaming = false;
 
                             txt.Visibility = Visibility.Collapsed;
 
@@ -472,11 +472,11 @@ namespace Ingress.Attendance
                 }
 
                 // A log entry is written only when the update reports success.
-                if (clsSQL.ExportAttn_Template_UpdateSingleRecord(CGFHMtF5yet.ToString(), sFieldDesc_UsedByMethod_DashboardViewer, SystemSettings.Setting.AttendanceSetting.TemplateNameField, sName) == true)
+                if (clsSQL.ExportAttn_Template_UpdateSingleRecord(iSelectedTemplateID.ToString(), sFieldDesc_UsedByMethod_DashboardViewer, SystemSettings.Setting.AttendanceSetting.TemplateNameField, sName) == true)
                 {
-                    // Example: with CGFHMtF5yet equal to 12 and the new name "Night", the entry
+                    // Example: with iSelectedTemplateID equal to 12 and the new name "Night", the entry
                     // reads "12 - Night is updated.".
-                    string sActionDescription = CGFHMtF5yet.ToString() + " - " + sNewValue + " is updated.";
+                    string sActionDescription = iSelectedTemplateID.ToString() + " - " + sNewValue + " is updated.";
 
                     clsFuncs.WriteClientAttendanceLog(sModuleHeader, sActionDescription, "Edit", "", sOldValue, sNewValue);
 
@@ -503,7 +503,7 @@ namespace Ingress.Attendance
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void txt_LostFocus(object sender, RoutedEventArgs e)
         {
-            if (kIhHMLKZ2ce == true) EditTemplate(false);
+            if (isRenaming == true) EditTemplate(false);
         }
 
         #endregion

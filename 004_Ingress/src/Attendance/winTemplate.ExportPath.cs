@@ -35,71 +35,71 @@ namespace Ingress.Attendance
                         // The audit entry is written only when the update returns true. The old
                         // value comes from the path loaded with the template, and the new value is
                         // the trimmed text box content.
-                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)TDPHM7pUdBF.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Record Details", TDPHM7pUdBF.sTargetID, "Output Path", "Record Details Export", TDPHM7pUdBF.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)TDPHM7pUdBF.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Record Details", ucTemplateDetails.sTargetID, "Output Path", "Record Details Export", ucTemplateDetails.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim());
                         break;
                     case "EXPORTSUMMARY":
-                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)TDPHM7pUdBF.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Daily Summary", TDPHM7pUdBF.sTargetID, "Output Path", "Daily Summary Export", TDPHM7pUdBF.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)TDPHM7pUdBF.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Daily Summary", ucTemplateDetails.sTargetID, "Output Path", "Daily Summary Export", ucTemplateDetails.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim());
                         break;
                     case "EXPORTPAYROLL":
                         // This payroll page passes its OutputPath property to the update. The log,
                         // however, takes the trimmed txtPathUBS text as the new value.
-                        if (clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "Enabled", z04HMZyQvZR.OutputPath))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "Output Path", "Payroll Export", z04HMZyQvZR.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)z04HMZyQvZR.txtPathUBS).Text.Trim());
+                        if (clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "Enabled", ucPayroll.OutputPath))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "Output Path", "Payroll Export", ucPayroll.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)ucPayroll.txtPathUBS).Text.Trim());
                         break;
                     case "EXPORTWC7PAYROLL":
-                        if (AppLib.Data.Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(t4aHMxqyfP9.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)t4aHMxqyfP9.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Wc7)", t4aHMxqyfP9.sTargetID, "Output Path", "Payroll (WC7) Export", t4aHMxqyfP9.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)t4aHMxqyfP9.txtPath).Text.Trim());
+                        if (AppLib.Data.Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(ucPayrollWc7.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollWc7.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Wc7)", ucPayrollWc7.sTargetID, "Output Path", "Payroll (WC7) Export", ucPayrollWc7.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollWc7.txtPath).Text.Trim());
                         break;
                     case "EXPORTSQLPAYROLL":
                         // The SQL payroll format keeps three separate paths: OT, Leave and Short.
                         // Each is updated and logged on its own, so one failed update does not
                         // stop the other two.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), "PathOT", ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathOT).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", HxIHMoRurF3.sTargetID, "Output Path (OT)", "Payroll (SQL) Export", HxIHMoRurF3.sPathOT_old, ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathOT).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathOT", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathOT).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (OT)", "Payroll (SQL) Export", ucPayrollSQL.sPathOT_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathOT).Text.Trim());
                         // Leave path. Its old value comes from sPathLeave_old.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), "PathLeave", ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathLeave).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", HxIHMoRurF3.sTargetID, "Output Path (Leave)", "Payroll (SQL) Export", HxIHMoRurF3.sPathLeave_old, ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathLeave).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathLeave", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathLeave).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Leave)", "Payroll (SQL) Export", ucPayrollSQL.sPathLeave_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathLeave).Text.Trim());
                         // Short path. Its old value comes from sPathShort_old.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), "PathShort", ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathShort).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", HxIHMoRurF3.sTargetID, "Output Path (Short)", "Payroll (SQL) Export", HxIHMoRurF3.sPathShort_old, ((DevExpress.Xpf.Editors.TextEditBase)HxIHMoRurF3.txtPathShort).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathShort", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathShort).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Short)", "Payroll (SQL) Export", ucPayrollSQL.sPathShort_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathShort).Text.Trim());
                         break;
                     case "EXPORTMILLIONPAYROLL":
-                        if (AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(qibHMeZfkIp.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)qibHMeZfkIp.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Million Payroll (SQL)", qibHMeZfkIp.sTargetID, "Output Path (OT)", "Payroll (Million) Export", qibHMeZfkIp.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)qibHMeZfkIp.txtPath).Text.Trim());
+                        if (AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(ucPayrollMillion.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMillion.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Million Payroll (SQL)", ucPayrollMillion.sTargetID, "Output Path (OT)", "Payroll (Million) Export", ucPayrollMillion.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMillion.txtPath).Text.Trim());
                         break;
                     case "EXPORTKAKIPAYROLL":
-                        if (AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(PQRHMWHHIN1.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)PQRHMWHHIN1.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Garlero)", PQRHMWHHIN1.sTargetID, "Output Path", "Payroll (Garlero) Export", PQRHMWHHIN1.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)PQRHMWHHIN1.txtPath).Text.Trim());
+                        if (AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(ucPayrollGarlero.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollGarlero.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Garlero)", ucPayrollGarlero.sTargetID, "Output Path", "Payroll (Garlero) Export", ucPayrollGarlero.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollGarlero.txtPath).Text.Trim());
                         break;
                     case "EXPORTUSPAYROLL":
-                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(KGxHMCnHuVx.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)KGxHMCnHuVx.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (US)", KGxHMCnHuVx.sTargetID, "CSV Output Path", "Payroll (US) Export", KGxHMCnHuVx.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)KGxHMCnHuVx.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(ucPayrollUSA.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUSA.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (US)", ucPayrollUSA.sTargetID, "CSV Output Path", "Payroll (US) Export", ucPayrollUSA.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUSA.txtPath).Text.Trim());
                         break;
                     case "EXPORTUNIPAYPAYROLL":
-                        if (AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(xYwHMnN7LuM.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)xYwHMnN7LuM.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Unipay)", xYwHMnN7LuM.sTargetID, "Output Path", "Payroll (Unipay) Export", xYwHMnN7LuM.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)xYwHMnN7LuM.txtPath).Text.Trim());
+                        if (AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(ucPayrollUnipay.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUnipay.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Unipay)", ucPayrollUnipay.sTargetID, "Output Path", "Payroll (Unipay) Export", ucPayrollUnipay.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUnipay.txtPath).Text.Trim());
                         break;
                     case "EXPORTMYOBPAYROLL":
-                        if (AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(g0fHMjqLGJD.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)g0fHMjqLGJD.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (MYOB)", g0fHMjqLGJD.sTargetID, "Output Path", "Payroll (MYOB) Export", g0fHMjqLGJD.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)g0fHMjqLGJD.txtPath).Text.Trim());
+                        if (AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(ucPayrollMyob.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMyob.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (MYOB)", ucPayrollMyob.sTargetID, "Output Path", "Payroll (MYOB) Export", ucPayrollMyob.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMyob.txtPath).Text.Trim());
                         break;
                     case "EXPORTRECKONPAYROLL":
-                        if (AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(d8tHMwQs8ML.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)d8tHMwQs8ML.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Reckon)", d8tHMwQs8ML.sTargetID, "Output Path", "Payroll (Reckon) Export", d8tHMwQs8ML.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)d8tHMwQs8ML.txtPath).Text.Trim());
+                        if (AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(ucPayrollReckon.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollReckon.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Reckon)", ucPayrollReckon.sTargetID, "Output Path", "Payroll (Reckon) Export", ucPayrollReckon.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollReckon.txtPath).Text.Trim());
                         break;
                     case "EXPORTDATEVPAYROLL":
-                        if (AppLib.Data.Function.ExportAttn_DatevPayroll_UpdateSingleRecord(NstHMDhX9Yv.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)NstHMDhX9Yv.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Datev)", NstHMDhX9Yv.sTargetID, "Output Path", "Payroll (Datev) Export", NstHMDhX9Yv.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)NstHMDhX9Yv.txtPath).Text.Trim());
+                        if (AppLib.Data.Function.ExportAttn_DatevPayroll_UpdateSingleRecord(ucPayrollDatev.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollDatev.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Datev)", ucPayrollDatev.sTargetID, "Output Path", "Payroll (Datev) Export", ucPayrollDatev.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollDatev.txtPath).Text.Trim());
                         break;
                     case "EXPORTPASTELPAYROLL":
-                        if (AppLib.Data.PastelPayroll.UpdateSingleRecord(s5IHMT5niuE.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)s5IHMT5niuE.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", s5IHMT5niuE.sTargetID, "Output Path", "Payroll (Pastel) Export", s5IHMT5niuE.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)s5IHMT5niuE.txtPath).Text.Trim());
+                        if (AppLib.Data.PastelPayroll.UpdateSingleRecord(ucPayrollPastel.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollPastel.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollPastel.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollPastel.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollPastel.txtPath).Text.Trim());
                         break;
                     case "EXPORTVIPPAYROLL":
-                        if (AppLib.Data.VIPPayroll.UpdateSingleRecord(vW5HMhu0B51.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)vW5HMhu0B51.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", vW5HMhu0B51.sTargetID, "Output Path", "Payroll (Pastel) Export", vW5HMhu0B51.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)vW5HMhu0B51.txtPath).Text.Trim());
+                        if (AppLib.Data.VIPPayroll.UpdateSingleRecord(ucPayrollVip.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollVip.txtPath).Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollVip.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollVip.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollVip.txtPath).Text.Trim());
                         break;
                     default:
                         break;
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
                 // rowCount "6" and every other argument matching gives oldopts ["RowCount"] and
                 // values ["6"].
                 if (((object[])mySelectedItem.Tag)[3].ToString() == "EXPORTUBS")
-                    arrRowCount = z04HMZyQvZR.oldoptions.Split(',');
+                    arrRowCount = ucPayroll.oldoptions.Split(',');
 
                 // Unlike SaveExportPath, this reads the current selection, mySelectedItem.
                 switch (((object[])mySelectedItem.Tag)[3].ToString())
@@ -146,47 +146,47 @@ namespace Ingress.Attendance
                             values.Add(rowCount);
                             // The audit entry is written before the database update. If the update
                             // later fails, the log still records the change.
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS RowCount", "UBS Payroll Export", arrRowCount[0], rowCount);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS RowCount", "UBS Payroll Export", arrRowCount[0], rowCount);
                         }
                         if (arrRowCount[1] != reference)
                         {
                             oldopts.Add("Reference");
                             values.Add(reference);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS Reference", "UBS Payroll Export", arrRowCount[1], reference);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS Reference", "UBS Payroll Export", arrRowCount[1], reference);
                         }
                         if (arrRowCount[2] != surname)
                         {
                             oldopts.Add("Surname");
                             values.Add(surname);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS Surname", "UBS Payroll Export", arrRowCount[2], surname);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS Surname", "UBS Payroll Export", arrRowCount[2], surname);
                         }
                         if (arrRowCount[3] != firstName)
                         {
                             oldopts.Add("FirstName");
                             values.Add(firstName);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS FirstName", "UBS Payroll Export", arrRowCount[3], firstName);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS FirstName", "UBS Payroll Export", arrRowCount[3], firstName);
                         }
                         if (arrRowCount[4] != moa)
                         {
                             oldopts.Add("MOA");
                             values.Add(moa);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS MOA", "UBS Payroll Export", arrRowCount[4], moa);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS MOA", "UBS Payroll Export", arrRowCount[4], moa);
                         }
                         if (arrRowCount[5] != accountNo)
                         {
                             oldopts.Add("AccntNo");
                             values.Add(accountNo);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS AccntNo", "UBS Payroll Export", arrRowCount[5], accountNo);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS AccntNo", "UBS Payroll Export", arrRowCount[5], accountNo);
                         }
                         if (arrRowCount[6] != netPay)
                         {
                             oldopts.Add("NetPay");
                             values.Add(netPay);
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", z04HMZyQvZR.sTargetID, "UBS NetPay", "UBS Payroll Export", arrRowCount[6], netPay);
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "UBS NetPay", "UBS Payroll Export", arrRowCount[6], netPay);
                         }
                         // This is called even when no field changed, in which case both lists are
                         // empty.
-                        clsSQL.ExportAttn_Payroll_UpdateMultiRecord(z04HMZyQvZR.lstrTemplateID.ToString(), oldopts, values);
+                        clsSQL.ExportAttn_Payroll_UpdateMultiRecord(ucPayroll.lstrTemplateID.ToString(), oldopts, values);
                         break;
                     default:
                         break;

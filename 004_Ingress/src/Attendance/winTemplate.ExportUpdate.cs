@@ -26,34 +26,34 @@ namespace Ingress.Attendance {
                         // Attendance Details and Attendance Summary save OutputPath. Their log
                         // entry pairs objExportOptions.ExportPath with OutputPath, where the
                         // payroll kinds pair a stored old path with the text box value.
-                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), 
-                            "", TDPHM7pUdBF.OutputPath)) {
+                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), 
+                            "", ucTemplateDetails.OutputPath)) {
                                 // The log is written only when the update returns true, so a
                                 // rejected save leaves no activity entry.
-                                clsFuncs.WriteClientAttendanceLog("", TDPHM7pUdBF.sTargetID, 
+                                clsFuncs.WriteClientAttendanceLog("", ucTemplateDetails.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    TDPHM7pUdBF.objExportOptions.ExportPath, TDPHM7pUdBF.OutputPath);
+                                    ucTemplateDetails.objExportOptions.ExportPath, ucTemplateDetails.OutputPath);
                         }
                         break;
                     }
                     case "Attendance Summary": {
-                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), 
-                            "", TDPHM7pUdBF.OutputPath)) {
-                                clsFuncs.WriteClientAttendanceLog("", TDPHM7pUdBF.sTargetID, 
+                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), 
+                            "", ucTemplateDetails.OutputPath)) {
+                                clsFuncs.WriteClientAttendanceLog("", ucTemplateDetails.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    TDPHM7pUdBF.objExportOptions.ExportPath, TDPHM7pUdBF.OutputPath);
+                                    ucTemplateDetails.objExportOptions.ExportPath, ucTemplateDetails.OutputPath);
                         }
                         break;
                     }
                     case "e-Payroll": {
-                        // e-Payroll saves z04HMZyQvZR.OutputPath, but the new value it logs is
+                        // e-Payroll saves ucPayroll.OutputPath, but the new value it logs is
                         // txtPathUBS.Text, trimmed. The two can differ if OutputPath is not taken
                         // from that box.
-                        if (clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), 
-                            "", z04HMZyQvZR.OutputPath)) {
-                                clsFuncs.WriteClientAttendanceLog("", z04HMZyQvZR.sTargetID, 
+                        if (clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), 
+                            "", ucPayroll.OutputPath)) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayroll.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    z04HMZyQvZR.oldpath, z04HMZyQvZR.txtPathUBS.Text.Trim());
+                                    ucPayroll.oldpath, ucPayroll.txtPathUBS.Text.Trim());
                         }
                         break;
                     }
@@ -61,20 +61,20 @@ namespace Ingress.Attendance {
                         // The path is trimmed once for the save and again for the log. If the trim
                         // is removed in one place only, the stored path and the logged path can
                         // differ by surrounding spaces.
-                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(KGxHMCnHuVx.lstrTemplateID.ToString(), 
-                            "", KGxHMCnHuVx.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", KGxHMCnHuVx.sTargetID, 
+                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(ucPayrollUSA.lstrTemplateID.ToString(), 
+                            "", ucPayrollUSA.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollUSA.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    KGxHMCnHuVx.sPath_old, KGxHMCnHuVx.txtPath.Text.Trim());
+                                    ucPayrollUSA.sPath_old, ucPayrollUSA.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "Wc7 Payroll": {
-                        if (Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(t4aHMxqyfP9.lstrTemplateID.ToString(), 
-                            "", t4aHMxqyfP9.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", t4aHMxqyfP9.sTargetID, 
+                        if (Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(ucPayrollWc7.lstrTemplateID.ToString(), 
+                            "", ucPayrollWc7.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollWc7.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    t4aHMxqyfP9.sPath_old, t4aHMxqyfP9.txtPath.Text.Trim());
+                                    ucPayrollWc7.sPath_old, ucPayrollWc7.txtPath.Text.Trim());
                         }
                         break;
                     }
@@ -82,36 +82,36 @@ namespace Ingress.Attendance {
                         // SQL Payroll has three paths: OT, Leave and Short. Each is saved by its
                         // own call with the same template ID, and each is logged only if its own
                         // save succeeds.
-                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), 
-                            "", HxIHMoRurF3.txtPathOT.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", HxIHMoRurF3.sTargetID, 
+                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), 
+                            "", ucPayrollSQL.txtPathOT.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollSQL.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    HxIHMoRurF3.sPathOT_old, HxIHMoRurF3.txtPathOT.Text.Trim());
+                                    ucPayrollSQL.sPathOT_old, ucPayrollSQL.txtPathOT.Text.Trim());
                         }
                         // This save runs even if the OT save returned false, so the three paths
                         // can end up partly saved. Whether a later call replaces the earlier value
                         // for this template ID depends on
                         // ExportAttn_SQLPayroll_UpdateSingleRecord.
-                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), 
-                            "", HxIHMoRurF3.txtPathLeave.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", HxIHMoRurF3.sTargetID, 
+                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), 
+                            "", ucPayrollSQL.txtPathLeave.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollSQL.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    HxIHMoRurF3.sPathLeave_old, HxIHMoRurF3.txtPathLeave.Text.Trim());
+                                    ucPayrollSQL.sPathLeave_old, ucPayrollSQL.txtPathLeave.Text.Trim());
                         }
-                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(HxIHMoRurF3.lstrTemplateID.ToString(), 
-                            "", HxIHMoRurF3.txtPathShort.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", HxIHMoRurF3.sTargetID, 
+                        if (SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), 
+                            "", ucPayrollSQL.txtPathShort.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollSQL.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    HxIHMoRurF3.sPathShort_old, HxIHMoRurF3.txtPathShort.Text.Trim());
+                                    ucPayrollSQL.sPathShort_old, ucPayrollSQL.txtPathShort.Text.Trim());
                         }
                         break;
                     }
                     case "Million ePayroll": {
-                        if (MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(qibHMeZfkIp.lstrTemplateID.ToString(), 
-                            "", qibHMeZfkIp.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", qibHMeZfkIp.sTargetID, 
+                        if (MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(ucPayrollMillion.lstrTemplateID.ToString(), 
+                            "", ucPayrollMillion.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollMillion.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    qibHMeZfkIp.sPath_old, qibHMeZfkIp.txtPath.Text.Trim());
+                                    ucPayrollMillion.sPath_old, ucPayrollMillion.txtPath.Text.Trim());
                         }
                         break;
                     }
@@ -119,47 +119,47 @@ namespace Ingress.Attendance {
                     // compares the whole string. It uses GarleroPayroll and its old path is held in
                     // oldpath, not in sPath_old.
                     case "e-Payroll (GARLERO)": {
-                        if (GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(PQRHMWHHIN1.lstrTemplateID.ToString(), 
-                            "", PQRHMWHHIN1.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", PQRHMWHHIN1.sTargetID, 
+                        if (GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(ucPayrollGarlero.lstrTemplateID.ToString(), 
+                            "", ucPayrollGarlero.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollGarlero.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    PQRHMWHHIN1.oldpath, PQRHMWHHIN1.txtPath.Text.Trim());
+                                    ucPayrollGarlero.oldpath, ucPayrollGarlero.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "Unipay Payroll": {
-                        if (UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(xYwHMnN7LuM.lstrTemplateID.ToString(), 
-                            "", xYwHMnN7LuM.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", xYwHMnN7LuM.sTargetID, 
+                        if (UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(ucPayrollUnipay.lstrTemplateID.ToString(), 
+                            "", ucPayrollUnipay.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollUnipay.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    xYwHMnN7LuM.sPath_old, xYwHMnN7LuM.txtPath.Text.Trim());
+                                    ucPayrollUnipay.sPath_old, ucPayrollUnipay.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "MYOB Payroll": {
-                        if (MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(g0fHMjqLGJD.lstrTemplateID.ToString(), 
-                            "", g0fHMjqLGJD.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", g0fHMjqLGJD.sTargetID, 
+                        if (MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(ucPayrollMyob.lstrTemplateID.ToString(), 
+                            "", ucPayrollMyob.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollMyob.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    g0fHMjqLGJD.sPath_old, g0fHMjqLGJD.txtPath.Text.Trim());
+                                    ucPayrollMyob.sPath_old, ucPayrollMyob.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "Reckon Payroll": {
-                        if (ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(d8tHMwQs8ML.lstrTemplateID.ToString(), 
-                            "", d8tHMwQs8ML.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", d8tHMwQs8ML.sTargetID, 
+                        if (ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(ucPayrollReckon.lstrTemplateID.ToString(), 
+                            "", ucPayrollReckon.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollReckon.sTargetID, 
                                     "yyyy-MM-dd", "hh:mm:ss", 
-                                    d8tHMwQs8ML.sPath_old, d8tHMwQs8ML.txtPath.Text.Trim());
+                                    ucPayrollReckon.sPath_old, ucPayrollReckon.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "Datev Payroll": {
-                        if (Function.ExportAttn_DatevPayroll_UpdateSingleRecord(NstHMDhX9Yv.lstrTemplateID.ToString(), 
-                            "", NstHMDhX9Yv.txtPath.Text.Trim())) {
-                                clsFuncs.WriteClientAttendanceLog("", NstHMDhX9Yv.sTargetID,
+                        if (Function.ExportAttn_DatevPayroll_UpdateSingleRecord(ucPayrollDatev.lstrTemplateID.ToString(), 
+                            "", ucPayrollDatev.txtPath.Text.Trim())) {
+                                clsFuncs.WriteClientAttendanceLog("", ucPayrollDatev.sTargetID,
                                     "yyyy-MM-dd", "hh:mm:ss",
-                                    NstHMDhX9Yv.sPath_old, NstHMDhX9Yv.txtPath.Text.Trim());
+                                    ucPayrollDatev.sPath_old, ucPayrollDatev.txtPath.Text.Trim());
                         }
                         break;
                     }
@@ -167,20 +167,20 @@ namespace Ingress.Attendance {
                         // Pastel Payroll and VIP Data Payroll call UpdateSingleRecord with the
                         // same arguments as the other kinds: template ID, an empty string, and the
                         // trimmed path.
-                        if (PastelPayroll.UpdateSingleRecord(s5IHMT5niuE.lstrTemplateID.ToString(),
-                            "", s5IHMT5niuE.txtPath.Text.Trim())) {
-                            clsFuncs.WriteClientAttendanceLog("", s5IHMT5niuE.sTargetID,
+                        if (PastelPayroll.UpdateSingleRecord(ucPayrollPastel.lstrTemplateID.ToString(),
+                            "", ucPayrollPastel.txtPath.Text.Trim())) {
+                            clsFuncs.WriteClientAttendanceLog("", ucPayrollPastel.sTargetID,
                                 "yyyy-MM-dd", "hh:mm:ss",
-                                s5IHMT5niuE.sPath_old, s5IHMT5niuE.txtPath.Text.Trim());
+                                ucPayrollPastel.sPath_old, ucPayrollPastel.txtPath.Text.Trim());
                         }
                         break;
                     }
                     case "VIP Data Payroll": {
-                        if (VIPPayroll.UpdateSingleRecord(vW5HMhu0B51.lstrTemplateID.ToString(),
-                            "", vW5HMhu0B51.txtPath.Text.Trim())) {
-                            clsFuncs.WriteClientAttendanceLog("", vW5HMhu0B51.sTargetID,
+                        if (VIPPayroll.UpdateSingleRecord(ucPayrollVip.lstrTemplateID.ToString(),
+                            "", ucPayrollVip.txtPath.Text.Trim())) {
+                            clsFuncs.WriteClientAttendanceLog("", ucPayrollVip.sTargetID,
                                 "yyyy-MM-dd", "hh:mm:ss",
-                                vW5HMhu0B51.sPath_old, vW5HMhu0B51.txtPath.Text.Trim());
+                                ucPayrollVip.sPath_old, ucPayrollVip.txtPath.Text.Trim());
                         }
                         break;
                     }

@@ -267,7 +267,7 @@ namespace Ingress.Attendance
 			{
 				// The using block disposes the DataTable that is the grid's live ItemsSource, not
 				// a copy.
-				using (DataTable dtbl=z04HMZyQvZR.gridControl1.ItemsSource as DataTable)
+				using (DataTable dtbl=ucPayroll.gridControl1.ItemsSource as DataTable)
 				{
 					if (dtbl!=null)
 					{
@@ -311,7 +311,7 @@ namespace Ingress.Attendance
 			if (MainWindow.IsServerConfigurationChange()) return;
 			// While this flag is set, the selection only refreshes the details and none of the
 			// logic below runs.
-			if (kIhHMLKZ2ce)
+			if (isRenaming)
 			{
 				RefreshDetails(false);
 				return;
@@ -323,7 +323,7 @@ namespace Ingress.Attendance
 				mySelectedItem = e.OriginalSource as TreeViewItem;
 				// The Tag is an object[]. Index 0 holds the template id and index 3 holds the
 				// template kind code used in the switch below.
-				CGFHMtF5yet = AppLib.lib.clsCommon.ToInt (((object[]) mySelectedItem.Tag)[0]); ;
+				iSelectedTemplateID = AppLib.lib.clsCommon.ToInt (((object[]) mySelectedItem.Tag)[0]); ;
 				if (mySelectedOldItem != mySelectedItem)
 				{
 					if (AppLib.IngressLib.SystemSettings.IsEditState)
@@ -340,104 +340,104 @@ namespace Ingress.Attendance
 						}
 						else
 						{
-							// Each case flips mymHM3Nt9Iu and the global IsEditState together, and
+							// Each case flips isEditMode and the global IsEditState together, and
 							// switches both the window controls and that kind's panel. Any new
 							// case must keep these four values in step.
 							switch (((object[])mySelectedItem.Tag)[3].ToString())
 							{
 								case "ESQLPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										HxIHMoRurF3.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollSQL.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										HxIHMoRurF3.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollSQL.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EMLPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										qibHMeZfkIp.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollMillion.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										qibHMeZfkIp.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollMillion.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										z04HMZyQvZR.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayroll.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										z04HMZyQvZR.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayroll.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "ERTPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										d8tHMwQs8ML.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollReckon.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										d8tHMwQs8ML.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollReckon.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EMPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										g0fHMjqLGJD.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollMyob.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										g0fHMjqLGJD.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollMyob.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EPAID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										PQRHMWHHIN1.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollGarlero.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										PQRHMWHHIN1.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollGarlero.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									// For EPAID and EDPID the scheduler button is disabled
@@ -445,115 +445,115 @@ namespace Ingress.Attendance
 									btnAddtoScheduler.IsEnabled = false;
 									break;
 								case "EPAPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										s5IHMT5niuE.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollPastel.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										s5IHMT5niuE.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollPastel.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EVIPPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										vW5HMhu0B51.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollVip.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										vW5HMhu0B51.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollVip.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "ETPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										xYwHMnN7LuM.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollUnipay.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										xYwHMnN7LuM.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollUnipay.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EUPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										KGxHMCnHuVx.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollUSA.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										KGxHMCnHuVx.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollUSA.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "DTVPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										t4aHMxqyfP9.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollWc7.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										t4aHMxqyfP9.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollWc7.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									break;
 								case "EDPID":
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										NstHMDhX9Yv.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucPayrollDatev.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										NstHMDhX9Yv.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucPayrollDatev.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 									btnAddtoScheduler.IsEnabled = false;
 									break;
 								default:
-									if (mymHM3Nt9Iu)
+									if (isEditMode)
 									{
 										this.EnabledController(false);
-										TDPHM7pUdBF.EnabledController(false);
-										mymHM3Nt9Iu = false;
+										ucTemplateDetails.EnabledController(false);
+										isEditMode = false;
 										AppLib.IngressLib.SystemSettings.IsEditState = false;
 									}
 									else
 									{
 										this.EnabledController(true);
-										TDPHM7pUdBF.EnabledController(true);
-										mymHM3Nt9Iu = true;
+										ucTemplateDetails.EnabledController(true);
+										isEditMode = true;
 										AppLib.IngressLib.SystemSettings.IsEditState = true;
 									}
 

@@ -7,36 +7,30 @@ using AppLib.lib;
 namespace Ingress.Attendance
 {
     // The window's fields and small members that its pieces use and no piece declares: the
-    // option panel of each template kind, the edit and rename flags, the tree's context menus.
+    // option panel of each template kind, the edit and rename flags.
     public partial class winTemplate
     {
-        private pnlTemplateList UM5HM29J1Ca;
-        private pnlTemplateDetails2 TDPHM7pUdBF;
-        private pnlTemplatePayroll z04HMZyQvZR;
-        private pnlTemplatePayrollWc7 t4aHMxqyfP9;
-        private pnlTemplatePayrollSQL HxIHMoRurF3;
-        private Payroll.pnlTemplatePayrollMillion qibHMeZfkIp;
-        private pnlTemplatePayrollGarlero PQRHMWHHIN1;
-        private pnlTemplatePayrollUSA KGxHMCnHuVx;
-        private pnlTemplatePayrollUnipay xYwHMnN7LuM;
-        private pnlTemplatePayrollMyob g0fHMjqLGJD;
-        private pnlTemplatePayrollReckon d8tHMwQs8ML;
-        private pnlTemplatePayrollDatev NstHMDhX9Yv;
-        private pnlTemplatePayrollPastel s5IHMT5niuE;
-        private pnlTemplatePayrollVip vW5HMhu0B51;
+        private pnlTemplateList ucTemplateList;
+        private pnlTemplateDetails2 ucTemplateDetails;
+        private pnlTemplatePayroll ucPayroll;
+        private pnlTemplatePayrollWc7 ucPayrollWc7;
+        private pnlTemplatePayrollSQL ucPayrollSQL;
+        private Payroll.pnlTemplatePayrollMillion ucPayrollMillion;
+        private pnlTemplatePayrollGarlero ucPayrollGarlero;
+        private pnlTemplatePayrollUSA ucPayrollUSA;
+        private pnlTemplatePayrollUnipay ucPayrollUnipay;
+        private pnlTemplatePayrollMyob ucPayrollMyob;
+        private pnlTemplatePayrollReckon ucPayrollReckon;
+        private pnlTemplatePayrollDatev ucPayrollDatev;
+        private pnlTemplatePayrollPastel ucPayrollPastel;
+        private pnlTemplatePayrollVip ucPayrollVip;
 
         /// <summary>True while the window's controls are in edit mode.</summary>
-        private bool mymHM3Nt9Iu;
+        private bool isEditMode;
         /// <summary>True while a tree node is being renamed in place.</summary>
-        private bool kIhHMLKZ2ce;
+        private bool isRenaming;
         /// <summary>The id (Tag[0]) of the selected tree node.</summary>
-        private int CGFHMtF5yet;
-
-        // Context menus of the nodes that TemplateItemAdd and PopulateTemplateTreeView create.
-        private ContextMenu cyOHM8j9SwZ => cmnuTemplate;
-        private ContextMenu a7YHMSKNKlk => cmnuPayroll;
-        private ContextMenu oNkHMKNecTg => cmnuTimeCalculation;
-        private ContextMenu DLDHM955STJ => cmnuPayrollGroup;
+        private int iSelectedTemplateID;
 
         private const string probModule = "Ingress.Attendance.winTemplate";
 
@@ -132,20 +126,20 @@ namespace Ingress.Attendance
             UpdateExportTemplate();
             object panel = stackPanel1.Children.Count > 0 ? stackPanel1.Children[0] : null;
             if (panel == null) return;
-            if (panel == t4aHMxqyfP9) btnUpdate_Click();
-            else if (panel == HxIHMoRurF3) btnUpdate_Click_SQL();
-            else if (panel == qibHMeZfkIp) btnUpdate_Click_Million();
-            else if (panel == xYwHMnN7LuM) SaveUnipayTemplate();
-            else if (panel == g0fHMjqLGJD) SaveMyobTemplate();
-            else if (panel == d8tHMwQs8ML) SaveReckonTemplate();
-            else if (panel == PQRHMWHHIN1) SaveGarleroPayrollSettings();
-            else if (panel == s5IHMT5niuE) SavePastelPayrollSettings();
-            else if (panel == vW5HMhu0B51) SaveVipPayrollSettings();
-            else if (panel == KGxHMCnHuVx) SavePayrollTemplate();
-            else if (panel == TDPHM7pUdBF) SaveSelectedFields();
+            if (panel == ucPayrollWc7) btnUpdate_Click();
+            else if (panel == ucPayrollSQL) btnUpdate_Click_SQL();
+            else if (panel == ucPayrollMillion) btnUpdate_Click_Million();
+            else if (panel == ucPayrollUnipay) SaveUnipayTemplate();
+            else if (panel == ucPayrollMyob) SaveMyobTemplate();
+            else if (panel == ucPayrollReckon) SaveReckonTemplate();
+            else if (panel == ucPayrollGarlero) SaveGarleroPayrollSettings();
+            else if (panel == ucPayrollPastel) SavePastelPayrollSettings();
+            else if (panel == ucPayrollVip) SaveVipPayrollSettings();
+            else if (panel == ucPayrollUSA) SavePayrollTemplate();
+            else if (panel == ucTemplateDetails) SaveSelectedFields();
             ReloadDetailsEnabled(false);
             EnabledController(false);
-            mymHM3Nt9Iu = false;
+            isEditMode = false;
             SystemSettings.IsEditState = false;
         }
 

@@ -14,80 +14,80 @@ namespace Ingress.Attendance {
             System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
             System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            userIdField = xYwHMnN7LuM.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
-            employmentIdField = xYwHMnN7LuM.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
-            if (xYwHMnN7LuM.sUserID_old != userIdField) {
+            userIdField = ucPayrollUnipay.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
+            employmentIdField = ucPayrollUnipay.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
+            if (ucPayrollUnipay.sUserID_old != userIdField) {
                 fields.Add("pidentificationID");
                 values.Add(userIdField);
             }
-            if (xYwHMnN7LuM.sEmploymentID_old != employmentIdField) {
+            if (ucPayrollUnipay.sEmploymentID_old != employmentIdField) {
                 fields.Add("pemploymentid");
                 values.Add(employmentIdField);
             }
-            if (xYwHMnN7LuM.sWd_old != xYwHMnN7LuM.txtWD.Text.Trim()) {
+            if (ucPayrollUnipay.sWd_old != ucPayrollUnipay.txtWD.Text.Trim()) {
                 fields.Add("pWeekendsDay");
-                values.Add(xYwHMnN7LuM.txtWD.Text.Trim());
+                values.Add(ucPayrollUnipay.txtWD.Text.Trim());
             }
-            if (xYwHMnN7LuM.sWdo_old != xYwHMnN7LuM.txtWDO.Text.Trim()) {
+            if (ucPayrollUnipay.sWdo_old != ucPayrollUnipay.txtWDO.Text.Trim()) {
                 fields.Add("pWeekendsDayOT");
-                values.Add(xYwHMnN7LuM.txtWDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtWDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sWddo_old != xYwHMnN7LuM.txtWDDO.Text.Trim()) {
+            if (ucPayrollUnipay.sWddo_old != ucPayrollUnipay.txtWDDO.Text.Trim()) {
                 fields.Add("pWeekendsDayDOT");
-                values.Add(xYwHMnN7LuM.txtWDDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtWDDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sHd_old != xYwHMnN7LuM.txtHD.Text.Trim()) {
+            if (ucPayrollUnipay.sHd_old != ucPayrollUnipay.txtHD.Text.Trim()) {
                 fields.Add("pHolidaysDay");
-                values.Add(xYwHMnN7LuM.txtHD.Text.Trim());
+                values.Add(ucPayrollUnipay.txtHD.Text.Trim());
             }
-            if (xYwHMnN7LuM.sHdo_old != xYwHMnN7LuM.txtHDO.Text.Trim()) {
+            if (ucPayrollUnipay.sHdo_old != ucPayrollUnipay.txtHDO.Text.Trim()) {
                 fields.Add("pHolidaysDayOT");
-                values.Add(xYwHMnN7LuM.txtHDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtHDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sHddo_old != xYwHMnN7LuM.txtHDDO.Text.Trim()) {
+            if (ucPayrollUnipay.sHddo_old != ucPayrollUnipay.txtHDDO.Text.Trim()) {
                 fields.Add("pHolidaysDayDOT");
-                values.Add(xYwHMnN7LuM.txtHDDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtHDDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sRd_old != xYwHMnN7LuM.txtRD.Text.Trim()) {
+            if (ucPayrollUnipay.sRd_old != ucPayrollUnipay.txtRD.Text.Trim()) {
                 fields.Add("pRestDay");
-                values.Add(xYwHMnN7LuM.txtRD.Text.Trim());
+                values.Add(ucPayrollUnipay.txtRD.Text.Trim());
             }
-            if (xYwHMnN7LuM.sRdo_old != xYwHMnN7LuM.txtRDO.Text.Trim()) {
+            if (ucPayrollUnipay.sRdo_old != ucPayrollUnipay.txtRDO.Text.Trim()) {
                 fields.Add("pRestDayOT");
-                values.Add(xYwHMnN7LuM.txtRDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtRDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sRddo_old != xYwHMnN7LuM.txtRDDO.Text.Trim()) {
+            if (ucPayrollUnipay.sRddo_old != ucPayrollUnipay.txtRDDO.Text.Trim()) {
                 fields.Add("pRestDayDOT");
-                values.Add(xYwHMnN7LuM.txtRDDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtRDDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sOd_old != xYwHMnN7LuM.txtOD.Text.Trim()) {
+            if (ucPayrollUnipay.sOd_old != ucPayrollUnipay.txtOD.Text.Trim()) {
                 fields.Add("pOrdinaryDay");
-                values.Add(xYwHMnN7LuM.txtOD.Text.Trim());
+                values.Add(ucPayrollUnipay.txtOD.Text.Trim());
             }
-            if (xYwHMnN7LuM.sOdo_old != xYwHMnN7LuM.txtODO.Text.Trim()) {
+            if (ucPayrollUnipay.sOdo_old != ucPayrollUnipay.txtODO.Text.Trim()) {
                 fields.Add("pOrdinaryDayOT");
-                values.Add(xYwHMnN7LuM.txtODO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtODO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sOddo_old != xYwHMnN7LuM.txtODDO.Text.Trim()) {
+            if (ucPayrollUnipay.sOddo_old != ucPayrollUnipay.txtODDO.Text.Trim()) {
                 fields.Add("pOrdinaryDayDOT");
-                values.Add(xYwHMnN7LuM.txtODDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtODDO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sAd_old != xYwHMnN7LuM.txtAD.Text.Trim()) {
+            if (ucPayrollUnipay.sAd_old != ucPayrollUnipay.txtAD.Text.Trim()) {
                 fields.Add("pAbsentDay");
-                values.Add(xYwHMnN7LuM.txtAD.Text.Trim());
+                values.Add(ucPayrollUnipay.txtAD.Text.Trim());
             }
-            if (xYwHMnN7LuM.sAdo_old != xYwHMnN7LuM.txtADO.Text.Trim()) {
+            if (ucPayrollUnipay.sAdo_old != ucPayrollUnipay.txtADO.Text.Trim()) {
                 fields.Add("pAbsentDayOT");
-                values.Add(xYwHMnN7LuM.txtADO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtADO.Text.Trim());
             }
-            if (xYwHMnN7LuM.sAddo_old != xYwHMnN7LuM.txtADDO.Text.Trim()) {
+            if (ucPayrollUnipay.sAddo_old != ucPayrollUnipay.txtADDO.Text.Trim()) {
                 fields.Add("pAbsentDayDOT");
-                values.Add(xYwHMnN7LuM.txtADDO.Text.Trim());
+                values.Add(ucPayrollUnipay.txtADDO.Text.Trim());
             }
             if (fields.Count > 0) {
-                AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateMultiRecord(xYwHMnN7LuM.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateMultiRecord(ucPayrollUnipay.lstrTemplateID.ToString(), fields, values);
             }
-            using (System.Data.DataTable table = (System.Data.DataTable)xYwHMnN7LuM.grdLeaveType.ItemsSource) {
+            using (System.Data.DataTable table = (System.Data.DataTable)ucPayrollUnipay.grdLeaveType.ItemsSource) {
                 foreach (System.Data.DataRow row in table.Rows) {
                     columnOrder = System.Convert.ToInt32(row["tbColumnOrder"]);
                     codeWithoutPay = row["tbUnipayCodeWOP"].ToString();
@@ -106,11 +106,11 @@ namespace Ingress.Attendance {
             leaveTypes = builder.ToString();
             if (leaveTypes.Length > 0)
                 leaveTypes = leaveTypes.Remove(leaveTypes.Length - 1);
-            if (xYwHMnN7LuM.sLeaveType_old != leaveTypes) {
+            if (ucPayrollUnipay.sLeaveType_old != leaveTypes) {
                 string sql =
                     @"UPDATE iAS_ExportAttn_PayrollTemplate SET " +
                     @" tbLeaveType_Str='" + leaveTypes.Replace("'", "''") + "'" +
-                    @" where tbTemplateID = " + xYwHMnN7LuM.lstrTemplateID.ToString();
+                    @" where tbTemplateID = " + ucPayrollUnipay.lstrTemplateID.ToString();
                 AppLib.Data.Function.ExportAttn_Payroll_Leave(sql);
             }
             ;
@@ -125,80 +125,80 @@ namespace Ingress.Attendance {
             System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
             System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
-            userIdField = g0fHMjqLGJD.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
-            employmentIdField = g0fHMjqLGJD.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
-            if (g0fHMjqLGJD.sUserID_old != userIdField) {
+            userIdField = ucPayrollMyob.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
+            employmentIdField = ucPayrollMyob.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
+            if (ucPayrollMyob.sUserID_old != userIdField) {
                 fields.Add("pidentificationID");
                 values.Add(userIdField);
             }
-            if (g0fHMjqLGJD.sEmploymentID_old != employmentIdField) {
+            if (ucPayrollMyob.sEmploymentID_old != employmentIdField) {
                 fields.Add("pemploymentid");
                 values.Add(employmentIdField);
             }
-            if (g0fHMjqLGJD.sWd_old != g0fHMjqLGJD.txtWD.Text.Trim()) {
+            if (ucPayrollMyob.sWd_old != ucPayrollMyob.txtWD.Text.Trim()) {
                 fields.Add("pWeekendsDay");
-                values.Add(g0fHMjqLGJD.txtWD.Text.Trim());
+                values.Add(ucPayrollMyob.txtWD.Text.Trim());
             }
-            if (g0fHMjqLGJD.sWdo_old != g0fHMjqLGJD.txtWDO.Text.Trim()) {
+            if (ucPayrollMyob.sWdo_old != ucPayrollMyob.txtWDO.Text.Trim()) {
                 fields.Add("pWeekendsDayOT");
-                values.Add(g0fHMjqLGJD.txtWDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtWDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sWddo_old != g0fHMjqLGJD.txtWDDO.Text.Trim()) {
+            if (ucPayrollMyob.sWddo_old != ucPayrollMyob.txtWDDO.Text.Trim()) {
                 fields.Add("pWeekendsDayDOT");
-                values.Add(g0fHMjqLGJD.txtWDDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtWDDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sHd_old != g0fHMjqLGJD.txtHD.Text.Trim()) {
+            if (ucPayrollMyob.sHd_old != ucPayrollMyob.txtHD.Text.Trim()) {
                 fields.Add("pHolidaysDay");
-                values.Add(g0fHMjqLGJD.txtHD.Text.Trim());
+                values.Add(ucPayrollMyob.txtHD.Text.Trim());
             }
-            if (g0fHMjqLGJD.sHdo_old != g0fHMjqLGJD.txtHDO.Text.Trim()) {
+            if (ucPayrollMyob.sHdo_old != ucPayrollMyob.txtHDO.Text.Trim()) {
                 fields.Add("pHolidaysDayOT");
-                values.Add(g0fHMjqLGJD.txtHDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtHDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sHddo_old != g0fHMjqLGJD.txtHDDO.Text.Trim()) {
+            if (ucPayrollMyob.sHddo_old != ucPayrollMyob.txtHDDO.Text.Trim()) {
                 fields.Add("pHolidaysDayDOT");
-                values.Add(g0fHMjqLGJD.txtHDDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtHDDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sRd_old != g0fHMjqLGJD.txtRD.Text.Trim()) {
+            if (ucPayrollMyob.sRd_old != ucPayrollMyob.txtRD.Text.Trim()) {
                 fields.Add("pRestDay");
-                values.Add(g0fHMjqLGJD.txtRD.Text.Trim());
+                values.Add(ucPayrollMyob.txtRD.Text.Trim());
             }
-            if (g0fHMjqLGJD.sRdo_old != g0fHMjqLGJD.txtRDO.Text.Trim()) {
+            if (ucPayrollMyob.sRdo_old != ucPayrollMyob.txtRDO.Text.Trim()) {
                 fields.Add("pRestDayOT");
-                values.Add(g0fHMjqLGJD.txtRDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtRDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sRddo_old != g0fHMjqLGJD.txtRDDO.Text.Trim()) {
+            if (ucPayrollMyob.sRddo_old != ucPayrollMyob.txtRDDO.Text.Trim()) {
                 fields.Add("pRestDayDOT");
-                values.Add(g0fHMjqLGJD.txtRDDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtRDDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sOd_old != g0fHMjqLGJD.txtOD.Text.Trim()) {
+            if (ucPayrollMyob.sOd_old != ucPayrollMyob.txtOD.Text.Trim()) {
                 fields.Add("pOrdinaryDay");
-                values.Add(g0fHMjqLGJD.txtOD.Text.Trim());
+                values.Add(ucPayrollMyob.txtOD.Text.Trim());
             }
-            if (g0fHMjqLGJD.sOdo_old != g0fHMjqLGJD.txtODO.Text.Trim()) {
+            if (ucPayrollMyob.sOdo_old != ucPayrollMyob.txtODO.Text.Trim()) {
                 fields.Add("pOrdinaryDayOT");
-                values.Add(g0fHMjqLGJD.txtODO.Text.Trim());
+                values.Add(ucPayrollMyob.txtODO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sOddo_old != g0fHMjqLGJD.txtODDO.Text.Trim()) {
+            if (ucPayrollMyob.sOddo_old != ucPayrollMyob.txtODDO.Text.Trim()) {
                 fields.Add("pOrdinaryDayDOT");
-                values.Add(g0fHMjqLGJD.txtODDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtODDO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sAd_old != g0fHMjqLGJD.txtAD.Text.Trim()) {
+            if (ucPayrollMyob.sAd_old != ucPayrollMyob.txtAD.Text.Trim()) {
                 fields.Add("pAbsentDay");
-                values.Add(g0fHMjqLGJD.txtAD.Text.Trim());
+                values.Add(ucPayrollMyob.txtAD.Text.Trim());
             }
-            if (g0fHMjqLGJD.sAdo_old != g0fHMjqLGJD.txtADO.Text.Trim()) {
+            if (ucPayrollMyob.sAdo_old != ucPayrollMyob.txtADO.Text.Trim()) {
                 fields.Add("pAbsentDayOT");
-                values.Add(g0fHMjqLGJD.txtADO.Text.Trim());
+                values.Add(ucPayrollMyob.txtADO.Text.Trim());
             }
-            if (g0fHMjqLGJD.sAddo_old != g0fHMjqLGJD.txtADDO.Text.Trim()) {
+            if (ucPayrollMyob.sAddo_old != ucPayrollMyob.txtADDO.Text.Trim()) {
                 fields.Add("pAbsentDayDOT");
-                values.Add(g0fHMjqLGJD.txtADDO.Text.Trim());
+                values.Add(ucPayrollMyob.txtADDO.Text.Trim());
             }
             if (fields.Count > 0) {
-                AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateMultiRecord(g0fHMjqLGJD.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateMultiRecord(ucPayrollMyob.lstrTemplateID.ToString(), fields, values);
             }
-            using (System.Data.DataTable table = (System.Data.DataTable)g0fHMjqLGJD.grdLeaveType.ItemsSource) {
+            using (System.Data.DataTable table = (System.Data.DataTable)ucPayrollMyob.grdLeaveType.ItemsSource) {
                 foreach (System.Data.DataRow row in table.Rows) {
                     columnOrder = System.Convert.ToInt32(row["tbColumnOrder"]);
                     myobCode = row["tbMyobCode"].ToString();
@@ -212,11 +212,11 @@ namespace Ingress.Attendance {
             leaveTypes = builder.ToString();
             if (leaveTypes.Length > 0)
                 leaveTypes = leaveTypes.Remove(leaveTypes.Length - 1);
-            if (g0fHMjqLGJD.sLeaveType_old != leaveTypes) {
+            if (ucPayrollMyob.sLeaveType_old != leaveTypes) {
                 string sql =
                     @"UPDATE iAS_ExportAttn_PayrollTemplate SET " +
                     @" tbLeaveType_Str='" + leaveTypes.Replace("'", "''") + "'" +
-                    @" where tbTemplateID = " + g0fHMjqLGJD.lstrTemplateID.ToString();
+                    @" where tbTemplateID = " + ucPayrollMyob.lstrTemplateID.ToString();
                 AppLib.Data.Function.ExportAttn_Payroll_Leave(sql);
             }
             ;
@@ -227,18 +227,18 @@ namespace Ingress.Attendance {
             string employmentIdField = string.Empty;
             System.Collections.Generic.List<string> fields = new System.Collections.Generic.List<string>();
             System.Collections.Generic.List<string> values = new System.Collections.Generic.List<string>();
-            userIdField = d8tHMwQs8ML.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
-            employmentIdField = d8tHMwQs8ML.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
-            if (d8tHMwQs8ML.sUserID_old != userIdField) {
+            userIdField = ucPayrollReckon.rdbUserID.IsChecked == true ? "pUserID" : "pEmploymentCode";
+            employmentIdField = ucPayrollReckon.rdbEmploymentID.IsChecked == true ? "pEmploymentID" : "pEmploymentCode";
+            if (ucPayrollReckon.sUserID_old != userIdField) {
                 fields.Add("pidentificationID");
                 values.Add(userIdField);
             }
-            if (d8tHMwQs8ML.sEmploymentID_old != employmentIdField) {
+            if (ucPayrollReckon.sEmploymentID_old != employmentIdField) {
                 fields.Add("pemploymentid");
                 values.Add(employmentIdField);
             }
             if (fields.Count > 0) {
-                AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateMultiRecord(d8tHMwQs8ML.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateMultiRecord(ucPayrollReckon.lstrTemplateID.ToString(), fields, values);
             }
         }
     }

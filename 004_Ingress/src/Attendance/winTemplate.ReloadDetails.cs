@@ -18,95 +18,95 @@ namespace Ingress.Attendance
             switch (((object[])mySelectedItem.Tag)[3].ToString()) 
             {
                 case "Payroll/Detailed Timesheet":
-                    z04HMZyQvZR.ShowPanel();
+                    ucPayroll.ShowPanel();
                     break;
                 case "Payroll/USA":
-                    t4aHMxqyfP9.ShowPanel();
+                    ucPayrollWc7.ShowPanel();
                     break;
                 case "Payroll/SQL Payroll":
-                    HxIHMoRurF3.ShowPanel();
+                    ucPayrollSQL.ShowPanel();
                     break;
                 case "Payroll/Million":
-                    qibHMeZfkIp.ShowPanel();
+                    ucPayrollMillion.ShowPanel();
                     break;
                 case "Payroll/DataVision":
-                    PQRHMWHHIN1.ShowPanel();
+                    ucPayrollGarlero.ShowPanel();
                     break;
                 case "Payroll/GARLERO":
-                    KGxHMCnHuVx.ShowPanel();
+                    ucPayrollUSA.ShowPanel();
                     break;
                 case "Payroll/UniPay":
-                    xYwHMnN7LuM.ShowPanel();
+                    ucPayrollUnipay.ShowPanel();
                     break;
                 case "Payroll/MYOB":
-                    g0fHMjqLGJD.ShowPanel();
+                    ucPayrollMyob.ShowPanel();
                     break;
                 case "Payroll/Reckon":
-                    d8tHMwQs8ML.ShowPanel();
+                    ucPayrollReckon.ShowPanel();
                     break;
                 case "Payroll/DATEV":
-                    NstHMDhX9Yv.ShowPanel();
+                    ucPayrollDatev.ShowPanel();
                     break;
                 case "Payroll/Pastel":
-                    s5IHMT5niuE.ShowPanel();
+                    ucPayrollPastel.ShowPanel();
                     break;
                 case "Payroll/TAS":
-                    vW5HMhu0B51.ShowPanel();
+                    ucPayrollVip.ShowPanel();
                     break;
                 // Any format not listed falls through to the generic panel, which receives the
                 // format string so it can tell formats apart.
                 default:
-                    TDPHM7pUdBF.ShowPanel(((object[])mySelectedItem.Tag)[3].ToString());
+                    ucTemplateDetails.ShowPanel(((object[])mySelectedItem.Tag)[3].ToString());
                     break;
             }
         }
         else 
         {
-            // Saved templates pass CGFHMtF5yet to the panel so it can show the stored settings.
+            // Saved templates pass iSelectedTemplateID to the panel so it can show the stored settings.
             switch (((object[])mySelectedItem.Tag)[3].ToString()) 
             {
                 case "Payroll/Detailed Timesheet":
-                    z04HMZyQvZR.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayroll.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/USA":
-                    t4aHMxqyfP9.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollWc7.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/SQL Payroll":
-                    HxIHMoRurF3.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollSQL.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/Million":
-                    qibHMeZfkIp.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollMillion.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/DataVision":
-                    PQRHMWHHIN1.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollGarlero.ShowPanelByDoubleClick(iSelectedTemplateID);
                     // DataVision and DATEV are the only formats that turn off scheduling here. A
                     // later EnabledController(false) turns it back on for every format.
                     btnAddtoScheduler.IsEnabled = false;
                     break;
                 case "Payroll/GARLERO":
-                    KGxHMCnHuVx.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollUSA.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/UniPay":
-                    xYwHMnN7LuM.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollUnipay.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/MYOB":
-                    g0fHMjqLGJD.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollMyob.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/Reckon":
-                    d8tHMwQs8ML.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollReckon.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/DATEV":
-                    NstHMDhX9Yv.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollDatev.ShowPanelByDoubleClick(iSelectedTemplateID);
                     btnAddtoScheduler.IsEnabled = false;
                     break;
                 case "Payroll/Pastel":
-                    s5IHMT5niuE.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollPastel.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 case "Payroll/TAS":
-                    vW5HMhu0B51.ShowPanelByDoubleClick(CGFHMtF5yet);
+                    ucPayrollVip.ShowPanelByDoubleClick(iSelectedTemplateID);
                     break;
                 default:
-                    TDPHM7pUdBF.ShowPanelByDoubleClick(CGFHMtF5yet, ((object[])mySelectedItem.Tag)[3].ToString());
+                    ucTemplateDetails.ShowPanelByDoubleClick(iSelectedTemplateID, ((object[])mySelectedItem.Tag)[3].ToString());
                     break;
             }
         }

@@ -32,113 +32,113 @@ namespace Ingress.Attendance
                 // fewer than four elements. Both are caught below and logged, so nothing is saved.
                 switch (((object[])mySelectedItem.Tag)[3].ToString())
                 {
-                    // "side" and "bank" read from the same TDPHM7pUdBF instance and differ only in
+                    // "side" and "bank" read from the same ucTemplateDetails instance and differ only in
                     // table and log text. Its lstrTemplateID and oldname must match whichever of
                     // the two kinds is being edited.
                     case "side":
-                        TempID = TDPHM7pUdBF.lstrTemplateID;
+                        TempID = ucTemplateDetails.lstrTemplateID;
                         TabeName = "Template_Side";
                         strLog = "تغییر نام فرمت - سایر";
                         // For this object the previous name is read from oldname, while most kinds
                         // use sName_old. Keep the member that matches each object's type.
-                        OldName = TDPHM7pUdBF.oldname;
-                        strNewName = TDPHM7pUdBF.txtName.Text.Trim();
+                        OldName = ucTemplateDetails.oldname;
+                        strNewName = ucTemplateDetails.txtName.Text.Trim();
                         break;
                     case "bank":
-                        TempID = TDPHM7pUdBF.lstrTemplateID;
+                        TempID = ucTemplateDetails.lstrTemplateID;
                         TabeName = "Template_Bank2";
                         strLog = "تغییر نام فرمت - انتقال به بانک";
-                        OldName = TDPHM7pUdBF.oldname;
-                        strNewName = TDPHM7pUdBF.txtName.Text.Trim();
+                        OldName = ucTemplateDetails.oldname;
+                        strNewName = ucTemplateDetails.txtName.Text.Trim();
                         break;
                     case "pay":
                         // From here on, each kind has its own editor object. The ID, old name and
                         // new name must all come from that same object, or the log will pair one
                         // template's ID with another's names.
-                        TempID = z04HMZyQvZR.lstrTemplateID;
+                        TempID = ucPayroll.lstrTemplateID;
                         TabeName = "Template_Pay";
                         strLog = "تغییر نام فرمت - پی ول";
-                        OldName = z04HMZyQvZR.oldname;
-                        strNewName = z04HMZyQvZR.txtName.Text.Trim();
+                        OldName = ucPayroll.oldname;
+                        strNewName = ucPayroll.txtName.Text.Trim();
                         break;
                     case "usa":
-                        TempID = t4aHMxqyfP9.lstrTemplateID;
+                        TempID = ucPayrollWc7.lstrTemplateID;
                         TabeName = "Template_USA";
                         strLog = "تغییر نام فرمت - بانک کانادا/امریکا";
-                        OldName = t4aHMxqyfP9.sName_old;
-                        strNewName = t4aHMxqyfP9.txtName.Text.Trim();
+                        OldName = ucPayrollWc7.sName_old;
+                        strNewName = ucPayrollWc7.txtName.Text.Trim();
                         break;
                     case "sql":
-                        TempID = HxIHMoRurF3.lstrTemplateID;
+                        TempID = ucPayrollSQL.lstrTemplateID;
                         TabeName = "Template_SQL";
                         strLog = "تغییر نام فرمت - حقوق رس";
-                        OldName = HxIHMoRurF3.sName_old;
-                        strNewName = HxIHMoRurF3.txtName.Text.Trim();
+                        OldName = ucPayrollSQL.sName_old;
+                        strNewName = ucPayrollSQL.txtName.Text.Trim();
                         break;
                     case "mil":
-                        TempID = qibHMeZfkIp.lstrTemplateID;
+                        TempID = ucPayrollMillion.lstrTemplateID;
                         TabeName = "Template_Pay_Million";
                         strLog = "تغییر نام فرمت - پی ول میلیونر";
-                        OldName = qibHMeZfkIp.sName_old;
-                        strNewName = qibHMeZfkIp.txtName.Text.Trim();
+                        OldName = ucPayrollMillion.sName_old;
+                        strNewName = ucPayrollMillion.txtName.Text.Trim();
                         break;
                     case "vip":
-                        TempID = vW5HMhu0B51.lstrTemplateID;
+                        TempID = ucPayrollVip.lstrTemplateID;
                         TabeName = "Template_Vip";
                         strLog = "تغییر نام فرمت - ویپس";
-                        OldName = vW5HMhu0B51.sName_old;
-                        strNewName = vW5HMhu0B51.txtName.Text.Trim();
+                        OldName = ucPayrollVip.sName_old;
+                        strNewName = ucPayrollVip.txtName.Text.Trim();
                         break;
                     case "nst":
-                        TempID = NstHMDhX9Yv.lstrTemplateID;
+                        TempID = ucPayrollDatev.lstrTemplateID;
                         TabeName = "Template_Datev";
                         strLog = "تغییر نام فرمت - نست";
-                        OldName = NstHMDhX9Yv.sName_old;
-                        strNewName = NstHMDhX9Yv.txtName.Text.Trim();
+                        OldName = ucPayrollDatev.sName_old;
+                        strNewName = ucPayrollDatev.txtName.Text.Trim();
                         break;
                     case "pst":
-                        TempID = s5IHMT5niuE.lstrTemplateID;
+                        TempID = ucPayrollPastel.lstrTemplateID;
                         TabeName = "Template_Pastel";
                         strLog = "تغییر نام فرمت - پاستل فاکس";
-                        OldName = s5IHMT5niuE.sName_old;
-                        strNewName = s5IHMT5niuE.txtName.Text.Trim();
+                        OldName = ucPayrollPastel.sName_old;
+                        strNewName = ucPayrollPastel.txtName.Text.Trim();
                         break;
                     case "garlero":
-                        TempID = PQRHMWHHIN1.lstrTemplateID;
+                        TempID = ucPayrollGarlero.lstrTemplateID;
                         TabeName = "Template_Garlero";
                         strLog = "تغییر نام فرمت - کاکی";
-                        OldName = PQRHMWHHIN1.oldname;
-                        strNewName = PQRHMWHHIN1.txtName.Text.Trim();
+                        OldName = ucPayrollGarlero.oldname;
+                        strNewName = ucPayrollGarlero.txtName.Text.Trim();
                         break;
                     // "usapay" is a separate key from "usa" and "pay". Matching is exact and
                     // case-sensitive, so Tag values must be spelled exactly as in these cases.
                     case "usapay":
-                        TempID = KGxHMCnHuVx.lstrTemplateID;
+                        TempID = ucPayrollUSA.lstrTemplateID;
                         TabeName = "Template_Pay_USA";
                         strLog = "تغییر نام فرمت - پی ول امریکا";
-                        OldName = KGxHMCnHuVx.sName_old;
-                        strNewName = KGxHMCnHuVx.txtName.Text.Trim();
+                        OldName = ucPayrollUSA.sName_old;
+                        strNewName = ucPayrollUSA.txtName.Text.Trim();
                         break;
                     case "unipay":
-                        TempID = xYwHMnN7LuM.lstrTemplateID;
+                        TempID = ucPayrollUnipay.lstrTemplateID;
                         TabeName = "Template_Unipay";
                         strLog = "تغییر نام فرمت - یونی پی";
-                        OldName = xYwHMnN7LuM.sName_old;
-                        strNewName = xYwHMnN7LuM.txtName.Text.Trim();
+                        OldName = ucPayrollUnipay.sName_old;
+                        strNewName = ucPayrollUnipay.txtName.Text.Trim();
                         break;
                     case "omy":
-                        TempID = g0fHMjqLGJD.lstrTemplateID;
+                        TempID = ucPayrollMyob.lstrTemplateID;
                         TabeName = "Template_Myob";
                         strLog = "تغییر نام فرمت - او ام وای";
-                        OldName = g0fHMjqLGJD.sName_old;
-                        strNewName = g0fHMjqLGJD.txtName.Text.Trim();
+                        OldName = ucPayrollMyob.sName_old;
+                        strNewName = ucPayrollMyob.txtName.Text.Trim();
                         break;
                     case "means":
-                        TempID = d8tHMwQs8ML.lstrTemplateID;
+                        TempID = ucPayrollReckon.lstrTemplateID;
                         TabeName = "Template_Reckon";
                         strLog = "تغییر نام فرمت - رکن";
-                        OldName = d8tHMwQs8ML.sName_old;
-                        strNewName = d8tHMwQs8ML.txtName.Text.Trim();
+                        OldName = ucPayrollReckon.sName_old;
+                        strNewName = ucPayrollReckon.txtName.Text.Trim();
                         break;
                 }
                 // The update runs whatever the switch produced. If the tag matches no case, it is
@@ -147,10 +147,10 @@ namespace Ingress.Attendance
                 // trimmed.
                 if (clsSQL.ExportAttn_Template_UpdateSingleRecord(TempID.ToString(), TabeName, "TemplateName", strNewName))
                 {
-                    // The target ID in the log always comes from TDPHM7pUdBF, whichever format
+                    // The target ID in the log always comes from ucTemplateDetails, whichever format
                     // kind was renamed. The log entry is written only when the update returns
                     // true, so a failed update leaves no audit row.
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(strLog, TDPHM7pUdBF.sTargetID, "ویرایش", "تغییر نام فرمت", OldName, strNewName);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(strLog, ucTemplateDetails.sTargetID, "ویرایش", "تغییر نام فرمت", OldName, strNewName);
                 }
             }
             catch (Exception ex)
@@ -177,111 +177,111 @@ namespace Ingress.Attendance
                 switch (((object[])mySelectedOldItem.Tag)[3].ToString())
                 {
                     case "side":
-                        TempID = TDPHM7pUdBF.lstrTemplateID;
+                        TempID = ucTemplateDetails.lstrTemplateID;
                         TabeName = "Template_Side";
                         strLog = "تغییر نام فرمت - سایر";
-                        OldName = TDPHM7pUdBF.oldname;
-                        strNewName = TDPHM7pUdBF.txtName.Text.Trim();
+                        OldName = ucTemplateDetails.oldname;
+                        strNewName = ucTemplateDetails.txtName.Text.Trim();
                         break;
                     case "bank":
-                        TempID = TDPHM7pUdBF.lstrTemplateID;
+                        TempID = ucTemplateDetails.lstrTemplateID;
                         TabeName = "Template_Bank2";
                         strLog = "تغییر نام فرمت - انتقال به بانک";
-                        OldName = TDPHM7pUdBF.oldname;
-                        strNewName = TDPHM7pUdBF.txtName.Text.Trim();
+                        OldName = ucTemplateDetails.oldname;
+                        strNewName = ucTemplateDetails.txtName.Text.Trim();
                         break;
                     case "pay":
-                        TempID = z04HMZyQvZR.lstrTemplateID;
+                        TempID = ucPayroll.lstrTemplateID;
                         TabeName = "Template_Pay";
                         strLog = "تغییر نام فرمت - پی ول";
-                        OldName = z04HMZyQvZR.oldname;
-                        strNewName = z04HMZyQvZR.txtName.Text.Trim();
+                        OldName = ucPayroll.oldname;
+                        strNewName = ucPayroll.txtName.Text.Trim();
                         break;
                     case "usa":
-                        TempID = t4aHMxqyfP9.lstrTemplateID;
+                        TempID = ucPayrollWc7.lstrTemplateID;
                         TabeName = "Template_USA";
                         strLog = "تغییر نام فرمت - بانک کانادا/امریکا";
-                        OldName = t4aHMxqyfP9.sName_old;
-                        strNewName = t4aHMxqyfP9.txtName.Text.Trim();
+                        OldName = ucPayrollWc7.sName_old;
+                        strNewName = ucPayrollWc7.txtName.Text.Trim();
                         break;
                     case "sql":
-                        TempID = HxIHMoRurF3.lstrTemplateID;
+                        TempID = ucPayrollSQL.lstrTemplateID;
                         TabeName = "Template_SQL";
                         strLog = "تغییر نام فرمت - حقوق رس";
-                        OldName = HxIHMoRurF3.sName_old;
-                        strNewName = HxIHMoRurF3.txtName.Text.Trim();
+                        OldName = ucPayrollSQL.sName_old;
+                        strNewName = ucPayrollSQL.txtName.Text.Trim();
                         break;
                     case "mil":
-                        TempID = qibHMeZfkIp.lstrTemplateID;
+                        TempID = ucPayrollMillion.lstrTemplateID;
                         TabeName = "Template_Pay_Million";
                         strLog = "تغییر نام فرمت - پی ول میلیونر";
-                        OldName = qibHMeZfkIp.sName_old;
-                        strNewName = qibHMeZfkIp.txtName.Text.Trim();
+                        OldName = ucPayrollMillion.sName_old;
+                        strNewName = ucPayrollMillion.txtName.Text.Trim();
                         break;
                     case "vip":
-                        TempID = vW5HMhu0B51.lstrTemplateID;
+                        TempID = ucPayrollVip.lstrTemplateID;
                         TabeName = "Template_Vip";
                         strLog = "تغییر نام فرمت - ویپس";
-                        OldName = vW5HMhu0B51.sName_old;
-                        strNewName = vW5HMhu0B51.txtName.Text.Trim();
+                        OldName = ucPayrollVip.sName_old;
+                        strNewName = ucPayrollVip.txtName.Text.Trim();
                         break;
                     case "nst":
-                        TempID = NstHMDhX9Yv.lstrTemplateID;
+                        TempID = ucPayrollDatev.lstrTemplateID;
                         TabeName = "Template_Datev";
                         strLog = "تغییر نام فرمت - نست";
-                        OldName = NstHMDhX9Yv.sName_old;
-                        strNewName = NstHMDhX9Yv.txtName.Text.Trim();
+                        OldName = ucPayrollDatev.sName_old;
+                        strNewName = ucPayrollDatev.txtName.Text.Trim();
                         break;
                     case "pst":
-                        TempID = s5IHMT5niuE.lstrTemplateID;
+                        TempID = ucPayrollPastel.lstrTemplateID;
                         TabeName = "Template_Pastel";
                         strLog = "تغییر نام فرمت - پاستل فاکس";
-                        OldName = s5IHMT5niuE.sName_old;
-                        strNewName = s5IHMT5niuE.txtName.Text.Trim();
+                        OldName = ucPayrollPastel.sName_old;
+                        strNewName = ucPayrollPastel.txtName.Text.Trim();
                         break;
                     case "garlero":
-                        TempID = PQRHMWHHIN1.lstrTemplateID;
+                        TempID = ucPayrollGarlero.lstrTemplateID;
                         TabeName = "Template_Garlero";
                         strLog = "تغییر نام فرمت - کاکی";
-                        OldName = PQRHMWHHIN1.oldname;
-                        strNewName = PQRHMWHHIN1.txtName.Text.Trim();
+                        OldName = ucPayrollGarlero.oldname;
+                        strNewName = ucPayrollGarlero.txtName.Text.Trim();
                         break;
                     case "usapay":
-                        TempID = KGxHMCnHuVx.lstrTemplateID;
+                        TempID = ucPayrollUSA.lstrTemplateID;
                         TabeName = "Template_Pay_USA";
                         strLog = "تغییر نام فرمت - پی ول امریکا";
-                        OldName = KGxHMCnHuVx.sName_old;
-                        strNewName = KGxHMCnHuVx.txtName.Text.Trim();
+                        OldName = ucPayrollUSA.sName_old;
+                        strNewName = ucPayrollUSA.txtName.Text.Trim();
                         break;
                     case "unipay":
-                        TempID = xYwHMnN7LuM.lstrTemplateID;
+                        TempID = ucPayrollUnipay.lstrTemplateID;
                         TabeName = "Template_Unipay";
                         strLog = "تغییر نام فرمت - یونی پی";
-                        OldName = xYwHMnN7LuM.sName_old;
-                        strNewName = xYwHMnN7LuM.txtName.Text.Trim();
+                        OldName = ucPayrollUnipay.sName_old;
+                        strNewName = ucPayrollUnipay.txtName.Text.Trim();
                         break;
                     case "omy":
-                        TempID = g0fHMjqLGJD.lstrTemplateID;
+                        TempID = ucPayrollMyob.lstrTemplateID;
                         TabeName = "Template_Myob";
                         strLog = "تغییر نام فرمت - او ام وای";
-                        OldName = g0fHMjqLGJD.sName_old;
-                        strNewName = g0fHMjqLGJD.txtName.Text.Trim();
+                        OldName = ucPayrollMyob.sName_old;
+                        strNewName = ucPayrollMyob.txtName.Text.Trim();
                         break;
                     case "means":
-                        TempID = d8tHMwQs8ML.lstrTemplateID;
+                        TempID = ucPayrollReckon.lstrTemplateID;
                         TabeName = "Template_Reckon";
                         strLog = "تغییر نام فرمت - رکن";
-                        OldName = d8tHMwQs8ML.sName_old;
-                        strNewName = d8tHMwQs8ML.txtName.Text.Trim();
+                        OldName = ucPayrollReckon.sName_old;
+                        strNewName = ucPayrollReckon.txtName.Text.Trim();
                         break;
                 }
                 // An unmatched tag gives the same ID "0" and empty table name here as in
                 // saveNewNameTemplate.
                 if (clsSQL.ExportAttn_Template_UpdateSingleRecord(TempID.ToString(), TabeName, "TemplateName", strNewName))
                 {
-                    // As above, the target ID comes from TDPHM7pUdBF for every kind, and logging
+                    // As above, the target ID comes from ucTemplateDetails for every kind, and logging
                     // happens only after a successful update.
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(strLog, TDPHM7pUdBF.sTargetID, "ویرایش", "تغییر نام فرمت", OldName, strNewName);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(strLog, ucTemplateDetails.sTargetID, "ویرایش", "تغییر نام فرمت", OldName, strNewName);
                 }
             }
             catch (Exception ex)

@@ -36,14 +36,14 @@ namespace Ingress.Attendance
                 if (item != null)
                 {
                     // Before the selection moves, GoTreeActive(false) runs for the item being
-                    // left, but only if one is already chosen (nonzero id) and kIhHMLKZ2ce is set.
-                    if (CGFHMtF5yet != 0 && kIhHMLKZ2ce) GoTreeActive(false);
+                    // left, but only if one is already chosen (nonzero id) and isRenaming is set.
+                    if (iSelectedTemplateID != 0 && isRenaming) GoTreeActive(false);
 
                     mySelectedItem = item;
                     // The Tag of each tree item is an object array: index 0 holds the template id,
                     // index 1 its display name and index 3 its type key. Those indexes are used
                     // throughout this class.
-                    CGFHMtF5yet = clsCommon.ToInt(((object[]) item.Tag)[0].ToString());
+                    iSelectedTemplateID = clsCommon.ToInt(((object[]) item.Tag)[0].ToString());
                     item.Focus();
                     item.IsSelected = true;
                     // Marking the event handled stops the tree's own mouse handling, so the
@@ -76,39 +76,39 @@ namespace Ingress.Attendance
 
         private void uiCollapseSetup_Click(object sender, RoutedEventArgs e)
         {
-            // This works as a toggle. The detail panels, the controls, mymHM3Nt9Iu and the global
+            // This works as a toggle. The detail panels, the controls, isEditMode and the global
             // SystemSettings.IsEditState always flip together, so the close check above sees the
             // same state.
-            if (mymHM3Nt9Iu)
+            if (isEditMode)
             {
                 ReloadDetailsEnabled(false);
                 EnabledController(false);
-                mymHM3Nt9Iu = false;
+                isEditMode = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 ReloadDetailsEnabled(true);
                 EnabledController(true);
-                mymHM3Nt9Iu = true;
+                isEditMode = true;
                 SystemSettings.IsEditState = true;
             }
         }
 
         private void uiEditSetup_Click(object sender, RoutedEventArgs e)
         {
-            if (mymHM3Nt9Iu)
+            if (isEditMode)
             {
                 ReloadDetailsEnabled(false);
                 EnabledController(false);
-                mymHM3Nt9Iu = false;
+                isEditMode = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 ReloadDetailsEnabled(true);
                 EnabledController(true);
-                mymHM3Nt9Iu = true;
+                isEditMode = true;
                 SystemSettings.IsEditState = true;
             }
 
@@ -162,56 +162,56 @@ namespace Ingress.Attendance
                     // When deleting in edit mode, the editor panel for the template's type is
                     // disabled and edit state is cleared first, so that no panel stays editable
                     // for a template that is gone.
-                    if (mymHM3Nt9Iu)
+                    if (isEditMode)
                     {
                         switch (((object[]) mySelectedItem.Tag)[3].ToString())
                         {
                             case "attendance":
-                                TDPHM7pUdBF.EnabledController(false);
+                                ucTemplateDetails.EnabledController(false);
                                 break;
                             case "payroll":
-                                z04HMZyQvZR.EnabledController(false);
+                                ucPayroll.EnabledController(false);
                                 break;
                             case "payroll_usa":
-                                KGxHMCnHuVx.EnabledController(false);
+                                ucPayrollUSA.EnabledController(false);
                                 break;
                             case "payroll_wc7":
-                                t4aHMxqyfP9.EnabledController(false);
+                                ucPayrollWc7.EnabledController(false);
                                 break;
                             case "payroll_unipay":
-                                xYwHMnN7LuM.EnabledController(false);
+                                ucPayrollUnipay.EnabledController(false);
                                 break;
                             case "payroll_myob":
-                                g0fHMjqLGJD.EnabledController(false);
+                                ucPayrollMyob.EnabledController(false);
                                 break;
                             case "payroll_reckon":
-                                d8tHMwQs8ML.EnabledController(false);
+                                ucPayrollReckon.EnabledController(false);
                                 break;
                             case "payroll_sql":
-                                HxIHMoRurF3.EnabledController(false);
+                                ucPayrollSQL.EnabledController(false);
                                 break;
                             case "payroll_million":
-                                qibHMeZfkIp.EnabledController(false);
+                                ucPayrollMillion.EnabledController(false);
                                 break;
                             case "payroll_garlero":
-                                PQRHMWHHIN1.EnabledController(false);
+                                ucPayrollGarlero.EnabledController(false);
                                 break;
                             case "payroll_pastel":
-                                s5IHMT5niuE.EnabledController(false);
+                                ucPayrollPastel.EnabledController(false);
                                 break;
                             case "payroll_vip":
-                                vW5HMhu0B51.EnabledController(false);
+                                ucPayrollVip.EnabledController(false);
                                 break;
-                            // attendance_summary shares the attendance panel TDPHM7pUdBF.
+                            // attendance_summary shares the attendance panel ucTemplateDetails.
                             case "attendance_summary":
-                                TDPHM7pUdBF.EnabledController(false);
+                                ucTemplateDetails.EnabledController(false);
                                 break;
                             default:
                                 break;
                         }
 
                         EnabledController(false);
-                        mymHM3Nt9Iu = false;
+                        isEditMode = false;
                         SystemSettings.IsEditState = false;
                     }
 
@@ -401,9 +401,9 @@ namespace Ingress.Attendance
                         break;
                     default:
                         // Every other type, such as attendance and attendance_summary, passes the
-                        // current sStatus of the TDPHM7pUdBF panel instead of the type key.
+                        // current sStatus of the ucTemplateDetails panel instead of the type key.
                         StoreAttendanceDetailsCallPanel(clsCommon.ToInt(((object[]) mySelectedItem.Tag)[0].ToString()),
-                            TDPHM7pUdBF.sStatus);
+                            ucTemplateDetails.sStatus);
                         break;
                 }
             }

@@ -35,7 +35,7 @@ namespace Ingress.Attendance
                     tvItemPayrollExportTemplate.Tag = new object[] { 0, clsFuncs.PopulateMultilangual("add_payroll_system"), "", "", dt.Rows.Count };
 
                     #region Menu of Category
-                    tvItemPayrollExportTemplate.ContextMenu = DLDHM955STJ;
+                    tvItemPayrollExportTemplate.ContextMenu = cmnuPayrollGroup;
                     #endregion
 
                     TemplateTreeView.ItemContainerStyle = this.FindResource("TreeViewItemPayrollExportTemplateAdmin") as Style;
@@ -52,7 +52,7 @@ namespace Ingress.Attendance
                         tvItemProvider.Tag = new object[] { clsCommon.ToInt(dr["id"]), dr["name"].ToString(), "", "" };
 
                         //Menu of Provider
-                        tvItemProvider.ContextMenu = oNkHMKNecTg;
+                        tvItemProvider.ContextMenu = cmnuTimeCalculation;
 
                         // This style is set again on every loop pass to the same resource; it
                         // applies only to the children of the root, while line 42 styles the top
@@ -84,11 +84,11 @@ namespace Ingress.Attendance
             // replaces any previous one.
             stackPanel1.Children.Clear();
 
-            UM5HM29J1Ca = new pnlTemplateList(this);
-            stackPanel1.Children.Add(UM5HM29J1Ca);
+            ucTemplateList = new pnlTemplateList(this);
+            stackPanel1.Children.Add(ucTemplateList);
             // The fourth Tag element (index 3) selects the panel; the root item's Tag has an empty
             // string there, so the template list gets an empty key when the root is selected.
-            UM5HM29J1Ca.ShowPanel(((object[])mySelectedItem.Tag)[3].ToString());
+            ucTemplateList.ShowPanel(((object[])mySelectedItem.Tag)[3].ToString());
 
             Cursor = Cursors.Arrow;
         }
@@ -111,72 +111,72 @@ namespace Ingress.Attendance
                 // mode is passed.
                 case "add_payroll_system":
                 case "edit_payroll_system":
-                    TDPHM7pUdBF = new pnlTemplateDetails2();
-                    TDPHM7pUdBF.ShowPanel("add_payroll_system");
-                    stackPanel1.Children.Add(TDPHM7pUdBF);
+                    ucTemplateDetails = new pnlTemplateDetails2();
+                    ucTemplateDetails.ShowPanel("add_payroll_system");
+                    stackPanel1.Children.Add(ucTemplateDetails);
                     break;
                 // Each key below must match the stored key exactly, including case, spaces and
                 // dots; an unmatched key shows nothing.
                 case "Evvinix_Payroll_Sample":
-                    z04HMZyQvZR = new pnlTemplatePayroll();
-                    z04HMZyQvZR.ShowPanel();
-                    stackPanel1.Children.Add(z04HMZyQvZR);
+                    ucPayroll = new pnlTemplatePayroll();
+                    ucPayroll.ShowPanel();
+                    stackPanel1.Children.Add(ucPayroll);
                     break;
                 case "Wc7_Payroll_Sample":
-                    t4aHMxqyfP9 = new pnlTemplatePayrollWc7();
-                    t4aHMxqyfP9.ShowPanel();
-                    stackPanel1.Children.Add(t4aHMxqyfP9);
+                    ucPayrollWc7 = new pnlTemplatePayrollWc7();
+                    ucPayrollWc7.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollWc7);
                     break;
                 case "Sql_s":
-                    HxIHMoRurF3 = new pnlTemplatePayrollSQL();
-                    HxIHMoRurF3.ShowPanel();
-                    stackPanel1.Children.Add(HxIHMoRurF3);
+                    ucPayrollSQL = new pnlTemplatePayrollSQL();
+                    ucPayrollSQL.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollSQL);
                     break;
                 case "Unipay_Sample":
-                    xYwHMnN7LuM = new pnlTemplatePayrollUnipay();
-                    xYwHMnN7LuM.ShowPanel();
-                    stackPanel1.Children.Add(xYwHMnN7LuM);
+                    ucPayrollUnipay = new pnlTemplatePayrollUnipay();
+                    ucPayrollUnipay.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollUnipay);
                     break;
                 case "Million_Payroll_Format":
-                    qibHMeZfkIp = new Ingress.Attendance.Payroll.pnlTemplatePayrollMillion();
-                    qibHMeZfkIp.ShowPanel();
-                    stackPanel1.Children.Add(qibHMeZfkIp);
+                    ucPayrollMillion = new Ingress.Attendance.Payroll.pnlTemplatePayrollMillion();
+                    ucPayrollMillion.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollMillion);
                     break;
                 case "garlero_agency_UBG":
-                    PQRHMWHHIN1 = new pnlTemplatePayrollGarlero();
-                    PQRHMWHHIN1.ShowPanel();
-                    stackPanel1.Children.Add(PQRHMWHHIN1);
+                    ucPayrollGarlero = new pnlTemplatePayrollGarlero();
+                    ucPayrollGarlero.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollGarlero);
                     break;
                 case "Usa_BiWeek":
-                    KGxHMCnHuVx = new pnlTemplatePayrollUSA();
-                    KGxHMCnHuVx.ShowPanel();
-                    stackPanel1.Children.Add(KGxHMCnHuVx);
+                    ucPayrollUSA = new pnlTemplatePayrollUSA();
+                    ucPayrollUSA.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollUSA);
                     break;
                 case "Myob_AE":
-                    g0fHMjqLGJD = new pnlTemplatePayrollMyob();
-                    g0fHMjqLGJD.ShowPanel();
-                    stackPanel1.Children.Add(g0fHMjqLGJD);
+                    ucPayrollMyob = new pnlTemplatePayrollMyob();
+                    ucPayrollMyob.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollMyob);
                     break;
 
                 case "Reckon accounts":
-                    d8tHMwQs8ML = new pnlTemplatePayrollReckon();
-                    d8tHMwQs8ML.ShowPanel();
-                    stackPanel1.Children.Add(d8tHMwQs8ML);
+                    ucPayrollReckon = new pnlTemplatePayrollReckon();
+                    ucPayrollReckon.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollReckon);
                     break;
                 case "Datev_1.0":
-                    NstHMDhX9Yv = new pnlTemplatePayrollDatev();
-                    NstHMDhX9Yv.ShowPanel();
-                    stackPanel1.Children.Add(NstHMDhX9Yv);
+                    ucPayrollDatev = new pnlTemplatePayrollDatev();
+                    ucPayrollDatev.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollDatev);
                     break;
                 case "Pastel_12":
-                    s5IHMT5niuE = new pnlTemplatePayrollPastel();
-                    s5IHMT5niuE.ShowPanel();
-                    stackPanel1.Children.Add(s5IHMT5niuE);
+                    ucPayrollPastel = new pnlTemplatePayrollPastel();
+                    ucPayrollPastel.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollPastel);
                     break;
                 case "VIPOD_MyhrxPayroll":
-                    vW5HMhu0B51 = new pnlTemplatePayrollVip();
-                    vW5HMhu0B51.ShowPanel();
-                    stackPanel1.Children.Add(vW5HMhu0B51);
+                    ucPayrollVip = new pnlTemplatePayrollVip();
+                    ucPayrollVip.ShowPanel();
+                    stackPanel1.Children.Add(ucPayrollVip);
                     break;
             }
 

@@ -28,43 +28,43 @@ namespace Ingress.Attendance {
             // Each checkbox adds one of two fixed strings in a fixed order, so the whole options
             // string changes if any box changes. Moving, adding or removing a line changes the
             // stored format and makes old_options never match.
-            options += PQRHMWHHIN1.chkAllowanceGeneral.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789700) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789692);
-            options += PQRHMWHHIN1.chkAllowanceMeal.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789716) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789708);
-            options += PQRHMWHHIN1.chkAllowanceTransport.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789732) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789724);
-            options += PQRHMWHHIN1.chkAllowancePhone.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789748) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789740);
-            options += PQRHMWHHIN1.chkClaims.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789764) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789756);
-            options += PQRHMWHHIN1.chkCommission.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789780) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789772);
-            options += PQRHMWHHIN1.chkBonus.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789796) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789788);
-            options += PQRHMWHHIN1.chkAllowancePetro.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789812) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789804);
-            options += PQRHMWHHIN1.chkAllowanceParking.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789828) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789820);
-            options += PQRHMWHHIN1.chkAllowanceIncentive.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789844) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789836);
-            options += PQRHMWHHIN1.chkAllowanceLaudry.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789860) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789852);
-            options += PQRHMWHHIN1.chkAllowanceCashHandling.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789876) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789868);
-            options += PQRHMWHHIN1.chkWagesArrears.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789892) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789884);
-            options += PQRHMWHHIN1.chkAllowanceOthers.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789906) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789900);
+            options += ucPayrollGarlero.chkAllowanceGeneral.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789700) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789692);
+            options += ucPayrollGarlero.chkAllowanceMeal.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789716) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789708);
+            options += ucPayrollGarlero.chkAllowanceTransport.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789732) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789724);
+            options += ucPayrollGarlero.chkAllowancePhone.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789748) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789740);
+            options += ucPayrollGarlero.chkClaims.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789764) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789756);
+            options += ucPayrollGarlero.chkCommission.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789780) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789772);
+            options += ucPayrollGarlero.chkBonus.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789796) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789788);
+            options += ucPayrollGarlero.chkAllowancePetro.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789812) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789804);
+            options += ucPayrollGarlero.chkAllowanceParking.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789828) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789820);
+            options += ucPayrollGarlero.chkAllowanceIncentive.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789844) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789836);
+            options += ucPayrollGarlero.chkAllowanceLaudry.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789860) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789852);
+            options += ucPayrollGarlero.chkAllowanceCashHandling.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789876) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789868);
+            options += ucPayrollGarlero.chkWagesArrears.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789892) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789884);
+            options += ucPayrollGarlero.chkAllowanceOthers.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789906) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789900);
 
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789912), options, PQRHMWHHIN1.old_options);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789912), options, ucPayrollGarlero.old_options);
             // Text values are trimmed before the comparison, so changes made only in leading or
             // trailing spaces are not saved. This assumes the old values were stored without
             // surrounding spaces, otherwise they would always look changed.
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789944), PQRHMWHHIN1.txtAllowanceGeneral.Text.Trim(), PQRHMWHHIN1.old_general);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789982), PQRHMWHHIN1.txtAllowanceMeal.Text.Trim(), PQRHMWHHIN1.old_meal);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790014), PQRHMWHHIN1.txtAllowanceTransport.Text.Trim(), PQRHMWHHIN1.old_transport);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790056), PQRHMWHHIN1.txtAllowancePhone.Text.Trim(), PQRHMWHHIN1.old_phone);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790090), PQRHMWHHIN1.txtClaims.Text.Trim(), PQRHMWHHIN1.old_claims);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790106), PQRHMWHHIN1.txtCommission.Text.Trim(), PQRHMWHHIN1.old_commission);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790130), PQRHMWHHIN1.txtBonus.Text.Trim(), PQRHMWHHIN1.old_bonus);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790144), PQRHMWHHIN1.txtAllowancePetro.Text.Trim(), PQRHMWHHIN1.old_petro);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790178), PQRHMWHHIN1.txtAllowanceParking.Text.Trim(), PQRHMWHHIN1.old_parking);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790216), PQRHMWHHIN1.txtAllowanceIncentive.Text.Trim(), PQRHMWHHIN1.old_incentive);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790258), PQRHMWHHIN1.txtAllowanceLaudry.Text.Trim(), PQRHMWHHIN1.old_laudry);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790294), PQRHMWHHIN1.txtAllowanceCashHandling.Text.Trim(), PQRHMWHHIN1.old_cashhandling);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790344), PQRHMWHHIN1.txtWagesArrears.Text.Trim(), PQRHMWHHIN1.old_wagesarrears);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790374), PQRHMWHHIN1.txtAllowanceOthers.Text.Trim(), PQRHMWHHIN1.old_others);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789944), ucPayrollGarlero.txtAllowanceGeneral.Text.Trim(), ucPayrollGarlero.old_general);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1789982), ucPayrollGarlero.txtAllowanceMeal.Text.Trim(), ucPayrollGarlero.old_meal);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790014), ucPayrollGarlero.txtAllowanceTransport.Text.Trim(), ucPayrollGarlero.old_transport);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790056), ucPayrollGarlero.txtAllowancePhone.Text.Trim(), ucPayrollGarlero.old_phone);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790090), ucPayrollGarlero.txtClaims.Text.Trim(), ucPayrollGarlero.old_claims);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790106), ucPayrollGarlero.txtCommission.Text.Trim(), ucPayrollGarlero.old_commission);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790130), ucPayrollGarlero.txtBonus.Text.Trim(), ucPayrollGarlero.old_bonus);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790144), ucPayrollGarlero.txtAllowancePetro.Text.Trim(), ucPayrollGarlero.old_petro);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790178), ucPayrollGarlero.txtAllowanceParking.Text.Trim(), ucPayrollGarlero.old_parking);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790216), ucPayrollGarlero.txtAllowanceIncentive.Text.Trim(), ucPayrollGarlero.old_incentive);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790258), ucPayrollGarlero.txtAllowanceLaudry.Text.Trim(), ucPayrollGarlero.old_laudry);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790294), ucPayrollGarlero.txtAllowanceCashHandling.Text.Trim(), ucPayrollGarlero.old_cashhandling);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790344), ucPayrollGarlero.txtWagesArrears.Text.Trim(), ucPayrollGarlero.old_wagesarrears);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790374), ucPayrollGarlero.txtAllowanceOthers.Text.Trim(), ucPayrollGarlero.old_others);
 
             // The skip when empty avoids an update with no columns.
             if (fields.Count > 0) {
-                AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateMultiRecord(PQRHMWHHIN1.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateMultiRecord(ucPayrollGarlero.lstrTemplateID.ToString(), fields, values);
             }
         }
 
@@ -74,23 +74,23 @@ namespace Ingress.Attendance {
 
             // EditValue.ToString() throws when nothing is selected; that exception is not caught
             // here.
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790410), s5IHMT5niuE.cboID.EditValue.ToString(), s5IHMT5niuE.sID_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790428), s5IHMT5niuE.cboHourFormat.EditValue.ToString(), s5IHMT5niuE.sHourFormat_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790454), s5IHMT5niuE.txtWD.Text.Trim(), s5IHMT5niuE.sWd_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790482), s5IHMT5niuE.txtWDO.Text.Trim(), s5IHMT5niuE.sWdo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790510), s5IHMT5niuE.txtWDDO.Text.Trim(), s5IHMT5niuE.sWddo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790540), s5IHMT5niuE.txtOD.Text.Trim(), s5IHMT5niuE.sOd_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790568), s5IHMT5niuE.txtODO.Text.Trim(), s5IHMT5niuE.sOdo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790596), s5IHMT5niuE.txtODDO.Text.Trim(), s5IHMT5niuE.sOddo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790626), s5IHMT5niuE.txtHD.Text.Trim(), s5IHMT5niuE.sHd_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790654), s5IHMT5niuE.txtHDO.Text.Trim(), s5IHMT5niuE.sHdo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790682), s5IHMT5niuE.txtHDDO.Text.Trim(), s5IHMT5niuE.sHddo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790712), s5IHMT5niuE.txtRD.Text.Trim(), s5IHMT5niuE.sRd_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790740), s5IHMT5niuE.txtRDO.Text.Trim(), s5IHMT5niuE.sRdo_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790768), s5IHMT5niuE.txtRDDO.Text.Trim(), s5IHMT5niuE.sRddo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790410), ucPayrollPastel.cboID.EditValue.ToString(), ucPayrollPastel.sID_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790428), ucPayrollPastel.cboHourFormat.EditValue.ToString(), ucPayrollPastel.sHourFormat_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790454), ucPayrollPastel.txtWD.Text.Trim(), ucPayrollPastel.sWd_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790482), ucPayrollPastel.txtWDO.Text.Trim(), ucPayrollPastel.sWdo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790510), ucPayrollPastel.txtWDDO.Text.Trim(), ucPayrollPastel.sWddo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790540), ucPayrollPastel.txtOD.Text.Trim(), ucPayrollPastel.sOd_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790568), ucPayrollPastel.txtODO.Text.Trim(), ucPayrollPastel.sOdo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790596), ucPayrollPastel.txtODDO.Text.Trim(), ucPayrollPastel.sOddo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790626), ucPayrollPastel.txtHD.Text.Trim(), ucPayrollPastel.sHd_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790654), ucPayrollPastel.txtHDO.Text.Trim(), ucPayrollPastel.sHdo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790682), ucPayrollPastel.txtHDDO.Text.Trim(), ucPayrollPastel.sHddo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790712), ucPayrollPastel.txtRD.Text.Trim(), ucPayrollPastel.sRd_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790740), ucPayrollPastel.txtRDO.Text.Trim(), ucPayrollPastel.sRdo_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790768), ucPayrollPastel.txtRDDO.Text.Trim(), ucPayrollPastel.sRddo_old);
 
             if (fields.Count > 0) {
-                AppLib.Data.PastelPayroll.UpdateMultiRecords(s5IHMT5niuE.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.PastelPayroll.UpdateMultiRecords(ucPayrollPastel.lstrTemplateID.ToString(), fields, values);
             }
         }
 
@@ -103,20 +103,20 @@ namespace Ingress.Attendance {
             List<string> values = new List<string>();
 
             // A null IsChecked counts as unchecked here as well.
-            string overtime = vW5HMhu0B51.chkOvertime.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790804) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790798);
-            string restday = vW5HMhu0B51.chkRestday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790816) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790810);
-            string offday = vW5HMhu0B51.chkOffday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790828) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790822);
-            string holiday = vW5HMhu0B51.chkHoliday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790840) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790834);
+            string overtime = ucPayrollVip.chkOvertime.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790804) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790798);
+            string restday = ucPayrollVip.chkRestday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790816) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790810);
+            string offday = ucPayrollVip.chkOffday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790828) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790822);
+            string holiday = ucPayrollVip.chkHoliday.IsChecked == true ? Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790840) : Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790834);
 
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790846), vW5HMhu0B51.cboID.EditValue.ToString(), vW5HMhu0B51.sIDSelection_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790864), vW5HMhu0B51.txtCompanyCode.Text.Trim(), vW5HMhu0B51.sCompanyCode_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790892), overtime, vW5HMhu0B51.overtime_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790912), restday, vW5HMhu0B51.restday_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790942), offday, vW5HMhu0B51.offday_old);
-            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790970), holiday, vW5HMhu0B51.holiday_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790846), ucPayrollVip.cboID.EditValue.ToString(), ucPayrollVip.sIDSelection_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790864), ucPayrollVip.txtCompanyCode.Text.Trim(), ucPayrollVip.sCompanyCode_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790892), overtime, ucPayrollVip.overtime_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790912), restday, ucPayrollVip.restday_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790942), offday, ucPayrollVip.offday_old);
+            AddChangedField(fields, values, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1790970), holiday, ucPayrollVip.holiday_old);
 
             if (fields.Count > 0) {
-                AppLib.Data.VIPPayroll.UpdateMultiRecords(vW5HMhu0B51.lstrTemplateID.ToString(), fields, values);
+                AppLib.Data.VIPPayroll.UpdateMultiRecords(ucPayrollVip.lstrTemplateID.ToString(), fields, values);
             }
         }
 
@@ -129,7 +129,7 @@ namespace Ingress.Attendance {
             string fieldNames = string.Empty;
 
             try {
-                foreach (DataRow row in TDPHM7pUdBF.dtSelectedFields.Rows) {
+                foreach (DataRow row in ucTemplateDetails.dtSelectedFields.Rows) {
                     // Each row adds two column values with a separator between them and a trailing
                     // separator, so the result holds one joined entry per row in table order.
                     selectedFields = selectedFields + row[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791000)].ToString() + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791024) + row[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791030)].ToString() + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791042);
@@ -144,28 +144,28 @@ namespace Ingress.Attendance {
 
                 // Nothing is written or logged unless the joined list differs from the stored one,
                 // so saving an unchanged template touches neither the table nor the log.
-                if (selectedFields != TDPHM7pUdBF.objExportOptions.SelectedFields) {
-                    string status = TDPHM7pUdBF.sStatus;
+                if (selectedFields != ucTemplateDetails.objExportOptions.SelectedFields) {
+                    string status = ucTemplateDetails.sStatus;
 
                     // Only two status values lead to a save; any other status skips the write and
                     // the log without notice.
                     if (status == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791062)) {
                         // The log entry is written only when the update reports success, so a
                         // failed update leaves no audit record.
-                        if (AppLib.lib.clsSQL.ExportAttn_Details_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791098), selectedFields)) {
-                            AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791130), TDPHM7pUdBF.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791168), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791208), TDPHM7pUdBF.objExportOptions.SelectedFields, fieldNames);
+                        if (AppLib.lib.clsSQL.ExportAttn_Details_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791098), selectedFields)) {
+                            AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791130), ucTemplateDetails.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791168), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791208), ucTemplateDetails.objExportOptions.SelectedFields, fieldNames);
                         }
                     } else if (status == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791080)) {
                         // The Access path uses an update without parameters, and its log entry
                         // passes an empty old value where the other paths pass the previous
                         // SelectedFields.
                         if (AppLib.IngressLib.SystemSettings.Database == AppLib.DatabaseType.MDB) {
-                            if (AppLib.lib.clsSQL.ExportAttn_Summary_UpdateSingleRecord_NoParams(TDPHM7pUdBF.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791228), selectedFields)) {
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791260), TDPHM7pUdBF.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791298), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791338), "", fieldNames);
+                            if (AppLib.lib.clsSQL.ExportAttn_Summary_UpdateSingleRecord_NoParams(ucTemplateDetails.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791228), selectedFields)) {
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791260), ucTemplateDetails.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791298), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791338), "", fieldNames);
                             }
                         } else {
-                            if (AppLib.lib.clsSQL.ExportAttn_Summary_UpdateSingleRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791358), selectedFields)) {
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791390), TDPHM7pUdBF.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791428), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791468), TDPHM7pUdBF.objExportOptions.SelectedFields, fieldNames);
+                            if (AppLib.lib.clsSQL.ExportAttn_Summary_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791358), selectedFields)) {
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791390), ucTemplateDetails.sTargetID, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791428), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1791468), ucTemplateDetails.objExportOptions.SelectedFields, fieldNames);
                             }
                         }
                     }

@@ -20,53 +20,53 @@ namespace Ingress.Attendance
                 // Each option is compared with the copy loaded when the window opened; the audit
                 // entry records both the old and the new value, so it is written before anything
                 // else can replace the stored options.
-                if (TDPHM7pUdBF.objExportOptions.Delimited != objSummary.Delimited)
+                if (ucTemplateDetails.objExportOptions.Delimited != objSummary.Delimited)
                 {
                     hashkeys.Add("뚠袬縰탲해ꪶ芸ꪺ럼꫾ꮀ終券籆꺈럊때耎");
                     hashvalues.Add(objSummary.Delimited);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("笘⧍꣏몑䫓⫕銗㫙㫛㯝佟㳡磣氥켧Ｉ￫ベパࡱ", TDPHM7pUdBF.sTargetID, "敩썫挭愯搱桳琵男砹쁻흽욿腁뾃틅苇橉趋ڍ", "䏐䕒䱔䝖䱘䱚䱜䁠䕢坤䅦䝨䱪䱬䱮䕰䱲与", TDPHM7pUdBF.objExportOptions.Delimited, objSummary.Delimited);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("笘⧍꣏몑䫓⫕銗㫙㫛㯝佟㳡磣氥켧Ｉ￫ベパࡱ", ucTemplateDetails.sTargetID, "敩썫挭愯搱桳琵男砹쁻흽욿腁뾃틅苇橉趋ڍ", "䏐䕒䱔䝖䱘䱚䱜䁠䕢坤䅦䝨䱪䱬䱮䕰䱲与", ucTemplateDetails.objExportOptions.Delimited, objSummary.Delimited);
                 }
-                if (TDPHM7pUdBF.objExportOptions.Hundredth != objSummary.Hundredth)
+                if (ucTemplateDetails.objExportOptions.Hundredth != objSummary.Hundredth)
                 {
                     hashkeys.Add("䀳子怷尹脻尽弿匁儃偅组哧啩堫卭启");
                     hashvalues.Add(objSummary.Hundredth);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("綘縚睜疞綠痢臤符罨羪翬肮蚰糲腴蔶", TDPHM7pUdBF.sTargetID, "芸虺蒼谾血蓂袄羆裈蕊蚌襌褎蔀褚襞볠뼂", "厬吮台呲吶厸呺呼呾呀呂咄呆呈做", TDPHM7pUdBF.objExportOptions.Hundredth, objSummary.Hundredth);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("綘縚睜疞綠痢臤符罨羪翬肮蚰糲腴蔶", ucTemplateDetails.sTargetID, "芸虺蒼谾血蓂袄羆裈蕊蚌襌褎蔀褚襞볠뼂", "厬吮台呲吶厸呺呼呾呀呂咄呆呈做", ucTemplateDetails.objExportOptions.Hundredth, objSummary.Hundredth);
                 }
-                if (TDPHM7pUdBF.objExportOptions.Append != objSummary.Append)
+                if (ucTemplateDetails.objExportOptions.Append != objSummary.Append)
                 {
                     hashkeys.Add("笘⧍꣏몑");
                     hashvalues.Add(objSummary.Append);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("쑰쑲쑴쏶쏸쏺뻬뻎뵆븠뮒믴뽪粴퇸巺榼箾簘⁲", TDPHM7pUdBF.sTargetID, "茊苌荎荐菒萔葖躘颛髝魟鳡鰣魥鳧ﾩ", "豪豼豔豠豼豞豈豂豌貦谪豦豬豔豆谦", TDPHM7pUdBF.objExportOptions.Append, objSummary.Append);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("쑰쑲쑴쏶쏸쏺뻬뻎뵆븠뮒믴뽪粴퇸巺榼箾簘⁲", ucTemplateDetails.sTargetID, "茊苌荎荐菒萔葖躘颛髝魟鳡鰣魥鳧ﾩ", "豪豼豔豠豼豞豈豂豌貦谪豦豬豔豆谦", ucTemplateDetails.objExportOptions.Append, objSummary.Append);
                 }
-                if (TDPHM7pUdBF.objExportOptions.Separated != objSummary.Separated)
+                if (ucTemplateDetails.objExportOptions.Separated != objSummary.Separated)
                 {
                     hashkeys.Add("ﺰ鷧鰩鿫鈭釯餱館");
                     hashvalues.Add(objSummary.Separated);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("赔赞趜趞赨赞赚赘趒趚趜趞趠闌牪閶", TDPHM7pUdBF.sTargetID, "踔躖蹘蹜躔躎踖踜蹠譢詺諤諦譤訪", "購覜覐兎覔覚視觺覆覾觀觸觚觘覈観", TDPHM7pUdBF.objExportOptions.Separated, objSummary.Separated);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("赔赞趜趞赨赞赚赘趒趚趜趞趠闌牪閶", ucTemplateDetails.sTargetID, "踔躖蹘蹜躔躎踖踜蹠譢詺諤諦譤訪", "購覜覐兎覔覚視觺覆覾觀觸觚觘覈観", ucTemplateDetails.objExportOptions.Separated, objSummary.Separated);
                 }
-                if (TDPHM7pUdBF.objExportOptions.MDB != objSummary.MDB)
+                if (ucTemplateDetails.objExportOptions.MDB != objSummary.MDB)
                 {
                     hashkeys.Add("説㭧㹩丫㕭㝯㉱㝳");
                     hashvalues.Add(objSummary.MDB);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("孤屦屨屪孬孮孰嶲媴并強娺夼嶾孀", TDPHM7pUdBF.sTargetID, "官宩姫姭宯姱姳姵孷孹娻娽娿孁", "掸搷搹搻掽掿捁搇揉揋掄揈揶揀搜", TDPHM7pUdBF.objExportOptions.MDB, objSummary.MDB);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("孤屦屨屪孬孮孰嶲媴并強娺夼嶾孀", ucTemplateDetails.sTargetID, "官宩姫姭宯姱姳姵孷孹娻娽娿孁", "掸搷搹搻掽掿捁搇揉揋掄揈揶揀搜", ucTemplateDetails.objExportOptions.MDB, objSummary.MDB);
                 }
-                if (TDPHM7pUdBF.objExportOptions.HourFormat != objSummary.HourFormat)
+                if (ucTemplateDetails.objExportOptions.HourFormat != objSummary.HourFormat)
                 {
                     hashkeys.Add("⅄卆合厊同叐劒厔卖厚厘厒叔卒厜");
                     hashvalues.Add(objSummary.HourFormat);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("甠琢琤琦琨瑪瑬甼並畺畨畢畤畦甮琶", TDPHM7pUdBF.sTargetID, "㳢澠澞澨澺潌濮塰売墴埶坸岺峼壾墀", "蚄蚆蚈蚊蚌蚎蚔蒖蚖蒘蒎蚀蒀蚞蒊", TDPHM7pUdBF.objExportOptions.HourFormat, objSummary.HourFormat);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("甠琢琤琦琨瑪瑬甼並畺畨畢畤畦甮琶", ucTemplateDetails.sTargetID, "㳢澠澞澨澺潌濮塰売墴埶坸岺峼壾墀", "蚄蚆蚈蚊蚌蚎蚔蒖蚖蒘蒎蚀蒀蚞蒊", ucTemplateDetails.objExportOptions.HourFormat, objSummary.HourFormat);
                 }
-                if (TDPHM7pUdBF.objExportOptions.DateFormat != objSummary.DateFormat)
+                if (ucTemplateDetails.objExportOptions.DateFormat != objSummary.DateFormat)
                 {
                     hashkeys.Add("卐⊂圔反圙卣卩侫卟卯即侳匭");
                     hashvalues.Add(objSummary.DateFormat);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("㯩ⷫⷭ⯯㯱⯳⯵⻷ⱹ㳻㷽㯿㮁㯃ⷅ", TDPHM7pUdBF.sTargetID, "㷀㧂㧄㧆㧈㧊㧌㳎㧐㧒㳔㧖㧘㧚㳜㧞", "㳼㧾户㷂㳄㓆㫈户㳪㳬㓮㳮㓰戲㧶", TDPHM7pUdBF.objExportOptions.DateFormat, objSummary.DateFormat);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("㯩ⷫⷭ⯯㯱⯳⯵⻷ⱹ㳻㷽㯿㮁㯃ⷅ", ucTemplateDetails.sTargetID, "㷀㧂㧄㧆㧈㧊㧌㳎㧐㧒㳔㧖㧘㧚㳜㧞", "㳼㧾户㷂㳄㓆㫈户㳪㳬㓮㳮㓰戲㧶", ucTemplateDetails.objExportOptions.DateFormat, objSummary.DateFormat);
                 }
-                if (TDPHM7pUdBF.objExportOptions.ColumnHeader != objSummary.ColumnHeader)
+                if (ucTemplateDetails.objExportOptions.ColumnHeader != objSummary.ColumnHeader)
                 {
                     hashkeys.Add("ꯈ뿊료렎뽐ꁒ鯔ꁖꀘꀚ拜讞ꁠ꟢ꁤꀦꀨ耪썬ꀰ膲ꁶ");
                     hashvalues.Add(objSummary.ColumnHeader);
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("ﱨ粪粬粮籰籲粴粶粸診眼精糀類糄粆糈", TDPHM7pUdBF.sTargetID, "翌׍朑飓飕褗飙飛餟餡餣餥餷餩餫飯飱", "雨雲雲雲訲虴虶虸虺虼云虠虂虄虆虈", TDPHM7pUdBF.objExportOptions.ColumnHeader, objSummary.ColumnHeader);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("ﱨ粪粬粮籰籲粴粶粸診眼精糀類糄粆糈", ucTemplateDetails.sTargetID, "翌׍朑飓飕褗飙飛餟餡餣餥餷餩餫飯飱", "雨雲雲雲訲虴虶虸虺虼云虠虂虄虆虈", ucTemplateDetails.objExportOptions.ColumnHeader, objSummary.ColumnHeader);
                 }
                 // The fourth element of the selected item's Tag array picks the export type; the
                 // Tag must be an object array of at least four entries, or the cast or index
@@ -80,41 +80,41 @@ namespace Ingress.Attendance
                 {
                     case "休｡佣を依㉍":
                         {
-                            if (TDPHM7pUdBF.objExportOptions.JobCosting != objSummary.JobCosting)
+                            if (ucTemplateDetails.objExportOptions.JobCosting != objSummary.JobCosting)
                             {
                                 hashkeys.Add("墘播斞暊恜㉞⪠");
                                 hashvalues.Add(objSummary.JobCosting);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("畸畹畻番畿噁畃噅畇番番畍畏番", TDPHM7pUdBF.sTargetID, "囼❾☀☂☄⁆☈噊☌☎☐㒒☔", "囦囨囪囬囮困囲围㗶囸固耟囼图囂㕄囊", TDPHM7pUdBF.objExportOptions.JobCosting, objSummary.JobCosting);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("畸畹畻番畿噁畃噅畇番番畍畏番", ucTemplateDetails.sTargetID, "囼❾☀☂☄⁆☈噊☌☎☐㒒☔", "囦囨囪囬囮困囲围㗶囸固耟囼图囂㕄囊", ucTemplateDetails.objExportOptions.JobCosting, objSummary.JobCosting);
                             }
-                            if (TDPHM7pUdBF.objExportOptions.TerminalID != objSummary.TerminalID)
+                            if (ucTemplateDetails.objExportOptions.TerminalID != objSummary.TerminalID)
                             {
                                 hashkeys.Add("瘏摑斓晕愗丙见");
                                 hashvalues.Add(objSummary.TerminalID);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("盤磖磘磚磜瓞礠磨磪瓬磮磰磲磴磶砸", TDPHM7pUdBF.sTargetID, "曠朢朤朦木未本朮朰朲朴朶朸机朼朾", "攔擖擘據擜擞擠擢擤攦擨擪擬攮擰擲攴", TDPHM7pUdBF.objExportOptions.TerminalID, objSummary.TerminalID);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("盤磖磘磚磜瓞礠磨磪瓬磮磰磲磴磶砸", ucTemplateDetails.sTargetID, "曠朢朤朦木未本朮朰朲朴朶朸机朼朾", "攔擖擘據擜擞擠擢擤攦擨擪擬攮擰擲攴", ucTemplateDetails.objExportOptions.TerminalID, objSummary.TerminalID);
                             }
-                            if (TDPHM7pUdBF.objExportOptions.SplitTerminalID != objSummary.SplitTerminalID)
+                            if (ucTemplateDetails.objExportOptions.SplitTerminalID != objSummary.SplitTerminalID)
                             {
                                 hashkeys.Add("꧐轒膔륖래得鏜怞軠鷢");
                                 hashvalues.Add(objSummary.SplitTerminalID);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("ꣀ뻂뻄뻆뻈뻊뻌뻎뻐뿒뻔뻖😘뻚뻜", TDPHM7pUdBF.sTargetID, "鏠鏢鏤鏦鏨鏪鏬鏮鏰鏲鏴鏶鏸鏺鏼", "蛀蛂蛄蛆蛈蛊蛌蛎蛐蛒蛔蛖蛘蛚蛜", TDPHM7pUdBF.objExportOptions.SplitTerminalID, objSummary.SplitTerminalID);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("ꣀ뻂뻄뻆뻈뻊뻌뻎뻐뿒뻔뻖😘뻚뻜", ucTemplateDetails.sTargetID, "鏠鏢鏤鏦鏨鏪鏬鏮鏰鏲鏴鏶鏸鏺鏼", "蛀蛂蛄蛆蛈蛊蛌蛎蛐蛒蛔蛖蛘蛚蛜", ucTemplateDetails.objExportOptions.SplitTerminalID, objSummary.SplitTerminalID);
                             }
-                            if (TDPHM7pUdBF.objExportOptions.TerminalIDLength != objSummary.TerminalIDLength)
+                            if (ucTemplateDetails.objExportOptions.TerminalIDLength != objSummary.TerminalIDLength)
                             {
                                 hashkeys.Add("鏩蒱꽳略㈵劷湹꺻踽汿먁塃灅");
                                 hashvalues.Add(objSummary.TerminalIDLength);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("㏐ᇒᇔ㏖ᇘᇚᇜᇞ㏠ᇢ㛤ᇦ㏨ᇪ㛬ᇮ", TDPHM7pUdBF.sTargetID, "ᆀ㚂ᆄإᆈᆊᆌᆎ㚐ᆒ㚔ᆖᆘ㚜ᆚ㚞", "‼₾⁀⁂₄⁆⁈⁊₌⁎⁐⁒ₔ⁖⁘", TDPHM7pUdBF.objExportOptions.TerminalIDLength, objSummary.TerminalIDLength);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("㏐ᇒᇔ㏖ᇘᇚᇜᇞ㏠ᇢ㛤ᇦ㏨ᇪ㛬ᇮ", ucTemplateDetails.sTargetID, "ᆀ㚂ᆄإᆈᆊᆌᆎ㚐ᆒ㚔ᆖᆘ㚜ᆚ㚞", "‼₾⁀⁂₄⁆⁈⁊₌⁎⁐⁒ₔ⁖⁘", ucTemplateDetails.objExportOptions.TerminalIDLength, objSummary.TerminalIDLength);
                             }
-                            if (TDPHM7pUdBF.objExportOptions.HourLength != objSummary.HourLength)
+                            if (ucTemplateDetails.objExportOptions.HourLength != objSummary.HourLength)
                             {
                                 hashkeys.Add("즤짆烨燨循彬席");
                                 hashvalues.Add(objSummary.HourLength);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("煐熒熔熖燘燚煜煞燠煢煤燨煪煬", TDPHM7pUdBF.sTargetID, "牀牂牄牆版牊牀爌譔牐牒牔牖😘", "獠獢獤獦獨獪獬獮獰获獴獶獸獺", TDPHM7pUdBF.objExportOptions.HourLength, objSummary.HourLength);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("煐熒熔熖燘燚煜煞燠煢煤燨煪煬", ucTemplateDetails.sTargetID, "牀牂牄牆版牊牀爌譔牐牒牔牖😘", "獠獢獤獦獨獪獬獮獰获獴獶獸獺", ucTemplateDetails.objExportOptions.HourLength, objSummary.HourLength);
                             }
-                            if (TDPHM7pUdBF.objExportOptions.GroupBy != objSummary.GroupBy)
+                            if (ucTemplateDetails.objExportOptions.GroupBy != objSummary.GroupBy)
                             {
                                 hashkeys.Add("窤兆囨嚪娬⋮噰圲");
                                 hashvalues.Add(objSummary.GroupBy);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("籼箠箢箤箦箨箪箬箮箰箲箴箶箸箺", TDPHM7pUdBF.sTargetID, "簘簚簜簞簠簢簤簦簨簪簬簮簠簲", "粘粖粘粚粜粞粠粢粤粦粨粪粬粮辰", TDPHM7pUdBF.objExportOptions.GroupBy, objSummary.GroupBy);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("籼箠箢箤箦箨箪箬箮箰箲箴箶箸箺", ucTemplateDetails.sTargetID, "簘簚簜簞簠簢簤簦簨簪簬簮簠簲", "粘粖粘粚粜粞粠粢粤粦粨粪粬粮辰", ucTemplateDetails.objExportOptions.GroupBy, objSummary.GroupBy);
                             }
 
                             // Keys and values are added in pairs, so the two lists stay the same
@@ -125,7 +125,7 @@ namespace Ingress.Attendance
                                 // The audit entries above are already written by this point, so a
                                 // failure in this update still leaves log lines for changes that
                                 // were not stored.
-                                AppLib.lib.clsSQL.ExportAttn_Details_UpdateMultiRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), hashkeys, hashvalues);
+                                AppLib.lib.clsSQL.ExportAttn_Details_UpdateMultiRecord(ucTemplateDetails.lstrTemplateID.ToString(), hashkeys, hashvalues);
                             }
                             break;
                         }
@@ -134,17 +134,17 @@ namespace Ingress.Attendance
                     // it.
                     case "貔貖買貘貚貄贆豈贎":
                         {
-                            if (TDPHM7pUdBF.objExportOptions.LeaveHour != objSummary.LeaveHour)
+                            if (ucTemplateDetails.objExportOptions.LeaveHour != objSummary.LeaveHour)
                             {
                                 hashkeys.Add("꺄뻆너꽊꾌켎곐곒뫔곖곘곚곜곞");
                                 hashvalues.Add(objSummary.LeaveHour);
-                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("ꚙ뾛뮝뒟땡떣떥듧떩듫떭듯등떷", TDPHM7pUdBF.sTargetID, "逬傮㌲倴使㐶倸债值人倾偀下偄倆", "椚椞椠椢椤恦椨椪椬椮椰椲椴椶椸", TDPHM7pUdBF.objExportOptions.LeaveHour, objSummary.LeaveHour);
+                                AppLib.lib.clsFuncs.WriteClientAttendanceLog("ꚙ뾛뮝뒟땡떣떥듧떩듫떭듯등떷", ucTemplateDetails.sTargetID, "逬傮㌲倴使㐶倸债值人倾偀下偄倆", "椚椞椠椢椤恦椨椪椬椮椰椲椴椶椸", ucTemplateDetails.objExportOptions.LeaveHour, objSummary.LeaveHour);
                             }
                             if (hashkeys.Count > 0)
                             {
                                 // Summary templates use a separate update from the details branch
                                 // above, with the same key and value lists.
-                                AppLib.lib.clsSQL.ExportAttn_Summary_UpdateMultiRecord(TDPHM7pUdBF.lstrTemplateID.ToString(), hashkeys, hashvalues);
+                                AppLib.lib.clsSQL.ExportAttn_Summary_UpdateMultiRecord(ucTemplateDetails.lstrTemplateID.ToString(), hashkeys, hashvalues);
                             }
                             break;
                         }
@@ -172,7 +172,7 @@ namespace Ingress.Attendance
 
                 // The range is compared as formatted text, so two dates that format the same are
                 // treated as unchanged even if their time parts differ.
-                old_daterange = z04HMZyQvZR.olddtstart.ToString("甠琢琤琦琨") + "갾" + z04HMZyQvZR.olddtend.ToString("畺畨畢畤畦甮琶");
+                old_daterange = ucPayroll.olddtstart.ToString("甠琢琤琦琨") + "갾" + ucPayroll.olddtend.ToString("畺畨畢畤畦甮琶");
                 // The new range is built the same way as the old one, start then separator then
                 // end, so an unchanged selection produces an equal string and no write.
                 new_daterange = start.ToString("瑪瑬甼並畺畨畢畤畦") + "갾" + end.ToString("瑪瑬甼並畺畨畢畤畦");
@@ -181,9 +181,9 @@ namespace Ingress.Attendance
                 {
                     // The audit log is written only when the update returns true, so a failed
                     // write leaves no change entry.
-                    if (AppLib.Data.UbsPayroll.ExportAttn_UBSPayroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "⧰⛲⏴⏶", new_daterange))
+                    if (AppLib.Data.UbsPayroll.ExportAttn_UBSPayroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "⧰⛲⏴⏶", new_daterange))
                     {
-                        AppLib.lib.clsFuncs.WriteClientAttendanceLog("⋨⏪⋬⋮⛰Ⅎ⚴⚶❸⏺ⰌⲾℰ", z04HMZyQvZR.sTargetID, "⏀⏂⏄⏆⏈❊⏌⏎⎐⎒⏔⒖ⲘⲚ", "ⲠⲢⲤⲠⲨⲪⲬⲮⲰ", old_daterange, new_daterange);
+                        AppLib.lib.clsFuncs.WriteClientAttendanceLog("⋨⏪⋬⋮⛰Ⅎ⚴⚶❸⏺ⰌⲾℰ", ucPayroll.sTargetID, "⏀⏂⏄⏆⏈❊⏌⏎⎐⎒⏔⒖ⲘⲚ", "ⲠⲢⲤⲠⲨⲪⲬⲮⲰ", old_daterange, new_daterange);
                     }
                 }
             }
@@ -202,9 +202,9 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "眸瞺瞼瞾視", new_worktime))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "眸瞺瞼瞾視", new_worktime))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("脀脂脄脨脆见脈脊脌围脐脖脘脚", z04HMZyQvZR.sTargetID, "脠脺脞脢脤脼膐脢脬登脒脰训脠", "腀腂腄腌腆腎腈腊腂腖腌腨腊", z04HMZyQvZR.oldwot, new_worktime);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("脀脂脄脨脆见脈脊脌围脐脖脘脚", ucPayroll.sTargetID, "脠脺脞脢脤脼膐脢脬登脒脰训脠", "腀腂腄腌腆腎腈腊腂腖腌腨腊", ucPayroll.oldwot, new_worktime);
                 }
             }
             catch (Exception ex)
@@ -224,9 +224,9 @@ namespace Ingress.Attendance
             {
                 // The same combo value is read twice, for the update and for the log, so both
                 // record the same text.
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "赠赼赾趀趂趄趆", z04HMZyQvZR.cboCompany.EditValue.ToString()))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "赠赼赾趀趂趄趆", ucPayroll.cboCompany.EditValue.ToString()))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("逰逾進逤逦通遜遚遄遈逎還遙", z04HMZyQvZR.sTargetID, "遆遆遈遲邂還逢遜還遌邐遒邊遌遖", "邀邞邎邐邒邖邔邐邚邦邖邘邦邊迯", z04HMZyQvZR.oldcompany, z04HMZyQvZR.cboCompany.EditValue.ToString());
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("逰逾進逤逦通遜遚遄遈逎還遙", ucPayroll.sTargetID, "遆遆遈遲邂還逢遜還遌邐遒邊遌遖", "邀邞邎邐邒邖邔邐邚邦邖邘邦邊迯", ucPayroll.oldcompany, ucPayroll.cboCompany.EditValue.ToString());
                 }
             }
             catch (Exception ex)
@@ -244,9 +244,9 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "낔냖냘냚냜냞", new_empno))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "낔냖냘냚냜냞", new_empno))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("胈胊胆胄脜胠脂脤脆脠脊脌脎", z04HMZyQvZR.sTargetID, "脐脖脤脰脘脒脠脚脰", "脌腆腈脪脤脶腀腆脚腌腂脆脚", z04HMZyQvZR.oldempno, new_empno);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("胈胊胆胄脜胠脂脤脆脠脊脌脎", ucPayroll.sTargetID, "脐脖脤脰脘脒脠脚脰", "脌腆腈脪脤脶腀腆脚腌腂脆脚", ucPayroll.oldempno, new_empno);
                 }
             }
             catch (Exception ex)
@@ -264,9 +264,9 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "섦섲섰셴셶셸", new_userid))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "섦섲섰셴셶셸", new_userid))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("뎜뎚뎞덠덖뎢더덜덞던덚덜", z04HMZyQvZR.sTargetID, "딎딌딐딎딒디딈딐딎", "돤돦돪돢돦돦돴돮", z04HMZyQvZR.sUid_old, new_userid);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("뎜뎚뎞덠덖뎢더덜덞던덚덜", ucPayroll.sTargetID, "딎딌딐딎딒디딈딐딎", "돤돦돪돢돦돦돴돮", ucPayroll.sUid_old, new_userid);
                 }
             }
             catch (Exception ex)
@@ -283,9 +283,9 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "앢았압앦앨애앬앮앰앶앲앴앺앷묖", new_empfield))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "앢았압앦앨애앬앮앰앶앲앴앺앷묖", new_empfield))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("囩囻囹囧囫囯囷囵囻囩囱囶囼囱囯囹", z04HMZyQvZR.sTargetID, "困囦囶囲囩囥囱囯囩囩囯囱吐固囥囯", "固囦困囮囫囧囷囵囫囫囵囷囶囶囦囵囧", z04HMZyQvZR.sEmployeeID_old, new_empfield);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("囩囻囹囧囫囯囷囵囻囩囱囶囼囱囯囹", ucPayroll.sTargetID, "困囦囶囲囩囥囱囯囩囩囯囱吐固囥囯", "固囦困囮囫囧囷囵囫囫囵囷囶囶囦囵囧", ucPayroll.sEmployeeID_old, new_empfield);
                 }
             }
             catch (Exception ex)
@@ -303,11 +303,11 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(z04HMZyQvZR.lstrTemplateID.ToString(), "蠔蠖蠚蠐蠒蠎蠔蠆蠂蠄蠊蠌蠎蠐蠒⨔⩶", new_selectedfields))
+                if (AppLib.lib.clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "蠔蠖蠚蠐蠒蠎蠔蠆蠂蠄蠊蠌蠎蠐蠒⨔⩶", new_selectedfields))
                 {
                     // The third log argument here is an empty string, unlike the other payroll log
                     // calls.
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("茳荕荭荿莁莃草莕莵莖荴莬Hx", z04HMZyQvZR.sTargetID, "", "莔荶莀莂莄莈莒莀莖莶莒莔荶荰荺荶莔", z04HMZyQvZR.oldselectedfields, new_selectedfields);
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog("茳荕荭荿莁莃草莕莵莖荴莬Hx", ucPayroll.sTargetID, "", "莔荶莀莂莄莈莒莀莖莶莒莔荶荰荺荶莔", ucPayroll.oldselectedfields, new_selectedfields);
                 }
             }
             catch (Exception ex)
