@@ -62,7 +62,7 @@ namespace Ingress.Attendance
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void fla(object s, DoWorkEventArgs args)
 			{
-				using (DataTable dataTable = clsSQL.Roster_GetRosterCalendarDisplay(fkz.CvuH2UPw2R2.ToString(), dTimeStart, dTimeEnd))
+				using (DataTable dataTable = clsSQL.Roster_GetRosterCalendarDisplay(fkz.iShownDutyGroup.ToString(), dTimeStart, dTimeEnd))
 				{
 					for (int i = 1; i <= 31; i++)
 					{
@@ -85,19 +85,19 @@ namespace Ingress.Attendance
 					switch (CultureHelper.CalendarType)
 					{
 					case CalendarType.Hijri:
-						dtRoster = clsFuncs.ProcessHijriCalendar(dataTable, dTimeStart, dTimeEnd, isLeapYear, fkz.YXcH2pHUPRv);
-						clsFuncs.Update_RosterPlanner(fkz.CvuH2UPw2R2, dTimeStart, dTimeEnd, dtRoster, ref fkz.GL6H2aEh6Ia);
-						fkz.ad5H2l8Bxd7 = dtRoster.Copy();
+						dtRoster = clsFuncs.ProcessHijriCalendar(dataTable, dTimeStart, dTimeEnd, isLeapYear, fkz.iShownYear);
+						clsFuncs.Update_RosterPlanner(fkz.iShownDutyGroup, dTimeStart, dTimeEnd, dtRoster, ref fkz.dtRosterPlanner);
+						fkz.dtRosterOriginal = dtRoster.Copy();
 						break;
 					case CalendarType.Persian:
 						dtRoster = clsFuncs.ProcessPersianCalendar(dataTable, dTimeStart, dTimeEnd, isLeapYear);
-						clsFuncs.Update_RosterPlanner(fkz.CvuH2UPw2R2, dTimeStart, dTimeEnd, dtRoster, ref fkz.GL6H2aEh6Ia);
-						fkz.ad5H2l8Bxd7 = dtRoster.Copy();
+						clsFuncs.Update_RosterPlanner(fkz.iShownDutyGroup, dTimeStart, dTimeEnd, dtRoster, ref fkz.dtRosterPlanner);
+						fkz.dtRosterOriginal = dtRoster.Copy();
 						break;
 					default:
 						dtRoster = dataTable;
-						clsFuncs.Update_RosterPlanner(fkz.CvuH2UPw2R2, dTimeStart, dTimeEnd, dataTable, ref fkz.GL6H2aEh6Ia);
-						fkz.ad5H2l8Bxd7 = dtRoster.Copy();
+						clsFuncs.Update_RosterPlanner(fkz.iShownDutyGroup, dTimeStart, dTimeEnd, dataTable, ref fkz.dtRosterPlanner);
+						fkz.dtRosterOriginal = dtRoster.Copy();
 						break;
 					}
 					fkz.WdMHi4fnFsx(dtRoster, dTimeStart, dTimeEnd);
@@ -108,9 +108,9 @@ namespace Ingress.Attendance
 			internal void flb(object s, RunWorkerCompletedEventArgs args)
 			{
 				fkz.gridControl1.ItemsSource = dtRoster;
-				fkz.EpyH2A5sNYC = dTimeStart;
-				fkz.JJ4H2Mp27ND = dTimeEnd;
-				fkz.pmDH2TtyIDu = isLeapYear;
+				fkz.dPlannerStart = dTimeStart;
+				fkz.dPlannerEnd = dTimeEnd;
+				fkz.bIsLeapYear = isLeapYear;
 				fkz.cboUserID.EditValue = sUserID;
 				fkz.w18H2DdvWJY = true;
 				fkz.txtIssueDate.Text = clsFuncs.Process_DateTime(dTimeIssue, string.Empty, false, false);
@@ -138,7 +138,7 @@ namespace Ingress.Attendance
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void fld()
 			{
-				flc.cboPayClass.EditValue = (flc.frZH246cvBG = iPayClass);
+				flc.cboPayClass.EditValue = (flc.iCurrentPayClass = iPayClass);
 			}
 		}
 
@@ -157,20 +157,20 @@ namespace Ingress.Attendance
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal void flf()
 			{
-				fle.cboPayClass.EditValue = (fle.frZH246cvBG = iPayClass);
+				fle.cboPayClass.EditValue = (fle.iCurrentPayClass = iPayClass);
 			}
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void hyyH2HmE9gS()
 		{
-			cboPayClass.EditValue = (frZH246cvBG = 0);
+			cboPayClass.EditValue = (iCurrentPayClass = 0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void li8H2fhjpfu()
 		{
-			cboPayClass.EditValue = (frZH246cvBG = 0);
+			cboPayClass.EditValue = (iCurrentPayClass = 0);
 		}
 
 		private sealed class ve

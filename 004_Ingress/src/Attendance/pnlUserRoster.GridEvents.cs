@@ -22,8 +22,8 @@ namespace Ingress.Attendance
         private void gridControl1_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Records the row under the pointer on mouse down. The context menu handler and the
-            // cell-change tracking both read fUdH2B6Btos, so it must be set before the menu opens.
-            fUdH2B6Btos = this.gridControl1.View.GetRowHandleByMouseEventArgs(e);
+            // cell-change tracking both read iCurrentRowHandle, so it must be set before the menu opens.
+            iCurrentRowHandle = this.gridControl1.View.GetRowHandleByMouseEventArgs(e);
         }
 
         private void gridControl1_CellValueChanged(object sender, CellValueChangedEventArgs e)
@@ -32,8 +32,8 @@ namespace Ingress.Attendance
             // no edit, so only real changes are tracked.
             if (Convert.ToString(e.OldValue) == Convert.ToString(e.Value)) return;
 
-            if (!csFH2wQ3VxT) return;
-            if (duaH2hXGyXb) return;
+            if (!bEditMode) return;
+            if (bIgnoreCellChanges) return;
 
             string FieldName = string.Empty;
             string actualDate = string.Empty;
@@ -41,7 +41,7 @@ namespace Ingress.Attendance
             try
             {
 
-                fUdH2B6Btos = e.RowHandle;
+                iCurrentRowHandle = e.RowHandle;
                 FieldName = e.Column.FieldName;
 
                 string[] sSplit = FieldName.Split('_');
@@ -52,16 +52,16 @@ namespace Ingress.Attendance
                 actualDate = sSplit.Length > 1 ? sSplit[1] : clsCommon.FilterNumbers(sSplit[0]);
 
                 //validate if the field column already exist
-                DataRow[] drc = MtfH2mpryxS.Select("rowHandle=" + fUdH2B6Btos.ToString() + " and Dt='" + actualDate + "'");
+                DataRow[] drc = dtChangedCells.Select("rowHandle=" + iCurrentRowHandle.ToString() + " and Dt='" + actualDate + "'");
 
                 // A new row is added only for a pair not yet tracked.
                 if (drc.Length == 0)
                 {
-                    rPlH2YXtKjs = MtfH2mpryxS.NewRow();
-                    rPlH2YXtKjs["rowHandle"] = fUdH2B6Btos;
-                    rPlH2YXtKjs["Dt"] = actualDate;
+                    drChangedCell = dtChangedCells.NewRow();
+                    drChangedCell["rowHandle"] = iCurrentRowHandle;
+                    drChangedCell["Dt"] = actualDate;
 
-                    MtfH2mpryxS.Rows.Add(rPlH2YXtKjs);
+                    dtChangedCells.Rows.Add(drChangedCell);
 
                 }
 
@@ -98,21 +98,21 @@ namespace Ingress.Attendance
                         }
 
                         // Days whose leave type value is "2" get no menu at all.
-                        if (gridControl1.GetCellValue(fUdH2B6Btos, "ATV_leaveTypeID" + "_" + spl[1]).ToString() == "2")
+                        if (gridControl1.GetCellValue(iCurrentRowHandle, "ATV_leaveTypeID" + "_" + spl[1]).ToString() == "2")
                         {
                             e.Handled = true;
                             return;
                         }
 
                         // Wages is offered only when the day's status is empty or "Weekend".
-                        if (gridControl1.GetCellValue(fUdH2B6Btos, "ATV_status" + "_" + spl[1]).ToString() != "Weekend" && gridControl1.GetCellValue(fUdH2B6Btos, "ATV_status" + "_" + spl[1]).ToString() != "")
+                        if (gridControl1.GetCellValue(iCurrentRowHandle, "ATV_status" + "_" + spl[1]).ToString() != "Weekend" && gridControl1.GetCellValue(iCurrentRowHandle, "ATV_status" + "_" + spl[1]).ToString() != "")
                             Wages.IsEnabled = false;
                         else
                             Wages.IsEnabled = true;
 
                         // LeaveType is offered when the in-time is empty or the out-time reads
                         // "000".
-                        if (gridControl1.GetCellValue(fUdH2B6Btos, "ATV_intime" + "_" + spl[1]).ToString() == "" || gridControl1.GetCellValue(fUdH2B6Btos, "ATV_outtime" + "_" + spl[1]).ToString() == "000")
+                        if (gridControl1.GetCellValue(iCurrentRowHandle, "ATV_intime" + "_" + spl[1]).ToString() == "" || gridControl1.GetCellValue(iCurrentRowHandle, "ATV_outtime" + "_" + spl[1]).ToString() == "000")
                             LeaveType.IsEnabled = true;
                         else
                             LeaveType.IsEnabled = false;
@@ -136,7 +136,7 @@ namespace Ingress.Attendance
 
         private void MarkAbsent_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
             try
             {
@@ -156,7 +156,7 @@ namespace Ingress.Attendance
 
         private void WeekEnd_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
             try
             {
@@ -174,7 +174,7 @@ namespace Ingress.Attendance
  
         private void Wages_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
             try
             {
@@ -192,7 +192,7 @@ namespace Ingress.Attendance
 
         private void CellAction_ItemClick(object sender, ItemClickEventArgs e)
         {
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
             try
             {
@@ -214,12 +214,12 @@ namespace Ingress.Attendance
         {
          
 
-            // The server configuration check runs before the csFH2wQ3VxT check, and either one
+            // The server configuration check runs before the bEditMode check, and either one
             // returning stops the popup from opening.
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
 
             try
@@ -242,7 +242,7 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
 
             try
@@ -265,7 +265,7 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
 
             try
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (!csFH2wQ3VxT) return;
+            if (!bEditMode) return;
 
 
             try
@@ -310,10 +310,10 @@ namespace Ingress.Attendance
         {
             OpeneditPayFormatPopup(true, false, false);
 
-            // iSoH2ealMR3 is set on the first in-time check and never cleared in this handler.
-            if (!iSoH2ealMR3)
+            // bInTimeChecked is set on the first in-time check and never cleared in this handler.
+            if (!bInTimeChecked)
             {
-                iSoH2ealMR3 = true;
+                bInTimeChecked = true;
             }
 
         }

@@ -27,7 +27,7 @@ namespace Ingress.Attendance
             {
                 SetControlValue2 pBar = null;
                 
-                barProgress.Maximum = MtfH2mpryxS.Rows.Count;
+                barProgress.Maximum = dtChangedCells.Rows.Count;
                 SetControlValue(pBar, 0);
                 barProgress.Visibility = Visibility.Visible;
                 List<Task> lstTask = new List<Task>();
@@ -35,21 +35,21 @@ namespace Ingress.Attendance
                 if (AppLib.IngressLib.SystemSettings.ShowPayClass == "1")
                 {
                     iPayClass = AppLib.lib.clsCommon.ToInt(cboPayClass.EditValue ?? 0);
-                    if (iPayClass != frZH246cvBG)
+                    if (iPayClass != iCurrentPayClass)
                     {
                         // The pay class is written, and its change logged, only when the combo
                         // value differs from the stored one. A null selection counts as 0.
-                        bool bResult = AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(OvcH2ZrO7vJ, "WAGES_CLASS", Comm.WAIT, iPayClass.ToString(), DbType.String);
+                        bool bResult = AppLib.lib.clsSQL.UserInfo_UpdateSingleRecord(sShownUserID, "WAGES_CLASS", Comm.WAIT, iPayClass.ToString(), DbType.String);
                         if (bResult)
                         {
-                            bool bLog_Result = AppLib.lib.clsFuncs.WriteClientUserLog(Ingress.Comm.Log_Function.USER_INFO, l07H2kt1yLv, AppLib.LogFunction.EDIT, Comm.WAIT,
-                                            frZH246cvBG.ToString(), iPayClass.ToString());
+                            bool bLog_Result = AppLib.lib.clsFuncs.WriteClientUserLog(Ingress.Comm.Log_Function.USER_INFO, sLogRecordNo, AppLib.LogFunction.EDIT, Comm.WAIT,
+                                            iCurrentPayClass.ToString(), iPayClass.ToString());
                         }
                     }
                 }
-                using (DataTable dtRoster = AppLib.lib.clsSQL.Roster_Calendar_Get(CvuH2UPw2R2.ToString(), YXcH2pHUPRv))
+                using (DataTable dtRoster = AppLib.lib.clsSQL.Roster_Calendar_Get(iShownDutyGroup.ToString(), iShownYear))
                 using (DataTable dtPublic = AppLib.lib.clsSQL.Planner_GetPublic())
-                using (DataTable dtUserRos = AppLib.lib.clsSQL.Planner_GetUserAll(OvcH2ZrO7vJ))
+                using (DataTable dtUserRos = AppLib.lib.clsSQL.Planner_GetUserAll(sShownUserID))
                 {
                     // With the Access database, days are processed one at a time on the UI thread.
                     // Every other database gets one task per day, started without waiting.
@@ -57,10 +57,10 @@ namespace Ingress.Attendance
                     {
                         // Each grid row gives one day. MONTH_ID is zero-based, so it is used as is
                         // for the grid row handle and plus one as the calendar month.
-                        for (int iRow = 0; iRow < MtfH2mpryxS.Rows.Count; iRow++)
+                        for (int iRow = 0; iRow < dtChangedCells.Rows.Count; iRow++)
                         {
-                            int iMonth = Convert.ToInt32(MtfH2mpryxS.Rows[iRow]["MONTH_ID"]);
-                            int iDay = Convert.ToInt32(MtfH2mpryxS.Rows[iRow]["DAY_ID"]);
+                            int iMonth = Convert.ToInt32(dtChangedCells.Rows[iRow]["MONTH_ID"]);
+                            int iDay = Convert.ToInt32(dtChangedCells.Rows[iRow]["DAY_ID"]);
                             string sCol_LeaveType = "COL_LEAVE_TYPE" + (iDay).ToString();
                             string sCol_DayType = "COL_DAY_TYPE" + (iDay).ToString();
                             string sCol_Sche1 = "COL_REAL_PUNCH_1" + (iDay).ToString();
@@ -77,7 +77,7 @@ namespace Ingress.Attendance
                             string sVal_Punch1 = ((object)gridControl1.GetCellValue(iMonth, sCol_Punch1)).ToString();
                             string sVal_Punch2 = ((object)gridControl1.GetCellValue(iMonth, sCol_Punch2)).ToString();
 
-                            DateTime dTimeNow = AppLib.lib.clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, iMonth + 1, iDay);
+                            DateTime dTimeNow = AppLib.lib.clsFuncs.Convert_ToActualDateTime(iShownYear, iMonth + 1, iDay);
                             int iYear = dTimeNow.Year;
                             int simonth = dTimeNow.Month;
                             int iDayMonth = dTimeNow.Day;
@@ -108,10 +108,10 @@ namespace Ingress.Attendance
                         SemaphoreSlim concurrencySemaphore = new SemaphoreSlim(20);
                         try
                         {
-                            for (int iRow = 0; iRow < MtfH2mpryxS.Rows.Count; iRow++)
+                            for (int iRow = 0; iRow < dtChangedCells.Rows.Count; iRow++)
                             {
-                                int iMonth = Convert.ToInt32(MtfH2mpryxS.Rows[iRow]["MONTH_ID"]);
-                                int iDay = Convert.ToInt32(MtfH2mpryxS.Rows[iRow]["DAY_ID"]);
+                                int iMonth = Convert.ToInt32(dtChangedCells.Rows[iRow]["MONTH_ID"]);
+                                int iDay = Convert.ToInt32(dtChangedCells.Rows[iRow]["DAY_ID"]);
                                 string sCol_LeaveType = "COL_LEAVE_TYPE" + iDay.ToString();
                                 string sCol_DayType = "COL_DAY_TYPE" + iDay.ToString();
                                 string sCol_Sche1 = "COL_REAL_PUNCH_1" + iDay.ToString();
@@ -128,7 +128,7 @@ namespace Ingress.Attendance
                                 string sVal_Punch1 = ((object)gridControl1.GetCellValue(iMonth, sCol_Punch1)).ToString();
                                 string sVal_Punch2 = ((object)gridControl1.GetCellValue(iMonth, sCol_Punch2)).ToString();
 
-                                DateTime dTimeNow = AppLib.lib.clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, iMonth + 1, iDay);
+                                DateTime dTimeNow = AppLib.lib.clsFuncs.Convert_ToActualDateTime(iShownYear, iMonth + 1, iDay);
                                 int iYear = dTimeNow.Year;
                                 int simonth = dTimeNow.Month;
                                 int iDayMonth = dTimeNow.Day;
@@ -187,16 +187,16 @@ namespace Ingress.Attendance
                 barProgress.Visibility = Visibility.Hidden;
                 // This flag flips on every call, so a save with nothing unusual happening toggles
                 // the screen between the edit and the read-only state.
-                if (csFH2wQ3VxT)
+                if (bEditMode)
                 {
                     EnabledController(false);
-                    csFH2wQ3VxT = false;
+                    bEditMode = false;
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     EnabledController(true);
-                    csFH2wQ3VxT = true;
+                    bEditMode = true;
                     AppLib.IngressLib.SystemSettings.IsEditState = true;
                 }
             }
@@ -272,7 +272,7 @@ namespace Ingress.Attendance
                 {
                     // This makes one database read per day. Any stored class other than NEG_1
                     // replaces the wages from both the roster and the plan.
-                    string sClass = AppLib.lib.clsSQL.UserInfo_GetSingleRecord(OvcH2ZrO7vJ, "WAGES_CLASS");
+                    string sClass = AppLib.lib.clsSQL.UserInfo_GetSingleRecord(sShownUserID, "WAGES_CLASS");
                     sCol_NewWages = sClass != AppLib.DefaultValue.NEG_1 ? sClass : sCol_NewWages;
                 }
 
@@ -286,7 +286,7 @@ namespace Ingress.Attendance
                 {
                     // A planner row is created only for days that are not public holidays. Holiday
                     // days are expected to already have one.
-                    AppLib.lib.clsSQL.Planner_Create(OvcH2ZrO7vJ, dTimeNow, CvuH2UPw2R2.ToString());
+                    AppLib.lib.clsSQL.Planner_Create(sShownUserID, dTimeNow, iShownDutyGroup.ToString());
                 }
 
                 // Empty grid cells are normalised to NEG_1 before the sheet update. The removal
@@ -300,7 +300,7 @@ namespace Ingress.Attendance
 
                 // This call can rewrite the schedule, column, off-day, wages, in and out times and
                 // color through its ref parameters. The values used below are the ones it returns.
-                AppLib.lib.clsSQL.Planner_UpdateAttendanceSheet(CvuH2UPw2R2.ToString(), OvcH2ZrO7vJ, dTimeNow, ref iNewSche,
+                AppLib.lib.clsSQL.Planner_UpdateAttendanceSheet(iShownDutyGroup.ToString(), sShownUserID, dTimeNow, ref iNewSche,
                                                         ref sCol_NewColumn, sVal_LeaveType, ref sCol_NewOffDay, sVal_DayType, ref sCol_NewWages, sVal_Sche1,
                                                         ref sCol_NewInTime, sVal_Sche2, ref sCol_NewOutTime, sVal_Sche3,
                                                         ref sRoster_NewSche_Color, sPublicName);
@@ -362,7 +362,7 @@ namespace Ingress.Attendance
                     lstValues.Add(AppLib.lib.clsCommon.AddSlashToSpecialChar(sVal_Remark));
                 }
 
-                AppLib.lib.clsSQL.Planner_UpdateMultiRecord(OvcH2ZrO7vJ, dTimeNow, lstColumn, lstValues);
+                AppLib.lib.clsSQL.Planner_UpdateMultiRecord(sShownUserID, dTimeNow, lstColumn, lstValues);
 
                 // A day with no leave, no day type, no schedules, no remark and no allow-punch
                 // value is deleted right after it is updated, so empty days leave no planner row.
@@ -371,10 +371,10 @@ namespace Ingress.Attendance
                     (sVal_Remark == AppLib.DefaultValue.NEG_1 || sVal_Remark == String.Empty) && sVal_AllowPunch == String.Empty)
                 {
                     // Just Remove
-                    AppLib.lib.clsSQL.Planner_Remove(OvcH2ZrO7vJ, dTimeNow);
+                    AppLib.lib.clsSQL.Planner_Remove(sShownUserID, dTimeNow);
                 }
 
-                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Ingress.Comm.Log_Function.USER_ROSTER, OvcH2ZrO7vJ, AppLib.LogFunction.EDIT, String.Empty,
+                AppLib.lib.clsFuncs.WriteClientAttendanceLog(Ingress.Comm.Log_Function.USER_ROSTER, sShownUserID, AppLib.LogFunction.EDIT, String.Empty,
                                             "START", "END", dTimeNow.ToString("yyyy-MM-dd"));
             }
             catch (Exception ex)
@@ -392,19 +392,19 @@ namespace Ingress.Attendance
         {
             string sheader = column.HeaderCaption.ToString();
             string[] headername = sheader.Split('_');
-            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, fUdH2B6Btos, pmDH2TtyIDu))
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, iCurrentRowHandle, bIsLeapYear))
                 return;
-            string sOldVal = Convert.ToString((object)gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1]));
+            string sOldVal = Convert.ToString((object)gridControl1.GetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1]));
             // NEG_2 marks a leave unit that must not be overwritten, so such a cell keeps its day
             // type unchanged.
             if (sOldVal == AppLib.DefaultValue.NEG_2) return;
 
             // Both edits are wrapped in one data update so the grid redraws once.
             gridControl1.BeginDataUpdate();
-            gridControl1.SetCellValue(fUdH2B6Btos, "DAY_TYPE" + headername[1], sValue);
-            string objdattyp = gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1]) != null ? gridControl1.GetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1]).ToString() : String.Empty;
+            gridControl1.SetCellValue(iCurrentRowHandle, "DAY_TYPE" + headername[1], sValue);
+            string objdattyp = gridControl1.GetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1]) != null ? gridControl1.GetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1]).ToString() : String.Empty;
             if (objdattyp != String.Empty)
-                gridControl1.SetCellValue(fUdH2B6Btos, "LEAVE_UNIT" + headername[1], null);
+                gridControl1.SetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1], null);
             gridControl1.RefreshData();
             gridControl1.EndDataUpdate();
         }

@@ -24,17 +24,17 @@ namespace Ingress.Attendance
                 // The handle is stored in the field before the sign check, so a negative handle is
                 // stored as well. Values below zero are not data rows, and nothing is restyled for
                 // them.
-                fUdH2B6Btos = this.gridControl1.View.GetRowHandleByMouseEventArgs(e);
-                int rowHandle = fUdH2B6Btos;
+                iCurrentRowHandle = this.gridControl1.View.GetRowHandleByMouseEventArgs(e);
+                int rowHandle = iCurrentRowHandle;
                 if (rowHandle < 0)
                     return;
                 // These values only seed the ref arguments. Get_CurrentYearStartEnd overwrites st
-                // and yearIsLeap for YXcH2pHUPRv.
+                // and yearIsLeap for iShownYear.
                 DateTime st = DateTime.Now;
                 DateTime end = DateTime.Now;
                 DateTime presentDate = DateTime.Now;
                 bool yearIsLeap = false;
-                AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(YXcH2pHUPRv, ref st, ref end, ref yearIsLeap);
+                AppLib.lib.clsFuncs.Get_CurrentYearStartEnd(iShownYear, ref st, ref end, ref yearIsLeap);
                 // Moves from the year's first day to the first day of the clicked month. For
                 // example, rowHandle 3 gives the start date plus three months.
                 st = AppLib.lib.clsFuncs.GetSystemCalendar().AddMonths(st, rowHandle);

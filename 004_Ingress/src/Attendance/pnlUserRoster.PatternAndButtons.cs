@@ -161,7 +161,7 @@ namespace Ingress.Attendance
                         // This looks for an entry whose column "m<row>" holds this day number. Any
                         // match forces the time placeholder into the duty-name cell instead of the
                         // weekday's duty.
-                        System.Data.DataRow[] drNone = GL6H2aEh6Ia.Select(("m" + i.ToString()) + (" = '" + (j.ToString() + "'")));
+                        System.Data.DataRow[] drNone = dtRosterPlanner.Select(("m" + i.ToString()) + (" = '" + (j.ToString() + "'")));
 
                         #region 自動ダイヤ作成を実行する処理
 
@@ -594,7 +594,7 @@ namespace Ingress.Attendance
                         System.String strControlName1 = "CalendarDay" + j.ToString();
                         System.String strControlName3 = "TotalHour" + j.ToString();
                         System.String strControlName2 = "DutyName" + j.ToString();
-                        System.Data.DataRow[] drNone = GL6H2aEh6Ia.Select(("m" + i.ToString()) + (" = '" + (j.ToString() + "'")));
+                        System.Data.DataRow[] drNone = dtRosterPlanner.Select(("m" + i.ToString()) + (" = '" + (j.ToString() + "'")));
 
                         // The duty index wraps to 0 at an empty entry or at 31, so the pattern
                         // repeats. The arrays must hold at least 32 entries, or an empty entry
@@ -673,14 +673,14 @@ namespace Ingress.Attendance
 
                             // Total hours are restored from the backing table's row i, so that
                             // table must have a row for every month row being filled.
-                            if (ad5H2l8Bxd7.Rows[i][strControlName3].ToString() == System.String.Empty)
+                            if (dtRosterOriginal.Rows[i][strControlName3].ToString() == System.String.Empty)
                             {
                                 gridControl1.SetCellValue(i, strControlName3, null);
                             }
 
                             else
                             {
-                                gridControl1.SetCellValue(i, strControlName3, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[i][strControlName3].ToString()));
+                                gridControl1.SetCellValue(i, strControlName3, AppLib.lib.clsCommon.ToInt(dtRosterOriginal.Rows[i][strControlName3].ToString()));
                             }
                         }
 
@@ -750,7 +750,7 @@ namespace Ingress.Attendance
             try
             {
                 // A new change-log window is created on each click and shown modally.
-                this.formDutyChangeLst = new winUserDutyChangeList(OvcH2ZrO7vJ, ia6H2C5HsQ9, tyFH27iFqu1, YXcH2pHUPRv);
+                this.formDutyChangeLst = new winUserDutyChangeList(sShownUserID, sShownEmployeeID, sShownUsername, iShownYear);
                 this.formDutyChangeLst.ShowDialog();
             }
 
@@ -768,23 +768,23 @@ namespace Ingress.Attendance
         private void btnEdit_Click(System.Object sender, System.Windows.RoutedEventArgs e)
         {
             // The ID/name table is rebuilt on every toggle, so earlier contents are discarded.
-            MtfH2mpryxS = new System.Data.DataTable();
-            MtfH2mpryxS.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
-            MtfH2mpryxS.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(System.String));
+            dtChangedCells = new System.Data.DataTable();
+            dtChangedCells.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_ID, typeof(int));
+            dtChangedCells.Columns.Add(global::Ingress.Properties.Settings.Default.ROSTER_GRIDCOLUMN_NAME, typeof(System.String));
 
             // The flag and the global IsEditState are flipped together so that other screens see
             // the same edit state.
-            if (csFH2wQ3VxT == true)
+            if (bEditMode == true)
             {
                 this.EnabledController(false);
-                this.csFH2wQ3VxT = false;
+                this.bEditMode = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
 
             else
             {
                 this.EnabledController(true);
-                this.csFH2wQ3VxT = true;
+                this.bEditMode = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
         }
@@ -798,35 +798,35 @@ namespace Ingress.Attendance
         {
             // Edit mode is toggled before the server-configuration check, so the toggle happens
             // even when the rest of the handler is cancelled.
-            if (csFH2wQ3VxT == true)
+            if (bEditMode == true)
             {
                 this.EnabledController(false);
-                this.csFH2wQ3VxT = false;
+                this.bEditMode = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
 
             else
             {
                 this.EnabledController(true);
-                this.csFH2wQ3VxT = true;
+                this.bEditMode = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
 
             if (MainWindow.IsServerConfigurationChange()) return;
             // The panel is reloaded with the same stored key values and the flag set to true.
             this.ShowPanel(
-                OvcH2ZrO7vJ,
-                ia6H2C5HsQ9,
-                DrUH2iojura,
-                G77H220fVU8,
-                tyFH27iFqu1,
-                aNSH2xRNkK7,
-                CvuH2UPw2R2,
-                KsbH2N7waKA,
-                YXcH2pHUPRv,
+                sShownUserID,
+                sShownEmployeeID,
+                sShownName,
+                sShownLastName,
+                sShownUsername,
+                sShownDutyGroup,
+                iShownDutyGroup,
+                iShownDutyType,
+                iShownYear,
                 true,
-                pFPH25q9EWA,
-                IqbH2I5HNM7);
+                dShownIssue,
+                dShownExpiry);
         }
 
         /// <summary>
@@ -842,18 +842,18 @@ namespace Ingress.Attendance
                 // If the save throws, the reload is skipped.
                 this.UpdateGrid();
                 this.ShowPanel(
-                    OvcH2ZrO7vJ,
-                    ia6H2C5HsQ9,
-                    DrUH2iojura,
-                    G77H220fVU8,
-                    tyFH27iFqu1,
-                    aNSH2xRNkK7,
-                    CvuH2UPw2R2,
-                    KsbH2N7waKA,
-                    YXcH2pHUPRv,
+                    sShownUserID,
+                    sShownEmployeeID,
+                    sShownName,
+                    sShownLastName,
+                    sShownUsername,
+                    sShownDutyGroup,
+                    iShownDutyGroup,
+                    iShownDutyType,
+                    iShownYear,
                     true,
-                    pFPH25q9EWA,
-                    IqbH2I5HNM7);
+                    dShownIssue,
+                    dShownExpiry);
             }
 
             catch (System.Exception eMessage)
@@ -928,12 +928,12 @@ namespace Ingress.Attendance
             try
             {
                 //カレンダー情報テーブルから、自動ダイヤ作成の"休日数"と"休日指定"を取得する
-                intMonthHoliday = AppLib.lib.clsCommon.ToInt(AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_MONTH_HOLIDAY));
-                strAlternateRestday = AppLib.lib.clsSQL.Roster_GetSingleRecord(this.CvuH2UPw2R2.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_ALTERNATE_RESTDAY);
+                intMonthHoliday = AppLib.lib.clsCommon.ToInt(AppLib.lib.clsSQL.Roster_GetSingleRecord(this.iShownDutyGroup.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_MONTH_HOLIDAY));
+                strAlternateRestday = AppLib.lib.clsSQL.Roster_GetSingleRecord(this.iShownDutyGroup.ToString(), global::Ingress.Properties.Settings.Default.ROSTER_GETSINGLERECORD_ALTERNATE_RESTDAY);
                 // A new dialog is built on every click, and its OK handler is attached before
                 // ShowDialog so that SetControlValue can read its check boxes and combo after OK
                 // is pressed.
-                frmAuto = new AutoSchedule(AppLib.lib.clsCommon.ToInt(cboYear.EditValue), wx2H2n0URKh, intMonthHoliday, strAlternateRestday, CvuH2UPw2R2, false, OWTH2tCKbtF, XCiH2EJANAh, pNxH28w8xRV, FPiH29r8NXW, MtxH2KuHQon);
+                frmAuto = new AutoSchedule(AppLib.lib.clsCommon.ToInt(cboYear.EditValue), sViewMode, intMonthHoliday, strAlternateRestday, iShownDutyGroup, false, sShiftName1, sShiftName2, sShiftName3, sShiftName4, sShiftName5);
                 this.frmAuto.btnOK.Click += new System.Windows.RoutedEventHandler(this.btnOK_Click);
                 this.frmAuto.ShowDialog();
             }

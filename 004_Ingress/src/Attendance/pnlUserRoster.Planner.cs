@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 gridControl1.BeginDataUpdate();
 
                 //disable month columns before selected month
-                if (iFromYear == YXcH2pHUPRv)
+                if (iFromYear == iShownYear)
                 {
                     for (int iIndex = 0; iIndex < gridControl1.VisibleRowCount; iIndex++)
                     {
@@ -81,7 +81,7 @@ namespace Ingress.Attendance
                 }
 
 
-                if (iToYear == YXcH2pHUPRv)
+                if (iToYear == iShownYear)
                 {
                     //disable month columns after selected month
                     for (int iIndex = 11; iIndex >= 0; iIndex--)
@@ -139,7 +139,7 @@ namespace Ingress.Attendance
             {
                 // The whole year is blanked only when the shown year lies completely outside the
                 // range from iFromYear to iToYear.
-                if (iFromYear > YXcH2pHUPRv || iToYear < YXcH2pHUPRv)
+                if (iFromYear > iShownYear || iToYear < iShownYear)
                { 
                     gridControl1.BeginDataUpdate();
 
@@ -211,7 +211,7 @@ namespace Ingress.Attendance
                 {
                     // The pay class is read once per load. A zero result means no pay class is
                     // recorded for the employee, and only a message is shown.
-                    int iUserPayClass = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(OvcH2ZrO7vJ, "PayClass"));
+                    int iUserPayClass = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(sShownUserID, "PayClass"));
                     #region " Show Pay Class "
 
                     if (iUserPayClass != 0)
@@ -252,7 +252,7 @@ namespace Ingress.Attendance
 
                 #region " Attendance Planner "
 
-                using (DataTable _dtPlanner = clsSQL.Planner_Get(OvcH2ZrO7vJ, dtFrom, dtTo))
+                using (DataTable _dtPlanner = clsSQL.Planner_Get(sShownUserID, dtFrom, dtTo))
                 { 
                     if ((_dtPlanner != null) && (_dtPlanner.Rows.Count > 0))
                     {
@@ -294,7 +294,7 @@ namespace Ingress.Attendance
                             // AttendanceAlgorithm is put in front, giving "type:err1, err2, err3".
                             if(sShiftCode == "Cls" && sRestrict != string.Empty)
                             {
-                                sTmp = AttendanceAlgorithm.GetOriginalDayType(OvcH2ZrO7vJ, dtDate);
+                                sTmp = AttendanceAlgorithm.GetOriginalDayType(sShownUserID, dtDate);
                                 sRestrict = sTmp + ":" + sRestrict;
                             }
 
@@ -313,9 +313,9 @@ namespace Ingress.Attendance
                             sAbsentColName = "colAbsent" + iDay.ToString();
                             sOTColName = "colTran" + iDay.ToString();
 
-                            // Only dates whose year equals YXcH2pHUPRv are written; planner rows
+                            // Only dates whose year equals iShownYear are written; planner rows
                             // from other years are read but ignored.
-                            if (iYear == YXcH2pHUPRv)
+                            if (iYear == iShownYear)
                             {
                                 if (sShiftCode != string.Empty) gridControl1.SetCellValue(iRowHandle, sOutColName, sShiftCode);
                                 // A "Day-Off" description is never written, so the In cell keeps
@@ -383,7 +383,7 @@ namespace Ingress.Attendance
                 {
                     // The pay class is read once per load. A zero result means no pay class is
                     // recorded for the employee, and only a message is shown.
-                    int iUserPayClass = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(OvcH2ZrO7vJ, "PayClass"));
+                    int iUserPayClass = clsCommon.ToInt(clsSQL.UserInfo_GetSingleRecord(sShownUserID, "PayClass"));
                     #region " Show Pay Class "
 
                     if (iUserPayClass != 0)
@@ -413,7 +413,7 @@ namespace Ingress.Attendance
                 }
 
                 #region " Attendance Planner "
-                using (DataTable dt1 = clsSQL.Planner_Get(OvcH2ZrO7vJ, dtFrom, dtTo))
+                using (DataTable dt1 = clsSQL.Planner_Get(sShownUserID, dtFrom, dtTo))
                 {
                     if ((dt1 != null) && (dt1.Rows.Count > 0))
                     {
@@ -453,7 +453,7 @@ namespace Ingress.Attendance
                             // AttendanceAlgorithm is put in front, giving "type:err1, err2, err3".
                             if (sShiftCode == "Cls" && sRestrict != string.Empty)
                             {
-                                sTmp = AttendanceAlgorithm.GetOriginalDayType(OvcH2ZrO7vJ, dtDate);
+                                sTmp = AttendanceAlgorithm.GetOriginalDayType(sShownUserID, dtDate);
                                 sRestrict = sTmp + ":" + sRestrict;
                             }
 
@@ -472,9 +472,9 @@ namespace Ingress.Attendance
                             sAbsentColName = "colAbsent" + iDay.ToString();
                             sOTColName = "colTran" + iDay.ToString();
 
-                            // Only dates whose year equals YXcH2pHUPRv are written; planner rows
+                            // Only dates whose year equals iShownYear are written; planner rows
                             // from other years are read but ignored.
-                            if (iYear == YXcH2pHUPRv)
+                            if (iYear == iShownYear)
                             {
                                 if (sShiftCode != string.Empty)     dt.Rows[iRowIndex][sOutColName] = sShiftCode;
                                 // A "Day-Off" description is never written, so the In cell keeps

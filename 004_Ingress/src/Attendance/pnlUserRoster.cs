@@ -39,13 +39,13 @@ namespace Ingress.Attendance
         pnlUserList userlist;
         // The user, duty group and year the panel shows (set by ShowPanel), and the working state
         // of the roster grid.
-        int CvuH2UPw2R2, YXcH2pHUPRv, KsbH2N7waKA, fUdH2B6Btos, frZH246cvBG;
-        string OvcH2ZrO7vJ, ia6H2C5HsQ9, DrUH2iojura, G77H220fVU8, tyFH27iFqu1, aNSH2xRNkK7, l07H2kt1yLv;
-        string KqoH2LfHVhs, iR0H2r3GwNW, IXmH2j11Spj, wx2H2n0URKh, OWTH2tCKbtF, XCiH2EJANAh, pNxH28w8xRV, FPiH29r8NXW, MtxH2KuHQon;
-        DateTime pFPH25q9EWA, IqbH2I5HNM7, EpyH2A5sNYC, JJ4H2Mp27ND;
-        bool csFH2wQ3VxT, duaH2hXGyXb, iSoH2ealMR3, ysyH2W0n0jo, pmDH2TtyIDu;
-        DataTable GL6H2aEh6Ia, ad5H2l8Bxd7, MtfH2mpryxS, _dtPlanner;
-        DataRow rPlH2YXtKjs;
+        int iShownDutyGroup, iShownYear, iShownDutyType, iCurrentRowHandle, iCurrentPayClass;
+        string sShownUserID, sShownEmployeeID, sShownName, sShownLastName, sShownUsername, sShownDutyGroup, sLogRecordNo;
+        string sLoadedLanguage, sLoadedCalendar, sLoadedUserIDMode, sViewMode, sShiftName1, sShiftName2, sShiftName3, sShiftName4, sShiftName5;
+        DateTime dShownIssue, dShownExpiry, dPlannerStart, dPlannerEnd;
+        bool bEditMode, bIgnoreCellChanges, bInTimeChecked, bFromUserList, bIsLeapYear;
+        DataTable dtRosterPlanner, dtRosterOriginal, dtChangedCells, _dtPlanner;
+        DataRow drChangedCell;
 
         public pnlUserRoster()
         {

@@ -33,11 +33,11 @@ namespace Ingress.Attendance
                     if (dtShift.Rows.Count > 0)
                     {
                         sRosterCode = dtShift.Rows[0]["RosterCode"].ToString();
-                        OWTH2tCKbtF = dtShift.Rows[0]["Name_1"].ToString();
-                        XCiH2EJANAh = dtShift.Rows[0]["Name_2"].ToString();
-                        pNxH28w8xRV = dtShift.Rows[0]["Name_3"].ToString();
-                        FPiH29r8NXW = dtShift.Rows[0]["Name_4"].ToString();
-                        MtxH2KuHQon = dtShift.Rows[0]["Name_5"].ToString();
+                        sShiftName1 = dtShift.Rows[0]["Name_1"].ToString();
+                        sShiftName2 = dtShift.Rows[0]["Name_2"].ToString();
+                        sShiftName3 = dtShift.Rows[0]["Name_3"].ToString();
+                        sShiftName4 = dtShift.Rows[0]["Name_4"].ToString();
+                        sShiftName5 = dtShift.Rows[0]["Name_5"].ToString();
                     }
                 }
                 #endregion
@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Hidden;
                     rdbShift_3.Visibility = Visibility.Hidden;
 
-                    wx2H2n0URKh = RosterViewMode.Roster.ToString();
+                    sViewMode = RosterViewMode.Roster.ToString();
                 }
                 else if (shiftType == 1)
                 {
@@ -93,7 +93,7 @@ namespace Ingress.Attendance
                     rdbShift_2.Visibility = Visibility.Visible;
                     rdbShift_3.Visibility = Visibility.Visible;
 
-                    wx2H2n0URKh = RosterViewMode.Duty.ToString();
+                    sViewMode = RosterViewMode.Duty.ToString();
                 }
 
                 // แสดงคอลัมน์ Payclass ถ้าระบบเปิดการใช้งาน
@@ -132,7 +132,7 @@ namespace Ingress.Attendance
                 }
 
                 // Combobox Data User ID
-                if (IXmH2j11Spj != SystemSettings.SystemUserIDMode.ToString())
+                if (sLoadedUserIDMode != SystemSettings.SystemUserIDMode.ToString())
                 {
                     uIDLst = new List<UserID>();
                     using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
@@ -189,17 +189,17 @@ namespace Ingress.Attendance
             int iEndMonth = 0;
             int iEndDay = 0;
 
-            this.GL6H2aEh6Ia = new DataTable();
-            GL6H2aEh6Ia.Columns.Add("DateTime");
-            GL6H2aEh6Ia.Columns.Add("WeekDay");
+            this.dtRosterPlanner = new DataTable();
+            dtRosterPlanner.Columns.Add("DateTime");
+            dtRosterPlanner.Columns.Add("WeekDay");
 
             try
             {
                 #region Control Language
                 // Check Language ว่ามีการเปลี่ยนภาษาหรือไม่
-                if (this.KqoH2LfHVhs != SystemSettings.LanguageCode)
+                if (this.sLoadedLanguage != SystemSettings.LanguageCode)
                 {
-                    this.KqoH2LfHVhs = SystemSettings.LanguageCode;
+                    this.sLoadedLanguage = SystemSettings.LanguageCode;
 
                     // Method
                     PopulateMultilangual(); // เพิ่ม Shift Type
@@ -209,9 +209,9 @@ namespace Ingress.Attendance
                 }
                 #endregion
                 #region Check Calendar
-                if (this.iR0H2r3GwNW != SystemSettings.Calendar.ToString())
+                if (this.sLoadedCalendar != SystemSettings.Calendar.ToString())
                 {
-                    this.iR0H2r3GwNW = SystemSettings.Calendar.ToString();
+                    this.sLoadedCalendar = SystemSettings.Calendar.ToString();
 
                     InitializeCombos();
                 }
@@ -226,7 +226,7 @@ namespace Ingress.Attendance
                 btnBack.IsEnabled = true;
                 btnViewChanges.IsEnabled = true;
 
-                this.ysyH2W0n0jo = isFromUserList;
+                this.bFromUserList = isFromUserList;
 
                 LoadInitialData(iDutyGroup, iDutyType);
 
@@ -241,20 +241,20 @@ namespace Ingress.Attendance
                 #region Assign Value to Attendance Data
 
                 // Original
-                this.CvuH2UPw2R2 = iDutyGroup;
-                this.ia6H2C5HsQ9 = sEmployeeID;
-                this.DrUH2iojura = sName;
-                this.G77H220fVU8 = sLastName;
-                this.tyFH27iFqu1 = sUsername;
-                this.OvcH2ZrO7vJ = sUserID;
-                this.YXcH2pHUPRv = iYear;
-                this.aNSH2xRNkK7 = sDutyGroup;
-                this.KsbH2N7waKA = iDutyType;
-                this.pFPH25q9EWA = dTimeIssue;
-                this.IqbH2I5HNM7 = dTimeExpiry;
+                this.iShownDutyGroup = iDutyGroup;
+                this.sShownEmployeeID = sEmployeeID;
+                this.sShownName = sName;
+                this.sShownLastName = sLastName;
+                this.sShownUsername = sUsername;
+                this.sShownUserID = sUserID;
+                this.iShownYear = iYear;
+                this.sShownDutyGroup = sDutyGroup;
+                this.iShownDutyType = iDutyType;
+                this.dShownIssue = dTimeIssue;
+                this.dShownExpiry = dTimeExpiry;
 
                 // RecNo
-                this.l07H2kt1yLv = sUserID + "-" + sUsername;
+                this.sLogRecordNo = sUserID + "-" + sUsername;
                 #endregion
 
                 // Get Holiday
@@ -361,16 +361,16 @@ namespace Ingress.Attendance
         {
             // This toggles edit mode. The flag and SystemSettings.IsEditState must flip together
             // with the buttons, because IsEditState is global state that other screens can read.
-            if (csFH2wQ3VxT)
+            if (bEditMode)
             {
                 EnabledController(false);
-                csFH2wQ3VxT = false;
+                bEditMode = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnabledController(true);
-                csFH2wQ3VxT = true;
+                bEditMode = true;
                 SystemSettings.IsEditState = true;
             }
         }

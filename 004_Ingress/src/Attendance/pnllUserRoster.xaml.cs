@@ -43,7 +43,7 @@ namespace Ingress.Attendance
 
 				// Returns early when the current cell is not a schedule cell, as decided by
 				// UiHelpers.IsValidDayColumn for the focused row and column.
-				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, iCurrentRowHandle, bIsLeapYear))
 					return;
 
 				// The header caption is expected to hold the day number after an underscore, for
@@ -52,7 +52,7 @@ namespace Ingress.Attendance
 				string[] col_caption = gridColumn.HeaderCaption.ToString().Split('_');
 
 				// When the day's WorkDays value is "0", the shift dialog is not opened.
-				if (gridControl1.GetCellValue(fUdH2B6Btos, "WorkDays_" + col_caption[1]).ToString() == "0") //Work Days
+				if (gridControl1.GetCellValue(iCurrentRowHandle, "WorkDays_" + col_caption[1]).ToString() == "0") //Work Days
 				{
 					return;
 				}
@@ -60,14 +60,14 @@ namespace Ingress.Attendance
 
 				// An empty cell leaves ID at 0. Otherwise the cell value must convert to an
 				// integer.
-				if (gridControl1.GetCellValue(fUdH2B6Btos, gridColumn).ToString() != "") ID = Convert.ToInt32(gridControl1.GetCellValue(fUdH2B6Btos, gridColumn));
+				if (gridControl1.GetCellValue(iCurrentRowHandle, gridColumn).ToString() != "") ID = Convert.ToInt32(gridControl1.GetCellValue(iCurrentRowHandle, gridColumn));
 
-				// The last argument to winSchedule is "N" when KsbH2N7waKA is 0, and "Y"
+				// The last argument to winSchedule is "N" when iShownDutyType is 0, and "Y"
 				// otherwise.
-				if (KsbH2N7waKA == 0)
-					formSch = new winSchedule(ID, fUdH2B6Btos, gridColumn, "N");
+				if (iShownDutyType == 0)
+					formSch = new winSchedule(ID, iCurrentRowHandle, gridColumn, "N");
 				else
-					formSch = new winSchedule(ID, fUdH2B6Btos, gridColumn, "Y");
+					formSch = new winSchedule(ID, iCurrentRowHandle, gridColumn, "Y");
 
 				formSch.btnOK.Click += winSchedule_btn_Click;
 
@@ -93,15 +93,15 @@ namespace Ingress.Attendance
 			{
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, iCurrentRowHandle, bIsLeapYear))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
 
 				DayID = "Schedule_" + col_caption[1];
 
-				if (gridControl1.GetCellValue(fUdH2B6Btos, DayID).ToString() != "")
-					Remark = gridControl1.GetCellValue(fUdH2B6Btos, DayID).ToString();
+				if (gridControl1.GetCellValue(iCurrentRowHandle, DayID).ToString() != "")
+					Remark = gridControl1.GetCellValue(iCurrentRowHandle, DayID).ToString();
 
 				// The schedule cell is split on '|'. The first part is read as the leave ID and
 				// the second, when present, as the remark. An empty cell gives a single empty
@@ -113,7 +113,7 @@ namespace Ingress.Attendance
 				Remark1 = Schedule.Length > 1 ? Schedule[1] : string.Empty;
 
 				formLeaveType = new winLeaveType();
-				formLeaveType.LoadUI(ID, fUdH2B6Btos, YXcH2pHUPRv, gridColumn, Remark1, true);
+				formLeaveType.LoadUI(ID, iCurrentRowHandle, iShownYear, gridColumn, Remark1, true);
 				formLeaveType.btnOK.Click += new RoutedEventHandler(winLeaveType_btn_Click);
 				formLeaveType.ShowDialog();
 			}
@@ -139,22 +139,22 @@ namespace Ingress.Attendance
 
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, iCurrentRowHandle, bIsLeapYear))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
 
 				WorkDays = "WorkDays_" + col_caption[1];
 
-				Remark = gridControl1.GetCellValue(fUdH2B6Btos, WorkDays).ToString();
+				Remark = gridControl1.GetCellValue(iCurrentRowHandle, WorkDays).ToString();
 
 				ScheduleVariable = "Schedule_" + col_caption[1];
 
-				string[] Schedule = gridControl1.GetCellValue(fUdH2B6Btos, ScheduleVariable).ToString().Split('|');
+				string[] Schedule = gridControl1.GetCellValue(iCurrentRowHandle, ScheduleVariable).ToString().Split('|');
 
 				// The row index plus one is passed as the month and the caption's day number as
 				// the day, matching the row-per-month layout used by the reset.
-				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, fUdH2B6Btos + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
+				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(iShownYear, iCurrentRowHandle + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
 
 				// A cell with four parts begins with a remark, followed by sca, T90 and the
 				// schedule. With three parts there is no remark, so the WorkDays value read above
@@ -201,20 +201,20 @@ namespace Ingress.Attendance
 			{
 				gridColumn = gridControl1.CurrentColumn as DevExpress.Xpf.Grid.GridColumn;
 
-				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, fUdH2B6Btos, pmDH2TtyIDu))
+				if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(gridColumn, iCurrentRowHandle, bIsLeapYear))
 					return;
 
 				col_caption = gridColumn.HeaderCaption.ToString().Split('_');
 
 				WorkDays = "WorkDays_" + col_caption[1];
 
-				WorkDayValue = gridControl1.GetCellValue(fUdH2B6Btos, WorkDays).ToString();
+				WorkDayValue = gridControl1.GetCellValue(iCurrentRowHandle, WorkDays).ToString();
 
 				ScheculeID = "Schedule_" + col_caption[1];
 
-				string Remark = gridControl1.GetCellValue(fUdH2B6Btos, ScheculeID).ToString();
+				string Remark = gridControl1.GetCellValue(iCurrentRowHandle, ScheculeID).ToString();
 
-				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(YXcH2pHUPRv, fUdH2B6Btos + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
+				DateTime WordingDate = clsFuncs.Convert_ToActualDateTime(iShownYear, iCurrentRowHandle + 1, AppLib.lib.clsCommon.ToInt(col_caption[1]));
 
 				formHoliday = new winRemark();
 				formHoliday.LoadUI(Remark, WordingDate);
@@ -252,7 +252,7 @@ namespace Ingress.Attendance
 				// reached.
 				gridControl1.BeginDataUpdate();
 
-				using (DataTable dt = clsSQL.Planner_Get(OvcH2ZrO7vJ, EpyH2A5sNYC, JJ4H2Mp27ND))
+				using (DataTable dt = clsSQL.Planner_Get(sShownUserID, dPlannerStart, dPlannerEnd))
 				{
 					foreach (DataRow dr in dt.Rows)
 					{
@@ -270,10 +270,10 @@ namespace Ingress.Attendance
 				}
 
 
-				// A second pass restores cells listed in MtfH2mpryxS by their EmployeeID and
+				// A second pass restores cells listed in dtChangedCells by their EmployeeID and
 				// DayID. This runs after the planner pass, so where both touch the same cell, the
 				// later write stands.
-				foreach (DataRow dr in MtfH2mpryxS.Rows)
+				foreach (DataRow dr in dtChangedCells.Rows)
 				{
 					intEmployeeIDSchedule = Convert.ToInt32(dr["EmployeeID"]);
 					intDay = Convert.ToInt32(dr["DayID"]);
@@ -312,46 +312,46 @@ namespace Ingress.Attendance
 				Remark = "Remark_" + intDay.ToString();
 				Wages = "Wages_" + intDay.ToString();
 
-				// Each branch reads the saved value for this day from ad5H2l8Bxd7 and writes it
+				// Each branch reads the saved value for this day from dtRosterOriginal and writes it
 				// into the same grid row. An empty saved value clears the cell to null. Any
 				// exception, such as a row index past the end, is swallowed here, so one bad cell
 				// leaves the rest of the reset for this row undone.
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][T90Column].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][T90Column].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, T90Column, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, T90Column, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][T90Column].ToString());
+					gridControl1.SetCellValue(intEmployeeIDSchedule, T90Column, dtRosterOriginal.Rows[intEmployeeIDSchedule][T90Column].ToString());
 
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][sType].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][sType].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, sType, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, sType, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][sType].ToString()));
+					gridControl1.SetCellValue(intEmployeeIDSchedule, sType, AppLib.lib.clsCommon.ToInt(dtRosterOriginal.Rows[intEmployeeIDSchedule][sType].ToString()));
 
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, ScheduleColumn, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, ScheduleColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString()));
+					gridControl1.SetCellValue(intEmployeeIDSchedule, ScheduleColumn, AppLib.lib.clsCommon.ToInt(dtRosterOriginal.Rows[intEmployeeIDSchedule][ScheduleColumn].ToString()));
 
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeFromColumn, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeFromColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString()));
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeFromColumn, AppLib.lib.clsCommon.ToInt(dtRosterOriginal.Rows[intEmployeeIDSchedule][TimeFromColumn].ToString()));
 
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeToColumn].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][TimeToColumn].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeToColumn, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeToColumn, AppLib.lib.clsCommon.ToInt(ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][TimeToColumn].ToString()));
+					gridControl1.SetCellValue(intEmployeeIDSchedule, TimeToColumn, AppLib.lib.clsCommon.ToInt(dtRosterOriginal.Rows[intEmployeeIDSchedule][TimeToColumn].ToString()));
 
 				// Unlike the other columns, an empty remark is restored as an empty string rather
 				// than null.
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][Remark].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, string.Empty);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Remark].ToString());
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Remark, dtRosterOriginal.Rows[intEmployeeIDSchedule][Remark].ToString());
 
-				if (ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Wages].ToString() == string.Empty)
+				if (dtRosterOriginal.Rows[intEmployeeIDSchedule][Wages].ToString() == string.Empty)
 					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, null);
 				else
-					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, ad5H2l8Bxd7.Rows[intEmployeeIDSchedule][Wages].ToString());
+					gridControl1.SetCellValue(intEmployeeIDSchedule, Wages, dtRosterOriginal.Rows[intEmployeeIDSchedule][Wages].ToString());
 			}
 			catch
 			{
@@ -381,7 +381,7 @@ namespace Ingress.Attendance
 			foreach (AppLib.model.Schedule sche in formSch._scheCollection)
 				if (sche.bIsChecked)
 				{
-					gridControl1.SetCellValue(fUdH2B6Btos, gridControl1.CurrentColumn, sche.iSchedule);
+					gridControl1.SetCellValue(iCurrentRowHandle, gridControl1.CurrentColumn, sche.iSchedule);
 					break;
 				}
 		}
@@ -393,7 +393,7 @@ namespace Ingress.Attendance
 			foreach (LeaveType leave in formLeaveType._leaveCollection)
 				if (leave.bLeave)
 				{
-					gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1], leave.iLeave.ToString() + "|" + formLeaveType.txtLeaveHour.Text);
+					gridControl1.SetCellValue(iCurrentRowHandle, "Schedule_" + col_caption[1], leave.iLeave.ToString() + "|" + formLeaveType.txtLeaveHour.Text);
 					break;
 				}
 		}
@@ -402,7 +402,7 @@ namespace Ingress.Attendance
 		private void winWages_btnOK_Click(object sender, RoutedEventArgs e)
 		{
 			string[] col_caption = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
-			gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1],
+			gridControl1.SetCellValue(iCurrentRowHandle, "Schedule_" + col_caption[1],
 				formWages.lstrDayType + "|" + formWages.txtWork.Text + "|" + formWages.txtOT.Text + "|" + formWages.txtDiffOT.Text);
 		}
 
@@ -410,7 +410,7 @@ namespace Ingress.Attendance
 		private void winRemark_btnOK_Click(object sender, RoutedEventArgs e)
 		{
 			string[] col_caption = gridControl1.CurrentColumn.HeaderCaption.ToString().Split('_');
-			gridControl1.SetCellValue(fUdH2B6Btos, "Schedule_" + col_caption[1], formHoliday.txtRemark.Text);
+			gridControl1.SetCellValue(iCurrentRowHandle, "Schedule_" + col_caption[1], formHoliday.txtRemark.Text);
 		}
 	}
 }
