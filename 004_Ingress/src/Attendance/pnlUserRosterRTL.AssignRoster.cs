@@ -146,7 +146,7 @@ namespace Ingress.Attendance
                         // The filter uses the zero-based row as Month. Any matching inactive row
                         // marks the day as excluded, and an excluded day gets FALSE instead of an
                         // entry.
-                        exclDays = fKcH7I9jiLW.Select("Month = " + row.ToString() + " AND Day = " + d.ToString() + " AND IsActive = " + clsCommon.MY_FALSE);
+                        exclDays = _dtExcludedDays.Select("Month = " + row.ToString() + " AND Day = " + d.ToString() + " AND IsActive = " + clsCommon.MY_FALSE);
                         if (gridControl1.GetCellValue(row, cboName).ToString() != clsCommon.MY_TRUE)
                         {
                             switch (days)
@@ -371,7 +371,7 @@ namespace Ingress.Attendance
                         chkName = "chk" + d.ToString();
                         cboReq = "cboReq" + d.ToString();
 
-                        exclDates = fKcH7I9jiLW.Select("Month = " + row.ToString() + " AND Day = " + d.ToString() + " AND IsActive = " + clsCommon.MY_FALSE);
+                        exclDates = _dtExcludedDays.Select("Month = " + row.ToString() + " AND Day = " + d.ToString() + " AND IsActive = " + clsCommon.MY_FALSE);
                         // Restarts the cycle when the current shift is empty or after 31 entries.
                         // All arrays must hold at least as many elements as the positions reached,
                         // or an index error is caught and logged. The logged error stops the fill,
@@ -403,8 +403,8 @@ namespace Ingress.Attendance
 
                             // The check value comes from the backing table at the same row. An
                             // empty string means null, and any other value is converted to int.
-                            if (mh4HZTuP04i.Rows[row][chkName].ToString() == string.Empty) gridControl1.SetCellValue(row, chkName, null);
-                            else gridControl1.SetCellValue(row, chkName, clsCommon.ToInt(mh4HZTuP04i.Rows[row][chkName].ToString()));
+                            if (_dtSavedRoster.Rows[row][chkName].ToString() == string.Empty) gridControl1.SetCellValue(row, chkName, null);
+                            else gridControl1.SetCellValue(row, chkName, clsCommon.ToInt(_dtSavedRoster.Rows[row][chkName].ToString()));
                         }
                         _index2 = _index2 + 1;
                         index2 = index2 + 1;
@@ -474,7 +474,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                _UserDutyChangeList = new winUserDutyChangeList(_UserID, NdyHZJR2UWS, i6HHZYPKxfi, _Year);
+                _UserDutyChangeList = new winUserDutyChangeList(_UserID, _EmployeeID, _Username, _Year);
                 _UserDutyChangeList.ShowDialog();
             }
             catch (Exception exp)
@@ -493,20 +493,20 @@ namespace Ingress.Attendance
         /// </summary>
         private void cboEdit_OnEvent(object sender, RoutedEventArgs e)
         {
-            JRpH7556MKR = new DataTable();
-            JRpH7556MKR.Columns.Add("ParentID", typeof(int));
-            JRpH7556MKR.Columns.Add("EmployeeID", typeof(string));
+            _dtEditedDays = new DataTable();
+            _dtEditedDays.Columns.Add("ParentID", typeof(int));
+            _dtEditedDays.Columns.Add("EmployeeID", typeof(string));
 
-            if (hAsHZQRuWem == true)
+            if (_blEditing == true)
             {
                 EnabledController(false);
-                hAsHZQRuWem = false;
+                _blEditing = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 EnabledController(true);
-                hAsHZQRuWem = true;
+                _blEditing = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
         }
@@ -517,16 +517,16 @@ namespace Ingress.Attendance
         /// </summary>
         private void cboView_OnEvent(object sender, RoutedEventArgs e)
         {
-            if (hAsHZQRuWem == true)
+            if (_blEditing == true)
             {
                 EnabledController(false);
-                hAsHZQRuWem = false;
+                _blEditing = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 EnabledController(true);
-                hAsHZQRuWem = true;
+                _blEditing = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
 
@@ -537,17 +537,17 @@ namespace Ingress.Attendance
 
             ShowPanel(
                 _UserID,
-                NdyHZJR2UWS,
-                HVnHZmX1Fus,
-                YfXHZaiKtQu,
-                i6HHZYPKxfi,
-                f5KHZ6gQUHM,
+                _EmployeeID,
+                _Name,
+                _LastName,
+                _Username,
+                _DutyGroup,
                 _RID,
-                tnuH7zx7MiH,
+                _DutyType,
                 _Year,
                 true,
-                LoDHZeH26YL,
-                wCJHZWjArhW);
+                _IssueDate,
+                _ExpiryDate);
         }
 
         private void Refresh_OnEvent(object sender, RoutedEventArgs e)
@@ -563,17 +563,17 @@ namespace Ingress.Attendance
                 UpdateGrid();
                 ShowPanel(
                     _UserID,
-                    NdyHZJR2UWS,
-                    HVnHZmX1Fus,
-                    YfXHZaiKtQu,
-                    i6HHZYPKxfi,
-                    f5KHZ6gQUHM,
+                    _EmployeeID,
+                    _Name,
+                    _LastName,
+                    _Username,
+                    _DutyGroup,
                     _RID,
-                    tnuH7zx7MiH,
+                    _DutyType,
                     _Year,
                     true,
-                    LoDHZeH26YL,
-                    wCJHZWjArhW);
+                    _IssueDate,
+                    _ExpiryDate);
             }
             catch (Exception exp)
             {
@@ -655,16 +655,16 @@ namespace Ingress.Attendance
                 // check boxes, combo and grid.
                 _AutoSchedule = new AutoSchedule(
                     clsCommon.ToInt(cboYear.EditValue),
-                    resHZb0REI5,
+                    _RosterMode,
                     dutyType,
                     nights,
                     _RID,
                     false,
-                    cGCHZiUeXZ5,
-                    xWFHZ2m8g2b,
-                    fdZHZ7sLA5G,
-                    T0sHZZMx6fy,
-                    z7AHZCegstb);
+                    _bgStart,
+                    _bgThis,
+                    _bgStartNext,
+                    _bgDayBeforeRest,
+                    _bgStartBeforeDay);
 
                 // The handler is attached to the new dialog only. Each click creates a new dialog,
                 // so handlers never stack on a single instance.

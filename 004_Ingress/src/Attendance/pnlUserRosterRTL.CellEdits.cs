@@ -161,7 +161,7 @@ namespace Ingress.Attendance
 				{
 					clsSQL.Planner_Remove(_UserID, tmp_date);
 				}
-				clsFuncs.WriteClientAttendanceLog("Update Roster By One CLient", mttHZFWP8of, "Attendance - pnlUserRosterRTL",
+				clsFuncs.WriteClientAttendanceLog("Update Roster By One CLient", _RecordTitle, "Attendance - pnlUserRosterRTL",
 					"", "", tmp_date.ToString("yyyy-MM-dd"));
 			}
 			catch
@@ -252,7 +252,7 @@ namespace Ingress.Attendance
 					tmpCurrentShiftID = Convert.ToInt32(gridControl1.GetCellValue(selectedRowHandle, CurrentColumn));
 				// When the field is 0 the dialog opens in "User" mode; any other value opens it in
 				// "Team" mode.
-				if ((tnuH7zx7MiH == 0))
+				if ((_DutyType == 0))
 					_schedule = new winSchedule(tmpCurrentShiftID, selectedRowHandle, CurrentColumn, "User");
 				else
 					_schedule = new winSchedule(tmpCurrentShiftID, selectedRowHandle, CurrentColumn, "Team");
@@ -417,7 +417,7 @@ namespace Ingress.Attendance
 						AssignCalender(row, curColumn);
 					}
 				}
-				foreach (DataRow dr in JRpH7556MKR.Rows)
+				foreach (DataRow dr in _dtEditedDays.Rows)
 				{
 					row = Convert.ToInt32(dr["RefRowIndex"]);
 					curColumn = Convert.ToInt32(dr["RefColumnIndex"]);
@@ -451,30 +451,30 @@ namespace Ingress.Attendance
 				LeaveUnitField = "LTypeHCode" + Column.ToString();
 				PayTypeIDField = "PayTypeID" + Column.ToString();
 				PayTypeField = "PayTypeC" + Column.ToString();
-				if (mh4HZTuP04i.Rows[Row][PayTypeIDField].ToString() == string.Empty)
+				if (_dtSavedRoster.Rows[Row][PayTypeIDField].ToString() == string.Empty)
 					gridControl1.SetCellValue(Row, PayTypeIDField, null);
 				else
-					gridControl1.SetCellValue(Row, PayTypeIDField, mh4HZTuP04i.Rows[Row][PayTypeIDField].ToString());
+					gridControl1.SetCellValue(Row, PayTypeIDField, _dtSavedRoster.Rows[Row][PayTypeIDField].ToString());
 
-				if (mh4HZTuP04i.Rows[Row][PayTypeField].ToString() == string.Empty)
+				if (_dtSavedRoster.Rows[Row][PayTypeField].ToString() == string.Empty)
 					gridControl1.SetCellValue(Row, PayTypeField, null);
 				else
-					gridControl1.SetCellValue(Row, PayTypeField, clsCommon.ToInt(mh4HZTuP04i.Rows[Row][PayTypeField].ToString()));
+					gridControl1.SetCellValue(Row, PayTypeField, clsCommon.ToInt(_dtSavedRoster.Rows[Row][PayTypeField].ToString()));
 
-				if (mh4HZTuP04i.Rows[Row][ShiftIDField].ToString() == string.Empty)
+				if (_dtSavedRoster.Rows[Row][ShiftIDField].ToString() == string.Empty)
 					gridControl1.SetCellValue(Row, ShiftIDField, null);
 				else
-					gridControl1.SetCellValue(Row, ShiftIDField, clsCommon.ToInt(mh4HZTuP04i.Rows[Row][ShiftIDField].ToString()));
+					gridControl1.SetCellValue(Row, ShiftIDField, clsCommon.ToInt(_dtSavedRoster.Rows[Row][ShiftIDField].ToString()));
 
-				if (mh4HZTuP04i.Rows[Row][PayClassField].ToString() == string.Empty)
+				if (_dtSavedRoster.Rows[Row][PayClassField].ToString() == string.Empty)
 					gridControl1.SetCellValue(Row, PayClassField, null);
 				else
-					gridControl1.SetCellValue(Row, PayClassField, clsCommon.ToInt(mh4HZTuP04i.Rows[Row][PayClassField].ToString()));
+					gridControl1.SetCellValue(Row, PayClassField, clsCommon.ToInt(_dtSavedRoster.Rows[Row][PayClassField].ToString()));
 
-				if (mh4HZTuP04i.Rows[Row][LeaveUnitField].ToString() == string.Empty)
+				if (_dtSavedRoster.Rows[Row][LeaveUnitField].ToString() == string.Empty)
 					gridControl1.SetCellValue(Row, LeaveUnitField, null);
 				else
-					gridControl1.SetCellValue(Row, LeaveUnitField, clsCommon.ToInt(mh4HZTuP04i.Rows[Row][LeaveUnitField].ToString()));
+					gridControl1.SetCellValue(Row, LeaveUnitField, clsCommon.ToInt(_dtSavedRoster.Rows[Row][LeaveUnitField].ToString()));
 			}
 			catch
 			{

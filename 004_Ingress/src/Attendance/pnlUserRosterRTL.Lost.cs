@@ -29,7 +29,7 @@ namespace Ingress.Attendance
             int iStartYear, int iStartMonth, int iStartDay, int iEndYear, int iEndMonth, int iEndDay, bool isLeapYear)
         {
             if (e.Error == null) cboPayClass.EditValue = clsCommon.ToInt(e.Result);
-            Update_UserRoster(dTimeStart, dTimeEnd, isLeapYear, _UserID, LoDHZeH26YL, wCJHZWjArhW);
+            Update_UserRoster(dTimeStart, dTimeEnd, isLeapYear, _UserID, _IssueDate, _ExpiryDate);
         }
 
         /// <summary>Writes a day of the user's planner (month and day of the shown year): its code (first schedule, else leave, else day type) and its fields, the second and third schedules as Sche2 and Sche3.</summary>
@@ -87,8 +87,8 @@ namespace Ingress.Attendance
         private void RefreshUsers(bool isPeriodChange, bool isRefresh, bool isRequest)
         {
             if (string.IsNullOrEmpty(_UserID)) return;
-            ShowPanel(_UserID, NdyHZJR2UWS, HVnHZmX1Fus, YfXHZaiKtQu, i6HHZYPKxfi, f5KHZ6gQUHM, _RID, tnuH7zx7MiH,
-                clsCommon.ToInt(cboYear.EditValue), J7hHZpqHPq1, LoDHZeH26YL, wCJHZWjArhW);
+            ShowPanel(_UserID, _EmployeeID, _Name, _LastName, _Username, _DutyGroup, _RID, _DutyType,
+                clsCommon.ToInt(cboYear.EditValue), _blFromUserList, _IssueDate, _ExpiryDate);
         }
 
         /// <summary>Days before the user's issue date or after the expiry date lose their day ID, so their cells offer no edit menu.</summary>
@@ -102,7 +102,7 @@ namespace Ingress.Attendance
                 {
                     if (!roster.Columns.Contains("ID" + d)) continue;
                     DateTime date = calendar.ToDateTime(year, i + 1, d, 0, 0, 0, 0);
-                    if (date < LoDHZeH26YL.Date || date > wCJHZWjArhW.Date) roster.Rows[i]["ID" + d] = string.Empty;
+                    if (date < _IssueDate.Date || date > _ExpiryDate.Date) roster.Rows[i]["ID" + d] = string.Empty;
                 }
             }
         }

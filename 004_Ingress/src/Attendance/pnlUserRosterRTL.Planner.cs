@@ -216,9 +216,9 @@ namespace Ingress.Attendance
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        // Keeps the raw planner rows loaded from the database in R7HHZh7aJNu; it
+                        // Keeps the raw planner rows loaded from the database in _dtPlannerRows; it
                         // is replaced only when the query returns at least one row.
-                        R7HHZh7aJNu = dt;
+                        _dtPlannerRows = dt;
                         foreach (DataRow row in dt.Rows)
                         {
 
@@ -323,7 +323,7 @@ namespace Ingress.Attendance
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        R7HHZh7aJNu = dt;
+                        _dtPlannerRows = dt;
                         foreach (DataRow row in dt.Rows)
                         {
 
@@ -377,9 +377,9 @@ namespace Ingress.Attendance
             try
             {
                 Task task = null;
-                // The progress maximum is the number of edited-day rows in JRpH7556MKR, and each
+                // The progress maximum is the number of edited-day rows in _dtEditedDays, and each
                 // finished save adds one, so the bar is full when every row is done.
-                barProgress.Maximum = JRpH7556MKR.Rows.Count;
+                barProgress.Maximum = _dtEditedDays.Rows.Count;
                 UpdateProgressbar(null, 0);
                 barProgress.Visibility = Visibility.Visible;
 
@@ -388,16 +388,16 @@ namespace Ingress.Attendance
                 if (SystemSettings.ShowPayClass == "1")
                 {
                     iPayClass_New = clsCommon.ToInt(cboPayClass.EditValue ?? 0);
-                    // dLFHZfDPrPl is compared against the combo value; when they match, neither
+                    // _PayClass is compared against the combo value; when they match, neither
                     // the update nor the audit log runs. An empty combo counts as 0.
-                    if (iPayClass_New != dLFHZfDPrPl)
+                    if (iPayClass_New != _PayClass)
                     {
                         if (clsSQL.UserInfo_UpdateSingleRecord(_UserID, "PayClass", "PayClass", iPayClass_New.ToString(), DbType.String) == true)
                         {
                             // The audit entry is written only when the database update reports
                             // success, so a failed save leaves no log row claiming the change.
-                            clsFuncs.WriteClientUserLog("UPDATE", mttHZFWP8of, "PayClass", "PayClass",
-                                dLFHZfDPrPl.ToString(), iPayClass_New.ToString());
+                            clsFuncs.WriteClientUserLog("UPDATE", _RecordTitle, "PayClass", "PayClass",
+                                _PayClass.ToString(), iPayClass_New.ToString());
                         }
                     }
                 }
@@ -407,7 +407,7 @@ namespace Ingress.Attendance
                 // saves as parallel tasks.
                 if (SystemSettings.Database == DatabaseType.SQLite)
                 {
-                    foreach (DataRow row in JRpH7556MKR.Rows)
+                    foreach (DataRow row in _dtEditedDays.Rows)
                     {
                         int iRowHandle = Convert.ToInt32(row["EmpNo1"]);
                         int iDay = Convert.ToInt32(row["Day"]);
@@ -442,7 +442,7 @@ namespace Ingress.Attendance
                     using (SemaphoreSlim concurrencySemaphore = new SemaphoreSlim(20))
                     {
 
-                        foreach (DataRow row in JRpH7556MKR.Rows)
+                        foreach (DataRow row in _dtEditedDays.Rows)
                         {
                             // In this branch EmpNo1 is used directly as the row handle, while the
                             // Sqlite branch passes iRowHandle + 1 to Planner_Update. The value
@@ -504,19 +504,19 @@ namespace Ingress.Attendance
                 }
                 barProgress.Visibility = Visibility.Hidden;
 
-                // Saving also flips edit mode. If hAsHZQRuWem was true the controls are disabled
+                // Saving also flips edit mode. If _blEditing was true the controls are disabled
                 // and edit state is cleared, otherwise the reverse, and SystemSettings.IsEditState
-                // is kept equal to hAsHZQRuWem.
-                if (hAsHZQRuWem == true)
+                // is kept equal to _blEditing.
+                if (_blEditing == true)
                 {
                     EnabledController(false);
-                    hAsHZQRuWem = false;
+                    _blEditing = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     EnabledController(true);
-                    hAsHZQRuWem = true;
+                    _blEditing = true;
                     SystemSettings.IsEditState = true;
                 }
             }

@@ -106,13 +106,13 @@ namespace Ingress.Attendance
         #region --------------- Schedule --------------------
         private void ResetPayClass()
         {
-            // Sets dLFHZfDPrPl and the combo to 0 in a single chained assignment.
-            cboPayClass.EditValue = dLFHZfDPrPl = 0;
+            // Sets _PayClass and the combo to 0 in a single chained assignment.
+            cboPayClass.EditValue = _PayClass = 0;
         }
 
         private void ClearPayClass()
         {
-            cboPayClass.EditValue = dLFHZfDPrPl = 0;
+            cboPayClass.EditValue = _PayClass = 0;
         }
         #endregion ------------------------------------------------------
     }

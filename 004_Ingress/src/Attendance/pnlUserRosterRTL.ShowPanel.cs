@@ -36,11 +36,11 @@ namespace Ingress.Attendance
                     if (dtRosterTypeData.Rows.Count > 0)
                     {
                         AA = dtRosterTypeData.Rows[0]["Days"].ToString();
-                        cGCHZiUeXZ5 = dtRosterTypeData.Rows[0]["bgStart"].ToString();
-                        xWFHZ2m8g2b = dtRosterTypeData.Rows[0]["bgThis"].ToString();
-                        fdZHZ7sLA5G = dtRosterTypeData.Rows[0]["bgStartNext"].ToString();
-                        T0sHZZMx6fy = dtRosterTypeData.Rows[0]["bgDayBeforeRest"].ToString();
-                        z7AHZCegstb = dtRosterTypeData.Rows[0]["bgStartBeforeDay"].ToString();
+                        _bgStart = dtRosterTypeData.Rows[0]["bgStart"].ToString();
+                        _bgThis = dtRosterTypeData.Rows[0]["bgThis"].ToString();
+                        _bgStartNext = dtRosterTypeData.Rows[0]["bgStartNext"].ToString();
+                        _bgDayBeforeRest = dtRosterTypeData.Rows[0]["bgDayBeforeRest"].ToString();
+                        _bgStartBeforeDay = dtRosterTypeData.Rows[0]["bgStartBeforeDay"].ToString();
                     }
                 }
 
@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                     rdbShift_1.Visibility = Visibility.Hidden;
                     rdbShift_2.Visibility = Visibility.Hidden;
                     rdbShift_3.Visibility = Visibility.Hidden;
-                    resHZb0REI5 = clsConstants.Roster_1 + usFlowDirectionRTL;
+                    _RosterMode = clsConstants.Roster_1 + usFlowDirectionRTL;
                 }
                 else if (dutyType == 1)
                 {
@@ -89,7 +89,7 @@ namespace Ingress.Attendance
                     rdbShift_1.Visibility = Visibility.Visible;
                     rdbShift_2.Visibility = Visibility.Visible;
                     rdbShift_3.Visibility = Visibility.Visible;
-                    resHZb0REI5 = clsConstants.Roster_2 + usFlowDirectionRTL;
+                    _RosterMode = clsConstants.Roster_2 + usFlowDirectionRTL;
                 }
 
                 #region Population User name:
@@ -128,7 +128,7 @@ namespace Ingress.Attendance
 
                 // The user list is rebuilt only when the stored mode text differs from the current
                 // SystemUserIDMode.
-                if (FjxHZRDRKyE != IngressLib.SystemSettings.SystemUserIDMode.ToString())
+                if (_LoadedUserIDMode != IngressLib.SystemSettings.SystemUserIDMode.ToString())
                 {
                     _lisUserID = new List<UserID>();
                     using (DataTable dt = clsSQL.User_GetTransferList_New(string.Empty))
@@ -186,25 +186,25 @@ namespace Ingress.Attendance
             int iEndDay = 0;
             // This two-column table is created fresh on every call, so codes from an earlier user
             // do not carry over.
-            fKcH7I9jiLW = new DataTable();
-            fKcH7I9jiLW.Columns.Add(clsConstants.Field_CodeText);
-            fKcH7I9jiLW.Columns.Add(clsConstants.Field_sCode);
+            _dtExcludedDays = new DataTable();
+            _dtExcludedDays.Columns.Add(clsConstants.Field_CodeText);
+            _dtExcludedDays.Columns.Add(clsConstants.Field_sCode);
 
             try
             {
                 // Both language passes run only when the language code differs from the one last
                 // applied, so repeated calls with the same language skip them.
-                if (Bq8HZkj7ZxF != IngressLib.SystemSettings.LanguageCode)
+                if (_LoadedLanguage != IngressLib.SystemSettings.LanguageCode)
                 {
-                    Bq8HZkj7ZxF = IngressLib.SystemSettings.LanguageCode;
+                    _LoadedLanguage = IngressLib.SystemSettings.LanguageCode;
                     SetMultilingualText();
                     PopulateXML_Translation(iDutyGroup, iDutyType);
                 }
                 // Day, month and year lists are rebuilt only when the calendar setting has changed
                 // since the last call.
-                if (MFvHZxlMGJ5 != IngressLib.SystemSettings.Calendar.ToString())
+                if (_LoadedCalendar != IngressLib.SystemSettings.Calendar.ToString())
                 {
-                    MFvHZxlMGJ5 = IngressLib.SystemSettings.Calendar.ToString();
+                    _LoadedCalendar = IngressLib.SystemSettings.Calendar.ToString();
                     SetData_Year();
                 }
 
@@ -217,7 +217,7 @@ namespace Ingress.Attendance
                 btnEdit.IsEnabled = IngressLib.UserPrivilege.Attendance.EditUserDutyPlanner;
                 btnBack.IsEnabled = true;
                 btnViewChanges.IsEnabled = true;
-                J7hHZpqHPq1 = isFromUserList;
+                _blFromUserList = isFromUserList;
 
                 PopulateXML_Translation(iDutyGroup, iDutyType);
 
@@ -232,19 +232,19 @@ namespace Ingress.Attendance
                 txtDutyGroup.Text = sDutyGroup;
 
                 _RID = iDutyGroup;
-                NdyHZJR2UWS = sEmployeeID;
-                HVnHZmX1Fus = sName;
-                YfXHZaiKtQu = sLastName;
-                i6HHZYPKxfi = sUsername;
+                _EmployeeID = sEmployeeID;
+                _Name = sName;
+                _LastName = sLastName;
+                _Username = sUsername;
                 _UserID = sUserID;
                 _Year = iYear;
-                f5KHZ6gQUHM = sDutyGroup;
-                tnuH7zx7MiH = iDutyType;
-                LoDHZeH26YL = dTimeIssue;
-                wCJHZWjArhW = dTimeExpiry;
+                _DutyGroup = sDutyGroup;
+                _DutyType = iDutyType;
+                _IssueDate = dTimeIssue;
+                _ExpiryDate = dTimeExpiry;
 
                 // Title text is the user ID, then the username, then the roster title.
-                mttHZFWP8of = sUserID + clsConstants.GlobalValue_DotSpace + sUsername + clsConstants.GlobalValue_SpaceDash + clsConstants.Header_Roster_Title;
+                _RecordTitle = sUserID + clsConstants.GlobalValue_DotSpace + sUsername + clsConstants.GlobalValue_SpaceDash + clsConstants.Header_Roster_Title;
 
 
                 // Holidays and leave types are stored in clsRosterGlobal for the chosen year
@@ -283,17 +283,17 @@ namespace Ingress.Attendance
         {
             // Each call toggles between edit and view mode and copies the new mode into the global
             // IsEditState flag.
-            if (hAsHZQRuWem)
+            if (_blEditing)
             {
                 EnabledController(false);
-                hAsHZQRuWem = false;
+                _blEditing = false;
                 IngressLib.SystemSettings.IsEditState = false;
 
             }
             else
             {
                 EnabledController(true);
-                hAsHZQRuWem = true;
+                _blEditing = true;
                 IngressLib.SystemSettings.IsEditState = true;
 
             }

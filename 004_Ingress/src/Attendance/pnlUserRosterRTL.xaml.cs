@@ -108,12 +108,12 @@ namespace Ingress.Attendance
 
         #region State shared by the pieces
         // The user and roster the panel shows (set by ShowPanel), and the working state of the grid.
-        int selectedRowHandle, RowHandle, tnuH7zx7MiH, dLFHZfDPrPl;
-        bool IsFormLoaded, hAsHZQRuWem, bLoadingData, J7hHZpqHPq1, m_IsLeapYear, m_RosterLoaded;
-        string NdyHZJR2UWS, i6HHZYPKxfi, HVnHZmX1Fus, YfXHZaiKtQu, f5KHZ6gQUHM, mttHZFWP8of, resHZb0REI5, FjxHZRDRKyE, Bq8HZkj7ZxF, MFvHZxlMGJ5, usFlowDirectionRTL;
-        string cGCHZiUeXZ5, xWFHZ2m8g2b, fdZHZ7sLA5G, T0sHZZMx6fy, z7AHZCegstb;
-        DateTime LoDHZeH26YL, wCJHZWjArhW, m_RosterDateStart, m_RosterDateEnd;
-        DataTable mh4HZTuP04i, JRpH7556MKR, fKcH7I9jiLW, dtRosterShift, m_dtRosterOriginal, R7HHZh7aJNu;
+        int selectedRowHandle, RowHandle, _DutyType, _PayClass;
+        bool IsFormLoaded, _blEditing, bLoadingData, _blFromUserList, m_IsLeapYear, m_RosterLoaded;
+        string _EmployeeID, _Username, _Name, _LastName, _DutyGroup, _RecordTitle, _RosterMode, _LoadedUserIDMode, _LoadedLanguage, _LoadedCalendar, usFlowDirectionRTL;
+        string _bgStart, _bgThis, _bgStartNext, _bgDayBeforeRest, _bgStartBeforeDay;
+        DateTime _IssueDate, _ExpiryDate, m_RosterDateStart, m_RosterDateEnd;
+        DataTable _dtSavedRoster, _dtEditedDays, _dtExcludedDays, dtRosterShift, m_dtRosterOriginal, _dtPlannerRows;
         DataRow drUpdate;
         #endregion
         #endregion
