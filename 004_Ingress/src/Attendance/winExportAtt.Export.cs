@@ -82,7 +82,7 @@ namespace Ingress.Attendance
 
                     // Export to an ODBC target is allowed only after the data source has been
                     // tested in this window.
-                    if (!ivBHjBrs1GA)
+                    if (!isFormatVerified)
                     {
                         MainWindow.ShowMessageBox(AppLib.lib.clsFuncs.PopulateMultilangual("[$$BC_WARN_NOTTEST_ODBCPATH$]"),
                                                   SystemSettings.SoftwareName, MessageBoxButton.OK,
@@ -268,7 +268,7 @@ namespace Ingress.Attendance
                 {
                     // In file mode the card number and logical ID of each row are saved under the
                     // "odbc" key of settings group 1.
-                    foreach (DataRow dr in rT7HjGTA7Ai.Rows)
+                    foreach (DataRow dr in dtFieldsInUse.Rows)
                     {
                         strXMLContent = strXMLContent + dr["User_CardNo"] + "," + dr["User_Logical_ID"] + ";";
                     }
@@ -507,7 +507,7 @@ namespace Ingress.Attendance
         private string GetCardNoList()
         {
             string strDeviceList = string.Empty;
-            foreach (DataRow dr in rT7HjGTA7Ai.Rows)
+            foreach (DataRow dr in dtFieldsInUse.Rows)
             {
                 strDeviceList = strDeviceList + dr["User_CardNo"].ToString().Replace("'", "''") + ",";
             }

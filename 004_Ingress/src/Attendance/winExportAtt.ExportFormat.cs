@@ -310,7 +310,7 @@ namespace Ingress.Attendance
                 // A single column with Type "String" turns on the flag passed to the data query.
                 // The rows whose Order is "1" and "2" supply the Width values used as the PDF page
                 // arguments.
-                foreach (DataRow row in rT7HjGTA7Ai.Rows)
+                foreach (DataRow row in dtFieldsInUse.Rows)
                 {
                     if (row["Type"].ToString() == "String")
                     {

@@ -56,8 +56,8 @@ namespace Ingress.Attendance
                     {
                         txtExportFormat.Text = formatSettings.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656256)].ToString();
                         // This is a three-way choice on the stored value. The first match hides
-                        // tblResult and leaves ivBHjBrs1GA untouched, while the other two branches
-                        // set ivBHjBrs1GA explicitly.
+                        // tblResult and leaves isFormatVerified untouched, while the other two branches
+                        // set isFormatVerified explicitly.
                         if (formatSettings.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656288)].ToString() == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656304))
                         {
                             tblResult.Visibility = Visibility.Hidden;
@@ -66,12 +66,12 @@ namespace Ingress.Attendance
                         {
                             tblResult.Visibility = Visibility.Visible;
                             tblResult.Text = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656332));
-                            ivBHjBrs1GA = true;
+                            isFormatVerified = true;
                         }
                         else
                         {
                             tblResult.Visibility = Visibility.Hidden;
-                            ivBHjBrs1GA = false;
+                            isFormatVerified = false;
                         }
                     }
                 }
@@ -90,7 +90,7 @@ namespace Ingress.Attendance
                         }
                     }
                 }
-                // An empty field list adds no rows, so the grid keeps whatever rT7HjGTA7Ai already
+                // An empty field list adds no rows, so the grid keeps whatever dtFieldsInUse already
                 // holds.
                 if (fields != string.Empty)
                 {
@@ -107,7 +107,7 @@ namespace Ingress.Attendance
                         // after the whole list is processed, so the available list is rebuilt
                         // once.
                         SetPrintFlag(parts[0], true);
-                        dataRow = rT7HjGTA7Ai.NewRow();
+                        dataRow = dtFieldsInUse.NewRow();
                         // The order column is stored as 0. The grid shows the position from the
                         // row handle instead, as gridControl3_CustomColumnDisplayText does.
                         dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656468)] = 0;
@@ -115,14 +115,14 @@ namespace Ingress.Attendance
                         dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656490)] = AppLib.Data.Function.export_auditdata_GetColumnName(parts[0]);
                         dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656514)] = parts[0];
                         dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656536)] = clsCommon.ToInt(parts[1]);
-                        rT7HjGTA7Ai.Rows.Add(dataRow);
+                        dtFieldsInUse.Rows.Add(dataRow);
                     }
                 }
                 // Resetting to null first forces the grid to rebind. Assigning the same table
                 // reference again would not change the dependency property and would not refresh
                 // the grid.
                 gridControl3.ItemsSource = null;
-                gridControl3.ItemsSource = rT7HjGTA7Ai;
+                gridControl3.ItemsSource = dtFieldsInUse;
                 // This must run before the ODBC block, which can clear the path again.
                 txtPath.Text = path;
                 chkAppend.IsChecked = append != 0;
@@ -248,7 +248,7 @@ namespace Ingress.Attendance
             // A drag starts only if the press landed on an item, which is the flag set in
             // PreviewMouseLeftButtonDown. This keeps clicks on empty space or the scrollbar from
             // starting a drag.
-            if (e.LeftButton == MouseButtonState.Pressed && Q5NHjpd4BJg)
+            if (e.LeftButton == MouseButtonState.Pressed && isMouseDownOnList)
             {
                 ListBoxEdit listBox = (ListBoxEdit)sender;
                 DefaultColumnName selectedItem = (DefaultColumnName)listBox.SelectedItem;
@@ -259,7 +259,7 @@ namespace Ingress.Attendance
                     // DoDragDrop blocks until the drop finishes. The flag is then cleared, so the
                     // next drag needs a new press on an item.
                     DragDrop.DoDragDrop(listBox, dataObject, DragDropEffects.Copy | DragDropEffects.Move);
-                    Q5NHjpd4BJg = false;
+                    isMouseDownOnList = false;
                 }
             }
         }
@@ -271,7 +271,7 @@ namespace Ingress.Attendance
             DependencyObject hit = listBox.InputHitTest(e.GetPosition(listBox)) as DependencyObject;
             FrameworkElement item = LayoutHelper.FindParentObject<ListBoxEditItem>(hit);
             if (item != null)
-                Q5NHjpd4BJg = true;
+                isMouseDownOnList = true;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -300,7 +300,7 @@ namespace Ingress.Attendance
             if (rowHandle < 0)
                 return;
 
-            // The replacement table must have the same five columns as rT7HjGTA7Ai, because rows
+            // The replacement table must have the same five columns as dtFieldsInUse, because rows
             // are copied into it by column name.
             DataTable dataTable = new DataTable();
             dataTable.Columns.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656850), typeof(int));
@@ -313,7 +313,7 @@ namespace Ingress.Attendance
                 // The match uses the focused row's value, so every row with that same value is
                 // dropped and unmarked, not only the one clicked.
                 string str1 = gridControl3.GetFocusedRowCellValue(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656930)).ToString();
-                foreach (DataRow current in rT7HjGTA7Ai.Rows)
+                foreach (DataRow current in dtFieldsInUse.Rows)
                 {
                     if (str1 == current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1656952)].ToString())
                     {
@@ -332,9 +332,9 @@ namespace Ingress.Attendance
                 }
                 // The rebuilt table replaces the old one, and the grid and the available list are
                 // then both refreshed from it.
-                rT7HjGTA7Ai = dataTable;
+                dtFieldsInUse = dataTable;
                 gridControl3.ItemsSource = null;
-                gridControl3.ItemsSource = rT7HjGTA7Ai;
+                gridControl3.ItemsSource = dtFieldsInUse;
                 AddItemsAuditData();
             }
             catch (Exception ex)
@@ -353,18 +353,18 @@ namespace Ingress.Attendance
                     DefaultColumnName selectedItem = (DefaultColumnName)listBoxEdit1.SelectedItem;
                     // Order is stored as 0 here; the size comes from export_auditdata_GetSize for
                     // the field.
-                    DataRow dataRow = rT7HjGTA7Ai.NewRow();
+                    DataRow dataRow = dtFieldsInUse.NewRow();
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657284)] = 0;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657292)] = selectedItem.Header;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657306)] = selectedItem.ActualHeader;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657330)] = selectedItem.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657352)] = AppLib.Data.Function.export_auditdata_GetSize(selectedItem.fieldname);
-                    rT7HjGTA7Ai.Rows.Add(dataRow);
+                    dtFieldsInUse.Rows.Add(dataRow);
                     SetPrintFlag(selectedItem.fieldname, true);
                 }
                 // The rebind and list refresh also run when nothing was selected.
                 gridControl3.ItemsSource = null;
-                gridControl3.ItemsSource = rT7HjGTA7Ai;
+                gridControl3.ItemsSource = dtFieldsInUse;
                 AddItemsAuditData();
             }
             catch
@@ -395,7 +395,7 @@ namespace Ingress.Attendance
                 if (gridControl3.SelectedItem != null)
                 {
                     string str1 = gridControl3.GetFocusedRowCellValue(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657444)).ToString();
-                    foreach (DataRow current in rT7HjGTA7Ai.Rows)
+                    foreach (DataRow current in dtFieldsInUse.Rows)
                     {
                         if (str1 == current[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657468)].ToString())
                         {
@@ -413,9 +413,9 @@ namespace Ingress.Attendance
                             ++num;
                         }
                     }
-                    rT7HjGTA7Ai = dataTable;
+                    dtFieldsInUse = dataTable;
                     gridControl3.ItemsSource = null;
-                    gridControl3.ItemsSource = rT7HjGTA7Ai;
+                    gridControl3.ItemsSource = dtFieldsInUse;
                     AddItemsAuditData();
                 }
             }
@@ -432,18 +432,18 @@ namespace Ingress.Attendance
                 if (listBoxEdit1.SelectedItem != null)
                 {
                     DefaultColumnName selectedItem = (DefaultColumnName)listBoxEdit1.SelectedItem;
-                    DataRow dataRow = rT7HjGTA7Ai.NewRow();
+                    DataRow dataRow = dtFieldsInUse.NewRow();
                     // New rows get the next position. For example, with 4 rows present the new row
                     // gets 5.
-                    dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657666)] = rT7HjGTA7Ai.Rows.Count + 1;
+                    dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657666)] = dtFieldsInUse.Rows.Count + 1;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657674)] = selectedItem.Header;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657688)] = selectedItem.ActualHeader;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657712)] = selectedItem.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657734)] = AppLib.Data.Function.export_auditdata_GetSize(selectedItem.fieldname);
-                    rT7HjGTA7Ai.Rows.Add(dataRow);
+                    dtFieldsInUse.Rows.Add(dataRow);
                     SetPrintFlag(selectedItem.fieldname, true);
                     gridControl3.ItemsSource = null;
-                    gridControl3.ItemsSource = rT7HjGTA7Ai;
+                    gridControl3.ItemsSource = dtFieldsInUse;
                     AddItemsAuditData();
                     // If the available list is now empty, the method returns without setting a
                     // selection.
@@ -470,12 +470,12 @@ namespace Ingress.Attendance
             {
                 // Every field is unmarked before the table is swapped for the empty one, so no
                 // field stays flagged without a row.
-                foreach (DataRow dataRow in rT7HjGTA7Ai.Rows)
+                foreach (DataRow dataRow in dtFieldsInUse.Rows)
                     SetPrintFlag(dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657826)].ToString(), false);
 
-                rT7HjGTA7Ai = dataTable;
+                dtFieldsInUse = dataTable;
                 gridControl3.ItemsSource = null;
-                gridControl3.ItemsSource = rT7HjGTA7Ai;
+                gridControl3.ItemsSource = dtFieldsInUse;
                 AddItemsAuditData();
             }
             catch (Exception ex)
@@ -494,17 +494,17 @@ namespace Ingress.Attendance
                 // enumeration stays valid.
                 foreach (DefaultColumnName defaultColumnName in _collection)
                 {
-                    DataRow dataRow = rT7HjGTA7Ai.NewRow();
+                    DataRow dataRow = dtFieldsInUse.NewRow();
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657974)] = 0;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657982)] = defaultColumnName.Header;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1657996)] = defaultColumnName.ActualHeader;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1658020)] = defaultColumnName.fieldname;
                     dataRow[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1658042)] = AppLib.Data.Function.export_auditdata_GetSize(defaultColumnName.fieldname);
-                    rT7HjGTA7Ai.Rows.Add(dataRow);
+                    dtFieldsInUse.Rows.Add(dataRow);
                     SetPrintFlag(defaultColumnName.fieldname, true);
                 }
                 gridControl3.ItemsSource = null;
-                gridControl3.ItemsSource = rT7HjGTA7Ai;
+                gridControl3.ItemsSource = dtFieldsInUse;
                 AddItemsAuditData();
             }
             catch (Exception ex)

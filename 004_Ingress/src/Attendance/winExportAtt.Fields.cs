@@ -12,13 +12,13 @@ namespace Ingress.Attendance
     public partial class winExportAtt
     {
         /// <summary>The fields in use (Sequence In-Use grid), in export order.</summary>
-        private DataTable rT7HjGTA7Ai = new DataTable();
+        private DataTable dtFieldsInUse = new DataTable();
         /// <summary>True when the saved export format was verified.</summary>
-        private bool ivBHjBrs1GA;
+        private bool isFormatVerified;
         /// <summary>True while the mouse button is down on the field list, before a drag starts.</summary>
-        private bool Q5NHjpd4BJg;
+        private bool isMouseDownOnList;
         /// <summary>The key held down on the user grid ("Up", "Down", "Shift", ...); empty when none.</summary>
-        private string iHgHjUm28Ux = string.Empty;
+        private string sKeyDown = string.Empty;
 
         /// <summary>True when Excel can be started on this computer.</summary>
         private static bool IsExcelInstalled()

@@ -37,11 +37,11 @@ namespace Ingress.Attendance
                 // The values are copied into a fresh row and the old row removed, so the table
                 // ends up with the same values one position higher. This order fixes the column
                 // order used for the export.
-                DataRow row = rT7HjGTA7Ai.Rows[fRowHandle];
-                DataRow drNew = rT7HjGTA7Ai.NewRow();
+                DataRow row = dtFieldsInUse.Rows[fRowHandle];
+                DataRow drNew = dtFieldsInUse.NewRow();
                 drNew.ItemArray = row.ItemArray;
-                rT7HjGTA7Ai.Rows.Remove(row);
-                rT7HjGTA7Ai.Rows.InsertAt(drNew, fRowHandle - 1);
+                dtFieldsInUse.Rows.Remove(row);
+                dtFieldsInUse.Rows.InsertAt(drNew, fRowHandle - 1);
                 // Focus follows the moved row, so repeated clicks keep moving the same entry.
                 gridControl3.View.FocusedRowHandle = fRowHandle - 1;
             }
@@ -59,15 +59,15 @@ namespace Ingress.Attendance
 
                 // The last row cannot move down. For example, with 5 rows, handle 4 gives 5 > 4
                 // and returns.
-                if (fRowHandle + 1 > rT7HjGTA7Ai.Rows.Count - 1)
+                if (fRowHandle + 1 > dtFieldsInUse.Rows.Count - 1)
                     return;
 
                 // Same copy-remove-insert sequence as moving up, one position lower.
-                DataRow row = rT7HjGTA7Ai.Rows[fRowHandle];
-                DataRow drNew = rT7HjGTA7Ai.NewRow();
+                DataRow row = dtFieldsInUse.Rows[fRowHandle];
+                DataRow drNew = dtFieldsInUse.NewRow();
                 drNew.ItemArray = row.ItemArray;
-                rT7HjGTA7Ai.Rows.Remove(row);
-                rT7HjGTA7Ai.Rows.InsertAt(drNew, fRowHandle + 1);
+                dtFieldsInUse.Rows.Remove(row);
+                dtFieldsInUse.Rows.InsertAt(drNew, fRowHandle + 1);
                 // Focus follows the moved row so the next click moves it again.
                 gridControl3.View.FocusedRowHandle = fRowHandle +1;
             }
@@ -101,7 +101,7 @@ namespace Ingress.Attendance
 
                 // Remembers the outcome of this verification. An export from the second tab is
                 // refused unless this is true.
-                ivBHjBrs1GA = success;
+                isFormatVerified = success;
             }
             catch (Exception ex)
             {
@@ -150,7 +150,7 @@ namespace Ingress.Attendance
                 // Holds the name of the key pressed during the click. It is set in PreviewKeyDown
                 // and cleared in PreviewKeyUp, so an empty value means a plain click and only
                 // SetViewFlag runs.
-                if (iHgHjUm28Ux != "")
+                if (sKeyDown != "")
                 {
 
                     gridControl1.BeginDataUpdate();
@@ -159,11 +159,11 @@ namespace Ingress.Attendance
                     bool isChecked = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("clmCheck"));
                     // With an arrow key held, the click toggles the check box of the focused row
                     // only.
-                    if (iHgHjUm28Ux == "Up" || iHgHjUm28Ux == "Down")
+                    if (sKeyDown == "Up" || sKeyDown == "Down")
                     {
                         gridControl1.SetFocusedRowCellValue("clmCheck", !isChecked);
                     }
-                    else if (iHgHjUm28Ux == "LeftShift" || iHgHjUm28Ux == "RightShift")
+                    else if (sKeyDown == "LeftShift" || sKeyDown == "RightShift")
                     {
                         // With Shift held, every non-group row is unchecked first and then exactly
                         // the selected rows are checked. This keeps the checks matching the range
@@ -195,12 +195,12 @@ namespace Ingress.Attendance
 
         private void gridControl1_PreviewKeyUp(object sender, KeyEventArgs e)
         {
-            iHgHjUm28Ux = "";
+            sKeyDown = "";
         }
 
         private void gridControl1_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            iHgHjUm28Ux = e.Key.ToString();
+            sKeyDown = e.Key.ToString();
         }
 
         private void clmCheck_Click(object sender, RoutedEventArgs e)
