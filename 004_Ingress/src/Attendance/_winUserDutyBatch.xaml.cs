@@ -50,7 +50,7 @@ namespace Ingress.Attendance
             else
             {
                 //Select data not contain
-                DataRow[] dr = BU7Hu67lBfm.Select(strFilterText, M9cHup4Z7eD + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817714) + JrhHuG3iEk5 + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817722));
+                DataRow[] dr = dtSourceUsers.Select(strFilterText, sNameColumn + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817714) + sNoColumn + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1817722));
                 // Except with the UserID comparer drops every user already present in dt, so no
                 // staff member is appended twice. The result is then sorted on two columns so the
                 // appended rows come in a stable order.
@@ -95,7 +95,7 @@ namespace Ingress.Attendance
             {
                 // The key stored by KeyUp is passed along so the helper can tell how the
                 // double-click was made. The view flag is refreshed after the grid changes.
-                Helpers.GridControl_MouseDoubleClick(gridControl1, RQRHuR4uCWM); //Click to filter data in grid
+                Helpers.GridControl_MouseDoubleClick(gridControl1, sKeyDown); //Click to filter data in grid
                 SetViewFlag();
             }
             catch (Exception ex)
@@ -105,13 +105,13 @@ namespace Ingress.Attendance
         /// Text key changed for textbox Search
         /// </summary>            
         private void gridControl1_KeyDown(object sender, KeyEventArgs e)
-        { RQRHuR4uCWM = ""; } //Text key changed for textbox Search
+        { sKeyDown = ""; } //Text key changed for textbox Search
         /// <summary>
         /// KeyDown clears the stored key and KeyUp records the key name, so the value only holds a
         /// key that has been fully pressed and released.
         /// </summary>
         private void gridControl1_KeyUp(object sender, KeyEventArgs e)
-        { RQRHuR4uCWM = e.Key.ToString(); } //Text key changed for textbox Search
+        { sKeyDown = e.Key.ToString(); } //Text key changed for textbox Search
         private void gridControl1_CustomColumnDisplayText(object sender, CustomColumnDisplayTextEventArgs e)
         {
             // Shows a running row number from the row handle, e.g. handle 0 displays "1" and
@@ -158,18 +158,18 @@ namespace Ingress.Attendance
                 // "no department".
                 filterSearch = ((object)e.NewValue ?? string.Empty).ToString();
                 RefreshDetails();
-                DataTable dtSourceClone = BU7Hu67lBfm.Clone();
+                DataTable dtSourceClone = dtSourceUsers.Clone();
 
                 // If the grid has no DataTable yet, an empty clone with the source schema is used,
                 // so the ordering below works on the same columns.
-                DataTable gridItemsSource = (gridControl1.ItemsSource as DataTable) ?? BU7Hu67lBfm.Clone();
+                DataTable gridItemsSource = (gridControl1.ItemsSource as DataTable) ?? dtSourceUsers.Clone();
                 // Marked rows always sort first. With no department chosen the rest is ordered by
                 // the integer column and then by the name column. With a department chosen, rows
                 // are first ordered by UserType descending.
                 if (string.IsNullOrWhiteSpace(filterSearch))
-                    dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenBy(s => Convert.ToInt32(s[JrhHuG3iEk5])).ThenBy(s => s[M9cHup4Z7eD].ToString()).CopyToDataTable();
+                    dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenBy(s => Convert.ToInt32(s[sNoColumn])).ThenBy(s => s[sNameColumn].ToString()).CopyToDataTable();
                 else
-                    dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenByDescending(s=>Convert.ToInt32(s["UserType"])).ThenBy(s=> Convert.ToInt32(s[JrhHuG3iEk5])).ThenBy(s => s[M9cHup4Z7eD].ToString()).CopyToDataTable();
+                    dtSourceClone = gridItemsSource.AsEnumerable().OrderByDescending(s => (bool)s["IsMark"]).ThenByDescending(s=>Convert.ToInt32(s["UserType"])).ThenBy(s=> Convert.ToInt32(s[sNoColumn])).ThenBy(s => s[sNameColumn].ToString()).CopyToDataTable();
                 // The grid gets its own copy, so later edits in the grid do not touch the sorted
                 // table.
                 gridControl1.ItemsSource = dtSourceClone.Copy();
@@ -198,7 +198,7 @@ namespace Ingress.Attendance
                 // when CheckBeforeSave passes.
                 if (Set())
                 {
-                    using (DataTable dtNew = BU7Hu67lBfm.Copy())
+                    using (DataTable dtNew = dtSourceUsers.Copy())
                     {
                         gridControl1.ItemsSource = dtNew;
                         SetViewHeaderChecked(false);

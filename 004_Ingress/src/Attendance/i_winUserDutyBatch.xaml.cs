@@ -358,7 +358,7 @@ namespace Ingress.Attendance
             {
                 // Rows are compared by user ID, so existing rows are not duplicated. New rows are
                 // ordered by attendance group, then by user.
-                var differenceQuery = (from DataRow order in BU7Hu67lBfm.AsEnumerable()
+                var differenceQuery = (from DataRow order in dtSourceUsers.AsEnumerable()
                                                     select order).Except(dtSource.AsEnumerable(), new DataRowsComparer_UserID())
                                                    .OrderBy(x => x.Field<string>(AppLib.IngressLib.Enum.eDef_Field.IngressAttGrp))
                                                    .ThenBy(x => x.Field<string>(AppLib.IngressLib.Enum.eDef_Field.User));
@@ -392,7 +392,7 @@ namespace Ingress.Attendance
             {
                 // When the source table is empty, every row is added in its stored order, with no
                 // comparison or sorting.
-                foreach (DataRow dr in BU7Hu67lBfm.Rows)
+                foreach (DataRow dr in dtSourceUsers.Rows)
                 {
                     drNew = dtFinal.NewRow();
                     drNew[AppLib.IngressLib.Enum.eIngressUserFields.EnrollNumber] = dr[AppLib.IngressLib.Enum.eIngressUserFields.EnrollNumber].ToString();

@@ -158,9 +158,9 @@ namespace Ingress.Attendance
 
         private void BindUserGrid()
         {
-            BU7Hu67lBfm = dtUsers;
-            JrhHuG3iEk5 = "No";
-            M9cHup4Z7eD = "Name";
+            dtSourceUsers = dtUsers;
+            sNoColumn = "No";
+            sNameColumn = "Name";
             gridControl1.ItemsSource = dtUsers.Copy();
         }
 
@@ -189,7 +189,7 @@ namespace Ingress.Attendance
         /// <summary>Shows the users whose column holds the key of a checked node; ticked users stay.</summary>
         private void ShowUsersOfCheckedNodes(string column)
         {
-            if (BU7Hu67lBfm == null || DepartmentTreeView.Items.Count == 0) return;
+            if (dtSourceUsers == null || DepartmentTreeView.Items.Count == 0) return;
             TreeViewItem root = (TreeViewItem)DepartmentTreeView.Items[0];
             var keys = root.Items.OfType<TreeViewItem>()
                 .Where(n => Ingress.Modules.TreeViewHelper.GetCheckBox(n)?.IsChecked == true)
@@ -197,8 +197,8 @@ namespace Ingress.Attendance
             DataTable shown = gridControl1.ItemsSource as DataTable;
             var ticked = shown == null ? new System.Collections.Generic.HashSet<string>()
                 : new System.Collections.Generic.HashSet<string>(shown.AsEnumerable().Where(r => clsCommon.ToBoolean(r["Select"])).Select(r => r["UserID"].ToString()));
-            DataTable dt = BU7Hu67lBfm.Clone();
-            foreach (DataRow row in BU7Hu67lBfm.Rows)
+            DataTable dt = dtSourceUsers.Clone();
+            foreach (DataRow row in dtSourceUsers.Rows)
             {
                 bool isTicked = ticked.Contains(row["UserID"].ToString());
                 if (isTicked || keys.Contains(row[column].ToString()))

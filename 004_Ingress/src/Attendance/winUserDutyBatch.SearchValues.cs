@@ -16,8 +16,8 @@ namespace Ingress.Attendance
     public partial class winUserDutyBatch : DXWindow
     {
         // The source employees and the two columns their rows are sorted by (descending).
-        DataTable BU7Hu67lBfm;
-        string M9cHup4Z7eD, JrhHuG3iEk5;
+        DataTable dtSourceUsers;
+        string sNameColumn, sNoColumn;
 
         /// <summary>
         /// Builds the selection table from InitialValues plus every source employee not already in
@@ -45,7 +45,7 @@ namespace Ingress.Attendance
             DataRow newRow;
             // Select applies the filter and two DESC sort keys. That order matters only as the
             // tie-breaker for the stable sort that follows.
-            DataRow[] original = BU7Hu67lBfm.Select(FilterLeft, M9cHup4Z7eD + " DESC," + JrhHuG3iEk5 + " DESC");
+            DataRow[] original = dtSourceUsers.Select(FilterLeft, sNameColumn + " DESC," + sNoColumn + " DESC");
 
             // Except with the UserID comparer drops employees already in InitialValues and also
             // collapses repeated UserIDs in the source to their first occurrence. OrderBy on a
@@ -100,8 +100,8 @@ namespace Ingress.Attendance
             if (InitialValues.Rows.Count > 0)
             {
                 // Same dedupe and ordering as the search path. Because there is no Select here,
-                // ties keep the row order of BU7Hu67lBfm itself.
-                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
+                // ties keep the row order of dtSourceUsers itself.
+                var temp = dtSourceUsers.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
                 MelValues = temp.Any() ? temp.CopyToDataTable() : InitialValues.Clone();
                 foreach (DataRow item in MelValues.Rows)
                 {
@@ -127,7 +127,7 @@ namespace Ingress.Attendance
                 // With nothing selected yet, every source row is copied in table order. This
                 // branch does not sort and does not remove duplicate UserIDs, so its order differs
                 // from the branch above.
-                foreach (DataRow item in BU7Hu67lBfm.Rows)
+                foreach (DataRow item in dtSourceUsers.Rows)
                 {
                     newRow = MelValues2.NewRow();
                     newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();
@@ -165,7 +165,7 @@ namespace Ingress.Attendance
                 return MelValues2;
 
             DataRow newRow;
-            DataRow[] original = BU7Hu67lBfm.Select(FilterLeft, M9cHup4Z7eD + " DESC," + JrhHuG3iEk5 + " DESC");
+            DataRow[] original = dtSourceUsers.Select(FilterLeft, sNameColumn + " DESC," + sNoColumn + " DESC");
 
             var temp = original.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
 
@@ -205,7 +205,7 @@ namespace Ingress.Attendance
             {
                 // Blank tax values sort first, then by trimmed name. Equal keys keep the source
                 // table order.
-                var temp = BU7Hu67lBfm.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
+                var temp = dtSourceUsers.AsEnumerable().Except(InitialValues.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(h => (string.IsNullOrWhiteSpace(h == null ? string.Empty : h[Ingress.Resources.StringsEn.resUsers_tax].ToString().Trim()) ? false : true)).ThenBy(jj => jj[Ingress.Resources.StringsEn.resUsers_Name].ToString().Trim() + " " + jj[Ingress.Resources.StringsEn.resUsers_surName].ToString().Trim());
                 MelValues = temp.Any() ? temp.CopyToDataTable() : InitialValues.Clone();
                 foreach (DataRow item in MelValues.Rows)
                 {
@@ -230,7 +230,7 @@ namespace Ingress.Attendance
             {
                 // When nothing is selected yet, all source rows are copied in table order without
                 // sorting or deduplication.
-                foreach (DataRow item in BU7Hu67lBfm.Rows)
+                foreach (DataRow item in dtSourceUsers.Rows)
                 {
                     newRow = MelValues2.NewRow();
                     newRow[Ingress.Resources.StringsEn.resUsers_UserID] = item[Ingress.Resources.StringsEn.resUsers_UserID].ToString();

@@ -291,12 +291,12 @@ namespace Ingress.Attendance
 
         /// <summary>
         /// Copies the ticked, non-group visible rows into a table with the same schema as
-        /// BU7Hu67lBfm. Two columns are forced to fixed values on every row. Any exception is
+        /// dtSourceUsers. Two columns are forced to fixed values on every row. Any exception is
         /// swallowed, so the table may hold only the rows copied before the failure.
         /// </summary>
         private DataTable GetUserFilter()
         {
-            DataTable data = BU7Hu67lBfm.Clone();
+            DataTable data = dtSourceUsers.Clone();
 
             try
             {
@@ -356,7 +356,7 @@ namespace Ingress.Attendance
 
                     // Null cells become empty strings so that ToUpper and Contains never throw on
                     // missing values.
-                    string EmpOrNo = ((gridControl1.GetCellValue(RowIndex, JrhHuG3iEk5) ?? string.Empty)).ToString().ToUpper();
+                    string EmpOrNo = ((gridControl1.GetCellValue(RowIndex, sNoColumn) ?? string.Empty)).ToString().ToUpper();
                     string EmpFirstIDOrVisitorCard = ((gridControl1.GetCellValue(RowIndex, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1810980))) ?? "").ToString().ToUpper();
                     string EmpName = ((gridControl1.GetCellValue(RowIndex, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1810992))) ?? "").ToString().ToUpper();
 

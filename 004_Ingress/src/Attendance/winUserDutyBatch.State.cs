@@ -12,7 +12,7 @@ namespace Ingress.Attendance
         private string valueMember = string.Empty;
         private string displayMember = string.Empty;
         // The last key pressed in the user grid.
-        private string RQRHuR4uCWM = string.Empty;
+        private string sKeyDown = string.Empty;
 
         /// <summary>Sets the duties of the chosen users and keeps the window open for the next batch.</summary>
         private void btnSetCont_Click(object sender, RoutedEventArgs e)

@@ -24,7 +24,7 @@ namespace Ingress.Attendance
             string strSelectedDeptsGUID = string.Empty;
             // Clone copies only the schema of the full staff table, so dt starts empty with the
             // same columns.
-            DataTable dt = BU7Hu67lBfm.Clone();
+            DataTable dt = dtSourceUsers.Clone();
 
 
             try
@@ -51,7 +51,7 @@ namespace Ingress.Attendance
                         {
                             // Filters on DeptGUIDs with the ticked user IDs, which then sit inside
                             // an outer pair of quotes added here.
-                            DataRow[] dr = BU7Hu67lBfm.Select("DeptGUIDs IN ('" + strSelectedDeptsGUID + "')");
+                            DataRow[] dr = dtSourceUsers.Select("DeptGUIDs IN ('" + strSelectedDeptsGUID + "')");
                             foreach (DataRow item in dr)
                             {
                                 // Every matched row is added unticked. The ticked copy of the same
@@ -75,7 +75,7 @@ namespace Ingress.Attendance
                         {
                             // If the root was unticked and nobody was ticked, every staff row is
                             // listed unticked.
-                            foreach (DataRow item in BU7Hu67lBfm.Rows)
+                            foreach (DataRow item in dtSourceUsers.Rows)
                             {
                                 DataRow newRow = dt.NewRow();
                                 newRow["UserID"] = item["UserID"].ToString();
@@ -127,7 +127,7 @@ namespace Ingress.Attendance
                         // With no department clause nothing is selected, and only the ticked rows
                         // remain.
                         userGUIDs = ((deptGUIDs != string.Empty) && (userGUIDs != string.Empty)) ? "OR " + userGUIDs : userGUIDs;
-                        DataRow[] dr = BU7Hu67lBfm.Select(deptGUIDs+userGUIDs);
+                        DataRow[] dr = dtSourceUsers.Select(deptGUIDs+userGUIDs);
                         foreach (DataRow item in dr)
                         {
                             DataRow newRow = dt.NewRow();
