@@ -341,7 +341,7 @@ namespace Ingress.Attendance
         private void winDownloadAtt_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
 
-             if (agNHCsR35JV) { e.Cancel = true; }
+             if (isDownloading) { e.Cancel = true; }
         }
 
         private void chkAttnPhoto_Checked(object sender, RoutedEventArgs e)

@@ -19,7 +19,7 @@ namespace Ingress.Attendance
         private List<string> lstDeviceErrors = new List<string>(), dictDevice = new List<string>(), dicDownloaded = new List<string>();
         private List<string> processedDevices = new List<string>();
         private List<TransferDeviceInfo> _device = new List<TransferDeviceInfo>();
-        private bool isFinishedAfterError, dictError, isTimerEnded, bCancelDownload, agNHCsR35JV, hasError;
+        private bool isFinishedAfterError, dictError, isTimerEnded, bCancelDownload, isDownloading, hasError;
 
         // The UI-thread calls of the progress bars and info images.
         protected delegate void InitProgressBarCallback(ProgressBarEdit prgBar);
@@ -30,7 +30,7 @@ namespace Ingress.Attendance
         // The window's choices are locked while a download runs.
         private void setControlsEnabled(bool enabled)
         {
-            agNHCsR35JV = !enabled;
+            isDownloading = !enabled;
             btnOK.IsEnabled = btnCancel.IsEnabled = enabled;
             chkCreateUser.IsEnabled = chkDeleteLog.IsEnabled = chkDownloaded.IsEnabled = chkAttnPhoto.IsEnabled = enabled;
             DeviceTreeView.IsEnabled = enabled;
