@@ -28,7 +28,7 @@ namespace Ingress.Attendance
             {
                 // BtnRefresh_Click tests for "Normal Schedule", which is also accepted here
                 // together with "C".
-                if (edLHEp3Pb4E == "C" || edLHEp3Pb4E == "Normal Schedule")
+                if (sWindowMode == "C" || sWindowMode == "Normal Schedule")
                 {
                     // Height 250 is the only sign in this handler that the header step is active.
                     // Any other height is handled as the detail step.
@@ -63,7 +63,7 @@ namespace Ingress.Attendance
                         {
                             // The expand flag is set only after every check passes, so LoadUI
                             // opens a detail panel only for a new, unique ID and name.
-                            fDmHENKBivl = true;
+                            isExpanded = true;
 
                             // A work type that matches none of these strings sets no expand flag,
                             // but LoadUI still runs.
@@ -100,7 +100,7 @@ namespace Ingress.Attendance
 
                         // This runs for every work type, including one that matched no branch
                         // above.
-                        fDmHENKBivl = false;
+                        isExpanded = false;
                         LoadUI(iD);
                     }
                 }
@@ -133,10 +133,10 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            fDmHENKBivl = true;
+                            isExpanded = true;
 
-                            if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly") abBHtAhOryd = true;
-                            else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift") ybxHtMjwfJH = true;
+                            if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly") isCopyWeekly = true;
+                            else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift") isCopyShiftRoster = true;
 
                             LoadUI(iD);
                         }
@@ -149,14 +149,14 @@ namespace Ingress.Attendance
                         if (scheduleUCDll.cboWork.EditValue.ToString() == "Weekly")
                         {
                             sName = pnlRosterExpWeekly.txtName.Text.Trim(); sDesc = pnlRosterExpWeekly.txtDesc.Text.Trim();
-                            abBHtAhOryd = false; fDmHENKBivl = false;
+                            isCopyWeekly = false; isExpanded = false;
                             R_ClearR1();
                             LoadUI(iD);
                         }
                         else if (scheduleUCDll.cboWork.EditValue.ToString() == "Shift")
                         {
                             sName = pnlRosterExpShift.txtName.Text.Trim(); sDesc = pnlRosterExpShift.txtDesc.Text.Trim();
-                            ybxHtMjwfJH = false; fDmHENKBivl = false;
+                            isCopyShiftRoster = false; isExpanded = false;
                             R_ClearR2();
                             LoadUI(iD);
                         }
@@ -175,7 +175,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (edLHEp3Pb4E == "Normal Schedule")
+                if (sWindowMode == "Normal Schedule")
                 {
                     // EditValue.ToString() throws when nothing is selected, and the exception is
                     // only logged.
@@ -242,7 +242,7 @@ namespace Ingress.Attendance
             {
                 sName = pnlRosterExpShift.txtName.Text.Trim(); sDesc = pnlRosterExpShift.txtDesc.Text.Trim();
                 // The counter goes back to 1, not 0, and the list is emptied together with it.
-                F2GHtzFjuLQ = 1; UsQHE0VBPpn.Clear();
+                iShiftRosterCounter = 1; lstShiftRosterRows.Clear();
             }
             catch (Exception ex)
             {

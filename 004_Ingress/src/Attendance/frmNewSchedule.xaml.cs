@@ -49,12 +49,12 @@ namespace Ingress.Attendance
                             if (!isCallScheWeekly)
                                 return clsSQL.Schedule_Weekly_Create(scheduleId);
 
-                            fCSHTkI4TKB(scheduleId);
+                            ReadExpandWeekly(scheduleId);
                             // Reset here because the flag is shared with the compressed copy
                             // below; the primary schedule's weekday rows must always be written as
                             // not compressed.
                             isCompressedSchedule = false;
-                            Function.Schedule_WeeklyExpandWeekday_Create(scheduleId, WtsHhtDZ1hK, isCompressedSchedule);
+                            Function.Schedule_WeeklyExpandWeekday_Create(scheduleId, dtWeeklyWeekdays, isCompressedSchedule);
                             Function.Schedule_WeeklyExpand_Create(scheduleId, r3xHTeUR8cr, sE6HTWDQc46, De0HTT6Sbiv, GRgHThPgAHn, xBfHT3N242e, G0HHTLUyvDi, CmLHhbOCogQ, xXkHhRpGJG7, gDEHhQq96DQ, D1CHhVryJcR, p8JHhU1DHMi, yMNHhN9uX7o, D8FHTtNm0k7, vFSHTEKMPRC, AvVHT8dj9qg, CBSHT9rpQVD, SOJHTKLjxsD, S8VHTrsVDNr, BbFHhpl8Njj, HPxHhGPFbtJ, TVOHhBsNBb5, HJJHh4DB6jN, n1VHhk0Nsed, ijpHhiL3mJQ, L29Hh246nNR, AWQHh7BLbQn, VKbHhZZKghF, HpiHhCd6Y16, ottHhxe9e6a, sWsHhnyMq7n, KstHhjvhbvu, cPhHTSiL3ie, kxjHhw3ikYB, kbaHTAqgha0, vKhHhow32S4, xXhHhLtMlgY, IyyHTMT2MnL, DtAHTqyr0Lo, fV5HTuTtwjq, rblHT5GUsMr, x5kHTIEhN1f, TmeHhDi0Kxr, Ka4HTljUtnQ, z1wHTOUMRfK, CFPHTs3cmTr, dI3HTPGFfmj, zQ5HTdbHa1S, B6UHTytXLPi, nBxHTgHZVNc, KnLHheHux0x, NqCHhW3kpII, MdFHhTcksEU, N5THhfjxyTP, u3RHhFYNmfY, XhxHhaY8fkP, eB8HhYNrRru, SgTHhmtnKWC, MgcHhcoOlrI, daLHhhaIwGQ, gmHHhJQpJ1c, R1sHh6g1k9O, eNRHh36HemD, ib4HTXW5Yd9, PAtHTvCYSSd, mpdHTzi5BKT, FPCHh0KOPfW, B0cHh1Zn3di, kSkHhHB2bmT);
 
                             // Template index 2 also produces a compressed-week copy under a new
@@ -80,7 +80,7 @@ namespace Ingress.Attendance
                                 // the method still returns true.
                                 if (clsSQL.Schedule_Create(compressedId.ToString(), scheduleName + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1709688), sDesc, scheduleType))
                                 {
-                                    Function.Schedule_WeeklyExpandWeekday_Create(compressedId.ToString(), WXuHhEpU3t0, isCompressedSchedule);
+                                    Function.Schedule_WeeklyExpandWeekday_Create(compressedId.ToString(), dtCompressedWeekdays, isCompressedSchedule);
                                     Function.Schedule_WeeklyExpand_Create(compressedId.ToString(), r3xHTeUR8cr, sE6HTWDQc46, De0HTT6Sbiv, GRgHThPgAHn, xBfHT3N242e, G0HHTLUyvDi, CmLHhbOCogQ, xXkHhRpGJG7, gDEHhQq96DQ, D1CHhVryJcR, p8JHhU1DHMi, yMNHhN9uX7o, D8FHTtNm0k7, vFSHTEKMPRC, AvVHT8dj9qg, CBSHT9rpQVD, SOJHTKLjxsD, S8VHTrsVDNr, BbFHhpl8Njj, HPxHhGPFbtJ, TVOHhBsNBb5, HJJHh4DB6jN, n1VHhk0Nsed, ijpHhiL3mJQ, L29Hh246nNR, AWQHh7BLbQn, VKbHhZZKghF, HpiHhCd6Y16, ottHhxe9e6a, sWsHhnyMq7n, KstHhjvhbvu, cPhHTSiL3ie, kxjHhw3ikYB, kbaHTAqgha0, vKhHhow32S4, xXhHhLtMlgY, IyyHTMT2MnL, DtAHTqyr0Lo, fV5HTuTtwjq, rblHT5GUsMr, x5kHTIEhN1f, TmeHhDi0Kxr, Ka4HTljUtnQ, z1wHTOUMRfK, CFPHTs3cmTr, dI3HTPGFfmj, zQ5HTdbHa1S, B6UHTytXLPi, nBxHTgHZVNc, KnLHheHux0x, NqCHhW3kpII, MdFHhTcksEU, N5THhfjxyTP, u3RHhFYNmfY, XhxHhaY8fkP, eB8HhYNrRru, SgTHhmtnKWC, MgcHhcoOlrI, daLHhhaIwGQ, gmHHhJQpJ1c, R1sHh6g1k9O, eNRHh36HemD, ib4HTXW5Yd9, PAtHTvCYSSd, mpdHTzi5BKT, FPCHh0KOPfW, B0cHh1Zn3di, kSkHhHB2bmT);
                                 }
                             }
@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                             if (!isCallScheDaily)
                                 return clsSQL.Schedule_Daily_Create(scheduleId);
 
-                            iyoHT2IyDiS(scheduleId);
+                            ReadExpandDaily(scheduleId);
                             Function.Schedule_DailyExpandWeekday_Create(scheduleId, I28H320jYNS, CyHH3Ccqs5S, MqcH3j3xRpw, wZvH3DQwrj1, qRiH3TZt1xE, awuH3LjC7CG);
                             Function.Schedule_DailyExpand_Create(scheduleId, rrgHLJrgMI9, pjRHLRVKpIm, wTUHLUVUlGg, KUhHLG6cS52, aX0HLkrA7SZ, CPEHL78HR1g, P3iH3Of3DUd, yMvH3dGwc17, TkrH3XVvn5O, ppXHL0KIS6T, zLmHLf22a7j, lRMHLaWtLXp, xLAHLhO7bqD, ualHLtrGfZT, s9gHL99i7Lt, wOTHLSR8aeR, TKkHLqf4XDL, IWDHLII7xvN, q3tHLPQRij9, YwNHLyJL6cw, jkeHLvgVkSs, halHt1R7SQ7, x2FHtFIbDp1, kvKHtY22fS9, xLNH38iR7KI, jh0H3rVFV8B, nlRH3MR4Cy8, A9WH35WNwXN, aOxHtZaOGO3, c08HtnaJofL, HjTHtiZsYPt, BWwHtoEOLEk, Y3oHt6wYcjV, FDPHLwcw7Do, ocDHLeeejUL, WI1HtQKisVi, d9QHtBPHe91, JhIHtNYEJkD, u5wHLx1wl3n);
 
@@ -160,11 +160,11 @@ namespace Ingress.Attendance
                             if (!isCallScheFlexi)
                                 return clsSQL.Schedule_Flexi_Create(scheduleId);
 
-                            CQVHTiIixDw(scheduleId);
+                            ReadExpandFlexi(scheduleId);
                             isCompressedSchedule = false;
                             // Flexible schedules reuse the weekly weekday-row writer, always as
                             // not compressed.
-                            Function.Schedule_WeeklyExpandWeekday_Create(scheduleId, XJeH3iwsfbm, isCompressedSchedule);
+                            Function.Schedule_WeeklyExpandWeekday_Create(scheduleId, dtFlexiWeekdays, isCompressedSchedule);
                             // Unlike weekly and daily, the flexible result comes from the
                             // expanded-detail insert, so a failure there returns false even though
                             // the header is already saved.
@@ -198,7 +198,7 @@ namespace Ingress.Attendance
                     case 0:
                         // Without the expanded details only the header and its plain weekly or
                         // shift record are written, and the weekly path saves sDesc.
-                        if (!fDmHENKBivl)
+                        if (!isExpanded)
                         {
                             if (clsSQL.Roster_Create(rosterId, rosterName, sDesc, rosterType))
                                 return clsSQL.Roster_Weekly_Create(rosterId);
@@ -207,18 +207,18 @@ namespace Ingress.Attendance
 
                         // This step runs before anything is written; if it returns false, no
                         // roster is saved.
-                        if (wmoHTCeZNSl(rosterId))
+                        if (ReadRosterWeekly(rosterId))
                         {
                             // The calendar is only written after the roster header succeeds, and
                             // its result becomes the method's result.
                             if (Function.Roster_Create(rosterId, rosterName, sDesc, rosterType, riCHt5jejhn, z4XHtIoAD5s, XOaHtllvkjW, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1709832), Gg9HtOOPFGg, jZyHtP1Noej, yHaHtsWovw0, JlvHtdJuoP7, JX1HtgMewtg, sDayType, jNNHtX3A2TA, string.Empty, string.Empty, cMaHtyMII4l))
-                                return Function.RosterCalendar_Create(rosterId, VuHHtvQQnFF);
+                                return Function.RosterCalendar_Create(rosterId, dtWeeklyRosterCalendar);
                             return false;
                         }
                         return false;
 
                     case 1:
-                        if (!fDmHENKBivl)
+                        if (!isExpanded)
                         {
                             // The plain shift path saves the main description directly, while the
                             // expanded shift path below uses sDesc.
@@ -227,12 +227,12 @@ namespace Ingress.Attendance
                             return false;
                         }
 
-                        if (jxcHTnBKoJN(rosterId))
+                        if (ReadRosterShift(rosterId))
                         {
                             // The shift roster takes its shift from the combo's current value; a
                             // null EditValue throws here and ends up logged and returned as false.
                             if (Function.Roster_Create(rosterId, rosterName, sDesc, rosterType, string.Empty, string.Empty, string.Empty, pnlRosterExpShift.cboShift.EditValue.ToString(), string.Empty, string.Empty, string.Empty, string.Empty, string.Empty, y1FHE6RpuvA, xtcHEbUdUlZ, DP2HERK49DW, zAvHEQyfr08, string.Empty))
-                                return Function.RosterCalendar_Create(rosterId, WkuHE1vi5pY);
+                                return Function.RosterCalendar_Create(rosterId, dtShiftRosterCalendar);
                             return false;
                         }
                         return false;

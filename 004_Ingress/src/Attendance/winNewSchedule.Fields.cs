@@ -10,20 +10,20 @@ namespace Ingress.Attendance
     public partial class winNewSchedule
     {
         /// <summary>The window's mode, one of the names of gc.en_frmUI: the one its opener's status means (OK's cases, Window1's Add).</summary>
-        private string edLHEp3Pb4E => sStatus == "Schedule" ? nameof(gc.en_frmUI.frmCopySchedule) : sStatus == "Roster" ? nameof(gc.en_frmUI.frmRoster) : nameof(gc.en_frmUI.frmSchedule);
+        private string sWindowMode => sStatus == "Schedule" ? nameof(gc.en_frmUI.frmCopySchedule) : sStatus == "Roster" ? nameof(gc.en_frmUI.frmRoster) : nameof(gc.en_frmUI.frmSchedule);
         /// <summary>Set while the expanded layout is shown.</summary>
-        private bool fDmHENKBivl;
-        /// <summary>Set when the copied schedule is weekly (abBHtAhOryd) or a shift roster (ybxHtMjwfJH).</summary>
-        private bool abBHtAhOryd, ybxHtMjwfJH;
+        private bool isExpanded;
+        /// <summary>Set when the copied schedule is weekly (isCopyWeekly) or a shift roster (isCopyShiftRoster).</summary>
+        private bool isCopyWeekly, isCopyShiftRoster;
 
         private DataTable dtGrid;
         /// <summary>The roster calendar written with a weekly roster.</summary>
-        private DataTable VuHHtvQQnFF;
+        private DataTable dtWeeklyRosterCalendar;
         /// <summary>The weekly roster's values, cleared by R_ClearR1.</summary>
         private string riCHt5jejhn, z4XHtIoAD5s, XOaHtllvkjW, Gg9HtOOPFGg, jZyHtP1Noej, yHaHtsWovw0, JlvHtdJuoP7, cMaHtyMII4l, JX1HtgMewtg, jNNHtX3A2TA;
         /// <summary>The shift roster's counter and rows, reset by R_ClearR2.</summary>
-        private int F2GHtzFjuLQ = 1;
-        private List<string> UsQHE0VBPpn = new List<string>();
+        private int iShiftRosterCounter = 1;
+        private List<string> lstShiftRosterRows = new List<string>();
 
         private string sFlexiBrkCount, sD_workstart_1, sD_workstart_2, sD_workstart_3;
         private string sD_workend_1, sD_workend_2, sD_workend_3, sD_workbreakstart_1;
@@ -77,9 +77,9 @@ namespace Ingress.Attendance
         // The expanded panels' values as the creation steps (CreateSchedule, CreateRoster) pass
         // them on: the weekday tables of each shift, then the settings of each kind of schedule.
         private DataTable qMDH374sKsN, PZZH3x1HCkT, hB0H3w7ci6v, rnYH3e30h5J, sIkH3hiJUcG, LfWH3tW8F5y;
-        private DataTable WtsHhtDZ1hK, WXuHhEpU3t0, I28H320jYNS, CyHH3Ccqs5S, MqcH3j3xRpw, wZvH3DQwrj1;
+        private DataTable dtWeeklyWeekdays, dtCompressedWeekdays, I28H320jYNS, CyHH3Ccqs5S, MqcH3j3xRpw, wZvH3DQwrj1;
         private DataTable qRiH3TZt1xE, awuH3LjC7CG, eegH3ZXXq3G, vRWH3nXYjVy, XE1H3oCC7rZ, pVaH3WZ8rvx;
-        private DataTable lmfH33QvTLS, QdLH3EEKw1J, XJeH3iwsfbm, WkuHE1vi5pY;
+        private DataTable lmfH33QvTLS, QdLH3EEKw1J, dtFlexiWeekdays, dtShiftRosterCalendar;
         private string r3xHTeUR8cr, sE6HTWDQc46, De0HTT6Sbiv, GRgHThPgAHn, xBfHT3N242e, G0HHTLUyvDi;
         private string CmLHhbOCogQ, xXkHhRpGJG7, gDEHhQq96DQ, D1CHhVryJcR, p8JHhU1DHMi, yMNHhN9uX7o;
         private string D8FHTtNm0k7, vFSHTEKMPRC, AvVHT8dj9qg, CBSHT9rpQVD, SOJHTKLjxsD, S8VHTrsVDNr;

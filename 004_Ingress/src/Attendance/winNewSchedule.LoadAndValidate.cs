@@ -23,7 +23,7 @@ namespace Ingress.Attendance
             {
                 // Simple mode is a fixed 500x200 window with neither Expand nor Reset, and it
                 // never reaches the centring code used by the other modes.
-                if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSimpleSchedule))
+                if (sWindowMode == nameof(gc.en_frmUI.frmSimpleSchedule))
                 {
                     this.winNewSimpleSchedule.Height = 200;
                     this.winNewSimpleSchedule.Width = 500;
@@ -35,14 +35,14 @@ namespace Ingress.Attendance
                 }
                 else
                 {
-                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule) || edLHEp3Pb4E == nameof(gc.en_frmUI.frmRoster))
+                    if (sWindowMode == nameof(gc.en_frmUI.frmSchedule) || sWindowMode == nameof(gc.en_frmUI.frmCopySchedule) || sWindowMode == nameof(gc.en_frmUI.frmRoster))
                     {
                         // The true branch builds the large layout with a Cancel-Change toggle and
                         // Reset; the false branch builds the compact 500x250 layout with an
                         // Expand-Change toggle and no Reset.
-                        if (fDmHENKBivl == true)
+                        if (isExpanded == true)
                         {
-                            if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                            if (sWindowMode == nameof(gc.en_frmUI.frmCopySchedule))
                             { 
                                 this.winNewSimpleSchedule.Height = 650;
                                 this.winNewSimpleSchedule.Width = 1030;
@@ -119,7 +119,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule))
+                if (sWindowMode == nameof(gc.en_frmUI.frmSchedule))
                 {
                     // Each expanded branch sets iType to the panel's type before building it, so a
                     // later fallback to the basic panel preselects the same entry in the combo.
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        scheduleUCDll = new pnlNewSchedule(sWindowMode, iD);
                         // Keeps a non-empty sName that differs from the panel's default. Otherwise
                         // the trimmed default is kept, so an empty sName never clears the name
                         // box.
@@ -197,12 +197,12 @@ namespace Ingress.Attendance
                         this.Cursor = Cursors.Arrow;
                     }
                 }
-                else if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                else if (sWindowMode == nameof(gc.en_frmUI.frmCopySchedule))
                 {
                     // This branch matches the combo against Weekly_Fixed_Schedule but sets iType
                     // to Fixed_Shift_Weekly, so the value passed to pnlRosterExpandWeekly is
                     // Fixed_Shift_Weekly.
-                    if (abBHtAhOryd == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Weekly_Fixed_Schedule).ToString())
+                    if (isCopyWeekly == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Weekly_Fixed_Schedule).ToString())
                     {
                         iType = (int)gc.out_sD.eSche.Fixed_Shift_Weekly;
 
@@ -218,7 +218,7 @@ namespace Ingress.Attendance
 
                         this.Cursor = Cursors.Arrow;
                     }
-                    else if (ybxHtMjwfJH == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString()) 
+                    else if (isCopyShiftRoster == true && scheduleUCDll.cboWork.EditValue.ToString() == ((int)gc.out_sD.eSche.Roaster_Fixed_Schedule).ToString()) 
                     {
                         iType = (int)gc.out_sD.eSche.Roaster_Fixed_Schedule;
 
@@ -237,7 +237,7 @@ namespace Ingress.Attendance
 
                         this.stackPanel1.Children.Clear();
 
-                        scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                        scheduleUCDll = new pnlNewSchedule(sWindowMode, iD);
                         scheduleUCDll.txtName.Text = (sName != "" && sName != scheduleUCDll.txtName.Text.Trim()) ? sName : scheduleUCDll.txtName.Text.Trim();
                         scheduleUCDll.txtDesc.Text = sDesc;
                         // In copy mode the index falls back to 0 for both zero and negative iType,
@@ -255,7 +255,7 @@ namespace Ingress.Attendance
 
                     this.stackPanel1.Children.Clear();
 
-                    scheduleUCDll = new pnlNewSchedule(edLHEp3Pb4E, iD);
+                    scheduleUCDll = new pnlNewSchedule(sWindowMode, iD);
                     scheduleUCDll.txtName.Text = (sName != "" && sName != scheduleUCDll.txtName.Text.Trim()) ? sName : scheduleUCDll.txtName.Text.Trim();
                     scheduleUCDll.txtDesc.Text = sDesc;
 
@@ -298,10 +298,10 @@ namespace Ingress.Attendance
 
                 if (sName == "" || sID == "")
                 {
-                    if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmSchedule))
+                    if (sWindowMode == nameof(gc.en_frmUI.frmSchedule))
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please input 'Schedule Name' and 'Tag ID'."), AppLib.IngressLib.SystemSettings.SoftwareName,
                                                   MessageBoxButton.OK, MessageBoxImage.Asterisk);
-                    else if (edLHEp3Pb4E == nameof(gc.en_frmUI.frmCopySchedule))
+                    else if (sWindowMode == nameof(gc.en_frmUI.frmCopySchedule))
                         MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Please input 'Roster Name' and 'Tag ID'."), AppLib.IngressLib.SystemSettings.SoftwareName,
                                                   MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     else
@@ -319,7 +319,7 @@ namespace Ingress.Attendance
                     return;
                 }
                 
-                switch (edLHEp3Pb4E)
+                switch (sWindowMode)
                 {
                     case nameof(gc.en_frmUI.frmSchedule):
                         if (AppLib.lib.clsSQL.Schedule_CheckExisted(sID) == true)

@@ -12,52 +12,52 @@ namespace Ingress.Attendance
     public partial class winNewSchedule
     {
         /// <summary>Reads the expanded weekly panel: its week grid becomes the weekday table (also for the compressed copy).</summary>
-        private void fCSHTkI4TKB(string scheduleId)
+        private void ReadExpandWeekly(string scheduleId)
         {
             Save_Expand_Weekly(scheduleId);
         }
 
         /// <summary>Reads the expanded daily panel into the daily fields.</summary>
-        private void iyoHT2IyDiS(string scheduleId)
+        private void ReadExpandDaily(string scheduleId)
         {
             Save_Information(scheduleId);
         }
 
         /// <summary>Reads the expanded flexible panel: its fields, and its grid as the weekday table.</summary>
-        private void CQVHTiIixDw(string scheduleId)
+        private void ReadExpandFlexi(string scheduleId)
         {
             NewControl(scheduleId);
-            XJeH3iwsfbm = dtGrid;
+            dtFlexiWeekdays = dtGrid;
         }
 
         /// <summary>Reads the expanded weekly roster panel: description and calendar grid. False when the panel cannot be read.</summary>
-        private bool wmoHTCeZNSl(string rosterId)
+        private bool ReadRosterWeekly(string rosterId)
         {
             try
             {
                 sDesc = pnlRosterExpWeekly.txtDesc.Text.Trim() != "" ? pnlRosterExpWeekly.txtDesc.Text.Trim() : scheduleUCDll.txtDesc.Text.Trim();
-                VuHHtvQQnFF = pnlRosterExpWeekly.grdAutoSchedule.ItemsSource as DataTable;
+                dtWeeklyRosterCalendar = pnlRosterExpWeekly.grdAutoSchedule.ItemsSource as DataTable;
                 return true;
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, nameof(winNewSchedule), nameof(wmoHTCeZNSl), ex.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, nameof(winNewSchedule), nameof(ReadRosterWeekly), ex.ToString());
                 return false;
             }
         }
 
         /// <summary>Reads the expanded shift roster panel: description and calendar grid. False when the panel cannot be read.</summary>
-        private bool jxcHTnBKoJN(string rosterId)
+        private bool ReadRosterShift(string rosterId)
         {
             try
             {
                 sDesc = scheduleUCDll.txtDesc.Text.Trim();
-                WkuHE1vi5pY = pnlRosterExpShift.grdAutoSchedule.ItemsSource as DataTable;
+                dtShiftRosterCalendar = pnlRosterExpShift.grdAutoSchedule.ItemsSource as DataTable;
                 return true;
             }
             catch (Exception ex)
             {
-                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, nameof(winNewSchedule), nameof(jxcHTnBKoJN), ex.ToString());
+                clsFuncs.WriteErrorLog(IngressLib.SystemSettings.ModuleName, nameof(winNewSchedule), nameof(ReadRosterShift), ex.ToString());
                 return false;
             }
         }
@@ -67,14 +67,14 @@ namespace Ingress.Attendance
         {
             sName = pnlScheExpWeekly.txtName.Text.Trim();
             if (pnlScheExpWeekly.txtDesc.Text.Trim() != "") sDesc = pnlScheExpWeekly.txtDesc.Text.Trim();
-            WtsHhtDZ1hK = pnlScheExpWeekly.gridControl1.ItemsSource as DataTable;
-            WXuHhEpU3t0 = WtsHhtDZ1hK;
+            dtWeeklyWeekdays = pnlScheExpWeekly.gridControl1.ItemsSource as DataTable;
+            dtCompressedWeekdays = dtWeeklyWeekdays;
         }
 
         /// <summary>Reads the daily panel's settings before the schedule is added; false (nothing added) when the first shift has no work start or end.</summary>
         private bool SaveSettings()
         {
-            Save_Information(edLHEp3Pb4E);
+            Save_Information(sWindowMode);
             return !string.IsNullOrEmpty(sD_workstart_1) && !string.IsNullOrEmpty(sD_workend_1);
         }
     }

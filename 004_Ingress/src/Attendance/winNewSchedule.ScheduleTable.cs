@@ -51,15 +51,15 @@ namespace Ingress.Attendance
 
                 // The table has 2 + 5 × 31 = 157 columns: ID, name, then 31 day columns for each
                 // of five per-day fields.
-                VuHHtvQQnFF = new DataTable();
+                dtWeeklyRosterCalendar = new DataTable();
                 {
-                    VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1536)); //"Schedule ID"
-                    VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1537)); //"Work Schedule"
-                    for (int i = 1; i <= 31; i++) VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1538)+ i.ToString()); //"dayInSche"
-                    for (int i = 1; i <= 31; i++) VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1539) + i.ToString()); //"TimeIn"
-                    for (int i = 1; i <= 31; i++) VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1540) + i.ToString()); //"TimeOut"
-                    for (int i = 1; i <= 31; i++) VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1541) + i.ToString()); //"LunchStart"
-                    for (int i = 1; i <= 31; i++) VuHHtvQQnFF.Columns.Add(Msgs.GetMsg(1542) + i.ToString()); //"LunchEnd"
+                    dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1536)); //"Schedule ID"
+                    dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1537)); //"Work Schedule"
+                    for (int i = 1; i <= 31; i++) dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1538)+ i.ToString()); //"dayInSche"
+                    for (int i = 1; i <= 31; i++) dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1539) + i.ToString()); //"TimeIn"
+                    for (int i = 1; i <= 31; i++) dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1540) + i.ToString()); //"TimeOut"
+                    for (int i = 1; i <= 31; i++) dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1541) + i.ToString()); //"LunchStart"
+                    for (int i = 1; i <= 31; i++) dtWeeklyRosterCalendar.Columns.Add(Msgs.GetMsg(1542) + i.ToString()); //"LunchEnd"
 
                     // Rows are added in strict year-then-month order. The fill loop relies on that
                     // order to know each row's month, so rows must not be sorted or inserted here.
@@ -75,12 +75,12 @@ namespace Ingress.Attendance
                                 case 5:
                                 case 8:
                                 case 10:
-                                    DataRow row3 = VuHHtvQQnFF.NewRow();
+                                    DataRow row3 = dtWeeklyRosterCalendar.NewRow();
                                     {
                                         row3["ScheduleID"] = y;
                                         row3["WorkSchedule"] = (i + 1);
                                         row3["D30"] = Msgs.GetMsg(1543);
-                                        VuHHtvQQnFF.Rows.Add(row3);
+                                        dtWeeklyRosterCalendar.Rows.Add(row3);
                                         break;
                                     }
                                 default:
@@ -88,37 +88,37 @@ namespace Ingress.Attendance
                                     // example 2024 → February marks D29 and D30.
                                     if (i == 1 && y % 4 == 0)
                                     {
-                                        DataRow row1 = VuHHtvQQnFF.NewRow();
+                                        DataRow row1 = dtWeeklyRosterCalendar.NewRow();
                                         {
                                             row1["ScheduleID"] = y;
                                             row1["WorkSchedule"] = (i + 1);
                                             row1["D29"] = Msgs.GetMsg(1544);
                                             row1["D30"] = Msgs.GetMsg(1544);
-                                            VuHHtvQQnFF.Rows.Add(row1);
+                                            dtWeeklyRosterCalendar.Rows.Add(row1);
                                             break;
                                         }
                                     }
                                     else if(i == 1 && y % 4 != 0)
                                     {
-                                        DataRow row1 = VuHHtvQQnFF.NewRow();
+                                        DataRow row1 = dtWeeklyRosterCalendar.NewRow();
                                         {
                                             row1["ScheduleID"] = y;
                                             row1["WorkSchedule"] = (i + 1);
                                             row1["D28"] = Msgs.GetMsg(1545);
                                             row1["D29"] = Msgs.GetMsg(1546);
                                             row1["D30"] = Msgs.GetMsg(1547);
-                                            VuHHtvQQnFF.Rows.Add(row1);
+                                            dtWeeklyRosterCalendar.Rows.Add(row1);
                                             break;
                                         }
                                     }
                                     else
                                     {
                                         //row ครบ 31 วัน
-                                        DataRow row = VuHHtvQQnFF.NewRow();
+                                        DataRow row = dtWeeklyRosterCalendar.NewRow();
                                         {
                                             row["ScheduleID"] = y;
                                             row["WorkSchedule"] = (i + 1);
-                                            VuHHtvQQnFF.Rows.Add(row);
+                                            dtWeeklyRosterCalendar.Rows.Add(row);
                                             break;
                                         }
                                     }
@@ -163,7 +163,7 @@ namespace Ingress.Attendance
 
                 // The month counter goes from 0 to 11 and rolls the year over. Row 13 therefore
                 // maps to January of the next year, matching the order in which rows were added.
-                foreach (DataRow dr in VuHHtvQQnFF.Rows)
+                foreach (DataRow dr in dtWeeklyRosterCalendar.Rows)
                 {
                     if (month == 12)
                     {
