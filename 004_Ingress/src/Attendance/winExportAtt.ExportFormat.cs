@@ -352,7 +352,7 @@ namespace Ingress.Attendance
                 {
                     if (dataTable2.Rows.Count > 0)
                     {
-                        // When the file output option is not selected, the rows go to opcHjbQ3iSi
+                        // When the file output option is not selected, the rows go to DatxExportData_list
                         // and the method returns false even though data was found.
                         if (rdbOutputPath.IsChecked == true)
                         {
@@ -367,7 +367,7 @@ namespace Ingress.Attendance
                                     break;
                                 case "xls":
                                     // When this check is true, both spreadsheet types go through
-                                    // u0jHjcfT0dq, with the bool telling xlsx from xls. Otherwise
+                                    // ExportToExcelByLines, with the bool telling xlsx from xls. Otherwise
                                     // the grid link exports with the sheet name "Audit Data".
                                     if (IsExcelInstalled())
                                     {
