@@ -24,11 +24,11 @@ namespace Ingress.Attendance
         /// </summary>
         public void InitializeComponent()
         {
-            if (aZvHEBACPKQ)
+            if (_contentLoaded)
             {
                 return;
             }
-            aZvHEBACPKQ = true;
+            _contentLoaded = true;
 
             winNewSimpleSchedule = this;
 
