@@ -35,71 +35,71 @@ namespace Ingress.Attendance
                         // The audit entry is written only when the update returns true. The old
                         // value comes from the path loaded with the template, and the new value is
                         // the trimmed text box content.
-                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Record Details", ucTemplateDetails.sTargetID, "Output Path", "Record Details Export", ucTemplateDetails.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_Details_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ucTemplateDetails.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Record Details", ucTemplateDetails.sTargetID, "Output Path", "Record Details Export", ucTemplateDetails.objExportOptions.ExportPath, ucTemplateDetails.txtPath.Text.Trim());
                         break;
                     case "EXPORTSUMMARY":
-                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Daily Summary", ucTemplateDetails.sTargetID, "Output Path", "Daily Summary Export", ucTemplateDetails.objExportOptions.ExportPath, ((DevExpress.Xpf.Editors.TextEditBase)ucTemplateDetails.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_Summary_UpdateSingleRecord(ucTemplateDetails.lstrTemplateID.ToString(), "Enabled", ucTemplateDetails.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Daily Summary", ucTemplateDetails.sTargetID, "Output Path", "Daily Summary Export", ucTemplateDetails.objExportOptions.ExportPath, ucTemplateDetails.txtPath.Text.Trim());
                         break;
                     case "EXPORTPAYROLL":
                         // This payroll page passes its OutputPath property to the update. The log,
                         // however, takes the trimmed txtPathUBS text as the new value.
                         if (clsSQL.ExportAttn_Payroll_UpdateSingleRecord(ucPayroll.lstrTemplateID.ToString(), "Enabled", ucPayroll.OutputPath))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "Output Path", "Payroll Export", ucPayroll.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)ucPayroll.txtPathUBS).Text.Trim());
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll", ucPayroll.sTargetID, "Output Path", "Payroll Export", ucPayroll.oldpath, ucPayroll.txtPathUBS.Text.Trim());
                         break;
                     case "EXPORTWC7PAYROLL":
-                        if (AppLib.Data.Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(ucPayrollWc7.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollWc7.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Wc7)", ucPayrollWc7.sTargetID, "Output Path", "Payroll (WC7) Export", ucPayrollWc7.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollWc7.txtPath).Text.Trim());
+                        if (AppLib.Data.Wc7Payroll.ExportAttn_Wc7Payroll_UpdateSingleRecord(ucPayrollWc7.lstrTemplateID.ToString(), "Enabled", ucPayrollWc7.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Wc7)", ucPayrollWc7.sTargetID, "Output Path", "Payroll (WC7) Export", ucPayrollWc7.sPath_old, ucPayrollWc7.txtPath.Text.Trim());
                         break;
                     case "EXPORTSQLPAYROLL":
                         // The SQL payroll format keeps three separate paths: OT, Leave and Short.
                         // Each is updated and logged on its own, so one failed update does not
                         // stop the other two.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathOT", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathOT).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (OT)", "Payroll (SQL) Export", ucPayrollSQL.sPathOT_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathOT).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathOT", ucPayrollSQL.txtPathOT.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (OT)", "Payroll (SQL) Export", ucPayrollSQL.sPathOT_old, ucPayrollSQL.txtPathOT.Text.Trim());
                         // Leave path. Its old value comes from sPathLeave_old.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathLeave", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathLeave).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Leave)", "Payroll (SQL) Export", ucPayrollSQL.sPathLeave_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathLeave).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathLeave", ucPayrollSQL.txtPathLeave.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Leave)", "Payroll (SQL) Export", ucPayrollSQL.sPathLeave_old, ucPayrollSQL.txtPathLeave.Text.Trim());
                         // Short path. Its old value comes from sPathShort_old.
-                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathShort", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathShort).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Short)", "Payroll (SQL) Export", ucPayrollSQL.sPathShort_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollSQL.txtPathShort).Text.Trim());
+                        if (AppLib.Data.SqlPayroll.ExportAttn_SQLPayroll_UpdateSingleRecord(ucPayrollSQL.lstrTemplateID.ToString(), "PathShort", ucPayrollSQL.txtPathShort.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (SQL)", ucPayrollSQL.sTargetID, "Output Path (Short)", "Payroll (SQL) Export", ucPayrollSQL.sPathShort_old, ucPayrollSQL.txtPathShort.Text.Trim());
                         break;
                     case "EXPORTMILLIONPAYROLL":
-                        if (AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(ucPayrollMillion.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMillion.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Million Payroll (SQL)", ucPayrollMillion.sTargetID, "Output Path (OT)", "Payroll (Million) Export", ucPayrollMillion.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMillion.txtPath).Text.Trim());
+                        if (AppLib.Data.MillionPayroll.ExportAttn_MillionPayroll_UpdateSingleRecord(ucPayrollMillion.lstrTemplateID.ToString(), "Path", ucPayrollMillion.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Million Payroll (SQL)", ucPayrollMillion.sTargetID, "Output Path (OT)", "Payroll (Million) Export", ucPayrollMillion.sPath_old, ucPayrollMillion.txtPath.Text.Trim());
                         break;
                     case "EXPORTKAKIPAYROLL":
-                        if (AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(ucPayrollGarlero.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollGarlero.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Garlero)", ucPayrollGarlero.sTargetID, "Output Path", "Payroll (Garlero) Export", ucPayrollGarlero.oldpath, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollGarlero.txtPath).Text.Trim());
+                        if (AppLib.Data.GarleroPayroll.ExportAttn_Payroll_UpdateSingleRecord(ucPayrollGarlero.lstrTemplateID.ToString(), "Path", ucPayrollGarlero.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Garlero)", ucPayrollGarlero.sTargetID, "Output Path", "Payroll (Garlero) Export", ucPayrollGarlero.oldpath, ucPayrollGarlero.txtPath.Text.Trim());
                         break;
                     case "EXPORTUSPAYROLL":
-                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(ucPayrollUSA.lstrTemplateID.ToString(), "Enabled", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUSA.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (US)", ucPayrollUSA.sTargetID, "CSV Output Path", "Payroll (US) Export", ucPayrollUSA.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUSA.txtPath).Text.Trim());
+                        if (clsSQL.ExportAttn_USPayroll_UpdateSingleRecord(ucPayrollUSA.lstrTemplateID.ToString(), "Enabled", ucPayrollUSA.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (US)", ucPayrollUSA.sTargetID, "CSV Output Path", "Payroll (US) Export", ucPayrollUSA.sPath_old, ucPayrollUSA.txtPath.Text.Trim());
                         break;
                     case "EXPORTUNIPAYPAYROLL":
-                        if (AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(ucPayrollUnipay.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUnipay.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Unipay)", ucPayrollUnipay.sTargetID, "Output Path", "Payroll (Unipay) Export", ucPayrollUnipay.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollUnipay.txtPath).Text.Trim());
+                        if (AppLib.Data.UnipayPayroll.ExportAttn_UnipayPayroll_UpdateSingleRecord(ucPayrollUnipay.lstrTemplateID.ToString(), "Path", ucPayrollUnipay.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Unipay)", ucPayrollUnipay.sTargetID, "Output Path", "Payroll (Unipay) Export", ucPayrollUnipay.sPath_old, ucPayrollUnipay.txtPath.Text.Trim());
                         break;
                     case "EXPORTMYOBPAYROLL":
-                        if (AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(ucPayrollMyob.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMyob.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (MYOB)", ucPayrollMyob.sTargetID, "Output Path", "Payroll (MYOB) Export", ucPayrollMyob.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollMyob.txtPath).Text.Trim());
+                        if (AppLib.Data.MyobPayroll.ExportAttn_MyobPayroll_UpdateSingleRecord(ucPayrollMyob.lstrTemplateID.ToString(), "Path", ucPayrollMyob.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (MYOB)", ucPayrollMyob.sTargetID, "Output Path", "Payroll (MYOB) Export", ucPayrollMyob.sPath_old, ucPayrollMyob.txtPath.Text.Trim());
                         break;
                     case "EXPORTRECKONPAYROLL":
-                        if (AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(ucPayrollReckon.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollReckon.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Reckon)", ucPayrollReckon.sTargetID, "Output Path", "Payroll (Reckon) Export", ucPayrollReckon.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollReckon.txtPath).Text.Trim());
+                        if (AppLib.Data.ReckonPayroll.ExportAttn_ReckonPayroll_UpdateSingleRecord(ucPayrollReckon.lstrTemplateID.ToString(), "Path", ucPayrollReckon.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Reckon)", ucPayrollReckon.sTargetID, "Output Path", "Payroll (Reckon) Export", ucPayrollReckon.sPath_old, ucPayrollReckon.txtPath.Text.Trim());
                         break;
                     case "EXPORTDATEVPAYROLL":
-                        if (AppLib.Data.Function.ExportAttn_DatevPayroll_UpdateSingleRecord(ucPayrollDatev.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollDatev.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Datev)", ucPayrollDatev.sTargetID, "Output Path", "Payroll (Datev) Export", ucPayrollDatev.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollDatev.txtPath).Text.Trim());
+                        if (AppLib.Data.Function.ExportAttn_DatevPayroll_UpdateSingleRecord(ucPayrollDatev.lstrTemplateID.ToString(), "Path", ucPayrollDatev.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Datev)", ucPayrollDatev.sTargetID, "Output Path", "Payroll (Datev) Export", ucPayrollDatev.sPath_old, ucPayrollDatev.txtPath.Text.Trim());
                         break;
                     case "EXPORTPASTELPAYROLL":
-                        if (AppLib.Data.PastelPayroll.UpdateSingleRecord(ucPayrollPastel.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollPastel.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollPastel.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollPastel.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollPastel.txtPath).Text.Trim());
+                        if (AppLib.Data.PastelPayroll.UpdateSingleRecord(ucPayrollPastel.lstrTemplateID.ToString(), "Path", ucPayrollPastel.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollPastel.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollPastel.sPath_old, ucPayrollPastel.txtPath.Text.Trim());
                         break;
                     case "EXPORTVIPPAYROLL":
-                        if (AppLib.Data.VIPPayroll.UpdateSingleRecord(ucPayrollVip.lstrTemplateID.ToString(), "Path", ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollVip.txtPath).Text.Trim()))
-                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollVip.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollVip.sPath_old, ((DevExpress.Xpf.Editors.TextEditBase)ucPayrollVip.txtPath).Text.Trim());
+                        if (AppLib.Data.VIPPayroll.UpdateSingleRecord(ucPayrollVip.lstrTemplateID.ToString(), "Path", ucPayrollVip.txtPath.Text.Trim()))
+                            clsFuncs.WriteClientAttendanceLog("Export Settings - Payroll (Pastel)", ucPayrollVip.sTargetID, "Output Path", "Payroll (Pastel) Export", ucPayrollVip.sPath_old, ucPayrollVip.txtPath.Text.Trim());
                         break;
                     default:
                         break;
