@@ -394,7 +394,7 @@ namespace Ingress.Attendance
             string[] headername = sheader.Split('_');
             if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(column, iCurrentRowHandle, bIsLeapYear))
                 return;
-            string sOldVal = Convert.ToString((object)gridControl1.GetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1]));
+            string sOldVal = Convert.ToString(gridControl1.GetCellValue(iCurrentRowHandle, "LEAVE_UNIT" + headername[1]));
             // NEG_2 marks a leave unit that must not be overwritten, so such a cell keeps its day
             // type unchanged.
             if (sOldVal == AppLib.DefaultValue.NEG_2) return;
