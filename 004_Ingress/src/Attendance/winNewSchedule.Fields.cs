@@ -9,7 +9,7 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class winNewSchedule
     {
-        /// <summary>The window's mode, one of the names of gc.en_frmUI: the one its opener's status means (OK's cases, Window1's Add).</summary>
+        /// <summary>The window's mode, one of the names of gc.en_frmUI: the one its opener's status means (OK's cases, AttendanceManagement's Add).</summary>
         private string sWindowMode => sStatus == "Schedule" ? nameof(gc.en_frmUI.frmCopySchedule) : sStatus == "Roster" ? nameof(gc.en_frmUI.frmRoster) : nameof(gc.en_frmUI.frmSchedule);
         /// <summary>Set while the expanded layout is shown.</summary>
         private bool isExpanded;

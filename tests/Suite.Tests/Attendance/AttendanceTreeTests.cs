@@ -29,7 +29,7 @@ namespace Suite.Tests.Attendance
             Assert.True(clsSQL.Planner_Create(user, new DateTime(2026, 1, 1), ""));
             try
             {
-                // Window1.xaml.cs:145-155, 186-194, 239-250: each node's ID, name, sID and (empty) expiry.
+                // AttendanceManagement.xaml.cs:145-155, 186-194, 239-250: each node's ID, name, sID and (empty) expiry.
                 Func<DataTable, string, string> node = (t, x) => t.Rows.Cast<DataRow>().Where(r => r[x + "_sID"].ToString() == (x == "f" ? pc : id))
                     .Select(r => Convert.ToInt32(r[x + "_Index"]) + "|" + r[x + "_Name"] + "|" + r[x + "_ExpiryDate"]).Single();
                 Assert.Equal(pc + "|PC|", node(clsSQL.PayClass_Get(), "f"));
@@ -43,7 +43,7 @@ namespace Suite.Tests.Attendance
                 Assert.Equal("Shift 1 0", roster["Name"] + " " + roster["Slip"] + " " + roster["UserID"]);
                 DataRow planned = clsSQL.Planner_GetUser().Select("UserID = '" + user + "'")[0];
                 Assert.Equal("Ann Lee " + id + " Shift", planned["Name"] + " " + planned["lName"] + " " + planned["RosterGroupID"] + " " + planned["RosterGroupName"]);
-                // The sheet's saved user selection (Window1.xaml.cs:1360-1366).
+                // The sheet's saved user selection (AttendanceManagement.xaml.cs:1360-1366).
                 DataRow picked = clsSQL.User_GetTransferList_New(user).Rows[0];
                 Assert.Equal(user + " Ann", picked["f_USN"] + " " + picked["f_UserName"]);
             }

@@ -11,7 +11,7 @@ using lib = AppLib.lib;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// Interaction logic for Window1.xaml
+    /// Interaction logic for AttendanceManagement.xaml
     /// </summary>
     public partial class AttendanceManagement : UserControl
     {
