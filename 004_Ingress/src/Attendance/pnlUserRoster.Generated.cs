@@ -162,13 +162,13 @@ namespace Ingress.Attendance
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void hyyH2HmE9gS()
+		private void ResetPayClass()
 		{
 			cboPayClass.EditValue = (iCurrentPayClass = 0);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void li8H2fhjpfu()
+		private void ClearPayClass()
 		{
 			cboPayClass.EditValue = (iCurrentPayClass = 0);
 		}
