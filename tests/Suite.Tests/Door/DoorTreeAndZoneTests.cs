@@ -586,7 +586,7 @@ namespace Suite.Tests.Door
             clsCommon.SQLUpdateCommand("INSERT INTO permenantdooropentimezone (PermenantDoorOpenTimezone_ID, Name) VALUES (@id, 'T953001')", p);
             try
             {
-                // DoorManagement.3's GetRenameNodeOriginalName passes the node's Tag[0] and Tag[3] as the tree writes them.
+                // DoorManagement.Nodes's GetRenameNodeOriginalName passes the node's Tag[0] and Tag[3] as the tree writes them.
                 Assert.Equal("G953001", clsFuncs.GetTreeNodeOriginalName("953001", global::Ingress.Glo.RowType.DOORGROUP));
                 Assert.Equal("T953001", clsFuncs.GetTreeNodeOriginalName("953001", global::Ingress.Glo.RowType.DOORCYCLE));
             }
