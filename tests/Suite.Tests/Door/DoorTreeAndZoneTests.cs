@@ -312,7 +312,7 @@ namespace Suite.Tests.Door
             long door = clsFuncs.InsertNewDoor("S" + Guid.NewGuid().ToString("N").Substring(0, 8), 0, "1");
             try
             {
-                // pnlDoor_Save writes by clsConst.Client_Door; pnlDoor.3's tabs read these names.
+                // pnlDoor_Save writes by clsConst.Client_Door; pnlDoor.LoadDetails's tabs read these names.
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.EmergencyDoor.ToString(), clsConst.Yes));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.LockOpenDuration.ToString(), "7"));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID(door.ToString(), clsConst.Client_Door.IIDEntryDevice.ToString(), "3"));
@@ -349,7 +349,7 @@ namespace Suite.Tests.Door
             try
             {
                 // pnlDoor_Save stores Normal Close: a controller door its box's index 2, a standalone door GetStandDoorSensorType's "3";
-                // the ADMS tab Normal Open as index 1. pnlDoor.3 reads DoorSensorType ("1" / "02") and sensorSignal ("NO").
+                // the ADMS tab Normal Open as index 1. pnlDoor.LoadDetails reads DoorSensorType ("1" / "02") and sensorSignal ("NO").
                 Assert.True(clsFuncs.UpdateDoorSettingsByID("991001", clsConst.Client_Door.DoorSensor.ToString(), "2"));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID("991002", clsConst.Client_Door.DoorSensor.ToString(), "3"));
                 Assert.True(clsFuncs.UpdateDoorSettingsByID("991003", clsConst.Client_Door.DoorSensor.ToString(), "1"));
@@ -371,7 +371,7 @@ namespace Suite.Tests.Door
             clsCommon.SQLUpdateCommand("INSERT INTO door (DoorID, DoorName, AdmsID) VALUES (@d, 'C1170101', '')", p);
             try
             {
-                // pnlDoor_Save stores a ticked close-and-reverse as clsConst.NumMax, an unticked one as IntZeroStr; pnlDoor.3 ticks it on DoorIfReverseLock "1".
+                // pnlDoor_Save stores a ticked close-and-reverse as clsConst.NumMax, an unticked one as IntZeroStr; pnlDoor.LoadDetails ticks it on DoorIfReverseLock "1".
                 Assert.True(clsFuncs.UpdateDoorSettingsByID("1170101", clsConst.Client_Door.CloseAndReverseAlarm.ToString(), clsConst.NumMax));
                 Assert.Equal("1", clsFuncs.GetDoorSettings("1170101").Rows[0]["DoorIfReverseLock"].ToString());
                 Assert.True(clsFuncs.UpdateDoorSettingsByID("1170101", clsConst.Client_Door.CloseAndReverseAlarm.ToString(), clsConst.IntZeroStr));
