@@ -718,7 +718,7 @@ CREATE TABLE IF NOT EXISTS zonetype (
   ZoneTypeName VARCHAR(100) NOT NULL DEFAULT ''
 );
 -- The zone types wAddZone offers and audits by name, by the IDs wZoneAddDevice names (anti-passback 1,
--- interlocking 3, fire alarm 5) and the zone tree's branches (DeviceManagement.3: types 1 to 5).
+-- interlocking 3, fire alarm 5) and the zone tree's branches (DeviceManagement.LoadTree: types 1 to 5).
 INSERT IGNORE INTO zonetype (ZoneTypeID, ZoneTypeName) VALUES (1, 'Antipassback'), (2, 'Rght Group Unlock'), (3, 'Interlocking'), (4, 'First Card Unlock'), (5, 'Fire Alarm'), (6, 'Turnstile Lift');
 
 CREATE TABLE IF NOT EXISTS zone (

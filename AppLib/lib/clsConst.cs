@@ -416,22 +416,22 @@ namespace AppLib.lib
         public const string TNTask_tbl = "TNTask_tbl";
         public const string TODAY = "Today";
         public const string TREE_NODE_DEFAULT_ZONE = "TREE_NODE_DEFAULT_ZONE";
-        // The zone tree's type branches (Tag[3]), as DeviceManagement.3 builds them for zone types 1-5 (zonetype).
+        // The zone tree's type branches (Tag[3]), as DeviceManagement.LoadTree builds them for zone types 1-5 (zonetype).
         public const string TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK = "126392";
         public const string TREE_NODE_DEFAULT_ZONE_FIREAIARM = "132022";
         public const string TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK = "130484";
         public const string TREE_NODE_DEFAULT_ZONE_INTERLOCKING = "129310";
         public const string TREE_NODE_DEFAULT_ZONE_MULTICARD = "128226";
-        // The device tree's first node's type (Tag[3]), as DeviceManagement.3 tags its root: ShowSelectionNode restores it as the first node.
+        // The device tree's first node's type (Tag[3]), as DeviceManagement.LoadTree tags its root: ShowSelectionNode restores it as the first node.
         public const string TREE_NODE_TYPE_CONFIG = "4502";
         public const string TREE_NODE_TYPE_DEFAULT_ZONE = "TREE_NODE_TYPE_DEFAULT_ZONE";
         public const string TREE_NODE_TYPE_DEVICEZONE = "TREE_NODE_TYPE_DEVICEZONE";
         // A zone device node's and a multi-card combination node's type (Tag[3]): as wZoneAddDevice tags the
-        // device nodes it adds and as RemoveMulticardCombinationGroup (DeviceManagement.8) reads it.
+        // device nodes it adds and as RemoveMulticardCombinationGroup (DeviceManagement.AuditTrail) reads it.
         public const string TREE_NODE_TYPE_DEVICEZONEDEVICE = "-";
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION = "SPR";
         public const string TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE = "TREE_NODE_TYPE_MULTICARD_COMBINATION_COMBINATIONZONE";
-        // A multi-card user group node's type (Tag[3]), as AddMulticardUserGroup (DeviceManagement.7) tags a new group.
+        // A multi-card user group node's type (Tag[3]), as AddMulticardUserGroup (DeviceManagement.ZoneGroups) tags a new group.
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP = "MultiCardZoneUserGroup";
         public const string TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER = "TREE_NODE_TYPE_MULTICARD_USERGROUP_GROUPUSER";
         public const string TREE_NODE_TYPE_ZONE = "zone";
@@ -855,7 +855,7 @@ namespace AppLib.lib
             ATTENDANCE
         }
 
-        // The places in the zone tree's node tags (id, name, group, node type, zone type) that DeviceManagement.8 reads.
+        // The places in the zone tree's node tags (id, name, group, node type, zone type) that DeviceManagement.AuditTrail reads.
         public enum TV_Field
         {
             Name = 1,

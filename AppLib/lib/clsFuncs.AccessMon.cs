@@ -138,7 +138,7 @@ namespace AppLib.lib
         #region Ingressus controllers
 
         // The zones' controllers: the all-in-one controllers, by the model the device tree tests
-        // (controller_module, DeviceManagement.3) when it builds the zone branch.
+        // (controller_module, DeviceManagement.LoadTree) when it builds the zone branch.
         private const string ALL_IN_ONE_CONTROLLER = "B-CU02 (All-in-one Controller)";
         private const string INGRESSUS_DEVICE = " FROM device WHERE Model = @model ORDER BY DeviceName";
 

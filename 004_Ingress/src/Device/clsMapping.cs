@@ -5,7 +5,7 @@ namespace Ingress
     /// root, under which devices are added (SubGroup), a top-level group (All), a device, and the two
     /// management nodes (SMS, MultimediaMgt); the root's code (element 0) is "0". The zone branch's
     /// zone, zone device and multi-card group nodes carry AppLib's zone tree types
-    /// (DeviceManagement.4). The others are named by themselves.
+    /// (DeviceManagement.ZoneNodes). The others are named by themselves.
     /// </summary>
     public static class clsMapping
     {

@@ -453,7 +453,7 @@ namespace Suite.Tests.Device
             Assert.True(clsFuncs.AddDeviceToZone(ap.ToString(), device.ToString()));
             try
             {
-                // Tag[0] of the nodes (MainWindow.selectedNodeID on a click) as DeviceManagement.4 reads them.
+                // Tag[0] of the nodes (MainWindow.KoEB5fXsgN on a click) as DeviceManagement.ZoneNodes reads them.
                 string zone, zoneDevice;
                 using (DataTable zones = clsFuncs.GetAllZone())
                 using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
@@ -583,7 +583,7 @@ namespace Suite.Tests.Device
             clsCommon.SQLUpdateCommand("UPDATE device SET Model = 'B-CU02 (All-in-one Controller)' WHERE DeviceID = @id", p);
             try
             {
-                // DeviceManagement.3 builds the zone branch for a device whose controller_module is the all-in-one controller's,
+                // DeviceManagement.LoadTree builds the zone branch for a device whose controller_module is the all-in-one controller's,
                 // and keeps it on a refresh while IsControllerAddedToSoftware; the zone's device and door pickers list that device.
                 using (DataTable tree = clsFuncs.GetAllDeviceInfo_TreeView())
                     Assert.Equal("B-CU02 (All-in-one Controller)", tree.Select("id = " + controller)[0]["controller_module"].ToString());

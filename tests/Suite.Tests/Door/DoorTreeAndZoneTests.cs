@@ -269,7 +269,7 @@ namespace Suite.Tests.Door
         [Fact]
         public void AZoneAddedOnATypeBranchOrThroughTheWindowIsListedUnderThatBranch()
         {
-            // The anti-passback branch carries zone type "1" in Tag[4] (DeviceManagement.3); ZoneAddZone reads it by name,
+            // The anti-passback branch carries zone type "1" in Tag[4] (DeviceManagement.LoadTree); ZoneAddZone reads it by name,
             // wAddZone finds that branch by the ID of the name it offers.
             Assert.Equal("1", clsFuncs.GetZoneTypeIDByZoneTypeName("1"));
             Assert.Equal(clsConst.ZONE_TYPE.AP, clsFuncs.GetZoneTypeIDByZoneTypeName("Antipassback"));
@@ -282,7 +282,7 @@ namespace Suite.Tests.Door
             {
                 // wZoneAddDevice: the zone's type by its ID, then the device into the zone.
                 string zoneTypeID = clsFuncs.GetZoneTypeIDByZoneID(zone.ToString());
-                // The zone's devices get their remove menu by this type (wZoneAddDevice's "1", DeviceManagement.4's ZONE_TYPE.AP).
+                // The zone's devices get their remove menu by this type (wZoneAddDevice's "1", DeviceManagement.ZoneNodes's ZONE_TYPE.AP).
                 Assert.Equal(clsConst.ZONE_TYPE.AP, zoneTypeID);
                 // DeviceManagement.GetAddNewZoneName checks a new name against column 0 of the type's stored zones.
                 Assert.Contains(name, clsFuncs.GetAllZoneNameByZoneType(clsFuncs.GetZoneTypeIDByZoneTypeName("1")).Rows.Cast<DataRow>().Select(r => r[0].ToString()));
@@ -552,7 +552,7 @@ namespace Suite.Tests.Door
                 Assert.Equal(new[] { name, picked["FirstName"].ToString(), picked["Department"].ToString() },
                     new[] { shown["UserID"].ToString(), shown["FirstName"].ToString(), shown["Department"].ToString() });
 
-                // DeviceManagement.4: the zone branch's group nodes take their ID (Tag[0]) and name from these columns.
+                // DeviceManagement.ZoneNodes: the zone branch's group nodes take their ID (Tag[0]) and name from these columns.
                 Assert.Equal(name + "g", Assert.Single(clsFuncs.GetAllZoneMulticardUserGroup().Select(clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID + " = " + group))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString());
                 Assert.Equal(name + "c", Assert.Single(clsFuncs.GetAllZoneMulticardCombinationGroup().Select(clsConst.SQL_INDEX_ZONEMULTICARDGROUP_ID + " = " + combination))[clsConst.SQL_INDEX_ZONEMULTICARDGROUP_NAME].ToString());
 
