@@ -4,7 +4,7 @@ namespace Ingress.lib
     /// The columns of a device's stored information (clsFuncs.GetConnectDeviceBasicInfo and the
     /// device settings) that pnlDevice reads: each constant is the column's name; at the places
     /// whose tab stores a setting, the column that its Apply stores (the Wiegand and biometric
-    /// names of pnlDevice.6, the device's address, port, comm key, machine number, auto sync and
+    /// names of pnlDevice.WiegandBiometric, the device's address, port, comm key, machine number, auto sync and
     /// port forwarding columns), or its code as the loader reads it (clsFuncs.GetAllDeviceInfo).
     /// </summary>
     public static class DeviceInformation
