@@ -262,7 +262,7 @@ namespace Ingress.Access
                         {
                             // The result of this update decides whether the tree entry is
                             // refreshed later.
-                            blnFlagOfName = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "TimeSet", "UpdateName", "Update", lstrTSID, "", BciHsWh81pL, SystemSettings.SystemUserName);
+                            blnFlagOfName = clsFuncs.Update_AccessInformation(txtName.Text.Trim(), sName_old, "TimeSet", "UpdateName", "Update", lstrTSID, "", sLogAction, SystemSettings.SystemUserName);
                         }
                     }
                     // The result of the description update is not checked. It is written before
@@ -270,25 +270,25 @@ namespace Ingress.Access
                     // fails.
                     if (sDesc_old != txtDesc.Text.Trim())
                     {
-                        clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "TimeSet", "UpdateDescription", "Update", lstrTSID, "", BciHsWh81pL, SystemSettings.SystemUserName);
+                        clsFuncs.Update_AccessInformation(txtDesc.Text.Trim(), sDesc_old, "TimeSet", "UpdateDescription", "Update", lstrTSID, "", sLogAction, SystemSettings.SystemUserName);
                     }
                     // blnFlag is set by InsertTimeZoneIntoTimeSet and decides whether the alert is
                     // shown after a successful save.
                     if (InsertTimeZoneIntoTimeSet(ref blnFlag) == true)
                     {
-                        // o24HsZ7c9lm flips on every successful apply. Disabled_All and
+                        // isEditing flips on every successful apply. Disabled_All and
                         // SystemSettings.IsEditState are set to match the new value.
-                        if (o24HsZ7c9lm)
+                        if (isEditing)
                         {
                             DisableTimes(false);
-                            o24HsZ7c9lm = false;
+                            isEditing = false;
 
                             SystemSettings.IsEditState = false;
                         }
                         else
                         {
                             DisableTimes(true);
-                            o24HsZ7c9lm = true;
+                            isEditing = true;
 
                             SystemSettings.IsEditState = true;
                         }

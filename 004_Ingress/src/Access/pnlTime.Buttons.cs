@@ -16,30 +16,30 @@ namespace Ingress.Access
     public partial class pnlTime : UserControl
     {
         /// <summary>
-        /// Flips between modes: a true flag means read mode and switches to editing, a false flag
-        /// switches back. SystemSettings.IsEditState is kept equal to the flag.
+        /// Flips between modes: while isEditing is true it switches to read mode, otherwise to
+        /// editing. SystemSettings.IsEditState is kept equal to the flag.
         /// </summary>
         public void EnabledController()
         {
-            if (o24HsZ7c9lm)
+            if (isEditing)
             { //Edit mode
                 ReadOnlyContainer(false);
-                o24HsZ7c9lm = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             { //Read mode
                 ReadOnlyContainer(true);
-                o24HsZ7c9lm = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
         }
         /// <summary>
-        /// Only acts in read mode: while the flag is false (editing), the click does nothing.
+        /// Only acts while editing: while isEditing is false (read mode), the click does nothing.
         /// </summary>
         private void btnControll_Click(object sender, RoutedEventArgs e)
         {
-            if (!o24HsZ7c9lm) return;
+            if (!isEditing) return;
             // Tab indexes 1 to 6 are passed through as the second argument with a fixed first
             // argument of 7; index 0 and anything above 6 do nothing.
             switch (dXTabControl1.SelectedIndex)
@@ -66,16 +66,16 @@ namespace Ingress.Access
         }
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            if (o24HsZ7c9lm)
+            if (isEditing)
             { //Edit mode
                 ReadOnlyContainer(false);
-                o24HsZ7c9lm = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             { //Read mode
                 ReadOnlyContainer(true);
-                o24HsZ7c9lm = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
         }
@@ -86,16 +86,16 @@ namespace Ingress.Access
         /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            if (o24HsZ7c9lm)
+            if (isEditing)
             { //Edit mode
                 ReadOnlyContainer(false);
-                o24HsZ7c9lm = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             { //Read mode
                 ReadOnlyContainer(true);
-                o24HsZ7c9lm = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
             // When this returns true nothing is reloaded; only the mode toggle above has taken
@@ -150,7 +150,7 @@ namespace Ingress.Access
             try
             {
                 // Transfer is refused in read mode; the user must press Edit first.
-                if (o24HsZ7c9lm)
+                if (isEditing)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("lblPressEditBeforeTransferTimeSets"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                     return;

@@ -210,10 +210,10 @@ namespace Ingress.Access
             // value in place before it is never rounded or checked; every later change goes
             // through. The same one-shot skip guards the first field of groups 2 to 6 with their
             // own flags.
-            if (!v63HsxDVEnY) { v63HsxDVEnY = true; return; }
+            if (!skippedGroup1) { skippedGroup1 = true; return; }
             // This is set before RoundTimes runs, so it already holds this field's group number
             // when RoundTimes is called. Every handler in this group writes the same value.
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             // The sender is cast with "as", so this handler expects to be wired only to a
             // TextEdit; any other sender would leave txt null and the next line would throw.
             TextEdit txt = sender as TextEdit;
@@ -228,34 +228,34 @@ namespace Ingress.Access
         /// </summary>
         private void txtMonCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             TextEdit txt = sender as TextEdit;
             Depenedencies(1, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtSunCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             TextEdit txt = sender as TextEdit;
             Depenedencies(1, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             TextEdit txt = sender as TextEdit;
             Depenedencies(1, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSunCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             TextEdit txt = sender as TextEdit;
             Depenedencies(1, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 1;
+            lastEditedGroup = 1;
             TextEdit txt = sender as TextEdit;
             Depenedencies(1, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
@@ -264,22 +264,22 @@ namespace Ingress.Access
             // This is the one-shot skip for group 2. It works the same way as the group 1 flag but
             // is kept separately, so skipping one group's first change does not affect another
             // group.
-            if (!Jl9HsnpYMQP) { Jl9HsnpYMQP = true; return; }
-            UcaHsrqaall = 2;
+            if (!skippedGroup2) { skippedGroup2 = true; return; }
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtWedCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 2;
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtTueCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 2;
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
@@ -290,7 +290,7 @@ namespace Ingress.Access
         /// </summary>
         private void txtTueCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 2;
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
@@ -300,14 +300,14 @@ namespace Ingress.Access
         /// </summary>
         private void txtWedCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 2;
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtWedCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 2;
+            lastEditedGroup = 2;
             TextEdit txt = sender as TextEdit;
             Depenedencies(2, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
@@ -315,43 +315,43 @@ namespace Ingress.Access
         private void txtThurCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // This is the one-shot skip for group 3.
-            if (!lEGHsjNZS3K) { lEGHsjNZS3K = true; return; }
-            UcaHsrqaall = 3;
+            if (!skippedGroup3) { skippedGroup3 = true; return; }
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol1_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 3;
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtThurCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 3;
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 3;
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtThurCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 3;
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtFriCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 3;
+            lastEditedGroup = 3;
             TextEdit txt = sender as TextEdit;
             Depenedencies(3, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
@@ -361,43 +361,43 @@ namespace Ingress.Access
             // This is the one-shot skip for group 4. The handlers below pass group 4 even though
             // their method names refer to other days, so the group number comes from the
             // arguments, not the name.
-            if (!GYSHsw1sjHj) { GYSHsw1sjHj = true; return; }
-            UcaHsrqaall = 4;
+            if (!skippedGroup4) { skippedGroup4 = true; return; }
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSunCol1_Loaded_2(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 4;
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtMonCol1_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 4;
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtTueCol1_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 4;
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSatCol2_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 4;
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSatCol3_Loaded(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 4;
+            lastEditedGroup = 4;
             TextEdit txt = sender as TextEdit;
             Depenedencies(4, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
@@ -405,51 +405,51 @@ namespace Ingress.Access
         {
             // This is the one-shot skip for group 5. The handlers below use group 5 whatever day
             // their names show.
-            if (!KAdHsoC6rTH) { KAdHsoC6rTH = true; return; }
-            UcaHsrqaall = 5;
+            if (!skippedGroup5) { skippedGroup5 = true; return; }
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtSunCol2_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 5;
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 1, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtMonCol1_Loaded_2(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 5;
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 2, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol2_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 5;
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 2, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
 
         private void txtSunCol3_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 5;
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 3, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }
 
         private void txtMonCol3_Loaded_1(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            UcaHsrqaall = 5;
+            lastEditedGroup = 5;
             TextEdit txt = sender as TextEdit;
             Depenedencies(5, 3, txt.Text.Trim(), false, txt.Name.Contains('_'));
         }
         private void txtSunCol1_Loaded_3(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // This is the one-shot skip for group 6.
-            if (!qPXHsDGUpFq) { qPXHsDGUpFq = true; return; }
-            UcaHsrqaall = 6;
+            if (!skippedGroup6) { skippedGroup6 = true; return; }
+            lastEditedGroup = 6;
             TextEdit txt = sender as TextEdit;
             Depenedencies(6, 1, txt.Text.Trim(), true, txt.Name.Contains('_'));
         }

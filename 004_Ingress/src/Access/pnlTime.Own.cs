@@ -15,20 +15,20 @@ namespace Ingress.Access
         static readonly string[] DayNames = { "Sun", "Mon", "Tue", "Wed", "Thur", "Fri", "Sat" };
 
         int lstrTSID;
-        bool o24HsZ7c9lm;
+        bool isEditing;
         int lastDayIndex;
-        int UcaHsrqaall;
-        bool formLoaded, Wf4HsCTHO5c, Is_Blocked, isLoading, skipInitialChange;
-        bool v63HsxDVEnY, qPXHsDGUpFq, lEGHsjNZS3K, KAdHsoC6rTH, Jl9HsnpYMQP, GYSHsw1sjHj;
+        int lastEditedGroup;
+        bool formLoaded, suppressEvents, Is_Blocked, isLoading, skipInitialChange;
+        bool skippedGroup1, skippedGroup6, skippedGroup3, skippedGroup5, skippedGroup2, skippedGroup4;
         string status = string.Empty;
         string strMethodName = "InsertTimeZoneIntoTimeSet";
         string sName_old = string.Empty, sDesc_old = string.Empty, sTimeSetName = string.Empty;
         string clsLanguage, clsFirstDayOfWeek;
         string oldtimezone1 = string.Empty, oldtimezone2 = string.Empty, oldtimezone3 = string.Empty;
         int oldflag1, oldflag2, oldflag3;
-        string sunTimeRange = string.Empty, monTimeRange = string.Empty, tueTimeRange = string.Empty, PiOHsEvutRc = string.Empty,
+        string sunTimeRange = string.Empty, monTimeRange = string.Empty, tueTimeRange = string.Empty, wedTimeRange = string.Empty,
             thuTimeRange = string.Empty, friTimeRange = string.Empty, satTimeRange = string.Empty;
-        string BciHsWh81pL = "TimeSet";
+        string sLogAction = "TimeSet";
         List<string> verifyTypes = new List<string>();
         readonly SelectNextList selectNextList = new SelectNextList();
 

@@ -115,8 +115,8 @@ namespace Ingress.Access
 
         private void sixThumbSlider1_FirstValueChanged(object sender, EventArgs e)
         {
-            // Ignored while Wf4HsCTHO5c is true. Only the first two thumbs check this flag.
-            if (Wf4HsCTHO5c == true)
+            // Ignored while suppressEvents is true. Only the first two thumbs check this flag.
+            if (suppressEvents == true)
                 return;
 
             // The selected tab index is passed on as the day number 1 to 7, so tab 0 has no day
@@ -133,7 +133,7 @@ namespace Ingress.Access
 
         private void sixThumbSlider1_SecondValueChanged(object sender, EventArgs e)
         {
-            if (Wf4HsCTHO5c == true)
+            if (suppressEvents == true)
                 return;
 
             if (dXTabControl1.SelectedIndex == 0)
@@ -244,7 +244,7 @@ namespace Ingress.Access
 
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            if (Wf4HsCTHO5c == true)
+            if (suppressEvents == true)
                 return;
 
             string startTime = string.Empty;
@@ -296,7 +296,7 @@ namespace Ingress.Access
                         Tab4_chk2.IsChecked = Tab4_chk3.IsChecked = false;
                         Tab4_chk2.IsEnabled = Tab4_chk3.IsEnabled = false;
                         chkWedTime2.IsEnabled = chkWedTime3.IsEnabled = false;
-                        PiOHsEvutRc = AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim());
+                        wedTimeRange = AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim()) + AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim());
                         Depenedencies(4, 1, startTime, true, true);
                         Depenedencies(4, 1, endTime, false, true);
                         break;

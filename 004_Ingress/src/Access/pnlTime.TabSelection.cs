@@ -15,7 +15,7 @@ namespace Ingress.Access
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnTabSelectionChanged(object sender, RoutedEventArgs e)
         {
-            if (!this.Wf4HsCTHO5c)
+            if (!this.suppressEvents)
             {
                 string empty = string.Empty;
                 string empty2 = string.Empty;
@@ -70,8 +70,8 @@ namespace Ingress.Access
                             }
                         case 4:
                             {
-                                empty = this.PiOHsEvutRc.Substring(0, 4);
-                                empty2 = this.PiOHsEvutRc.Substring(4, 4);
+                                empty = this.wedTimeRange.Substring(0, 4);
+                                empty2 = this.wedTimeRange.Substring(4, 4);
                                 CheckEdit checkEdit7 = this.Tab4_chk2;
                                 bool flag;
                                 this.Tab4_chk3.IsEnabled = (flag = true);
