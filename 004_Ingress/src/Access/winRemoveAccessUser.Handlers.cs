@@ -192,7 +192,7 @@ namespace Ingress.Access
             {
                 // The key last pressed (see KeyDown and KeyUp) goes with the click, so the helper
                 // can treat modified clicks differently.
-                GridHelper.MouseDown(gridControl1, this.DFwHv6MFNvG);
+                GridHelper.MouseDown(gridControl1, this.sKeyPressed);
                 SetViewFlag();
             }
             catch (Exception ex)
@@ -205,12 +205,12 @@ namespace Ingress.Access
         {
             // Clearing the stored key on release keeps a later plain click from acting like a
             // modified click.
-            this.DFwHv6MFNvG = "";
+            this.sKeyPressed = "";
         }
 
         private void gridControl1_KeyDown(object sender, KeyEventArgs e)
         {
-            this.DFwHv6MFNvG = e.Key.ToString();
+            this.sKeyPressed = e.Key.ToString();
         }
 
         private void ChkStatusChecked(object sender, RoutedEventArgs e)

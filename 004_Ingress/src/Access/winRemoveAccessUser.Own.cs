@@ -17,9 +17,9 @@ namespace Ingress.Access
     public partial class winRemoveAccessUser
     {
         // Lines written to the log so far (the first is appended, the others go on top).
-        private int f35HvU5hTDX;
+        private int iLogLineCount;
         // The key last pressed on the user grid (empty once released).
-        private string DFwHv6MFNvG = string.Empty;
+        private string sKeyPressed = string.Empty;
 
         // Whether the removal also goes to the cloud service (all three of its settings given).
         private bool isADMS => MainWindow.gAdmsUsername != string.Empty && MainWindow.gAdmsPassword != string.Empty && MainWindow.gAdmsDomainUrl != string.Empty;

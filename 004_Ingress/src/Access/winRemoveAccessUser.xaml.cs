@@ -468,10 +468,10 @@ namespace Ingress.Access
                     }
                     // The first paragraph is added to the empty block collection. Later ones are
                     // inserted before FirstBlock, so the newest line shows at the top.
-                    if (f35HvU5hTDX == 0)
+                    if (iLogLineCount == 0)
                     {
                         this.doc.Blocks.Add(this.para);
-                        f35HvU5hTDX++;
+                        iLogLineCount++;
                     }
                     else
                         this.doc.Blocks.InsertBefore(this.doc.Blocks.FirstBlock, this.para);
