@@ -195,11 +195,11 @@ namespace Ingress.Door
         {
             // The context menu and texts are rebuilt only when a language refresh is asked for and
             // the language code has changed since the last rebuild.
-            if (refreshLanguage && uPa1mcWw3ZY != AppLib.IngressLib.SystemSettings.LanguageCode)
+            if (refreshLanguage && previousLanguageCode != AppLib.IngressLib.SystemSettings.LanguageCode)
             {
                 PopulateContextMenu();
                 PopulatedMultilangual();
-                uPa1mcWw3ZY = AppLib.IngressLib.SystemSettings.LanguageCode;
+                previousLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
             }
             GenerateTreeView();
         }
@@ -232,10 +232,10 @@ namespace Ingress.Door
                     case Glo.RowType.DOORGROUP:
                         // The door-group panel is recreated whenever the flag is set. The flag is
                         // cleared so that later selections reuse the same instance.
-                        if (doorGroupPanel == null || mrY1m6RDPfE)
+                        if (doorGroupPanel == null || rebuildDoorGroupPanel)
                         {
                             doorGroupPanel = new pnlDoorGroup();
-                            mrY1m6RDPfE = false;
+                            rebuildDoorGroupPanel = false;
                         }
                         if (this.pnlDoor == null)
                         {
@@ -289,10 +289,10 @@ namespace Ingress.Door
                         // The time-zone group panel is recreated under the same flag rule. The
                         // time-zone and holiday panels it hosts are shared with the DOORCYCLE and
                         // TIMEZONEHOLIDAY cases.
-                        if (timezoneGroupPanel == null || AAj1mb0tQtY)
+                        if (timezoneGroupPanel == null || rebuildTimezoneGroupPanel)
                         {
                             timezoneGroupPanel = new pnlTimezoneGroup();
-                            AAj1mb0tQtY = false;
+                            rebuildTimezoneGroupPanel = false;
                         }
                         if (timezonePanel == null)
                         {

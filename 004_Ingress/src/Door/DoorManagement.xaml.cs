@@ -80,8 +80,8 @@ namespace Ingress.Door
         /// The language the menus and texts were last built in, the flags that make the group
         /// panels be built again, and the default names of new nodes.
         /// </summary>
-        private string uPa1mcWw3ZY;
-        private bool mrY1m6RDPfE, AAj1mb0tQtY;
+        private string previousLanguageCode;
+        private bool rebuildDoorGroupPanel, rebuildTimezoneGroupPanel;
         private string Jfb1mpZyvUT, nI51mQvWds9, s0s1mVZOveo, Cik1mUSDkYG, Mrd1mRpv0mM;
         private bool canDragNode = false;
         #endregion
