@@ -12,9 +12,9 @@ namespace Ingress.Door {
             // at the last rebuild. Loading again in the same language keeps the current
             // selections. The stored code is updated after PopulateMultilangual and before the
             // lists are filled.
-            if (rXH1YLO2c3g != AppLib.IngressLib.SystemSettings.LanguageCode) {
+            if (previousLanguageCode != AppLib.IngressLib.SystemSettings.LanguageCode) {
                 this.PopulateMultilangual();
-                rXH1YLO2c3g = AppLib.IngressLib.SystemSettings.LanguageCode;
+                previousLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
                 LoadDropdownlistDoorSensor();
                 LoadDropdownlistVerifyMode();
                 LoadDropdownlistErrorTimesToAlarm();

@@ -39,7 +39,7 @@ namespace Ingress.Door
         string __DoorSensorNone = string.Empty;
         bool blnControllerDoor, blnAdmsDoor;
         int intTabIndex, hiddenTabUCSelectedIndex;
-        string rXH1YLO2c3g, dataType;
+        string previousLanguageCode, dataType;
         // The audit trail's column names of a door's name and description, and the full-access marker, each named by itself.
         const string LogColumnName_Door_Name = "LogColumnName_Door_Name", LogColumnName_Door_Description = "LogColumnName_Door_Description", FullAccess = "FullAccess";
         DataTable dtInitial, dt_Door;
