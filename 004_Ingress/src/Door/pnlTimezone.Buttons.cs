@@ -36,7 +36,7 @@ namespace Ingress.Door
         {
             // Checkbox changes are ignored outside edit mode, so setting the boxes while loading a
             // schedule does not trigger copies.
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             // Tab indexes 0 and 8 or above match no case and do nothing. Index 1 is absent because
             // Sunday cannot copy from itself.
             switch (dXTabControl1.SelectedIndex)
@@ -69,7 +69,7 @@ namespace Ingress.Door
         /// </summary>
         private void DayMon_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -98,7 +98,7 @@ namespace Ingress.Door
         /// </summary>
         private void DayTue_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -127,7 +127,7 @@ namespace Ingress.Door
         /// </summary>
         private void DayWed_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -156,7 +156,7 @@ namespace Ingress.Door
         /// </summary>
         private void DayThu_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -185,7 +185,7 @@ namespace Ingress.Door
         /// </summary>
         private void DayFri_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -214,7 +214,7 @@ namespace Ingress.Door
         /// </summary>
         private void DaySat_Checked(object sender, RoutedEventArgs e)
         {
-            if (false == L2k1fS274Zy) return;
+            if (false == isEditing) return;
             switch (dXTabControl1.SelectedIndex)
             {
                 case 1:     //Sunday
@@ -239,21 +239,21 @@ namespace Ingress.Door
         }
         
         /// <summary>
-        /// Toggles between view and edit mode. L2k1fS274Zy and SystemSettings.IsEditState are
+        /// Toggles between view and edit mode. isEditing and SystemSettings.IsEditState are
         /// always set together here, so other code can read the shared flag.
         /// </summary>
         private void CreateTS_Click(object sender, RoutedEventArgs e)
         {
-            if (L2k1fS274Zy == true)
+            if (isEditing == true)
             {
                 EnableAllControls(false);
-                L2k1fS274Zy = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnableAllControls(true);
-                L2k1fS274Zy = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
         }
@@ -264,16 +264,16 @@ namespace Ingress.Door
         /// </summary>
         private void EditTS_Click(object sender, RoutedEventArgs e)
         {
-            if (L2k1fS274Zy == true)
+            if (isEditing == true)
             {
                 EnableAllControls(false);
-                L2k1fS274Zy = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnableAllControls(true);
-                L2k1fS274Zy = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
 
@@ -307,17 +307,17 @@ namespace Ingress.Door
                     // the schedule is only reloaded and the mode stays unchanged.
                     if (status == "create")
                     {
-                        if (L2k1fS274Zy == true)
+                        if (isEditing == true)
                         {
                             EnableAllControls(false);
-                            L2k1fS274Zy = false;
+                            isEditing = false;
 
                             SystemSettings.IsEditState = false;
                         }
                         else
                         {
                             EnableAllControls(true);
-                            L2k1fS274Zy = true;
+                            isEditing = true;
 
                             SystemSettings.IsEditState = true;
                         }
@@ -380,16 +380,16 @@ namespace Ingress.Door
         /// </summary>
         public void EnabledController()
         {
-            if (L2k1fS274Zy == true)
+            if (isEditing == true)
             {
                 EnableAllControls(false);
-                L2k1fS274Zy = false;
+                isEditing = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnableAllControls(true);
-                L2k1fS274Zy = true;
+                isEditing = true;
                 SystemSettings.IsEditState = true;
             }
         }

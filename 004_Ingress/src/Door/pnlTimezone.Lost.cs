@@ -14,7 +14,7 @@ namespace Ingress.Door
         {
             txtName.Text = string.Empty;
             txtDesc.Text = string.Empty;
-            FOU1fPaFKHo = string.Empty;
+            timeSetKey = string.Empty;
         }
 
         /// <summary>Fills the day fields from the stored time zone (and keeps its row for Apply).</summary>

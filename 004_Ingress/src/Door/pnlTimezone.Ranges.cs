@@ -100,7 +100,7 @@ namespace Ingress.Door
         /// <summary>Leaves the edit mode and shows the time zone as stored.</summary>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (L2k1fS274Zy)
+            if (isEditing)
                 EditTS_Click(sender, e);
         }
         /// <summary>Brings the day's slider (its time line) up to date with the values just set.</summary>

@@ -113,11 +113,11 @@ namespace Ingress.Door {
         #region Buttons
 
         /// <summary>
-        /// Nothing happens while mp81fAgJAIR is set. Load follows the same rule.
+        /// Nothing happens while suppressEvents is set. Load follows the same rule.
         /// </summary>
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            if (mp81fAgJAIR) return;
+            if (suppressEvents) return;
 
             string tf1 = string.Empty;
             string tf2 = string.Empty;
@@ -144,7 +144,7 @@ namespace Ingress.Door {
                         // The start and end texts are joined without a separator. Load splits them
                         // back at character 4, so each converted part must be exactly 4
                         // characters. For example, "0800" and "1730" become "08001730".
-                        aDj1fdy4Ci7 = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunEndTime1.DisplayText.Trim())}";
+                        sunTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SunEndTime1.DisplayText.Trim())}";
                         // The first call writes the start side (true) and the second writes the
                         // end side (false).
                         SetDoneTimeZoneValue(1, 1, tf1, true, true);
@@ -155,7 +155,7 @@ namespace Ingress.Door {
                         this.Tab2_chk2.IsChecked = this.Tab2_chk3.IsChecked = false; 
                         this.Tab2_chk2.IsEnabled = this.Tab2_chk3.IsEnabled =
                         chkMonTime2.IsEnabled = chkMonTime3.IsEnabled = false; 
-                        rvu1fysCQFu = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonEndTime1.DisplayText.Trim())}";
+                        monTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(MonEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(2, 1, tf1, true, true);
                         SetDoneTimeZoneValue(2, 1, tf2, false, true);
                         break;
@@ -164,7 +164,7 @@ namespace Ingress.Door {
                         this.Tab3_chk2.IsChecked = this.Tab3_chk3.IsChecked = false; 
                         this.Tab3_chk2.IsEnabled = this.Tab3_chk3.IsEnabled=
                         chkTueTime2.IsEnabled = chkTueTime3.IsEnabled = false; 
-                        W9r1fgVyHlI = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueEndTime1.DisplayText.Trim())}";
+                        tueTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(TueEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(3, 1, tf1, true, true);
                         SetDoneTimeZoneValue(3, 1, tf2, false, true);
                         break;
@@ -173,7 +173,7 @@ namespace Ingress.Door {
                         this.Tab4_chk2.IsChecked = this.Tab4_chk3.IsChecked = false; 
                         this.Tab4_chk2.IsEnabled= this.Tab4_chk3.IsEnabled=
                         chkWedTime2.IsEnabled = chkWedTime3.IsEnabled = false; 
-                        rfl1fXnjo6y = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim())}";
+                        wedTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(WedEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(4, 1, tf1, true, true);
                         SetDoneTimeZoneValue(4, 1, tf2, false, true);
                         break;
@@ -182,7 +182,7 @@ namespace Ingress.Door {
                         this.Tab5_chk2.IsChecked = this.Tab5_chk3.IsChecked = false; 
                         this.Tab5_chk2.IsEnabled = this.Tab5_chk3.IsEnabled =
                         chkThurTime2.IsEnabled = chkThurTime3.IsEnabled = false; 
-                        Dmi1fvd71MQ = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurEndTime1.DisplayText.Trim())}";
+                        thuTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(ThurEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(5, 1, tf1, true, true);
                         SetDoneTimeZoneValue(5, 1, tf2, false, true);
                         break;
@@ -191,7 +191,7 @@ namespace Ingress.Door {
                         this.Tab6_chk2.IsChecked = this.Tab6_chk3.IsChecked = false; 
                         this.Tab6_chk2.IsEnabled = this.Tab6_chk3.IsEnabled =
                         chkFriTime2.IsEnabled = chkFriTime3.IsEnabled = false; 
-                        S3H1fz1Mp3K = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriEndTime1.DisplayText.Trim())}";
+                        friTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(FriEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(6, 1, tf1, true, true);
                         SetDoneTimeZoneValue(6, 1, tf2, false, true);
                         break;
@@ -200,7 +200,7 @@ namespace Ingress.Door {
                         this.Tab7_chk2.IsChecked = this.Tab7_chk3.IsChecked = false; 
                         this.Tab7_chk2.IsEnabled = this.Tab7_chk3.IsEnabled =
                         chkSatTime2.IsEnabled = chkSatTime3.IsEnabled = false; 
-                        odB1F0sYm4A = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatEndTime1.DisplayText.Trim())}";
+                        satTimeRange = $"{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatStartTime1.DisplayText.Trim())}{AppLib.lib.clsFuncs.Convert_ProperTimezone(SatEndTime1.DisplayText.Trim())}";
                         SetDoneTimeZoneValue(7, 1, tf1, true, true);
                         SetDoneTimeZoneValue(7, 1, tf2, false, true);
                         break;
@@ -213,7 +213,7 @@ namespace Ingress.Door {
 
         private void btnLoad_Click(object sender, RoutedEventArgs e)
         {
-            if (mp81fAgJAIR) return;
+            if (suppressEvents) return;
 
             // Each day's stored string must hold at least 8 characters. Otherwise Substring throws
             // before the checkboxes are touched, and the catch leaves the panel unchanged.
@@ -228,8 +228,8 @@ namespace Ingress.Door {
                     case 1:
                         // The first 4 characters are the start time and the next 4 are the end
                         // time, matching how Save joins them.
-                        sDate1 = aDj1fdy4Ci7.Substring(0, 4);
-                        sDate2 = aDj1fdy4Ci7.Substring(4, 4);
+                        sDate1 = sunTimeRange.Substring(0, 4);
+                        sDate2 = sunTimeRange.Substring(4, 4);
                         // These options are re-enabled but not re-checked. Save unchecked them,
                         // and they stay unchecked until the user sets them again.
                         this.Tab1_chk2.IsEnabled = this.Tab1_chk3.IsEnabled = 
@@ -242,8 +242,8 @@ namespace Ingress.Door {
                         break;
 
                     case 2:
-                        sDate1 = rvu1fysCQFu.Substring(0, 4);
-                        sDate2 = rvu1fysCQFu.Substring(4, 4);
+                        sDate1 = monTimeRange.Substring(0, 4);
+                        sDate2 = monTimeRange.Substring(4, 4);
                         this.Tab2_chk2.IsEnabled = this.Tab2_chk3.IsEnabled =
                             chkMonTime2.IsEnabled = chkMonTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
@@ -251,8 +251,8 @@ namespace Ingress.Door {
                         break;
 
                     case 3:
-                        sDate1 = W9r1fgVyHlI.Substring(0, 4);
-                        sDate2 = W9r1fgVyHlI.Substring(4, 4);
+                        sDate1 = tueTimeRange.Substring(0, 4);
+                        sDate2 = tueTimeRange.Substring(4, 4);
                         this.Tab3_chk2.IsEnabled = this.Tab3_chk3.IsEnabled =
                             chkTueTime2.IsEnabled = chkTueTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
@@ -260,8 +260,8 @@ namespace Ingress.Door {
                         break;
 
                     case 4:
-                        sDate1 = rfl1fXnjo6y.Substring(0, 4);
-                        sDate2 = rfl1fXnjo6y.Substring(4, 4);
+                        sDate1 = wedTimeRange.Substring(0, 4);
+                        sDate2 = wedTimeRange.Substring(4, 4);
                         this.Tab4_chk2.IsEnabled = this.Tab4_chk3.IsEnabled = 
                             chkWedTime2.IsEnabled = chkWedTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
@@ -269,8 +269,8 @@ namespace Ingress.Door {
                         break;
 
                     case 5:
-                        sDate1 = Dmi1fvd71MQ.Substring(0, 4);
-                        sDate2 = Dmi1fvd71MQ.Substring(4, 4);
+                        sDate1 = thuTimeRange.Substring(0, 4);
+                        sDate2 = thuTimeRange.Substring(4, 4);
                         this.Tab5_chk2.IsEnabled = this.Tab5_chk3.IsEnabled =
                             chkThurTime2.IsEnabled = chkThurTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
@@ -278,8 +278,8 @@ namespace Ingress.Door {
                         break;
 
                     case 6:
-                        sDate1 = S3H1fz1Mp3K.Substring(0, 4);
-                        sDate2 = S3H1fz1Mp3K.Substring(4, 4);
+                        sDate1 = friTimeRange.Substring(0, 4);
+                        sDate2 = friTimeRange.Substring(4, 4);
                         this.Tab6_chk2.IsEnabled = this.Tab6_chk3.IsEnabled =
                             chkFriTime2.IsEnabled = chkFriTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);
@@ -287,8 +287,8 @@ namespace Ingress.Door {
                         break;
 
                     case 7:
-                        sDate1 = odB1F0sYm4A.Substring(0, 4);
-                        sDate2 = odB1F0sYm4A.Substring(4, 4);
+                        sDate1 = satTimeRange.Substring(0, 4);
+                        sDate2 = satTimeRange.Substring(4, 4);
                         this.Tab7_chk2.IsEnabled = this.Tab7_chk3.IsEnabled =
                             chkSatTime2.IsEnabled = chkSatTime3.IsEnabled =  true; 
                         SetDoneTimeZoneValue(dXTabControl1.SelectedIndex, 1, AppLib.lib.clsFuncs.Convert_ProperTimeDisplay(sDate1), true, true);

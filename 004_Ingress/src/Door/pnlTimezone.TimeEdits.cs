@@ -46,11 +46,11 @@ namespace Ingress.Door
             // This flag starts the gate for day 2. The first change event that reaches this box is
             // swallowed, and later events pass through. The flag is only ever set to true, so the
             // skip happens once for the life of the control.
-            if (!GSB1fqBMKuS)
+            if (!mondayStartLoaded)
             {
                 // Flipping false to true here is what lets the next event through. If it is left
                 // out, every edit in this box is ignored.
-                GSB1fqBMKuS = !GSB1fqBMKuS;
+                mondayStartLoaded = !mondayStartLoaded;
                 return;
             }
             // From this point on, day 2 handlers set the day value to 2 before applying, in the
@@ -98,9 +98,9 @@ namespace Ingress.Door
             // This is the same one-time skip as for day 2, using its own flag for day 3. Each
             // day's first-window start box has a separate flag, so skipping one day does not
             // affect another.
-            if (!sAM1fu7c9QO)
+            if (!tuesdayStartLoaded)
             {
-                sAM1fu7c9QO = !sAM1fu7c9QO;
+                tuesdayStartLoaded = !tuesdayStartLoaded;
                 return;
             }
             editedDay = 3;
@@ -145,9 +145,9 @@ namespace Ingress.Door
         {
             // This is the one-time skip for day 4's first-window start box. The first event is
             // dropped and the flag stays true afterwards.
-            if (!qwK1f5twM1d)
+            if (!wednesdayStartLoaded)
             {
-                qwK1f5twM1d = !qwK1f5twM1d;
+                wednesdayStartLoaded = !wednesdayStartLoaded;
                 return;
             }
             editedDay = 4;
@@ -191,9 +191,9 @@ namespace Ingress.Door
         private void txtChangeDayShift_EditValueChanged_S(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // This is the one-time skip for day 5's first-window start box.
-            if (!aOO1fIAp7K7)
+            if (!thursdayStartLoaded)
             {
-                aOO1fIAp7K7 = !aOO1fIAp7K7;
+                thursdayStartLoaded = !thursdayStartLoaded;
                 return;
             }
             editedDay = 5;
@@ -237,9 +237,9 @@ namespace Ingress.Door
         private void txtChangeDayShift_EditValueChanged_D_D(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // This is the one-time skip for day 6's first-window start box.
-            if (!xex1fltsqM1)
+            if (!fridayStartLoaded)
             {
-                xex1fltsqM1 = !xex1fltsqM1;
+                fridayStartLoaded = !fridayStartLoaded;
                 return;
             }
             editedDay = 6;
@@ -284,9 +284,9 @@ namespace Ingress.Door
         {
             // This is the one-time skip for day 7's first-window start box. Days 1 to 7 each map
             // to one such guard, except day 1, whose handlers here have none.
-            if (!yYL1fO0O94k)
+            if (!saturdayStartLoaded)
             {
-                yYL1fO0O94k = !yYL1fO0O94k;
+                saturdayStartLoaded = !saturdayStartLoaded;
                 return;
             }
             editedDay = 7;
@@ -335,7 +335,7 @@ namespace Ingress.Door
         {
             // While this flag is set, slider moves are not passed on. This lets slider values be
             // set from code without writing them back into the schedule.
-            if (mp81fAgJAIR)
+            if (suppressEvents)
                 return;
             // Tab 0 is not a day, so slider changes there are never applied to a schedule.
             if (dXTabControl1.SelectedIndex == 0)
@@ -353,7 +353,7 @@ namespace Ingress.Door
         }
         private void sixThumbSlider1_SecondValueChanged(object sender, EventArgs e)
         {
-            if (mp81fAgJAIR)
+            if (suppressEvents)
                 return;
             if (dXTabControl1.SelectedIndex == 0)
                 return;

@@ -153,16 +153,16 @@ namespace Ingress.Door
                 // Labels are only retranslated when the language or the first day of the week
                 // differs from the last pass. A language change also records the current first
                 // day, so the next check does not translate a second time.
-                if (yv21fsWAn3i != SystemSettings.LanguageCode)
+                if (previousLanguageCode != SystemSettings.LanguageCode)
                 {
                     FormLanguageChange();
-                    yv21fsWAn3i = SystemSettings.LanguageCode;
-                    Wrv1FFV0iTp = SystemSettings.FirstDayOfWeek;
+                    previousLanguageCode = SystemSettings.LanguageCode;
+                    previousFirstDayOfWeek = SystemSettings.FirstDayOfWeek;
                 }
-                else if (Wrv1FFV0iTp != SystemSettings.FirstDayOfWeek)
+                else if (previousFirstDayOfWeek != SystemSettings.FirstDayOfWeek)
                 {
                     FormLanguageChange();
-                    Wrv1FFV0iTp = SystemSettings.FirstDayOfWeek;
+                    previousFirstDayOfWeek = SystemSettings.FirstDayOfWeek;
                 }
                 // The old values are cleared before loading, so a failed load below leaves an
                 // empty panel rather than the previous schedule.
@@ -192,7 +192,7 @@ namespace Ingress.Door
                 }
                 // This builds an id~name~ key from the trimmed name. For example, id 5 with name "
                 // ABC " gives "5~ABC~".
-                FOU1fPaFKHo = lstrTSID.ToString() + "~" + txtName.Text.Trim() + "~";
+                timeSetKey = lstrTSID.ToString() + "~" + txtName.Text.Trim() + "~";
 
                 SetTextboxes();
                 EnableDisableButtonsByStatus(false);
