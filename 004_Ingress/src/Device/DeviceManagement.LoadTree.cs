@@ -32,14 +32,14 @@ namespace Ingress.Device
         {
             // Translated captions are only reloaded when the language has changed since the last
             // load. Later loads reuse the cached strings.
-            if (B2A1uEMoLs5 != SystemSettings.LanguageCode)
+            if (previousLanguageCode != SystemSettings.LanguageCode)
             {
                 #region Multilangual
                 PopulatedMultilangual();
 
                 #endregion
-                B2A1uEMoLs5 = SystemSettings.LanguageCode;
-                r2U1utchPfq = true;
+                previousLanguageCode = SystemSettings.LanguageCode;
+                languageChanged = true;
             }
 
             // Context menus and Wiegand settings are refreshed before the tree is rebuilt, so that
@@ -52,21 +52,21 @@ namespace Ingress.Device
 
         protected void PopulatedMultilangual()
         {
-            COM1u8iNJ5u = clsFuncs.PopulateMultilangual("1060266");
-            Rky1u9eihpK = clsFuncs.PopulateMultilangual("1059554");
-            Lb11uKZYHLv = clsFuncs.PopulateMultilangual("1080124");
-            WJa1urSMuGf = clsFuncs.PopulateMultilangual("1080134");
-            CXN1uSYC6iq = clsFuncs.PopulateMultilangual("1080152");
-            BkF1uAqFoBw = clsFuncs.PopulateMultilangual("1080170");
-            er51uMq17Rs = clsFuncs.PopulateMultilangual("1080180");
-            Yd91uqeUGlm = clsFuncs.PopulateMultilangual("1080196");
-            xvp1uuNTDnZ = clsFuncs.PopulateMultilangual("1080206");
-            CMN1u5QBxQZ = clsFuncs.PopulateMultilangual("1080476");
-            hfJ1uIN4UMO = clsFuncs.PopulateMultilangual("1080574");
-            d3c1ulZyeBc = clsFuncs.PopulateMultilangual("1080614");
-            wxc1uO68YCZ = clsFuncs.PopulateMultilangual("1080666");
-            ox81uPIW5c6 = clsFuncs.PopulateMultilangual("1080530");
-            fjs1usu3rUo = clsFuncs.PopulateMultilangual("1080446");
+            strDeviceRoot = clsFuncs.PopulateMultilangual("1060266");
+            strNewCombinationGroupName = clsFuncs.PopulateMultilangual("1059554");
+            strNewUserGroupName = clsFuncs.PopulateMultilangual("1080124");
+            strEntranceControllerName = clsFuncs.PopulateMultilangual("1080134");
+            strDoorGroupName = clsFuncs.PopulateMultilangual("1080152");
+            strOtherZoneName = clsFuncs.PopulateMultilangual("1080170");
+            strTimeTrackingControllerName = clsFuncs.PopulateMultilangual("1080180");
+            strMulticardUserGroup = clsFuncs.PopulateMultilangual("1080196");
+            strMulticardCombinationGroup = clsFuncs.PopulateMultilangual("1080206");
+            strAntipassbackZone = clsFuncs.PopulateMultilangual("1080476");
+            strInterlockingZone = clsFuncs.PopulateMultilangual("1080574");
+            strFirstCardUnlockZone = clsFuncs.PopulateMultilangual("1080614");
+            strFireAlarmZone = clsFuncs.PopulateMultilangual("1080666");
+            strMulticardZone = clsFuncs.PopulateMultilangual("1080530");
+            strDeviceZone = clsFuncs.PopulateMultilangual("1080446");
         }
         #endregion
 
@@ -82,13 +82,13 @@ namespace Ingress.Device
             {
                 // The flag is cleared before the device load so that only controllers found in
                 // this rebuild can turn the zone branch on.
-                MLy1u3VccIm = false;
+                deviceZoneExists = false;
                 Style treeStyle = this.FindResource("MenuSeparatorStyle1") as Style;
                 treeView.Items.Clear();
 
                 TreeViewItem node = new TreeViewItem();
-                node.Header = TreeViewHelper.BuildTreeViewHeader("/Images/icon_device32.png", COM1u8iNJ5u);
-                node.Tag = new object[] { "0", COM1u8iNJ5u, null, "4502" };
+                node.Header = TreeViewHelper.BuildTreeViewHeader("/Images/icon_device32.png", strDeviceRoot);
+                node.Tag = new object[] { "0", strDeviceRoot, null, "4502" };
                 node.ContextMenu = cmsInitialNodeDevice;
                 node.ItemContainerStyle = treeStyle;
                 node.IsExpanded = true;
@@ -97,13 +97,13 @@ namespace Ingress.Device
                 // The root count is the number of rows GetAllDeviceInfo_TreeView returns, with no
                 // filter. It can therefore differ from the sum of the group counts, which leave
                 // out rows with id <= 0 and rows with a non-zero controller_id.
-                TreeViewHelper.SetHeaderTitleDeviceCount(node, clsFuncs.GetAllDeviceInfo_TreeView().Rows.Count, COM1u8iNJ5u);
+                TreeViewHelper.SetHeaderTitleDeviceCount(node, clsFuncs.GetAllDeviceInfo_TreeView().Rows.Count, strDeviceRoot);
 
                 // Load default Device Group
                 LoadDefaultCreateDeviceNode(node, treeStyle);
                 // The zone branch is added before the tracking and advanced nodes, so it stays at
                 // index 1 of the tree's top-level items.
-                if (MLy1u3VccIm)
+                if (deviceZoneExists)
                 {
                     LoadDeviceZoneNode(true);
                 }
@@ -170,7 +170,7 @@ namespace Ingress.Device
                         {
                             if (groupRow["id"].ToString() != "0")
                             {
-                                TreeViewItem node = TreeViewHelper.BuildTreeViewNode(groupRow["Name"].ToString(), cxo1udABKdU, false, false);
+                                TreeViewItem node = TreeViewHelper.BuildTreeViewNode(groupRow["Name"].ToString(), deviceGroupImage, false, false);
                                 node.Tag = new object[] { groupRow["id"], groupRow["Name"], "-1", "123458" }; // id, name, groupid, nodeType
                                 node.ContextMenu = cmsDevice_Group;
                                 parentNode.ItemContainerStyle = treeStyle;
@@ -208,7 +208,7 @@ namespace Ingress.Device
                 DataRow[] rows = dt.Select("id >0 and group_id =" + node["id"].ToString() + " AND controller_id = 0");
                 deviceCountInChild = rows.Length;
 
-                TreeViewItem childNode = TreeViewHelper.BuildTreeViewNode(node["Name"].ToString(), cxo1udABKdU, false, false);
+                TreeViewItem childNode = TreeViewHelper.BuildTreeViewNode(node["Name"].ToString(), deviceGroupImage, false, false);
                 childNode.Tag = new object[] { node["id"], node["Name"], node["group_id"], "123226" };
                 childNode.ContextMenu = cmsDevice;
                 parentNode.ItemContainerStyle = style;
@@ -251,7 +251,7 @@ namespace Ingress.Device
                 {
                     // Finding an all-in-one controller sets the flag that GenerateTreeView checks
                     // after this load, to decide whether the zone branch is built.
-                    MLy1u3VccIm = true;
+                    deviceZoneExists = true;
                     sNodeType = "123380";
                     node.Header = TreeViewHelper.BuildTreeViewHeader("/Images/AIO_CON.ico", dr["Name"].ToString());
                 }
@@ -289,16 +289,16 @@ namespace Ingress.Device
                     bool isExist = clsFuncs.IsControllerAddedToSoftware();
 
                     //Added when zone device was removed compared to the last time UI was loaded. But will not handle Zone Device node update with this logic.
-                    if (isExist == MLy1u3VccIm)
+                    if (isExist == deviceZoneExists)
                         return;
-                    else if (MLy1u3VccIm)
+                    else if (deviceZoneExists)
                     {
                         //Remove zone device node
                         if (isExist == false)
                             if (treeView.Items.Count == 4)
                             {
                                 treeView.Items.RemoveAt(1);
-                                MLy1u3VccIm = false; //change flag to NO DEVICE ZONE EXIST
+                                deviceZoneExists = false; //change flag to NO DEVICE ZONE EXIST
                             }
                         return;
                     }
@@ -311,14 +311,14 @@ namespace Ingress.Device
                             if (treeView.Items.Count == 3)
                             {
                                 LoadDefaultZoneInitialNode();
-                                MLy1u3VccIm = true; //change flag to DEVICE ZONE EXIST
+                                deviceZoneExists = true; //change flag to DEVICE ZONE EXIST
                             }
                         }
                     }
                 }
                 else
                 {
-                    MLy1u3VccIm = true;
+                    deviceZoneExists = true;
                     LoadDefaultZoneInitialNode();
                 }
             }
@@ -331,7 +331,7 @@ namespace Ingress.Device
             Style treeStyle = this.FindResource("MenuSeparatorStyle1") as Style;
             PopulateContextMenu_Zone();
             TreeViewItem ZoneNode = new TreeViewItem();
-            ZoneNode.Header = TreeViewHelper.BuildTreeViewHeader("/Images/AIO_CON.ico", fjs1usu3rUo);
+            ZoneNode.Header = TreeViewHelper.BuildTreeViewHeader("/Images/AIO_CON.ico", strDeviceZone);
             ZoneNode.Tag = new object[] { "100", "PACS Device Zone", null, "125400", "PACS Device Zone" };
             ZoneNode.ContextMenu = cmsInitialNodeZone;
             ZoneNode.IsExpanded = false;
@@ -345,20 +345,20 @@ namespace Ingress.Device
                 {
                     // One branch is added per zone type, "1" to "5", each with its own translated
                     // caption and node type.
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, CMN1u5QBxQZ, "AIO_CON.ico", "1", "126392");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strAntipassbackZone, "AIO_CON.ico", "1", "126392");
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, ox81uPIW5c6, "AIO_CON.ico", "2", "128226");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strMulticardZone, "AIO_CON.ico", "2", "128226");
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, hfJ1uIN4UMO, "AIO_CON.ico", "3", "129310");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strInterlockingZone, "AIO_CON.ico", "3", "129310");
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, d3c1ulZyeBc, "AIO_CON.ico", "4", "130484");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFirstCardUnlockZone, "AIO_CON.ico", "4", "130484");
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, wxc1uO68YCZ, "AIO_CON.ico", "5", "132022");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFireAlarmZone, "AIO_CON.ico", "5", "132022");
                 }
 
-                // The header count is the number of zones plus the value in OwN1uy59Kv2, which is
+                // The header count is the number of zones plus the value in multicardGroupCount, which is
                 // read here as it stands.
-                TreeViewHelper.SetHeaderTitleDeviceCount(ZoneNode, dtAllZone.Rows.Count + OwN1uy59Kv2, "PACS Device Zone");
+                TreeViewHelper.SetHeaderTitleDeviceCount(ZoneNode, dtAllZone.Rows.Count + multicardGroupCount, "PACS Device Zone");
             }
         }
 

@@ -322,8 +322,8 @@ namespace Ingress.Device
             try
             {
                 int m = 1;
-                string strReturnMulticardGroupName = Lb11uKZYHLv;
-                string strTempMulticardGroupName = Lb11uKZYHLv;
+                string strReturnMulticardGroupName = strNewUserGroupName;
+                string strTempMulticardGroupName = strNewUserGroupName;
                 ArrayList arrGroupNameList = new ArrayList();
 
                 // This first pass bumps the counter while scanning the children in order, so a
@@ -422,8 +422,8 @@ namespace Ingress.Device
             try
             {
                 int m = 1;
-                string strReturnMulticardGroupName = Rky1u9eihpK;
-                string strTempMulticardGroupName = Rky1u9eihpK;
+                string strReturnMulticardGroupName = strNewCombinationGroupName;
+                string strTempMulticardGroupName = strNewCombinationGroupName;
                 ArrayList arrGroupNameList = new ArrayList();
 
                 foreach (TreeViewItem nodes in MainWindow.selectedNode.Items)

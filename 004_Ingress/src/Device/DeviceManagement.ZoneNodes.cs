@@ -78,8 +78,8 @@ namespace Ingress.Device
                     intCombinationCount = LoadDefaultCreateMulticardSubNode_CombinationGroup(treeStyle, myTVI);
                     // The header shows the total of both groups. For example, 3 user groups plus 2
                     // combination groups shows a count of 5.
-                    OwN1uy59Kv2 = intCount + intCombinationCount;
-                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, OwN1uy59Kv2, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
+                    multicardGroupCount = intCount + intCombinationCount;
+                    Ingress.Modules.TreeViewHelper.SetNodeItemCount(myTVI, multicardGroupCount, AppLib.lib.clsConst.ZONETYPE_DEFAULT_MULTICARD_NAME);
                     break;
             }
             parentNode.Items.Add(myTVI);
@@ -183,9 +183,9 @@ namespace Ingress.Device
         {
             int intCount = 0;
             TreeViewItem rootTVI = new TreeViewItem();
-            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_User_Group.bmp", Yd91uqeUGlm);
+            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_User_Group.bmp", strMulticardUserGroup);
             // Slot 4 is an empty string because group roots have no zone type.
-            rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_UserGroup, Yd91uqeUGlm, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, "" };
+            rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_UserGroup, strMulticardUserGroup, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_USERGROUP, "" };
             rootTVI.ContextMenu = cmsZone_Multicard_UserGroupParent;
             rootTVI.IsExpanded = true;
             rootTVI.ItemContainerStyle = treeStyle;
@@ -224,8 +224,8 @@ namespace Ingress.Device
         {
             int intCount = 0;
             TreeViewItem rootTVI = new TreeViewItem();
-            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_Card_Combination.bmp", xvp1uuNTDnZ);
-            rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_CombinationGroup, xvp1uuNTDnZ, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, "" };
+            rootTVI.Header = Ingress.Modules.TreeViewHelper.CreateItemHeader("Bitmaps/Device_Zone_Card_Combination.bmp", strMulticardCombinationGroup);
+            rootTVI.Tag = new object[] { Lang.Device_Zone_Multicard_CombinationGroup, strMulticardCombinationGroup, null, AppLib.lib.clsConst.TREE_NODE_TYPE_MULTICARD_COMBINATION, "" };
             rootTVI.ContextMenu = cmsZone_Multicard_CombinationParent;
             rootTVI.ItemContainerStyle = treeStyle;
             rootTVI.IsExpanded = true;

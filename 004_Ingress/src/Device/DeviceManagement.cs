@@ -70,7 +70,7 @@ namespace Ingress.Device
 
 
 			{
-				if (AiU1uh1KG2v) return;
+				if (ignoreMouseMove) return;
 				if (e.LeftButton == MouseButtonState.Pressed)
 				{
 					if (!TreeViewHelper.IsDragable(sender, e.GetPosition(sender as IInputElement)))
@@ -82,7 +82,7 @@ namespace Ingress.Device
 						if (Math.Abs(point.X - dragStartPoint.X) > 10 || Math.Abs(point.Y - dragStartPoint.Y) > 10)
 						{
 							if (MainWindow.selDeviceGroup != null &&
-							    TreeViewHelper.IsDropable(sender, e.GetPosition(sender as IInputElement)) && RiB1uLarOT1)
+							    TreeViewHelper.IsDropable(sender, e.GetPosition(sender as IInputElement)) && canDragGroup)
 							{
 								//开始拖动  
 								DragDrop.DoDragDrop(treeView, MainWindow.selDeviceGroup, DragDropEffects.Move);
@@ -342,7 +342,7 @@ namespace Ingress.Device
 
 			// Tag layout is id, name, parent id, node kind, and item count. The drag, drop and
 			// context code reads these by index.
-			TreeViewItem newNode = TreeViewHelper.BuildImagedNode(name, cxo1udABKdU, false, false);
+			TreeViewItem newNode = TreeViewHelper.BuildImagedNode(name, deviceGroupImage, false, false);
 			newNode.Tag = new object[] {group_ID, name, "0", clsMapping.NodeType_All, 0};
 			newNode.ContextMenu = cmsDevice_Group;
 			TreeViewHelper.SetNodeItemCount(newNode, newNode.Items.Count, "ITEM(S)");
@@ -514,20 +514,20 @@ namespace Ingress.Device
 				switch (zoneType)
 				{
 					case "Entrance Controller":
-						newName = WJa1urSMuGf;
-						newNameBase = WJa1urSMuGf;
+						newName = strEntranceControllerName;
+						newNameBase = strEntranceControllerName;
 						break;
 					case "Other Zone":
-						newName = BkF1uAqFoBw;
-						newNameBase = BkF1uAqFoBw;
+						newName = strOtherZoneName;
+						newNameBase = strOtherZoneName;
 						break;
 					case "Door Group":
-						newName = CXN1uSYC6iq;
-						newNameBase = CXN1uSYC6iq;
+						newName = strDoorGroupName;
+						newNameBase = strDoorGroupName;
 						break;
 					case "Time Tracking Controller":
-						newName = er51uMq17Rs;
-						newNameBase = er51uMq17Rs;
+						newName = strTimeTrackingControllerName;
+						newNameBase = strTimeTrackingControllerName;
 						break;
 					default:
 						newName = zoneType;

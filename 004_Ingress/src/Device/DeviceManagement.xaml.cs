@@ -34,12 +34,12 @@ namespace Ingress.Device
         /// keeps, and the state the tree's pieces share (rename in progress, a device zone exists,
         /// the multicard group count, the node image).
         /// </summary>
-        private string B2A1uEMoLs5, CurrentCT;
-        private string COM1u8iNJ5u, Rky1u9eihpK, Lb11uKZYHLv, WJa1urSMuGf, CXN1uSYC6iq, BkF1uAqFoBw, er51uMq17Rs, Yd91uqeUGlm,
-                       xvp1uuNTDnZ, CMN1u5QBxQZ, hfJ1uIN4UMO, d3c1ulZyeBc, wxc1uO68YCZ, ox81uPIW5c6, fjs1usu3rUo;
-        private bool r2U1utchPfq, MLy1u3VccIm, AiU1uh1KG2v, RiB1uLarOT1, IsRenaming;
-        private int OwN1uy59Kv2;
-        private string cxo1udABKdU;
+        private string previousLanguageCode, CurrentCT;
+        private string strDeviceRoot, strNewCombinationGroupName, strNewUserGroupName, strEntranceControllerName, strDoorGroupName, strOtherZoneName, strTimeTrackingControllerName, strMulticardUserGroup,
+                       strMulticardCombinationGroup, strAntipassbackZone, strInterlockingZone, strFirstCardUnlockZone, strFireAlarmZone, strMulticardZone, strDeviceZone;
+        private bool languageChanged, deviceZoneExists, ignoreMouseMove, canDragGroup, IsRenaming;
+        private int multicardGroupCount;
+        private string deviceGroupImage;
 
         /// <summary>
         /// Static, so the value is shared by every instance of this screen rather than kept per
