@@ -88,7 +88,7 @@ namespace Ingress.Device
 
                 TreeViewItem node = new TreeViewItem();
                 node.Header = TreeViewHelper.BuildTreeViewHeader("/Images/icon_device32.png", strDeviceRoot);
-                node.Tag = new object[] { "0", strDeviceRoot, null, "4502" };
+                node.Tag = new object[] { "0", strDeviceRoot, null, clsMapping.NodeType_SubGroup };
                 node.ContextMenu = cmsInitialNodeDevice;
                 node.ItemContainerStyle = treeStyle;
                 node.IsExpanded = true;
@@ -345,15 +345,15 @@ namespace Ingress.Device
                 {
                     // One branch is added per zone type, "1" to "5", each with its own translated
                     // caption and node type.
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strAntipassbackZone, "AIO_CON.ico", "1", "126392");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strAntipassbackZone, "AIO_CON.ico", "1", clsConst.TREE_NODE_DEFAULT_ZONE_ANTIPASSBACK);
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strMulticardZone, "AIO_CON.ico", "2", "128226");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strMulticardZone, "AIO_CON.ico", "2", clsConst.TREE_NODE_DEFAULT_ZONE_MULTICARD);
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strInterlockingZone, "AIO_CON.ico", "3", "129310");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strInterlockingZone, "AIO_CON.ico", "3", clsConst.TREE_NODE_DEFAULT_ZONE_INTERLOCKING);
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFirstCardUnlockZone, "AIO_CON.ico", "4", "130484");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFirstCardUnlockZone, "AIO_CON.ico", "4", clsConst.TREE_NODE_DEFAULT_ZONE_FIRSTCARDUNLOCK);
 
-                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFireAlarmZone, "AIO_CON.ico", "5", "132022");
+                    LoadDefaultZoneTypeParentNode(dtAllZone, dtAllZoneDevice, treeStyle, ZoneNode, strFireAlarmZone, "AIO_CON.ico", "5", clsConst.TREE_NODE_DEFAULT_ZONE_FIREAIARM);
                 }
 
                 // The header count is the number of zones plus the value in multicardGroupCount, which is
