@@ -388,12 +388,12 @@ namespace Ingress.Device
                             txtWiegandPulseInterval.Text = "5";
                             txtWiegandPulseWidth.Text = "100";
                             txtWiegandBits.Text = "26";
-                            cboWiegandInput.Text = e8a15r90Vgc;
-                            cboWiegandInput.SelectedItem = e8a15r90Vgc;
+                            cboWiegandInput.Text = strOff;
+                            cboWiegandInput.SelectedItem = strOff;
                             cboWiegandOutputFormat.Text = KIj15AXjJfY;
                             cboWiegandOutputFormat.SelectedItem = KIj15AXjJfY;
-                            cboWiegandOutput.Text = e8a15r90Vgc;
-                            cboWiegandOutput.SelectedItem = e8a15r90Vgc;
+                            cboWiegandOutput.Text = strOff;
+                            cboWiegandOutput.SelectedItem = strOff;
                             txtOutputWidth.Text = "50";
                             txtOutputInterval.Text = "2";
                         }
@@ -436,8 +436,8 @@ namespace Ingress.Device
                         }
                         break;
                     case 4://other control
-                        cboIdleAction.Text = rfW155JfO1l;
-                        cboIdleAction.SelectedItem = rfW155JfO1l;
+                        cboIdleAction.Text = strShutdownDevice;
+                        cboIdleAction.SelectedItem = strShutdownDevice;
                         txtIdleTime.Text = "100";
                         chkPowerOff.IsChecked = false;
                         chkPowerOn.IsChecked = false;
@@ -454,10 +454,10 @@ namespace Ingress.Device
                         cboSaveAttendance.SelectedItem = AppLib.lib.clsLanguage.YesNo_Yes;
                         cboSaveFalseLog.Text = AppLib.lib.clsLanguage.YesNo_Yes;
                         cboSaveFalseLog.SelectedItem = AppLib.lib.clsLanguage.YesNo_Yes;
-                        cboAntipassMasterState.Text = sWO15g888ON;
-                        cboAntipassMasterState.SelectedItem = sWO15g888ON;
-                        cboAntipassMode.Text = sWO15g888ON;
-                        cboAntipassMode.SelectedItem = sWO15g888ON;
+                        cboAntipassMasterState.Text = strNone;
+                        cboAntipassMasterState.SelectedItem = strNone;
+                        cboAntipassMode.Text = strNone;
+                        cboAntipassMode.SelectedItem = strNone;
                         break;
 
                     case 6://Backup/Restore 

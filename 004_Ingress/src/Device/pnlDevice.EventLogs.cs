@@ -265,13 +265,13 @@ namespace Ingress.Device
                 info.Port = clsCommon.ToInt(txtTcpPort.Text);
 
                 // Get Serial Port details
-                info.SerialPort = aYk15LRyjZo.Rows[0]["siocommport"].ToString();
-                info.Baudrate = clsCommon.ToInt(aYk15LRyjZo.Rows[0]["siocommparam"].ToString());
+                info.SerialPort = dtDeviceInfo.Rows[0]["siocommport"].ToString();
+                info.Baudrate = clsCommon.ToInt(dtDeviceInfo.Rows[0]["siocommparam"].ToString());
 
                 // Get TCP details
-                info.CommunicationMode = clsCommon.ToInt(aYk15LRyjZo.Rows[0]["commmode"].ToString());
-                info.CommKey = aYk15LRyjZo.Rows[0]["commkey"].ToString();
-                info.MachineNo = clsCommon.ToInt(aYk15LRyjZo.Rows[0]["machineno"].ToString());
+                info.CommunicationMode = clsCommon.ToInt(dtDeviceInfo.Rows[0]["commmode"].ToString());
+                info.CommKey = dtDeviceInfo.Rows[0]["commkey"].ToString();
+                info.MachineNo = clsCommon.ToInt(dtDeviceInfo.Rows[0]["machineno"].ToString());
 
                 // Get other details
                 info.ControllerFlag = txtControllerFlag.Text.Trim();
@@ -293,7 +293,7 @@ namespace Ingress.Device
                         this.Cursor = System.Windows.Input.Cursors.Wait;
 
                         LoadDefaultDeviceDetails();
-                        SetControlEditable(knA15EhjfXg, false);
+                        SetControlEditable(intTabIndex, false);
 
                         this.Cursor = System.Windows.Input.Cursors.Arrow;
                     }
@@ -494,7 +494,7 @@ namespace Ingress.Device
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void LoadSelectedDateComboBox() {
-            if (wox159B9I8M) return;
+            if (isFillingDateRangeOP) return;
 
             DateTime dtNow = System.DateTime.Now;
             DateTime dtToday = System.DateTime.Now;
@@ -564,7 +564,7 @@ namespace Ingress.Device
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void LoadSelectedDateComboBoxOP() {
-            if (wox159B9I8M) return;
+            if (isFillingDateRangeOP) return;
 
             DateTime dtNow = System.DateTime.Now;
             DateTime dtToday = System.DateTime.Now;

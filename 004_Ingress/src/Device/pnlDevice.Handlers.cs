@@ -43,12 +43,12 @@ namespace Ingress.Device
 		}
 
 		/// <summary>
-		/// Raises UbB158Bcpxg for the duration of the fill so other handlers can tell the date
+		/// Raises isFillingDateRange for the duration of the fill so other handlers can tell the date
 		/// boxes are being set from the preset rather than typed; it is cleared again at the end.
 		/// </summary>
 		private void ShowDateRange(object sender, EditValueChangedEventArgs e)
 		{
-			UbB158Bcpxg = true;
+			isFillingDateRange = true;
 			System.DateTime d = System.DateTime.Now;
 			System.DateTime d2 = System.DateTime.Now;
 			DayOfWeek firstDayOfWeek = SystemSettings.FirstDayOfWeek;
@@ -93,15 +93,15 @@ namespace Ingress.Device
 				txtDateFrom.DisplayDate(d);
 				txtDateTo.DisplayDate(d2);
 			}
-			UbB158Bcpxg = false;
+			isFillingDateRange = false;
 		}
 
 		/// <summary>
-		/// Same preset handling for the second date pair, guarded by wox159B9I8M instead.
+		/// Same preset handling for the second date pair, guarded by isFillingDateRangeOP instead.
 		/// </summary>
 		private void ShowDateRange_OP(object sender, EditValueChangedEventArgs e)
 		{
-			wox159B9I8M = true;
+			isFillingDateRangeOP = true;
 			System.DateTime d = System.DateTime.Now;
 			System.DateTime d2 = System.DateTime.Now;
 			DayOfWeek firstDayOfWeek = SystemSettings.FirstDayOfWeek;
@@ -140,14 +140,14 @@ namespace Ingress.Device
 				txtDateFrom_OP.DisplayDate(d);
 				txtDateTo_OP.DisplayDate(d2);
 			}
-			wox159B9I8M = false;
+			isFillingDateRangeOP = false;
 		}
 
 		public int CurrentTab
 		{
 			get
 			{
-				return knA15EhjfXg;
+				return intTabIndex;
 			}
 		}
 
@@ -345,7 +345,7 @@ namespace Ingress.Device
 		}
 
 		/// <summary>
-		/// Clears the stored last-download marker for the device in row 0 of aYk15LRyjZo, then
+		/// Clears the stored last-download marker for the device in row 0 of dtDeviceInfo, then
 		/// blanks the two fields that showed it. Any failure, including an empty table, is
 		/// swallowed with no message.
 		/// </summary>
@@ -353,7 +353,7 @@ namespace Ingress.Device
 		{
 			try
 			{
-				if (clsSQL.AuditData_ResetLastDownload(aYk15LRyjZo.Rows[0]["DeviceCode"].ToString().Trim()))
+				if (clsSQL.AuditData_ResetLastDownload(dtDeviceInfo.Rows[0]["DeviceCode"].ToString().Trim()))
 				{
 					MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Reset انجام شد. اطلاعات Download آخر پاک شدند."), MessageBoxImage.Asterisk);
 					txtLastUserID.Text = "";
@@ -414,9 +414,9 @@ namespace Ingress.Device
 		{
 			if (index == "0")
 			{
-				return xaE15KLsFgj;
+				return strOn;
 			}
-			return e8a15r90Vgc;
+			return strOff;
 		}
 
 		protected string GetYesNoDesc(string index)
@@ -453,13 +453,13 @@ namespace Ingress.Device
 		{
 			if (index == "0")
 			{
-				return pTq15IwBw7u;
+				return strSleepDevice;
 			}
-			return rfW155JfO1l;
+			return strShutdownDevice;
 		}
 
 		/// <summary>
-		/// Codes "1" to "4" have their own labels; all others share sWO15g888ON, the same fallback
+		/// Codes "1" to "4" have their own labels; all others share strNone, the same fallback
 		/// used by the master-state lookup.
 		/// </summary>
 		protected string GetAntipassbackModeDesc(string index)
@@ -467,15 +467,15 @@ namespace Ingress.Device
 			switch (index)
 			{
 			case "1":
-				return l5p15XkrtKf;
+				return strOnlyOneDoor;
 			case "2":
-				return kr015vT9EOT;
+				return strOnlyTwoDoors;
 			case "3":
-				return w5L15z3DsJG;
+				return strBoth;
 			case "4":
 				return Gl51I0Cocoq;
 			default:
-				return sWO15g888ON;
+				return strNone;
 			}
 		}
 
@@ -484,11 +484,11 @@ namespace Ingress.Device
 			switch (index)
 			{
 			case "0":
-				return O461I1GBvoY;
+				return strConsole;
 			case "1":
-				return yte1IHtpk3l;
+				return strCardMaster;
 			default:
-				return sWO15g888ON;
+				return strNone;
 			}
 		}
 	}

@@ -36,7 +36,7 @@ namespace Ingress.Device
                     if (d.Rows.Count > 0)
                     {
                         tabUC.IsEnabled = true;
-                        aYk15LRyjZo = d;
+                        dtDeviceInfo = d;
 
                         // Each array is handed by position to its matching worker*_ProgressChanged
                         // method, so the element order here must not change without changing the
@@ -210,7 +210,7 @@ namespace Ingress.Device
         {
             // Records the tab that was current so it can be restored or compared later; every tab
             // then starts read-only until edit mode is entered.
-            knA15EhjfXg = tabUC.SelectedIndex;
+            intTabIndex = tabUC.SelectedIndex;
             for (int i = 0; i <= tabUC.Items.Count - 1; i++)
                 SetControlEditable(i, false);
         }
@@ -253,13 +253,13 @@ namespace Ingress.Device
             // Labels, drop-down lists and combo contents are rebuilt only when the language has
             // changed since the last load, which avoids repeating the work each time the page
             // opens.
-            if (f9r15tBV8gk != SystemSettings.LanguageCode)
+            if (previousLanguageCode != SystemSettings.LanguageCode)
             {
                 PopulateMultilangual();
                 LoadDropdownlist();
                 PopulateComboBox();
 
-                f9r15tBV8gk = SystemSettings.LanguageCode;
+                previousLanguageCode = SystemSettings.LanguageCode;
             }
 
             // The default search window runs over the whole day, written in the operator's clock

@@ -20,7 +20,7 @@ namespace Ingress.Device
         {
             // The device name is read once, before any update, so every audit entry in this save
             // carries the name as it was when the save began.
-            string OldName = aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142892)].ToString();
+            string OldName = dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142892)].ToString();
             string deviceId = GetParentItemID().ToString();
             string domain = String.Empty;
             string ipAddress = String.Empty;
@@ -41,17 +41,17 @@ namespace Ingress.Device
 
             // Only the resolved IP is compared with the stored one. Changing a host name that
             // resolves to the same IP writes nothing.
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142916)].ToString().Trim().Equals(ipAddress))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142916)].ToString().Trim().Equals(ipAddress))
             {
                 if (clsFuncs.UpdateDeviceIPURL(deviceId, ipAddress, domain))
                 {
                     isShowAlert = true;
                     // The stored value in this column chooses which of two audit texts is used.
                     // Both record the raw text that was typed, not the resolved IP.
-                    if(aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142938)].ToString().Trim() != "")
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142948), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142964), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142992)].ToString().Trim(), txtTcpIpAddress.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143002));
+                    if(dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142938)].ToString().Trim() != "")
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142948), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142964), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1142992)].ToString().Trim(), txtTcpIpAddress.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143002));
                     else
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143022), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143038), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143066)].ToString().Trim(), txtTcpIpAddress.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143088));
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143022), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143038), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143066)].ToString().Trim(), txtTcpIpAddress.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143088));
                 }
                 else
                 {
@@ -71,7 +71,7 @@ namespace Ingress.Device
             }
             // The re-address target counts as empty while its box is unticked. So unticking clears
             // a stored target, and a target left in the disabled text box is ignored.
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143108)].ToString().Trim().Equals(ChangeIPAdd))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143108)].ToString().Trim().Equals(ChangeIPAdd))
             {
                 if (chkChangeIPAdd.IsChecked == true)
                 {
@@ -82,7 +82,7 @@ namespace Ingress.Device
                         if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143136), ""))
                         {
                             isShowAlert = true;
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143164), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143180), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143216)].ToString().Trim(), "", ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143244));
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143164), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143180), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143216)].ToString().Trim(), "", ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143244));
                         }
                         else
                         {
@@ -94,7 +94,7 @@ namespace Ingress.Device
                         if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143264), txtChangeIPAdd.Text.Trim()))
                         {
                             isShowAlert = true;
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143292), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143308), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143344)].ToString().Trim(), txtChangeIPAdd.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143372));
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143292), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143308), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143344)].ToString().Trim(), txtChangeIPAdd.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143372));
                         }
                         else
                         {
@@ -105,12 +105,12 @@ namespace Ingress.Device
                 else
                 {
                     // With the box unticked, the stored target is cleared only when one exists.
-                    if (aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143392)].ToString().Trim() != "")
+                    if (dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143392)].ToString().Trim() != "")
                     {
                         if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143420), ""))
                         {
                             isShowAlert = true;
-                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143448), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143464), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143500)].ToString().Trim(), "", ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143528));
+                            clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143448), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143464), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143500)].ToString().Trim(), "", ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143528));
                         }
                         else
                         {
@@ -120,26 +120,26 @@ namespace Ingress.Device
                 }
             }
 
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143548)].ToString().Trim().Equals(txtTcpgateway.Text.Trim()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143548)].ToString().Trim().Equals(txtTcpgateway.Text.Trim()))
             {
                 // The value is compared trimmed, but the raw text box value is written. The subnet
                 // and machine fields below follow the same pattern.
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143566), txtTcpgateway.Text))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143584), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143600), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143618)].ToString().Trim(), txtTcpgateway.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143636));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143584), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143600), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143618)].ToString().Trim(), txtTcpgateway.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143636));
                 }
                 else
                 {
                     return false;
                 }
             }
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143656)].ToString().Trim().Equals(txtTcpSubnet.Text.Trim()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143656)].ToString().Trim().Equals(txtTcpSubnet.Text.Trim()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143672), txtTcpSubnet.Text))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143688), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143704), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143720)].ToString().Trim(), txtTcpSubnet.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143736));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143688), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143704), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143720)].ToString().Trim(), txtTcpSubnet.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143736));
                 }
                 else
                 {
@@ -151,12 +151,12 @@ namespace Ingress.Device
             // its whitespace removed before comparing, writing and auditing, so all three use the
             // same string.
             if (cboPort.SelectedItem != null &&
-                !aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143756)].ToString().Trim().Equals(clsCommon.RemoveWhiteSpace(cboPort.SelectedItem.ToString().Trim())))
+                !dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143756)].ToString().Trim().Equals(clsCommon.RemoveWhiteSpace(cboPort.SelectedItem.ToString().Trim())))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143780), clsCommon.RemoveWhiteSpace(cboPort.SelectedItem.ToString().Trim())))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143804), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143820), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143840)].ToString().Trim(), clsCommon.RemoveWhiteSpace(cboPort.SelectedItem.ToString().Trim()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143864));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143804), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143820), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143840)].ToString().Trim(), clsCommon.RemoveWhiteSpace(cboPort.SelectedItem.ToString().Trim()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143864));
                 }
                 else
                 {
@@ -166,12 +166,12 @@ namespace Ingress.Device
 
             // When no baud rate is selected, the stored value is left as it is.
             if (cboBaudrate.SelectedItem != null &&
-                !aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143884)].ToString().Trim().Equals(cboBaudrate.SelectedItem.ToString().Trim()))
+                !dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143884)].ToString().Trim().Equals(cboBaudrate.SelectedItem.ToString().Trim()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143904), cboBaudrate.SelectedItem.ToString().Trim()))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143924), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143940), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143962)].ToString().Trim(), cboBaudrate.SelectedItem.ToString().Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143982));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143924), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143940), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143962)].ToString().Trim(), cboBaudrate.SelectedItem.ToString().Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1143982));
                 }
                 else
                 {
@@ -179,12 +179,12 @@ namespace Ingress.Device
                 }
             }
 
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144002)].ToString().Trim().Equals(txtMachine.Text.Trim()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144002)].ToString().Trim().Equals(txtMachine.Text.Trim()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144024), txtMachine.Text))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144046), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144062), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144082)].ToString().Trim(), txtMachine.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144104));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144046), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144062), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144082)].ToString().Trim(), txtMachine.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144104));
                 }
                 else
                 {
@@ -194,13 +194,13 @@ namespace Ingress.Device
 
             // The comparison and write use the editor's raw EditValue. The audit stores readable
             // descriptions of the old and new mode instead.
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144124)].ToString().Trim().Equals(cboCommMode.EditValue.ToString()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144124)].ToString().Trim().Equals(cboCommMode.EditValue.ToString()))
             {
 
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144162), cboCommMode.EditValue.ToString()))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144200), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144216), GetCommunicationModeDesc(aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144256)].ToString().Trim()), GetCommunicationModeDesc(cboCommMode.EditValue.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144294));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144200), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144216), GetCommunicationModeDesc(dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144256)].ToString().Trim()), GetCommunicationModeDesc(cboCommMode.EditValue.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144294));
                 }
                 else
                 {
@@ -212,7 +212,7 @@ namespace Ingress.Device
             // comparing: one fixed value counts as no key and becomes an empty string. So that
             // placeholder and a blank field are treated as equal, and no write or audit entry is
             // made for them.
-            var currentCommKey = aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144314)].ToString().Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144332) ? "" : aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144338)].ToString().Trim();
+            var currentCommKey = dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144314)].ToString().Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144332) ? "" : dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144338)].ToString().Trim();
             var commKey = txtCommkey.Text.Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144356) ? "" : txtCommkey.Text.Trim();
             if (!currentCommKey.Equals(commKey))
             {
@@ -229,7 +229,7 @@ namespace Ingress.Device
 
             // The pending new comm key uses the same normalisation, so its sentinel value and an
             // empty field compare as equal further down.
-            var currentNewCommKey = aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144434)].ToString().Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144458) ? "" : aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144464)].ToString().Trim();
+            var currentNewCommKey = dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144434)].ToString().Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144458) ? "" : dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144464)].ToString().Trim();
             var newCommKey = txtNewCommkey.Text.Trim() == ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144488) ? "" : txtNewCommkey.Text.Trim();
             // This branch runs only when the new key differs from the active key typed above.
             // Otherwise it falls to the else branch, which writes the reset value for the pending
@@ -304,12 +304,12 @@ namespace Ingress.Device
             // The checkbox is stored as an integer and compared as text with the stored column.
             // The audit shows a yes/no description instead of the number.
             var autoSync = clsCommon.ConvertBoolToInt(chkAutoSync.IsChecked);
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144982)].ToString().Trim().Equals(autoSync.ToString()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1144982)].ToString().Trim().Equals(autoSync.ToString()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145014), autoSync.ToString()))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145046), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145062), GetYesNoDesc(aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145118)].ToString().Trim()), GetYesNoDesc(autoSync.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145150));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145046), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145062), GetYesNoDesc(dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145118)].ToString().Trim()), GetYesNoDesc(autoSync.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145150));
                 }
                 else
                 {
@@ -319,12 +319,12 @@ namespace Ingress.Device
 
             // This uses the same integer-as-text comparison as auto sync above.
             var portForward = clsCommon.ConvertBoolToInt(chkPortForwarding.IsChecked);
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145170)].ToString().Trim().Equals(portForward.ToString()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145170)].ToString().Trim().Equals(portForward.ToString()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145202), portForward.ToString()))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145234), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145250), GetYesNoDesc(aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145278)].ToString().Trim()), GetYesNoDesc(portForward.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145310));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145234), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145250), GetYesNoDesc(dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145278)].ToString().Trim()), GetYesNoDesc(portForward.ToString()), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145310));
                 }
                 else
                 {
@@ -334,12 +334,12 @@ namespace Ingress.Device
 
             // The TCP port is compared and written as trimmed text. Nothing here checks that it is
             // numeric.
-            if (!aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145330)].ToString().Trim().Equals(txtTcpPort.Text.Trim()))
+            if (!dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145330)].ToString().Trim().Equals(txtTcpPort.Text.Trim()))
             {
                 if (clsFuncs.UpdateDeviceSettingByIDDevice(deviceId, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145342), txtTcpPort.Text.Trim()))
                 {
                     isShowAlert = true;
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145354), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145370), aYk15LRyjZo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145382)].ToString().Trim(), txtTcpPort.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145394));
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.tblIngressusDevice.ToString(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145354), deviceId, OldName, ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145370), dtDeviceInfo.Rows[0][ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145382)].ToString().Trim(), txtTcpPort.Text.Trim(), ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1145394));
                 }
                 else
                 {

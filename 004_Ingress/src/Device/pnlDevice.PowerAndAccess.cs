@@ -8,18 +8,18 @@ namespace Ingress.Device
     public partial class pnlDevice : UserControl
     {
         /// <summary>
-        /// Each field is compared with the first row of aYk15LRyjZo and written and audited only
+        /// Each field is compared with the first row of dtDeviceInfo and written and audited only
         /// when it differs. The first failed write of an idle field returns false, and fields
         /// already saved stay saved. isShowAlert is only ever set to true here, never cleared, so
         /// the caller's value carries over between tabs.
         /// </summary>
         protected bool UpdatePowerTab(ref bool isShowAlert)
         {
-            string tableName = aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString();
+            string tableName = dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString();
             string recordID = GetParentItemID().ToString();
 
             //Idle Action
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleAction_FieldName].ToString().Trim().Equals(cboIdleAction.SelectedIndex.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleAction_FieldName].ToString().Trim().Equals(cboIdleAction.SelectedIndex.ToString()))
             {
                 // The combo's SelectedIndex is stored as text, so the order of the combo items
                 // must match the stored codes. A missing selection saves "-1".
@@ -31,7 +31,7 @@ namespace Ingress.Device
                     // against the old value.
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_IdleAction_FieldName, recordID, tableName,
-                        String.Empty, GetIdleActionDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleAction_FieldName].ToString().Trim()), GetIdleActionDesc(cboIdleAction.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
+                        String.Empty, GetIdleActionDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleAction_FieldName].ToString().Trim()), GetIdleActionDesc(cboIdleAction.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
                 {
@@ -40,7 +40,7 @@ namespace Ingress.Device
             }
 
             //Idle Time
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleTime_FieldName].ToString().Trim().Equals(txtIdleTime.Text.Trim()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleTime_FieldName].ToString().Trim().Equals(txtIdleTime.Text.Trim()))
             {
                 // The untrimmed textbox text is saved, but the comparison and the audit entry use
                 // the trimmed text.
@@ -50,7 +50,7 @@ namespace Ingress.Device
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_IdleTime_FieldName, recordID, tableName,
                         AppLib.lib.clsConst.Key_Database_Prefix + AppLib.lib.clsConst.DeviceSetting_IdleTime_KeyID + "_" + AppLib.lib.clsConst.Key_Database_Suffix,
-                        aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleTime_FieldName].ToString().Trim(), txtIdleTime.Text.Trim(),
+                        dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_IdleTime_FieldName].ToString().Trim(), txtIdleTime.Text.Trim(),
                         clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
@@ -65,7 +65,7 @@ namespace Ingress.Device
             // checked and the text is not blank. A checked box with blank text and an empty stored
             // value falls through to the else branch, where it is compared with the formatted
             // blank text.
-            if (aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim() == "" && (chkPowerOn.IsChecked == true && txtPowerOn.Text.Trim() != ""))
+            if (dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim() == "" && (chkPowerOn.IsChecked == true && txtPowerOn.Text.Trim() != ""))
             {
                 //no Power On record at display but background, 
                 //and then manager checked the checkbox and put power on time, need update to background
@@ -90,14 +90,14 @@ namespace Ingress.Device
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(), 
                             AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName, recordID, tableName,
                             AppLib.lib.clsConst.Key_Database_Prefix + AppLib.lib.clsConst.DeviceSetting_PowerOnTime_KeyID + "_" + AppLib.lib.clsConst.Key_Database_Suffix,
-                            aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim(),
+                            dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim(),
                             String.Empty, clsGeneralFx.RecType.Delete.ToString());
                     }
                 }
                 else
                 {
                     //Has Power On record in both display and database
-                    if (aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim() != powerTimeOn)
+                    if (dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim() != powerTimeOn)
                     {
                         if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName, powerTimeOn))
                         {
@@ -105,7 +105,7 @@ namespace Ingress.Device
                             AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                                 AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName, recordID, tableName,
                                 AppLib.lib.clsConst.Key_Database_Prefix + AppLib.lib.clsConst.DeviceSetting_PowerOnTime_KeyID + "_" + AppLib.lib.clsConst.Key_Database_Suffix,
-                                aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim(), powerTimeOn, clsGeneralFx.RecType.Updated.ToString());
+                                dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOnTime_FieldName].ToString().Trim(), powerTimeOn, clsGeneralFx.RecType.Updated.ToString());
                         }
                     }
                 }
@@ -115,7 +115,7 @@ namespace Ingress.Device
             // This follows the same three-way rule as power-on: new when stored is empty and the
             // box is checked with text, delete when unchecked, update when the formatted time
             // differs.
-            if (aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim() == "" && (chkPowerOff.IsChecked == true && txtPowerOff.Text.Trim() != ""))
+            if (dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim() == "" && (chkPowerOff.IsChecked == true && txtPowerOff.Text.Trim() != ""))
             {
                 //no Power Off record at display but background, 
                 //and then manager checked the checkbox and put power off time, need update to background
@@ -139,13 +139,13 @@ namespace Ingress.Device
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                             AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName, recordID, tableName,
                             AppLib.lib.clsConst.Key_Database_Prefix + AppLib.lib.clsConst.DeviceSetting_PowerOffTime_KeyID + "_" + AppLib.lib.clsConst.Key_Database_Suffix,
-                            aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim(),
+                            dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim(),
                             String.Empty, clsGeneralFx.RecType.Delete.ToString());
                     }
               }
               else
               {
-                    if (aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim() != powerTimeOff)
+                    if (dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim() != powerTimeOff)
                     {
                         if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName, powerTimeOff))
                         {
@@ -153,7 +153,7 @@ namespace Ingress.Device
                             AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                                 AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName, recordID, tableName,
                                 AppLib.lib.clsConst.Key_Database_Prefix + AppLib.lib.clsConst.DeviceSetting_PowerOffTime_KeyID + "_" + AppLib.lib.clsConst.Key_Database_Suffix,
-                                aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim(),
+                                dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_PowerOffTime_FieldName].ToString().Trim(),
                                 powerTimeOff, clsGeneralFx.RecType.Updated.ToString());
                         }
                     }
@@ -169,18 +169,18 @@ namespace Ingress.Device
         /// </summary>
         protected bool UpdateAccessControlTab(ref bool isShowAlert)
         {
-            string tableName = aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString();
+            string tableName = dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString();
             string recordID = GetParentItemID().ToString();
 
             //Save Attendance Log
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName].ToString().Trim().Equals(cboSaveAttendance.SelectedIndex.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName].ToString().Trim().Equals(cboSaveAttendance.SelectedIndex.ToString()))
             {
                 if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName, cboSaveAttendance.SelectedIndex.ToString()))
                 {
                     isShowAlert = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName, recordID, tableName,
-                        String.Empty, GetYesNoDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName].ToString().Trim()), GetYesNoDesc(cboSaveAttendance.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
+                        String.Empty, GetYesNoDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveAttendance_FieldName].ToString().Trim()), GetYesNoDesc(cboSaveAttendance.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
                 {
@@ -189,14 +189,14 @@ namespace Ingress.Device
             }
 
             //Save Fail Log
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim().Equals(cboSaveFalseLog.SelectedIndex.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim().Equals(cboSaveFalseLog.SelectedIndex.ToString()))
             {
                 if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName, cboSaveFalseLog.SelectedIndex.ToString()))
                 {
                     isShowAlert = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName, recordID, tableName,
-                        String.Empty, GetYesNoDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim()),
+                        String.Empty, GetYesNoDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim()),
                         GetYesNoDesc(cboSaveFalseLog.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
@@ -206,14 +206,14 @@ namespace Ingress.Device
             }
 
             //Antipassback Mode
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName].ToString().Trim().Equals(cboAntipassMode.SelectedIndex.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName].ToString().Trim().Equals(cboAntipassMode.SelectedIndex.ToString()))
             {
                 if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName, cboAntipassMode.SelectedIndex.ToString()))
                 {
                     isShowAlert = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName, recordID, tableName,
-                        String.Empty, GetAntipassbackModeDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName].ToString().Trim()),
+                        String.Empty, GetAntipassbackModeDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_Antipassback_FieldName].ToString().Trim()),
                         GetAntipassbackModeDesc(cboAntipassMode.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
@@ -223,14 +223,14 @@ namespace Ingress.Device
             }
         
             //Save Fail Log
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim().Equals(cboSaveFalseLog.SelectedIndex.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim().Equals(cboSaveFalseLog.SelectedIndex.ToString()))
             {
                 if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName, cboSaveFalseLog.SelectedIndex.ToString()))
                 {
                     isShowAlert = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName, recordID, tableName,
-                        String.Empty, GetYesNoDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim()),
+                        String.Empty, GetYesNoDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_SaveFailLog_FieldName].ToString().Trim()),
                         GetYesNoDesc(cboSaveFalseLog.SelectedIndex.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
@@ -251,14 +251,14 @@ namespace Ingress.Device
 
             // The database text is compared with the shifted value, so a row that already holds -1
             // sees no change when nothing is selected or the first entry is selected.
-            if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName].ToString().Trim().Equals(i.ToString()))
+            if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName].ToString().Trim().Equals(i.ToString()))
             {
                 if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName, i.ToString()))
                 {
                     isShowAlert = true;
                     AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                         AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName, recordID, tableName,
-                        String.Empty, GetAntipassMasterStateDesc(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName].ToString().Trim()),
+                        String.Empty, GetAntipassMasterStateDesc(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_AntipassbackMasterState_FieldName].ToString().Trim()),
                         GetAntipassMasterStateDesc(i.ToString().Trim()), clsGeneralFx.RecType.Updated.ToString());
                 }
                 else
@@ -268,16 +268,16 @@ namespace Ingress.Device
             }
 
             //H2I Admin Card
-            if (AppLib.lib.clsFuncs.IsAvailableAdminCard(aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim()))
+            if (AppLib.lib.clsFuncs.IsAvailableAdminCard(dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim()))
             {
-                if (!aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim().Equals(txtH2iAdminCardNo.Text.ToString().Trim()))
+                if (!dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim().Equals(txtH2iAdminCardNo.Text.ToString().Trim()))
                 {
                     if (AppLib.lib.clsFuncs.UpdateDeviceSettingByIDDevice(recordID, AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName, txtH2iAdminCardNo.Text))
                     {
                         isShowAlert = true;
                         AppLib.lib.clsFuncs.WriteAuditTrail(AppLib.lib.clsConst.ClientLog_TableName.DeviceSetting.ToString(),
                             AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName, recordID, tableName,
-                            String.Empty, aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim(),
+                            String.Empty, dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_H2IAdminCardNo_FieldName].ToString().Trim(),
                             txtH2iAdminCardNo.Text.Trim(), clsGeneralFx.RecType.Updated.ToString());
                     }
                     else
@@ -298,7 +298,7 @@ namespace Ingress.Device
         {
             try
             {
-                string tableName = aYk15LRyjZo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString().Trim();
+                string tableName = dtDeviceInfo.Rows[0][AppLib.lib.clsConst.DeviceSetting_TableName_FieldName].ToString().Trim();
                 TreeViewItem parentItem = GetParentItem();
 
                 string imagePath = AppLib.lib.clsConst.DeviceImageMark_Cross;
@@ -343,12 +343,12 @@ namespace Ingress.Device
         }
 
         /// <summary>
-        /// knA15EhjfXg selects which settings group gets a sync command queued. Value 0 and any
+        /// intTabIndex selects which settings group gets a sync command queued. Value 0 and any
         /// value outside 1 to 5 queue nothing.
         /// </summary>
         protected void WriteSyncLog()
         {
-            switch (knA15EhjfXg)
+            switch (intTabIndex)
             {
                 case 0:
                     //do nothing

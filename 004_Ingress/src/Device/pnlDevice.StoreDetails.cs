@@ -86,7 +86,7 @@ namespace Ingress.Device
                 }
                 // Edit mode is closed on the tab that was saved, then the fields are reloaded so
                 // they show the stored values.
-                SetControlEditable(this.knA15EhjfXg, false);
+                SetControlEditable(this.intTabIndex, false);
                 LoadDefaultDeviceDetails();
             }
         }
@@ -133,10 +133,10 @@ namespace Ingress.Device
 
             try
             {
-                // knA15EhjfXg still holds the tab that was showing before this change; it is only
+                // intTabIndex still holds the tab that was showing before this change; it is only
                 // updated at the end of this handler. Reselecting the same tab, including the
                 // programmatic reset below, returns early so no prompt is shown twice.
-                if (this.knA15EhjfXg == this.tabUC.SelectedIndex) return;
+                if (this.intTabIndex == this.tabUC.SelectedIndex) return;
 
                 //Scroll visibility
                 if (tabUC.SelectedIndex == 7 || tabUC.SelectedIndex == 8)
@@ -157,22 +157,22 @@ namespace Ingress.Device
                         {
                             // The save failed, so switching back to the previous tab keeps the
                             // unsaved edits visible. The nested SelectionChanged this raises
-                            // returns early at the equality check above, because knA15EhjfXg
+                            // returns early at the equality check above, because intTabIndex
                             // already equals the restored index.
-                            this.tabUC.SelectedIndex = this.knA15EhjfXg;
+                            this.tabUC.SelectedIndex = this.intTabIndex;
                             // Marks the event handled so the rejected tab change does not travel
                             // on to parent selectors.
                             b.Handled = true;
-                            // Returning here skips the update at the end, so knA15EhjfXg keeps the
+                            // Returning here skips the update at the end, so intTabIndex keeps the
                             // index of the tab still being edited.
                             return;
                         }
                     }
                     //Load back Default Device Details and Set disable to Save mode
                     LoadDefaultDeviceDetails();
-                    // Edit mode is closed on the tab being left (knA15EhjfXg), not the new one, so
+                    // Edit mode is closed on the tab being left (intTabIndex), not the new one, so
                     // that tab's controls are the ones that get disabled.
-                    SetControlEditable(this.knA15EhjfXg, false);
+                    SetControlEditable(this.intTabIndex, false);
                 }
             }
             catch (Exception ex)
@@ -186,7 +186,7 @@ namespace Ingress.Device
             }
             // This runs after the finally block, and also when an exception was logged, so the
             // remembered tab always follows the current selection except on the early returns.
-            this.knA15EhjfXg = this.tabUC.SelectedIndex;
+            this.intTabIndex = this.tabUC.SelectedIndex;
         }
 
         /// <summary>
@@ -423,7 +423,7 @@ namespace Ingress.Device
                 {
                     // Only the settings of the tab that was being edited are saved; settings on
                     // other tabs are left untouched.
-                    switch (this.knA15EhjfXg)
+                    switch (this.intTabIndex)
                     {
                         case 1: //Network
                             #region Network
@@ -531,18 +531,18 @@ namespace Ingress.Device
         {
             try
             {
-                // Row 0 of aYk15LRyjZo holds the values as they were loaded. The group is written
+                // Row 0 of dtDeviceInfo holds the values as they were loaded. The group is written
                 // only when it differs, so an unchanged group counts as success with no database
                 // write and no audit entry.
-                if (this.aYk15LRyjZo.Rows[0]["DeviceGrp"].ToString() != cboDeviceGrp.EditValue.ToString())
+                if (this.dtDeviceInfo.Rows[0]["DeviceGrp"].ToString() != cboDeviceGrp.EditValue.ToString())
                 {
-                    if (Function.Device_UpdateSingleRecord(this.aYk15LRyjZo.Rows[0]["iDevice"].ToString(), "DeviceGrp", null, cboDeviceGrp.EditValue.ToString(), DbType.Int32))
+                    if (Function.Device_UpdateSingleRecord(this.dtDeviceInfo.Rows[0]["iDevice"].ToString(), "DeviceGrp", null, cboDeviceGrp.EditValue.ToString(), DbType.Int32))
                     {
                         // ReloadSelectedItem is called before the audit entry. The old value
                         // logged is still read from row 0, and this assumes the reload does not
                         // overwrite that row first.
                         ReloadSelectedItem();
-                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Group", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0]["sName"].ToString(), string.Empty, this.aYk15LRyjZo.Rows[0]["DeviceGrp"].ToString(), cboDeviceGrp.EditValue.ToString(),
+                        clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Group", this.GetParentItemID().ToString(), this.dtDeviceInfo.Rows[0]["sName"].ToString(), string.Empty, this.dtDeviceInfo.Rows[0]["DeviceGrp"].ToString(), cboDeviceGrp.EditValue.ToString(),
                             Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.SystemUserID + ")");
                         return true;
                     }
@@ -566,15 +566,15 @@ namespace Ingress.Device
         protected bool UpdateBasicInfo()
         {
             // Update Basic Info
-            if (!this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString().Equals(this.txtName.Text.Trim()))
+            if (!this.dtDeviceInfo.Rows[0][clsConst.Column_Name].ToString().Equals(this.txtName.Text.Trim()))
             {
                 // The comparison uses the trimmed name, so a change in whitespace alone causes no
                 // update. The name is stored trimmed as well.
                 if (clsFuncs.UpdateDeviceNameByIDDevice(this.txtName.Text.Trim(), this.GetParentItemID().ToString()))
                 {
                     ReloadSelectedItem();
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Name", this.GetParentItemID().ToString(), this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), string.Empty,
-                        this.aYk15LRyjZo.Rows[0][clsConst.Column_Name].ToString(), this.txtName.Text.Trim(),
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.Device.ToString(), "Update Device Name", this.GetParentItemID().ToString(), this.dtDeviceInfo.Rows[0][clsConst.Column_Name].ToString(), string.Empty,
+                        this.dtDeviceInfo.Rows[0][clsConst.Column_Name].ToString(), this.txtName.Text.Trim(),
                         Common.ACTION_BY + AppLib.IngressLib.SystemSettings.SystemUserName + " (" + AppLib.IngressLib.SystemSettings.SystemUserID + ")");
 
                     return true;

@@ -61,15 +61,15 @@ namespace Ingress.Device
                     cboPort.Items.Add(a3J1IfJHMZh + "COM" + index);
 
                 cboWiegandInput.Items.Clear();
-                cboWiegandInput.Items.Add(e8a15r90Vgc);
-                cboWiegandInput.Items.Add(xaE15KLsFgj);
+                cboWiegandInput.Items.Add(strOff);
+                cboWiegandInput.Items.Add(strOn);
 
                 cboInputFormat.Items.Clear();
                 cboInputFormat.Items.Add(d7h15SYIBcf);
                 cboInputFormat.Items.Add(KIj15AXjJfY);
                 cboInputFormat.Items.Add(Of015MQuDtt);
                 cboInputFormat.Items.Add(jq015qWOMPP);
-                cboInputFormat.Items.Add(wpI15u0q8Yu);
+                cboInputFormat.Items.Add(strCustom);
 
                 // Output formats are the first four input formats in the same order, without the
                 // fifth. The same index therefore means the same format in both lists.
@@ -80,8 +80,8 @@ namespace Ingress.Device
                 cboWiegandOutputFormat.Items.Add(jq015qWOMPP);
 
                 cboWiegandOutput.Items.Clear();
-                cboWiegandOutput.Items.Add(e8a15r90Vgc);
-                cboWiegandOutput.Items.Add(xaE15KLsFgj);
+                cboWiegandOutput.Items.Add(strOff);
+                cboWiegandOutput.Items.Add(strOn);
 
                 cbo11Verify.Items.Clear();
                 cbo11Verify.Items.Add(AppLib.lib.clsLanguage.YesNo_No);
@@ -100,22 +100,22 @@ namespace Ingress.Device
                 cboSaveFalseLog.Items.Add(AppLib.lib.clsLanguage.YesNo_Yes);
 
                 cboIdleAction.Items.Clear();
-                cboIdleAction.Items.Add(rfW155JfO1l);
-                cboIdleAction.Items.Add(pTq15IwBw7u);
+                cboIdleAction.Items.Add(strShutdownDevice);
+                cboIdleAction.Items.Add(strSleepDevice);
 
                 // Mode and master state share the same first item, so index 0 carries the same
                 // meaning in both lists.
                 cboAntipassMode.Items.Clear();
-                cboAntipassMode.Items.Add(sWO15g888ON);
-                cboAntipassMode.Items.Add(l5p15XkrtKf);
-                cboAntipassMode.Items.Add(kr015vT9EOT);
-                cboAntipassMode.Items.Add(w5L15z3DsJG);
+                cboAntipassMode.Items.Add(strNone);
+                cboAntipassMode.Items.Add(strOnlyOneDoor);
+                cboAntipassMode.Items.Add(strOnlyTwoDoors);
+                cboAntipassMode.Items.Add(strBoth);
                 cboAntipassMode.Items.Add(Gl51I0Cocoq);
 
                 cboAntipassMasterState.Items.Clear();
-                cboAntipassMasterState.Items.Add(sWO15g888ON);
-                cboAntipassMasterState.Items.Add(O461I1GBvoY);
-                cboAntipassMasterState.Items.Add(yte1IHtpk3l);
+                cboAntipassMasterState.Items.Add(strNone);
+                cboAntipassMasterState.Items.Add(strConsole);
+                cboAntipassMasterState.Items.Add(strCardMaster);
             }
             catch (Exception ex)
             {
