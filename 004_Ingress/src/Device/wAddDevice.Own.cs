@@ -46,17 +46,17 @@ namespace Ingress.Device
         private readonly string cR8tTkatDWh = "-";
 
         /// <summary>True while a save runs.</summary>
-        private bool OTx1IrnroMq;
+        private bool isSaving;
 
         /// <summary>True when Continue must stay off.</summary>
-        private bool EXB1ISldbQl;
+        private bool disableContinue;
 
         // The drive letter (and its place) the USB search last stopped at.
         private char Bmp1IMpvwrg = 'A';
         private int TM51IAV9fxo;
 
         /// <summary>Gives the form back to the user after a save that did not close it.</summary>
-        private void FGw1I6M1n4C()
+        private void EnableFormAfterSave()
         {
             EnableControl(true);
             Mouse_Arrow();

@@ -41,26 +41,26 @@ namespace Ingress.Device
         /// Saves the device and closes the dialog with a true result. If the save fails, the dialog
         /// stays open.
         /// </summary>
-        private async void O0Y1IQ5YqDp(object sender, RoutedEventArgs e) {
+        private async void btnOK_Click(object sender, RoutedEventArgs e) {
 	// The flag is set while the save runs and is cleared on both outcomes.
-	OTx1IrnroMq = true;
+	isSaving = true;
 	if (await StoreDevice() == true)
 	{ 
-		OTx1IrnroMq = false;
+		isSaving = false;
 		DialogResult = true;
 		Close(); 
 	}
 	else 
-		FGw1I6M1n4C();
-	OTx1IrnroMq = false;
+		EnableFormAfterSave();
+	isSaving = false;
 }
 
         /// <summary>
         /// Saves the device and keeps the dialog open for the next entry. The form is reset whether
         /// or not the save succeeded.
         /// </summary>
-        private async void oQC1IR5TZI4(object sender, RoutedEventArgs e) {
-	OTx1IrnroMq = true;
+        private async void btnContinue_Click(object sender, RoutedEventArgs e) {
+	isSaving = true;
 	if (await StoreDevice() == true)
 	{
 		// The status text is cleared only after a successful save, so a failure message stays
@@ -69,8 +69,8 @@ namespace Ingress.Device
 		txtStatus.Text = "";
 	};
 	LoadDefault();
-	FGw1I6M1n4C();
-	OTx1IrnroMq = false;
+	EnableFormAfterSave();
+	isSaving = false;
 }
 
 

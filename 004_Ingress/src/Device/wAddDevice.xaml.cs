@@ -54,7 +54,7 @@ namespace Ingress.Device
 
             btnCancel.IsEnabled = state;
             // Continue stays disabled whenever this flag is set, whatever state is passed.
-            btnContinue.IsEnabled = (EXB1ISldbQl ? false : state);
+            btnContinue.IsEnabled = (disableContinue ? false : state);
             btnOK.IsEnabled = state;
         }
 
@@ -81,7 +81,7 @@ namespace Ingress.Device
             }
 
             btnCancel.IsEnabled = state;
-            btnContinue.IsEnabled = (EXB1ISldbQl ? false : state);
+            btnContinue.IsEnabled = (disableContinue ? false : state);
             btnOK.IsEnabled = state;
         }
         #endregion
@@ -334,7 +334,7 @@ namespace Ingress.Device
         /// </summary>
         private void wAddDevice_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (OTx1IrnroMq)
+            if (isSaving)
                 e.Cancel = true;
         }
 
