@@ -9,7 +9,7 @@ namespace Ingress.Hardware
         /// mode says), then reads its door settings and starts the door state and connection
         /// checks; a failed connection leaves it disconnected.
         /// </summary>
-        private void q3x16qSjgUV()
+        private void ConnectDevice()
         {
             if (isConnected || isReconnecting)
                 return;
@@ -38,7 +38,7 @@ namespace Ingress.Hardware
         }
 
         /// <summary>The terminal's side of the disconnection; the library is let go when the program closes it.</summary>
-        private void zgq16XWO4mS(bool blnLibByApplication)
+        private void DisconnectTerminal(bool blnLibByApplication)
         {
             zkem?.Disconnect();
             isConnected = false;

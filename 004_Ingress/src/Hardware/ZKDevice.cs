@@ -209,7 +209,7 @@ namespace Ingress.Hardware
         /// </summary>
         public void ConnectThread(object obj)
         {
-            this.q3x16qSjgUV();
+            this.ConnectDevice();
         }
 
         private void OnDoor(int nReason)
@@ -873,7 +873,7 @@ namespace Ingress.Hardware
                 // The SDK-side close runs only for a device marked connected.
                 if (isConnected)
                 {
-                    this.zgq16XWO4mS(blnLibByApplication);
+                    this.DisconnectTerminal(blnLibByApplication);
                 }
 
                 return true;
