@@ -239,7 +239,7 @@ namespace Ingress.Access
                     dt = getUser(CS.getInstance.DeviceID, ref _status);
                 }
 
-                if ((bool) isUploadTSHol)
+                if (isUploadTSHol)
                 {
                     s = AppLib.lib.clsFuncs.Controller_GetTimeZoneFromDataTable(dTableTS);
                     _cmd = Client.Client_SetTimezone(CS.getInstance.DeviceID, s);
