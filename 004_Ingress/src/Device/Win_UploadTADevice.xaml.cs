@@ -533,8 +533,7 @@ namespace Ingress.Device
             // Gives a share of 80, e.g. 3 of 7 is round(240 / 7) = 34. Math.Round rounds halves to
             // even, so 1 of 32 (2.5) gives 2. total must not be zero; the caller only gets here
             // with at least one device.
-            int result = (int)System.Math.Round((double)(80 * numb) / (double)total);
-            return result;
+            return (int)System.Math.Round((double)(80 * numb) / (double)total);
         }
 
         private List<TerminalModel> GetTerminal()
