@@ -695,8 +695,7 @@ namespace Ingress.Device
             BitmapPalette myPalette = new BitmapPalette(listColor);
 
             //make BitmapSource
-            BitmapSource bmp = BitmapSource.Create(iStrideWidth, iHeight, 96, 96, PixelFormats.Indexed1, myPalette, pixels, iStride);
-            return bmp;
+            return BitmapSource.Create(iStrideWidth, iHeight, 96, 96, PixelFormats.Indexed1, myPalette, pixels, iStride);
         }
         /// <summary>
         /// Permissions decide visibility once per load. EnabledController and
