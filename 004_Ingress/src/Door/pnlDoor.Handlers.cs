@@ -177,8 +177,7 @@ namespace Ingress.Door
                 if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == "door")
                     return MainWindow.selectedNode;
 
-                TreeViewItem item = MainWindow.selectedNode.Parent as TreeViewItem;
-                return item;
+                return MainWindow.YPMBulAOhq.Parent as TreeViewItem;
             }
             catch
             {
