@@ -270,8 +270,7 @@ namespace Ingress.Door
 
         protected string GetVerifyMode(string verifyMode)
         {
-            string retval = "";
-            return retval;
+            return "";
         }
 
         /// <summary>
