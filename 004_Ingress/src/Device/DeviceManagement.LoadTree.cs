@@ -111,7 +111,7 @@ namespace Ingress.Device
                 //// Load default others
                 TreeViewItem nodeItems = new TreeViewItem();
                 nodeItems.Header = TreeViewHelper.BuildTreeViewHeader("/Images/Password24.ico", clsFuncs.PopulateMultilangual("1080446"));
-                nodeItems.Tag = new object[] { "7", "TrackBack", null, "124656" };
+                nodeItems.Tag = new object[] { "7", "TrackBack", null, clsMapping.NodeType_SMS };
                 nodeItems.ContextMenu = cmsInitialNodeManagement;
                 nodeItems.ItemContainerStyle = treeStyle;
                 nodeItems.IsExpanded = false;
@@ -119,7 +119,7 @@ namespace Ingress.Device
 
                 TreeViewItem nodeAdvanced = new TreeViewItem();
                 nodeAdvanced.Header = TreeViewHelper.BuildTreeViewHeader("/Images/settings.png", clsFuncs.PopulateMultilangual("1080504"));
-                nodeAdvanced.Tag = new object[] { "8", "Advanced", null, "125334" };
+                nodeAdvanced.Tag = new object[] { "8", "Advanced", null, clsMapping.NodeType_MultimediaMgt };
                 nodeAdvanced.ContextMenu = cmsInitialNodeManagement;
                 nodeAdvanced.ItemContainerStyle = treeStyle;
                 nodeAdvanced.IsExpanded = false;
@@ -181,7 +181,7 @@ namespace Ingress.Device
                                 TreeViewHelper.SetHeaderTitleDeviceCount(node, totalDevice, "PACS Device");
                                 // The Tag is replaced with the total device count appended and a
                                 // different node type than the one set before the recursion.
-                                node.Tag = new object[] { groupRow["id"], groupRow["Name"], "-1", "123314", totalDevice };
+                                node.Tag = new object[] { groupRow["id"], groupRow["Name"], "-1", clsMapping.NodeType_All, totalDevice };
                             }
                         }
                     }
