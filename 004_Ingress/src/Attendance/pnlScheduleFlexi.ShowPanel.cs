@@ -18,7 +18,7 @@ namespace Ingress.Attendance
         private string sPayClass_old = "";
         private bool IsLoading;
 
-        // AttendanceManagement opens the panel from the schedule tree after setting MainWindow.KoEB5fXsgN to the
+        // AttendanceManagement opens the panel from the schedule tree after setting MainWindow.selectedNodeID to the
         // chosen node's id. Fills the schedule's fields, keeps the old values that ApplyChanged
         // compares against, binds the weekday rows to the grid, as the other schedule panels do, and
         // fills the settings boxes from the stored settings (its pay class, "None" for none as Apply saves it).

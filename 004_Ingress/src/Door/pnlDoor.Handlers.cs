@@ -177,7 +177,7 @@ namespace Ingress.Door
                 if (((object[])MainWindow.selectedNode.Tag)[3].ToString() == "door")
                     return MainWindow.selectedNode;
 
-                return MainWindow.YPMBulAOhq.Parent as TreeViewItem;
+                return MainWindow.selectedNode.Parent as TreeViewItem;
             }
             catch
             {

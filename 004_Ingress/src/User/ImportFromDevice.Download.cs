@@ -148,7 +148,7 @@ namespace Ingress.User
                 window.ShowDialog();
                 // The dialog is modal. It is expected to write the chosen department back into the
                 // Tag slot, which is re-read here after it closes.
-                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -162,7 +162,7 @@ namespace Ingress.User
         private void cboDeptNoChild_EditValueChanged(object sender, RoutedEventArgs e)
         {
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
+            ((object[])MainWindow.selectedNode.Tag)[0] = (AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue));
             departmentNo = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 
@@ -225,7 +225,7 @@ namespace Ingress.User
                             //format datatable for consistent data saving
                             DataTable formatted = FormatDownloadedUsers(dtList);
                             //if necessary, create employee and access control profile for the Employee
-                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(departmentNo, MainWindow.YlGiEUhDi0.UserNo, formatted);
+                            AppLib.lib.clsSQL.Core_attendance_DownloadFromDevice_SaveEmployeeInfo(departmentNo, MainWindow.signedInUser.UserNo, formatted);
                             if (formatted != null)
                             {
                                 formatted.Dispose();

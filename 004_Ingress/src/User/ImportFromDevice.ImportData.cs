@@ -79,8 +79,8 @@ namespace Ingress.User
                     // reads it.
                     if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != txtDepartment.Text.Trim())
                     {
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.departmentNo;
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1] = txtDepartment.Text.Trim();
+                        ((object[])MainWindow.selectedNode.Tag)[0] = this.departmentNo;
+                        ((object[])MainWindow.selectedNode.Tag)[1] = txtDepartment.Text.Trim();
                     }
 
 

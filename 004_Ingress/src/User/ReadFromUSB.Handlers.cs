@@ -195,7 +195,7 @@ namespace Ingress.User
 
                 // The department id is read back from the shared current-department item after the
                 // dialog closes, so it holds whatever the dialog left there.
-                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.YPMBulAOhq.Tag)[0].ToString());
+                departmentNo = AppLib.lib.clsCommon.ToInt(((object[])MainWindow.selectedNode.Tag)[0].ToString());
             }
             catch (Exception ex)
             {
@@ -209,7 +209,7 @@ namespace Ingress.User
         {
             if (!_IsRenderComplete) return;
             txtDepartment.Text = cboDeptNoChild.GetDisplayValue(cboDeptNoChild.SelectedIndex).ToString();
-            ((object[])MainWindow.YPMBulAOhq.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
+            ((object[])MainWindow.selectedNode.Tag)[0] = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
             departmentNo = AppLib.lib.clsCommon.ToInt(cboDeptNoChild.EditValue);
         }
 

@@ -44,8 +44,8 @@ namespace Ingress.User
                 // the import uses what the user sees.
                 if (((object[])MainWindow.selectedNode.Tag)[1].ToString() != this.txtDepartment.Text.Trim())
                 {
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[0] = this.departmentNo;
-                    ((object[])MainWindow.YPMBulAOhq.Tag)[1] = this.txtDepartment.Text.Trim();
+                    ((object[])MainWindow.selectedNode.Tag)[0] = this.departmentNo;
+                    ((object[])MainWindow.selectedNode.Tag)[1] = this.txtDepartment.Text.Trim();
                 }
                 // An id equal to clsConstant.sZero means no department was chosen. It stays as is
                 // only when SystemSettings.UserRoleDepartment is "0"; otherwise the first

@@ -453,7 +453,7 @@ namespace Suite.Tests.Device
             Assert.True(clsFuncs.AddDeviceToZone(ap.ToString(), device.ToString()));
             try
             {
-                // Tag[0] of the nodes (MainWindow.KoEB5fXsgN on a click) as DeviceManagement.ZoneNodes reads them.
+                // Tag[0] of the nodes (MainWindow.selectedNodeID on a click) as DeviceManagement.ZoneNodes reads them.
                 string zone, zoneDevice;
                 using (DataTable zones = clsFuncs.GetAllZone())
                 using (DataTable zoneDevices = clsFuncs.GetAllZoneDevice())
