@@ -10,7 +10,7 @@ namespace Ingress
 {
     // The steps of the wizard that its markup wires: from the source folder to the users (DisplayUser),
     // from the users to the import (btnMigrate_Click), and back. The back, grid and option handlers
-    // come from the .7 piece (left out), the grid's check column being Select1 here.
+    // come from wTCMSMigrationWizard.SqlServerSteps.cs (left out), the grid's check column being Select1 here.
     public partial class wTCMSMigrationWizard : DXWindow
     {
         private void btnNext_Intro_Click(object sender, RoutedEventArgs e)
