@@ -22,7 +22,7 @@ namespace Suite.Tests.SystemSettingsTests
             Dictionary<string, string> before = read.ToDictionary(k => k, clsFuncs.GetSystemSettingsValue);
             try
             {
-                // pnlDatabase.6: the boxes' EditValueChanged handlers
+                // pnlDatabase.BackupSchedule: the boxes' EditValueChanged handlers
                 clsFuncs.UpdateSystemSettings(clsSystemSetting.SettingDataName.BackupServer_BackupTime, "14:30");
                 clsFuncs.UpdateSystemSettings(clsSystemSetting.SettingDataName.BackupServer_BackupTime1, "22:00");
                 Function.UpdateSystemSetting_Company(clsSystemSetting.SettingDataName.BackupServer_BackupDateDay, "7");
