@@ -1347,7 +1347,7 @@ INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('WriteDebugLog', '0'),
   ('CalendarType', '0');
 
--- The settings page (pnlSettingsVer2.3) reads each of these rows, and the watermark columns of the
+-- The settings page (pnlSettingsVer2.LoadUI) reads each of these rows, and the watermark columns of the
 -- company's row, before it shows any; empty until saved.
 INSERT IGNORE INTO systemsettings (Code, Value) VALUES
   ('HourFormat', 'ACTUAL'), ('MiniMapCount', ''), ('ClientLogOffTime', ''),

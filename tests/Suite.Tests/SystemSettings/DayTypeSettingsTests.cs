@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Suite.Tests.SystemSettingsTests
 {
-    /// <summary>The day type tab's save (pnlSettingsVer2.7/.11) is read back by its load and by the sheet and start-up readers.</summary>
+    /// <summary>The day type tab's save (pnlSettingsVer2.StoreAttendance/.VmsAndDayTypes) is read back by its load and by the sheet and start-up readers.</summary>
     [Collection("SystemSettings")]
     public class DayTypeSettingsTests
     {

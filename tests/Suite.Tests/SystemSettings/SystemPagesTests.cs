@@ -305,8 +305,8 @@ namespace Suite.Tests.SystemSettingsTests
         public void WhatTheSettingsPageSavesIsWhatItsLoadAndTheStartRead()
         {
             // the key a pnlSettingsVer2 save writes, the value it writes for a checked box (or a value),
-            // the name LoadUI (pnlSettingsVer2.3) reads and compares that value with, the name
-            // UpdateSettings (MainWindow.CloudSettings) reads it under (null: not read at the start)
+            // the name LoadUI (pnlSettingsVer2.LoadUI) reads and compares that value with, the name
+            // UpdateSettings (MainWindow.20) reads it under (null: not read at the start)
             string[][] settings =
             {
                 // the formats as the save stores the combos' "DD/MM/YYYY", "12 Hours" and "DECIMAL"
@@ -421,7 +421,7 @@ namespace Suite.Tests.SystemSettingsTests
             try
             {
                 Assert.True(clsCommon.SQLUpdateCommand("INSERT INTO users (UserID, Name, Password) VALUES (@a, 'Ann', 'pw1645'), (@b, 'Bob', 'pw1645')", p));
-                // pnlSettingsVer2.9's save lists the users (Function.CheckUserPassword); wUserList.ShowUserList joins their
+                // pnlSettingsVer2.StoreUserAndReport's save lists the users (Function.CheckUserPassword); wUserList.ShowUserList joins their
                 // Code, reads the list's rows and keeps each Code in the No cell, which CheckExportLog quotes for the reset.
                 string codes = string.Join(",", Function.CheckUserPassword().Select("Code IN ('1645001', '1645002')").Select(r => r["Code"].ToString()));
                 string ticked = string.Empty;
