@@ -32,11 +32,11 @@ namespace Ingress.Monitoring
                 {
                     // Only the row insertion runs under the lock. The grid reload below runs after
                     // the lock is released.
-                    lock (dys.wDi1KCUfADp)
+                    lock (dys.Lock_HealthMonitor)
                     {
                         foreach (AppLib.model.EventLog eventLog in list)
                         {
-                            dys.Wql19AkPoL0.Rows.InsertAt(clsFuncs.GetMonitoringHealthDataRow(dys.Wql19AkPoL0.NewRow(), eventLog), 0);
+                            dys.dtHealthMonitor.Rows.InsertAt(clsFuncs.GetMonitoringHealthDataRow(dys.dtHealthMonitor.NewRow(), eventLog), 0);
                         }
                     }
                     // This runs only if every insert succeeded. If one fails, the rows already

@@ -214,9 +214,9 @@ namespace Ingress.Monitoring
         private void cboDate_SelectedIndexChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // The flag is set only for the duration of the date-range reload.
-            gTq19svh8T2 = true;
+            bLoadingDateRange = true;
             LoadSelectedDateRange();
-            gTq19svh8T2 = false;
+            bLoadingDateRange = false;
         }
 
 
@@ -316,7 +316,7 @@ namespace Ingress.Monitoring
             {
                 // When every door is selected, the door condition is always true and the name list
                 // is ignored.
-                if (P8i19XRiK8L)
+                if (bAllHistoryDoor)
                     return " (1=1) ";
 
                 string sData = string.Empty;
@@ -358,7 +358,7 @@ namespace Ingress.Monitoring
             {
                 // Once "All" has been ticked, ticking a single status clears "All" and makes it
                 // clickable again.
-                if (mQW1K1fdRFo)
+                if (bHistoryAllChecked)
                 {
                     checkAll.IsChecked = false;
                     checkAll.IsEnabled = true;
@@ -373,7 +373,7 @@ namespace Ingress.Monitoring
                 }
                 // The filter is rebuilt before the grid reloads so the reload uses the current
                 // ticks.
-                oTY1KUa7o3J = GetCheckFilter();
+                sStatusFilter = GetCheckFilter();
                 LoadGridDoorZone();
             }
             catch
@@ -386,13 +386,13 @@ namespace Ingress.Monitoring
         #region DoorSelection in History
         private void txtDoor_MouseDown(object sender, RoutedEventArgs e)
         {
-            Ingress.reports.popup.wDoor wDoor = new Ingress.reports.popup.wDoor(di519ub29p5, txtDeviceID_2.Text.Trim(), P8i19XRiK8L, true, 0);
+            Ingress.reports.popup.wDoor wDoor = new Ingress.reports.popup.wDoor(dtHistoryDoor, txtDeviceID_2.Text.Trim(), bAllHistoryDoor, true, 0);
             // Selection state changes only when the dialog returns true. A cancelled dialog keeps
             // the previous doors.
             if (wDoor.ShowDialog() == true)
             {
-                di519ub29p5 = wDoor.DoorInfo;
-                P8i19XRiK8L = wDoor.AllSelected;
+                dtHistoryDoor = wDoor.DoorInfo;
+                bAllHistoryDoor = wDoor.AllSelected;
                 txtDeviceID_2.Text = wDoor.DoorName;
             }
         }
@@ -411,7 +411,7 @@ namespace Ingress.Monitoring
                 checkAll.IsEnabled = false;
                 // This flag tells the single-status handler to untick "All" when a status box is
                 // next checked.
-                mQW1K1fdRFo = true;
+                bHistoryAllChecked = true;
                 LoadGridDoorZone();
             }
             else
@@ -424,7 +424,7 @@ namespace Ingress.Monitoring
                 if (checkAlarm.IsEnabled == false)
                     checkAlarm.IsEnabled = true;
                 checkAll.IsEnabled = true;
-                mQW1K1fdRFo = false;
+                bHistoryAllChecked = false;
             }
         }
         #endregion
@@ -432,7 +432,7 @@ namespace Ingress.Monitoring
         private void txtDeviceID_2_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // The door condition is rebuilt from the new text before the history grid reloads.
-            DpJ1KNJEFaV = GetSelectDoor();
+            sDoorFilter = GetSelectDoor();
             LoadGridDoorZone();
         }
 
@@ -479,7 +479,7 @@ namespace Ingress.Monitoring
             try
             {
                 // When every door is selected, the real-time door condition is always true.
-                if (JSC19vkmkoM)
+                if (bAllRealTimeDoor)
                     return " (1=1) ";
 
                 string sData = string.Empty;
@@ -518,7 +518,7 @@ namespace Ingress.Monitoring
             {
                 // Once "All" has been ticked, ticking a single real-time status clears it and
                 // makes it clickable again.
-                if (uXl1Kf6dlCy)
+                if (bRealTimeAllChecked)
                 {
                     checkAllRealTime.IsChecked = false;
                     checkAllRealTime.IsEnabled = true;
@@ -530,7 +530,7 @@ namespace Ingress.Monitoring
                     checkAllRealTime.IsChecked = true;
                     checkAllRealTime.IsEnabled = false;
                 }
-                JfY1Kp4PMvQ = GetCheckFilterRealtime();
+                sRealTimeStatusFilter = GetCheckFilterRealtime();
                 LoadGridRealtime();
             }
             catch
@@ -546,12 +546,12 @@ namespace Ingress.Monitoring
         #region DoorSelection in Realtime
         private void txtKeyin_MouseDown(object sender, RoutedEventArgs e)
         {
-            Ingress.reports.popup.wDoor wDoor = new Ingress.reports.popup.wDoor(niJ195CP8hK, txtDeviceID_2RealTime.Text, JSC19vkmkoM, true, 0);
+            Ingress.reports.popup.wDoor wDoor = new Ingress.reports.popup.wDoor(dtRealTimeDoor, txtDeviceID_2RealTime.Text, bAllRealTimeDoor, true, 0);
             // Real-time door state changes only when the dialog returns true.
             if (wDoor.ShowDialog() == true)
             {
-                niJ195CP8hK = wDoor.DoorInfo;
-                JSC19vkmkoM = wDoor.AllSelected;
+                dtRealTimeDoor = wDoor.DoorInfo;
+                bAllRealTimeDoor = wDoor.AllSelected;
                 txtDeviceID_2RealTime.Text = wDoor.DoorName;
             }
         }
@@ -559,7 +559,7 @@ namespace Ingress.Monitoring
         private void cbo_KeyinMethod_SelectionChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
             // The real-time door condition is rebuilt before the real-time grid reloads.
-            U8G1KGPFqcE = GetSelectDoorRealtime();
+            sRealTimeDoorFilter = GetSelectDoorRealtime();
             LoadGridRealtime();
         }
         #endregion
@@ -575,7 +575,7 @@ namespace Ingress.Monitoring
                 checkAllRealTime.IsEnabled = false;
                 // This flag tells the real-time status handler to untick "All" when a status box
                 // is next checked.
-                uXl1Kf6dlCy = true;
+                bRealTimeAllChecked = true;
                 // The grid is checked for null so the reload only runs once grdMonitor exists.
                 if (grdMonitor != null)
                 {
@@ -591,7 +591,7 @@ namespace Ingress.Monitoring
                 if (checkAlarmRealTime.IsEnabled == false)
                     checkAlarmRealTime.IsEnabled = true;
                 checkAllRealTime.IsEnabled = true;
-                uXl1Kf6dlCy = false;
+                bRealTimeAllChecked = false;
                 
             }
         }

@@ -28,27 +28,27 @@ namespace Ingress.Monitoring
                 // All the statements below share one try block. An exception on any line leaves
                 // every later caption untranslated, and the empty catch hides it. Insert new
                 // captions with that in mind.
-                Etj1KV3rN1L = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060672));
+                sAllCaption = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1060672));
 
                 // The same translated text goes into each box only when that box's flag is set.
                 // With a flag unset, the box keeps whatever text it already has.
-                if (N9x19dZuBuq == true && t1m19yrdNss == true)
-                    txtEvent.Text = Etj1KV3rN1L;
+                if (bAllEventIngressus == true && bAllEventStandAlone == true)
+                    txtEvent.Text = sAllCaption;
                 //----------------------
-                if (F6y19gJc3gZ == true)
-                    txtDeviceID.Text = Etj1KV3rN1L;
+                if (bAllLogDoor == true)
+                    txtDeviceID.Text = sAllCaption;
                 //----------------------
-                if (c2B1K0ToyA0 == true)
-                    txtUser.Text = Etj1KV3rN1L;
+                if (bAllLogUser == true)
+                    txtUser.Text = sAllCaption;
                 //----------------------
-                if (P8i19XRiK8L == true)
-                    txtDeviceID_2.Text = Etj1KV3rN1L;
+                if (bAllHistoryDoor == true)
+                    txtDeviceID_2.Text = sAllCaption;
                 //----------------------
-                if (JSC19vkmkoM == true)
-                    txtDeviceID_2RealTime.Text = Etj1KV3rN1L;
+                if (bAllRealTimeDoor == true)
+                    txtDeviceID_2RealTime.Text = sAllCaption;
                 //----------------------
-                if (YUI19zoePNe == true)
-                    txtHealthDoor.Text = Etj1KV3rN1L;
+                if (bAllHealthDoor == true)
+                    txtHealthDoor.Text = sAllCaption;
                 //----------------------
 
                 #region < grdListMonitor >
@@ -159,8 +159,8 @@ namespace Ingress.Monitoring
 
                 // These strings are stored in fields rather than shown, so other code in the class
                 // can read them after a language change. Calling this method refreshes them.
-                guY1KYpse62 = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061628));
-                Fo81KcNyeGs = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061654));
+                sStatusPaused = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061628));
+                sStatusStarted = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061654));
                 eLP1K63xVtu = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061680));
                 YDk1KbxiVX9 = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061700));
                 vm71KRJ8t5i = clsFuncs.PopulateMultilangual(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1061728));
@@ -217,7 +217,7 @@ namespace Ingress.Monitoring
         protected void LoadSelectedDateComboBox()
         {
             // While this flag is set, the combo selection is not synced to the pickers at all.
-            if (gTq19svh8T2)
+            if (bLoadingDateRange)
                 return;
             DateTime Now0;
             DateTime Today0;

@@ -135,16 +135,16 @@ namespace Ingress.Monitoring
                 {
                     // The door/zone list style is loaded only on the first visit to this tab. The
                     // flag prevents rebuilding it on every tab switch.
-                    if (!cDK1KF2F1Wm)
+                    if (!bDoorZoneStyleLoaded)
                     {
                         LoadDoorZoneListStyle();
-                        cDK1KF2F1Wm = true;
+                        bDoorZoneStyleLoaded = true;
                     }
 
                     bool showUserImg = true;
-                    // The first entry of iTJ1Kik8gQY is treated as the last verified user. An
+                    // The first entry of Monitoring_LastVerifiedUserInfo is treated as the last verified user. An
                     // empty list leaves the previous panel contents and visibility unchanged.
-                    objLastVeriedUserInfo lastUserInfo = iTJ1Kik8gQY.Count > 0 ? iTJ1Kik8gQY[0] : null;
+                    objLastVeriedUserInfo lastUserInfo = Monitoring_LastVerifiedUserInfo.Count > 0 ? Monitoring_LastVerifiedUserInfo[0] : null;
                     if (showUserImg == true && lastUserInfo != null)
                     {
                         string userImg = string.Empty;
@@ -386,13 +386,13 @@ namespace Ingress.Monitoring
                 
                 if (status)
                 {
-                    txtStatus.Text = Fo81KcNyeGs;
-                    txtHealthStatus.Text = Fo81KcNyeGs;
+                    txtStatus.Text = sStatusStarted;
+                    txtHealthStatus.Text = sStatusStarted;
                 }
                 else
                 {
-                    txtStatus.Text = guY1KYpse62;
-                    txtHealthStatus.Text = guY1KYpse62;
+                    txtStatus.Text = sStatusPaused;
+                    txtHealthStatus.Text = sStatusPaused;
                 }
             }
             catch
@@ -411,12 +411,12 @@ namespace Ingress.Monitoring
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Are you sure to clear all datas?"),
                     SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No) == MessageBoxResult.Yes)
                 {
-                    // The log table is cleared under the same lock object used for fc31K2fBuFW.
+                    // The log table is cleared under the same lock object used for Lock_RealTimeMonitor.
                     // This keeps it from being cleared while another holder of that lock is
                     // working on it.
-                    lock (fc31K2fBuFW)
+                    lock (Lock_RealTimeMonitor)
                     {
-                        Ga11KkAFKG7.Rows.Clear();
+                        dtRealTimeMonitor.Rows.Clear();
                     }
 
                     // The grid is detached after the rows are cleared, and the count column is
@@ -441,30 +441,30 @@ namespace Ingress.Monitoring
 
         private void imgEvent_btnRight_Click(object sender, RoutedEventArgs e)
         {
-            Ingress.reports.popup.wEventType wins = new Ingress.reports.popup.wEventType(zPX1Km5UQdc, V6W1KawkuUy, N9x19dZuBuq, t1m19yrdNss, true, 0);
+            Ingress.reports.popup.wEventType wins = new Ingress.reports.popup.wEventType(dictEventIngressus, dictEventStandAlone, bAllEventIngressus, bAllEventStandAlone, true, 0);
 
             if (wins.ShowDialog() == true)
             {
-                t1m19yrdNss = wins.AllEvent_Stand;
-                N9x19dZuBuq = wins.AllEvent_Ingressus;
+                bAllEventStandAlone = wins.AllEvent_Stand;
+                bAllEventIngressus = wins.AllEvent_Ingressus;
 
-                zPX1Km5UQdc = wins.ListIngressus;
-                V6W1KawkuUy = wins.ListStandAlone;
+                dictEventIngressus = wins.ListIngressus;
+                dictEventStandAlone = wins.ListStandAlone;
 
                 // When both event groups are fully selected, a single summary text is shown
                 // instead of listing every event.
-                if (N9x19dZuBuq && t1m19yrdNss)
+                if (bAllEventIngressus && bAllEventStandAlone)
                 {
-                    txtEvent.Text = Etj1KV3rN1L;
+                    txtEvent.Text = sAllCaption;
                 }
                 else
                 {
                     StringBuilder sb = new StringBuilder();
-                    foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in zPX1Km5UQdc)
+                    foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in dictEventIngressus)
                     {
                         sb.Append(strsAdd.Value + "|");
                     }
-                    foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in V6W1KawkuUy)
+                    foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in dictEventStandAlone)
                     {
                         sb.Append(strsAdd.Value + "|");
                     }
@@ -477,24 +477,24 @@ namespace Ingress.Monitoring
 
         private void imgUser_btnRight_Click(object sender, RoutedEventArgs e)
         {
-            Ingress.reports.popup.wUser wins = new Ingress.reports.popup.wUser(Vi119MRxVd0, txtUser.Text.Trim(), c2B1K0ToyA0, true, false, false);
+            Ingress.reports.popup.wUser wins = new Ingress.reports.popup.wUser(dtLogUser, txtUser.Text.Trim(), bAllLogUser, true, false, false);
 
             if (wins.ShowDialog() == true)
             {
-                c2B1K0ToyA0 = wins.AllSelected;
-                Vi119MRxVd0 = wins.UserInfo;
+                bAllLogUser = wins.AllSelected;
+                dtLogUser = wins.UserInfo;
                 txtUser.Text = string.Join("|", wins.UserName);
             }
         }
 
         private void imgDeviceID_btnRight_Click(object sender, RoutedEventArgs e)
         {
-            Ingress.reports.popup.wDoor wins = new Ingress.reports.popup.wDoor(cAK19qqtNtp, txtDeviceID.Text.Trim(), F6y19gJc3gZ, true, 0);
+            Ingress.reports.popup.wDoor wins = new Ingress.reports.popup.wDoor(dtLogDoor, txtDeviceID.Text.Trim(), bAllLogDoor, true, 0);
 
             if (wins.ShowDialog() == true)
             {
-                cAK19qqtNtp = wins.DoorInfo;
-                F6y19gJc3gZ = wins.AllSelected;
+                dtLogDoor = wins.DoorInfo;
+                bAllLogDoor = wins.AllSelected;
                 txtDeviceID.Text = wins.DoorName;
             }
         }
@@ -507,13 +507,13 @@ namespace Ingress.Monitoring
         {
             try
             {
-                if (N9x19dZuBuq)
+                if (bAllEventIngressus)
                     return "";
 
                 string EMP_LIST = "";
                 // The leading '-1' entry keeps the list non-empty even when no event is selected.
                 EMP_LIST = EMP_LIST + "'-1'," + Environment.NewLine;
-                foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in zPX1Km5UQdc)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in dictEventIngressus)
                 {
                     // Keys are appended without quotes, unlike the user card numbers.
                     EMP_LIST = EMP_LIST + strsAdd.Key + "," + Environment.NewLine;
@@ -535,12 +535,12 @@ namespace Ingress.Monitoring
         {
             try
             {
-                if (t1m19yrdNss)
+                if (bAllEventStandAlone)
                     return "";
 
                 string EMP_LIST = "";
                 EMP_LIST = EMP_LIST + "'-1'," + Environment.NewLine;
-                foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in V6W1KawkuUy)
+                foreach (System.Collections.Generic.KeyValuePair<string, string> strsAdd in dictEventStandAlone)
                 {
                     EMP_LIST = EMP_LIST + strsAdd.Key + "," + Environment.NewLine;
                 }
@@ -562,12 +562,12 @@ namespace Ingress.Monitoring
         {
             try
             {
-                if (F6y19gJc3gZ)
+                if (bAllLogDoor)
                     return "";
 
                 string door_list = "";
                 door_list = door_list + "'-1'," + Environment.NewLine;
-                foreach (DataRow dr in cAK19qqtNtp.Rows)
+                foreach (DataRow dr in dtLogDoor.Rows)
                 {
                     door_list = door_list + dr[0] + "," + Environment.NewLine;
                 }
@@ -590,7 +590,7 @@ namespace Ingress.Monitoring
             {
                 string _userInfo = txtUser.Text.Trim();
 
-                if (c2B1K0ToyA0)
+                if (bAllLogUser)
                 {
                     user_Ingress = string.Empty;
                     user_Stand = string.Empty;
@@ -600,7 +600,7 @@ namespace Ingress.Monitoring
                     user_Ingress = "'-1'," + Environment.NewLine;
                     user_Stand = "'-1'," + Environment.NewLine;
 
-                    foreach (DataRow dr in Vi119MRxVd0.Rows)
+                    foreach (DataRow dr in dtLogUser.Rows)
                     {
                         // Single quotes inside a card number are doubled so the value stays within
                         // its quoted entry.

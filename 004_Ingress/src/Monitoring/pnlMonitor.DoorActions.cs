@@ -38,7 +38,7 @@ namespace Ingress.Monitoring
                         // The door ID is placed straight into the filter text, so an ID holding a
                         // single quote would break the expression; the exception is caught and
                         // logged below and the remaining doors in that pass are skipped.
-                        DataRow[] watches = SkC19rgm59A.Select("TERMINALID='" + DoorID + "'  AND EVENT_TYPE='Alarm'");
+                        DataRow[] watches = dtDoorAlarm.Select("TERMINALID='" + DoorID + "'  AND EVENT_TYPE='Alarm'");
                         if (watches.Length > 0)
                         {
                             //Alarm start
@@ -297,9 +297,9 @@ namespace Ingress.Monitoring
                 // The selection table is cut to this one door before the realtime grid is
                 // reloaded. If the click did not come from a door, a row with empty ID and name is
                 // still added.
-                di519ub29p5.Rows.Clear();
-                di519ub29p5.Rows.Add(new string[] { DoorID, doorName, "" });
-                P8i19XRiK8L = false;
+                dtHistoryDoor.Rows.Clear();
+                dtHistoryDoor.Rows.Add(new string[] { DoorID, doorName, "" });
+                bAllHistoryDoor = false;
                 txtDeviceID_2.Text = doorName;
                 LoadGridRealtime();
             }
@@ -316,8 +316,8 @@ namespace Ingress.Monitoring
                 // whatever the door status.
                 if (doorType == "2")
                 {
-                    if (hasCamera) return aAN19L0X3IY;
-                    return ocm198Bbtwb;
+                    if (hasCamera) return cmDoorCamera;
+                    return cmDoor;
                 }
                 else
                 {
@@ -331,28 +331,28 @@ namespace Ingress.Monitoring
                         switch (doorStatus)
                         {
                             case cons.FullReadySecMode:
-                                return aAN19L0X3IY;
+                                return cmDoorCamera;
 
                             case cons.ClosedSecMode:
-                                return YD319tSTO7a;
+                                return cmDoorCameraRemote;
 
                             case cons.DoorLock:
-                                return YD319tSTO7a;
+                                return cmDoorCameraRemote;
 
                             case cons.DoorClose:
-                                return YD319tSTO7a;
+                                return cmDoorCameraRemote;
 
                             case cons.AlarmOpen:
-                                return aAN19L0X3IY;
+                                return cmDoorCamera;
 
                             case cons.NormalOpen:
-                                return aAN19L0X3IY;
+                                return cmDoorCamera;
 
                             case cons.ExitRequestOpen:
-                                return kAb19Ef9fZm;
+                                return cmDoorCameraAlarm;
 
                             default:
-                                return aAN19L0X3IY;
+                                return cmDoorCamera;
                         }
                     }
 
@@ -363,28 +363,28 @@ namespace Ingress.Monitoring
                     switch (doorStatus)
                     {
                         case cons.FullReadySecMode:
-                            return ocm198Bbtwb;
+                            return cmDoor;
 
                         case cons.ClosedSecMode:
-                            return RHv199MDkDZ;
+                            return cmDoorRemote;
 
                         case cons.DoorLock:
-                            return RHv199MDkDZ;
+                            return cmDoorRemote;
 
                         case cons.DoorClose:
-                            return RHv199MDkDZ;
+                            return cmDoorRemote;
 
                         case cons.AlarmOpen:
-                            return ocm198Bbtwb;
+                            return cmDoor;
 
                         case cons.NormalOpen:
-                            return ocm198Bbtwb;
+                            return cmDoor;
 
                         case cons.ExitRequestOpen:
-                            return rGk19KdH9OV;
+                            return cmDoorAlarm;
 
                         default:
-                            return ocm198Bbtwb;
+                            return cmDoor;
                     }
 
                     #endregion [ 取得Request To Exit類型 ]
@@ -392,27 +392,27 @@ namespace Ingress.Monitoring
             }
             catch
             {
-                if (hasCamera) return aAN19L0X3IY;
-                return ocm198Bbtwb;
+                if (hasCamera) return cmDoorCamera;
+                return cmDoor;
             }
         }
 
         protected void CreateDataTableRealTimeMonitor()
         {
-            Ga11KkAFKG7.Clear();
-            Ga11KkAFKG7.Columns.Clear();
-            Ga11KkAFKG7.Columns.Add("ROW_ID", typeof(string));
-            Ga11KkAFKG7.Columns.Add("RECORD_MESSAGE", typeof(string));
-            Ga11KkAFKG7.Columns.Add("RECORD_DOOR", typeof(string));
-            Ga11KkAFKG7.Columns.Add("ORI_DATETIME", typeof(string));
-            Ga11KkAFKG7.Columns.Add("DATETIME", typeof(string));
-            Ga11KkAFKG7.Columns.Add("EMPLOYEENO", typeof(string));
-            Ga11KkAFKG7.Columns.Add("USER_CNAME", typeof(string));
-            Ga11KkAFKG7.Columns.Add("INOUT", typeof(string));
-            Ga11KkAFKG7.Columns.Add("TERMINALID", typeof(string));
-            Ga11KkAFKG7.Columns.Add("CARDNO", typeof(string));
-            Ga11KkAFKG7.Columns.Add("EVENT_TYPE", typeof(string));
-            Ga11KkAFKG7.Columns.Add("GUID_ID", typeof(string));
+            dtRealTimeMonitor.Clear();
+            dtRealTimeMonitor.Columns.Clear();
+            dtRealTimeMonitor.Columns.Add("ROW_ID", typeof(string));
+            dtRealTimeMonitor.Columns.Add("RECORD_MESSAGE", typeof(string));
+            dtRealTimeMonitor.Columns.Add("RECORD_DOOR", typeof(string));
+            dtRealTimeMonitor.Columns.Add("ORI_DATETIME", typeof(string));
+            dtRealTimeMonitor.Columns.Add("DATETIME", typeof(string));
+            dtRealTimeMonitor.Columns.Add("EMPLOYEENO", typeof(string));
+            dtRealTimeMonitor.Columns.Add("USER_CNAME", typeof(string));
+            dtRealTimeMonitor.Columns.Add("INOUT", typeof(string));
+            dtRealTimeMonitor.Columns.Add("TERMINALID", typeof(string));
+            dtRealTimeMonitor.Columns.Add("CARDNO", typeof(string));
+            dtRealTimeMonitor.Columns.Add("EVENT_TYPE", typeof(string));
+            dtRealTimeMonitor.Columns.Add("GUID_ID", typeof(string));
         }
 
         public void RefreshGridDateTimeFormat()
@@ -421,9 +421,9 @@ namespace Ingress.Monitoring
             {
                 // The event table and the last-verified user list each have their own lock, so
                 // each can be reformatted without holding the other.
-                lock (fc31K2fBuFW)
+                lock (Lock_RealTimeMonitor)
                 {
-                    foreach (DataRow dr in Ga11KkAFKG7.Rows)
+                    foreach (DataRow dr in dtRealTimeMonitor.Rows)
                     {
                         // DATETIME is always rebuilt from ORI_DATETIME, which keeps the raw value,
                         // so switching formats never compounds an earlier conversion.
@@ -431,9 +431,9 @@ namespace Ingress.Monitoring
                     }
                 }
 
-                lock (qGk1K7T2MhU)
+                lock (Lock_LastVerifiedUserInfo)
                 {
-                    foreach (objLastVeriedUserInfo objLastVeriedUserInfo in iTJ1Kik8gQY)
+                    foreach (objLastVeriedUserInfo objLastVeriedUserInfo in Monitoring_LastVerifiedUserInfo)
                     {
                         objLastVeriedUserInfo.DisplayDate = clsCommon.ToDateTimeFormatByCalendarType(objLastVeriedUserInfo.Ori_DateTime, SystemSettings.DateTimeFormat);
                     }

@@ -37,15 +37,15 @@ namespace Ingress.Monitoring
             {
                 if (grdHealthMonitor == null) return;
 
-                string searchHealthCheckMonitorFilter = jTt1KBZp029;
-                string searchHealthCheckGridFilter = IWP1K4yJ1YV;
+                string searchHealthCheckMonitorFilter = sHealthCheckFilter;
+                string searchHealthCheckGridFilter = sHealthDoorFilter;
                 DataTable dt = null;
                 DataTable result = null;
                 // Take a copy under the same lock that guards the shared table, so filtering and
                 // binding work on a snapshot while other code keeps changing the original.
-                lock (wDi1KCUfADp)
+                lock (Lock_HealthMonitor)
                 {
-                    dt = Wql19AkPoL0.Copy();
+                    dt = dtHealthMonitor.Copy();
                 }
                 if (searchHealthCheckMonitorFilter == "" && searchHealthCheckGridFilter == "")
                 {
@@ -139,9 +139,9 @@ namespace Ingress.Monitoring
             {
                 // This empties the shared table itself, under the same lock the loader uses, not
                 // just the grid binding.
-                lock (wDi1KCUfADp)
+                lock (Lock_HealthMonitor)
                 {
-                    Wql19AkPoL0.Rows.Clear();
+                    dtHealthMonitor.Rows.Clear();
                 }
                 grdHealthMonitor.ItemsSource = null;
             }
@@ -151,9 +151,9 @@ namespace Ingress.Monitoring
         {
             try
             {
-                // S1q1KHnobIF is true while All is in force. Ticking a specific box turns All off
+                // bHealthAllChecked is true while All is in force. Ticking a specific box turns All off
                 // and lets the user pick it again.
-                if (S1q1KHnobIF)
+                if (bHealthAllChecked)
                 {
                     chkHealthAll.IsChecked = false;
                     chkHealthAll.IsEnabled = true;
@@ -168,7 +168,7 @@ namespace Ingress.Monitoring
                     chkHealthAll.IsChecked = true;
                     chkHealthAll.IsEnabled = false;
                 }
-                this.jTt1KBZp029 = GetMonitorHealthCheckFilter();
+                this.sHealthCheckFilter = GetMonitorHealthCheckFilter();
                 LoadGridHealthMonitor();
             }
             catch { }
@@ -184,8 +184,8 @@ namespace Ingress.Monitoring
                 chkHealthNormal.IsChecked = false;
 
                 chkHealthAll.IsEnabled = false;
-                S1q1KHnobIF = true;
-                this.jTt1KBZp029 = GetMonitorHealthCheckFilter();
+                bHealthAllChecked = true;
+                this.sHealthCheckFilter = GetMonitorHealthCheckFilter();
                 LoadGridHealthMonitor();
             }
             else
@@ -204,7 +204,7 @@ namespace Ingress.Monitoring
                 }
                 chkHealthAll.IsEnabled = true;
                 // Unticking All only re-enables the controls; the filter is not rebuilt here.
-                S1q1KHnobIF = false;
+                bHealthAllChecked = false;
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -257,8 +257,8 @@ namespace Ingress.Monitoring
         {
             try
             {
-                // YUI19zoePNe is set from the door dialog's AllSelected result.
-                if (YUI19zoePNe || string.IsNullOrWhiteSpace(txtHealthDoor.Text))
+                // bAllHealthDoor is set from the door dialog's AllSelected result.
+                if (bAllHealthDoor || string.IsNullOrWhiteSpace(txtHealthDoor.Text))
                 {
                     return string.Empty;
                 }
@@ -299,18 +299,18 @@ namespace Ingress.Monitoring
         // Door filter for HealthMonitor
         private void txtHealthDoor_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            this.IWP1K4yJ1YV = GetDoorNo();
+            this.sHealthDoorFilter = GetDoorNo();
             LoadGridHealthMonitor();
         }
         private void btnSelectDoor_Click(object sender, RoutedEventArgs e)
         {
             // The dialog opens with the current selection, text and all-flag. They are replaced
             // only when it closes with OK.
-            Ingress.reports.popup.wDoor window = new Ingress.reports.popup.wDoor(ibx19I4iEa5, txtHealthDoor.Text, YUI19zoePNe, true, 0);
+            Ingress.reports.popup.wDoor window = new Ingress.reports.popup.wDoor(dtHealthDoor, txtHealthDoor.Text, bAllHealthDoor, true, 0);
             if (window.ShowDialog() == true)
             {
-                ibx19I4iEa5 = window.DoorInfo;
-                YUI19zoePNe = window.AllSelected;
+                dtHealthDoor = window.DoorInfo;
+                bAllHealthDoor = window.AllSelected;
                 txtHealthDoor.Text = window.DoorName;
             }
         }
@@ -322,26 +322,26 @@ namespace Ingress.Monitoring
 
                 // Busy flag, so a tick that arrives while a fetch is still running is skipped
                 // instead of overlapping it.
-                if (!AM71KjrHhgL)
+                if (!bHealthCheckBusy)
                 {
                     if (SystemSettings.IsMonitoring && !SystemSettings.DisableRealTimeEvents)
                     {
-                        AM71KjrHhgL = true;
-                        // jHy1KwPm19F is passed by ref, so the value the call leaves in it carries
+                        bHealthCheckBusy = true;
+                        // lMaxHealthLogID is passed by ref, so the value the call leaves in it carries
                         // over to the next tick.
-                        List<AppLib.model.EventLog> result = clsFuncs.GetListHealthEventLog(ref jHy1KwPm19F);
+                        List<AppLib.model.EventLog> result = clsFuncs.GetListHealthEventLog(ref lMaxHealthLogID);
                         if (result.Count > 0)
                         {
                             ProcessingHealthMonitorReturnEvent(result);
                         }
-                        AM71KjrHhgL = false;
+                        bHealthCheckBusy = false;
                     }
                 }
             }
             catch
             {
                 // The flag is reset on failure so one exception does not block every later tick.
-                AM71KjrHhgL = false;
+                bHealthCheckBusy = false;
             }
         }
         protected void ProcessingHealthMonitorReturnEvent(List<AppLib.model.EventLog> listLog)

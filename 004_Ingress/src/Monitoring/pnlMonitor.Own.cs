@@ -71,12 +71,12 @@ namespace Ingress.Monitoring
         /// </summary>
         protected void PopulateContextMenu()
         {
-            FillDoorMenu(ocm198Bbtwb, false, false, false, false);
-            FillDoorMenu(RHv199MDkDZ, false, UserPrivilege.Monitoring.RemoteOpenDoor, UserPrivilege.Monitoring.RemoteCloseDoor, false);
-            FillDoorMenu(rGk19KdH9OV, false, false, false, UserPrivilege.Monitoring.DoorAlarmReset);
-            FillDoorMenu(aAN19L0X3IY, true, false, false, false);
-            FillDoorMenu(YD319tSTO7a, true, UserPrivilege.Monitoring.RemoteOpenDoor, UserPrivilege.Monitoring.RemoteCloseDoor, false);
-            FillDoorMenu(kAb19Ef9fZm, true, false, false, UserPrivilege.Monitoring.DoorAlarmReset);
+            FillDoorMenu(cmDoor, false, false, false, false);
+            FillDoorMenu(cmDoorRemote, false, UserPrivilege.Monitoring.RemoteOpenDoor, UserPrivilege.Monitoring.RemoteCloseDoor, false);
+            FillDoorMenu(cmDoorAlarm, false, false, false, UserPrivilege.Monitoring.DoorAlarmReset);
+            FillDoorMenu(cmDoorCamera, true, false, false, false);
+            FillDoorMenu(cmDoorCameraRemote, true, UserPrivilege.Monitoring.RemoteOpenDoor, UserPrivilege.Monitoring.RemoteCloseDoor, false);
+            FillDoorMenu(cmDoorCameraAlarm, true, false, false, UserPrivilege.Monitoring.DoorAlarmReset);
         }
 
         private void FillDoorMenu(ContextMenu menu, bool hasCamera, bool open, bool close, bool stopAlarm)
@@ -135,8 +135,8 @@ namespace Ingress.Monitoring
         }
 
         /// <summary>
-        /// Shows the doors that pass the status filter (oTY1KUa7o3J) and the door filter
-        /// (DpJ1KNJEFaV): their tiles stay visible and the list lists them; then the tile images
+        /// Shows the doors that pass the status filter (sStatusFilter) and the door filter
+        /// (sDoorFilter): their tiles stay visible and the list lists them; then the tile images
         /// follow each door's state.
         /// </summary>
         protected void LoadGridDoorZone()
@@ -151,8 +151,8 @@ namespace Ingress.Monitoring
             {
                 using (DataTable doors = clsFuncs.GetAllDoor(false))
                 {
-                    string statusFilter = string.IsNullOrEmpty(oTY1KUa7o3J) || checkAll.IsChecked == true ? " (1=1) " : oTY1KUa7o3J;
-                    string doorFilter = string.IsNullOrEmpty(DpJ1KNJEFaV) ? " (1=1) " : DpJ1KNJEFaV;
+                    string statusFilter = string.IsNullOrEmpty(sStatusFilter) || checkAll.IsChecked == true ? " (1=1) " : sStatusFilter;
+                    string doorFilter = string.IsNullOrEmpty(sDoorFilter) ? " (1=1) " : sDoorFilter;
                     DataRow[] rows = doors.Select("(" + statusFilter + ") AND (" + doorFilter + ")");
                     HashSet<string> shown = new HashSet<string>(rows.Select(r => r["id"].ToString()));
 

@@ -165,15 +165,15 @@ namespace Ingress.Monitoring
                 {
                     if (grdMonitor == null) return;
 
-                    var filterText = JfY1Kp4PMvQ;
-                    var filterCondition = U8G1KGPFqcE;
+                    var filterText = sRealTimeStatusFilter;
+                    var filterCondition = sRealTimeDoorFilter;
                     DataTable data = null;
 
                     // The shared table is copied under its lock and filtering works on the copy.
                     // Writers are blocked only for the length of the copy.
-                    lock (fc31K2fBuFW)
+                    lock (Lock_RealTimeMonitor)
                     {
-                        data = Ga11KkAFKG7.Copy();
+                        data = dtRealTimeMonitor.Copy();
                     }
 
                     // No text filter and plain-text mode, so every row is shown unfiltered.
@@ -184,7 +184,7 @@ namespace Ingress.Monitoring
                         grdMonitor.ItemsSource = null;
                         grdMonitor.Columns["CCTV"].Visible = IsDataTableHasCCTV(data);
                         grdMonitor.ItemsSource = data.DefaultView;
-                        N7C19OLm9DU = data;
+                        dtRealTimeFiltered = data;
                     }
                     else if (filterText != "" && filterCondition == "As_Image")
                     {
@@ -195,9 +195,9 @@ namespace Ingress.Monitoring
                         // so an empty match shows an empty grid instead.
                         if (rows.Length > 0)
                         {
-                            N7C19OLm9DU = rows.CopyToDataTable();
-                            grdMonitor.Columns["PhotoData"].Visible = IsDataTableHasCCTV(N7C19OLm9DU);
-                            grdMonitor.ItemsSource = N7C19OLm9DU.DefaultView;
+                            dtRealTimeFiltered = rows.CopyToDataTable();
+                            grdMonitor.Columns["PhotoData"].Visible = IsDataTableHasCCTV(dtRealTimeFiltered);
+                            grdMonitor.ItemsSource = dtRealTimeFiltered.DefaultView;
                         }
                         else
                         {
@@ -217,9 +217,9 @@ namespace Ingress.Monitoring
                                 var conditionRows = filterCondition == "As_Text" ? table.Select() : table.Select(filterCondition);
                                 if (conditionRows.Length > 0)
                                 {
-                                    N7C19OLm9DU = conditionRows.CopyToDataTable();
-                                    grdMonitor.Columns["CCTV"].Visible = IsDataTableHasCCTV(N7C19OLm9DU);
-                                    grdMonitor.ItemsSource = N7C19OLm9DU.DefaultView;
+                                    dtRealTimeFiltered = conditionRows.CopyToDataTable();
+                                    grdMonitor.Columns["CCTV"].Visible = IsDataTableHasCCTV(dtRealTimeFiltered);
+                                    grdMonitor.ItemsSource = dtRealTimeFiltered.DefaultView;
                                 }
                                 else
                                 {
@@ -239,9 +239,9 @@ namespace Ingress.Monitoring
                         var conditionRows = data.Select(filterCondition);
                         if (conditionRows.Length > 0)
                         {
-                            N7C19OLm9DU = conditionRows.CopyToDataTable();
-                            grdMonitor.Columns["CCTV"].Visible = IsDataTableHasCCTV(N7C19OLm9DU);
-                            grdMonitor.ItemsSource = N7C19OLm9DU.DefaultView;
+                            dtRealTimeFiltered = conditionRows.CopyToDataTable();
+                            grdMonitor.Columns["CCTV"].Visible = IsDataTableHasCCTV(dtRealTimeFiltered);
+                            grdMonitor.ItemsSource = dtRealTimeFiltered.DefaultView;
                         }
                         else
                         {
@@ -270,7 +270,7 @@ namespace Ingress.Monitoring
             try
             {
                 grdLog.ItemsSource = null;
-                grdLog.ItemsSource = wLO19S9KZ8o;
+                grdLog.ItemsSource = dtLog;
             }
             catch (Exception ex)
             {
@@ -290,12 +290,12 @@ namespace Ingress.Monitoring
             {
                 // The display table and the source list each have their own lock. The display lock
                 // is taken only around short row changes, never while the whole list is walked.
-                lock (cIh1KZpkKFT)
+                lock (Lock_VerifiedUser)
                 {
-                    XQV19lte5vj.Rows.Clear();
+                    dtVerifiedUser.Rows.Clear();
                 }
 
-                lock (qGk1K7T2MhU)
+                lock (Lock_LastVerifiedUserInfo)
                 {
                     int i = 0;
                     DateTime dtUserVerifiedDate = DateTime.Today;
@@ -306,13 +306,13 @@ namespace Ingress.Monitoring
 
                     var images = new BitmapImage[8];
 
-                    foreach (var information in iTJ1Kik8gQY)
+                    foreach (var information in Monitoring_LastVerifiedUserInfo)
                     {
                         // i is 0 only at the start of a row. It becomes 1 here, so the first user
                         // fills slot 1.
                         if (i == 0)
                         {
-                            row = XQV19lte5vj.NewRow();
+                            row = dtVerifiedUser.NewRow();
                             i++;
                         }
 
@@ -385,9 +385,9 @@ namespace Ingress.Monitoring
                         // the next user opens a new row.
                         if (i == 4)
                         {
-                            lock (cIh1KZpkKFT)
+                            lock (Lock_VerifiedUser)
                             {
-                                XQV19lte5vj.Rows.Add(row);
+                                dtVerifiedUser.Rows.Add(row);
                             }
                             i = 0;
                         }
@@ -402,29 +402,29 @@ namespace Ingress.Monitoring
                     // six users.
                     if (i != 0)
                     {
-                        lock (cIh1KZpkKFT)
+                        lock (Lock_VerifiedUser)
                         {
-                            XQV19lte5vj.Rows.Add(row);
+                            dtVerifiedUser.Rows.Add(row);
                         }
                     }
                 }
 
-                lock (cIh1KZpkKFT)
+                lock (Lock_VerifiedUser)
                 {
                     // The grid always shows at least two rows. Empty rows are added when there are
                     // fewer users.
-                    if (XQV19lte5vj.Rows.Count == 0)
+                    if (dtVerifiedUser.Rows.Count == 0)
                     {
-                        XQV19lte5vj.Rows.Add(XQV19lte5vj.NewRow());
-                        XQV19lte5vj.Rows.Add(XQV19lte5vj.NewRow());
+                        dtVerifiedUser.Rows.Add(dtVerifiedUser.NewRow());
+                        dtVerifiedUser.Rows.Add(dtVerifiedUser.NewRow());
                     }
-                    else if (XQV19lte5vj.Rows.Count == 1)
+                    else if (dtVerifiedUser.Rows.Count == 1)
                     {
-                        XQV19lte5vj.Rows.Add(XQV19lte5vj.NewRow());
+                        dtVerifiedUser.Rows.Add(dtVerifiedUser.NewRow());
                     }
                 }
 
-                gridVerifiedUser.ItemsSource = XQV19lte5vj;
+                gridVerifiedUser.ItemsSource = dtVerifiedUser;
                 gridVerifiedUser.ShowBorder = false;
                 // A handle of -1 means no row is focused, so nothing shows as selected.
                 gridVerifiedUser.View.FocusedRowHandle = -1;

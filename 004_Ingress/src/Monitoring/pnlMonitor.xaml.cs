@@ -35,100 +35,100 @@ namespace Ingress.Monitoring
             {
                 InitializeComponent();
 
-                wLO19S9KZ8o.Clear();
-                wLO19S9KZ8o.Columns.Clear();
-                wLO19S9KZ8o.Columns.Add("ID");
-                wLO19S9KZ8o.Columns.Add("M_Type_ID");
-                wLO19S9KZ8o.Columns.Add("MonitorDeviceID");
-                wLO19S9KZ8o.Columns.Add("SerialNumber");
-                wLO19S9KZ8o.Columns.Add("Name");
-                wLO19S9KZ8o.Columns.Add("Is_Monitoring");
-                wLO19S9KZ8o.Columns.Add("Advanced");
-                wLO19S9KZ8o.Columns.Add("Warning_Count");
-                wLO19S9KZ8o.Columns.Add("Error_Count");
-                wLO19S9KZ8o.Columns.Add("OK_Count");
-                wLO19S9KZ8o.Columns.Add("Check_Time");
-                wLO19S9KZ8o.Columns.Add("Column12");
+                dtLog.Clear();
+                dtLog.Columns.Clear();
+                dtLog.Columns.Add("ID");
+                dtLog.Columns.Add("M_Type_ID");
+                dtLog.Columns.Add("MonitorDeviceID");
+                dtLog.Columns.Add("SerialNumber");
+                dtLog.Columns.Add("Name");
+                dtLog.Columns.Add("Is_Monitoring");
+                dtLog.Columns.Add("Advanced");
+                dtLog.Columns.Add("Warning_Count");
+                dtLog.Columns.Add("Error_Count");
+                dtLog.Columns.Add("OK_Count");
+                dtLog.Columns.Add("Check_Time");
+                dtLog.Columns.Add("Column12");
 
-                cAK19qqtNtp.Columns.Clear();
-                cAK19qqtNtp.Columns.Add("ControllerID");
-                cAK19qqtNtp.Columns.Add("Status");
-                cAK19qqtNtp.Columns.Add("TimeStamp");
+                dtLogDoor.Columns.Clear();
+                dtLogDoor.Columns.Add("ControllerID");
+                dtLogDoor.Columns.Add("Status");
+                dtLogDoor.Columns.Add("TimeStamp");
 
-                di519ub29p5.Columns.Clear();
-                di519ub29p5.Columns.Add("ControllerID");
-                di519ub29p5.Columns.Add("DeviceTypeID");
-                di519ub29p5.Columns.Add("MonitorDeviceID");
+                dtHistoryDoor.Columns.Clear();
+                dtHistoryDoor.Columns.Add("ControllerID");
+                dtHistoryDoor.Columns.Add("DeviceTypeID");
+                dtHistoryDoor.Columns.Add("MonitorDeviceID");
 
-                niJ195CP8hK.Columns.Clear();
-                niJ195CP8hK.Columns.Add("ControllerID");
-                niJ195CP8hK.Columns.Add("DeviceTypeID");
-                niJ195CP8hK.Columns.Add("MonitorDeviceID");
+                dtRealTimeDoor.Columns.Clear();
+                dtRealTimeDoor.Columns.Add("ControllerID");
+                dtRealTimeDoor.Columns.Add("DeviceTypeID");
+                dtRealTimeDoor.Columns.Add("MonitorDeviceID");
 
-                ibx19I4iEa5.Columns.Clear();
-                ibx19I4iEa5.Columns.Add("C_name");
-                ibx19I4iEa5.Columns.Add("Status");
-                ibx19I4iEa5.Columns.Add("TimeStamp");
+                dtHealthDoor.Columns.Clear();
+                dtHealthDoor.Columns.Add("C_name");
+                dtHealthDoor.Columns.Add("Status");
+                dtHealthDoor.Columns.Add("TimeStamp");
 
-                Vi119MRxVd0.Columns.Clear();
-                Vi119MRxVd0.Columns.Add("C_name");
-                Vi119MRxVd0.Columns.Add("Status");
-                Vi119MRxVd0.Columns.Add("Time");
+                dtLogUser.Columns.Clear();
+                dtLogUser.Columns.Add("C_name");
+                dtLogUser.Columns.Add("Status");
+                dtLogUser.Columns.Add("Time");
 
-                SkC19rgm59A.Columns.Clear();
-                SkC19rgm59A.Columns.Add("ControllerID");
-                SkC19rgm59A.Columns.Add("Status");
-                SkC19rgm59A.Columns.Add("TimeStamp");
-                SkC19rgm59A.Columns.Add("TimeCheck");
-                SkC19rgm59A.Columns.Add("CheckMessage");
-                SkC19rgm59A.Columns.Add("Column6");
+                dtDoorAlarm.Columns.Clear();
+                dtDoorAlarm.Columns.Add("ControllerID");
+                dtDoorAlarm.Columns.Add("Status");
+                dtDoorAlarm.Columns.Add("TimeStamp");
+                dtDoorAlarm.Columns.Add("TimeCheck");
+                dtDoorAlarm.Columns.Add("CheckMessage");
+                dtDoorAlarm.Columns.Add("Column6");
 
-                XQV19lte5vj.Columns.Add("M_Type_ID",typeof(string));
-                XQV19lte5vj.Columns.Add("ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Reader_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Controller_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Reader_Name", typeof(string));
-                XQV19lte5vj.Columns.Add("Entry_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Entry_Type_Name", typeof(string));
-                XQV19lte5vj.Columns.Add("Exit_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Exit_Type_Name", typeof(string));
-                XQV19lte5vj.Columns.Add("Door_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Door_Name", typeof(string));
-                XQV19lte5vj.Columns.Add("Serial_Number", typeof(string));
-                XQV19lte5vj.Columns.Add("Door_Guid", typeof(string));
-                XQV19lte5vj.Columns.Add("Reader_Type_ID", typeof(string));
-                XQV19lte5vj.Columns.Add("Check_Message_Error", typeof(string));
-                XQV19lte5vj.Columns.Add("Check_Message_Warning", typeof(string));
-                XQV19lte5vj.Columns.Add("Check_Message_OK", typeof(string));
-                XQV19lte5vj.Columns.Add("Check_Time", typeof(string));
-                XQV19lte5vj.Columns.Add("Check_Message", typeof(string));
-                XQV19lte5vj.Columns.Add("Reply_Message", typeof(string));
-                XQV19lte5vj.Columns.Add("imgIconURI", typeof(BitmapImage));
-                XQV19lte5vj.Columns.Add("imgIconCheckURI", typeof(BitmapImage));
-                XQV19lte5vj.Columns.Add("imgIconCheckMessageURI", typeof(BitmapImage));
-                XQV19lte5vj.Columns.Add("imgIconTamperURI", typeof(BitmapImage));
-                XQV19lte5vj.Columns.Add("Is_Monitoring", typeof(string));
-                XQV19lte5vj.Columns.Add("Advanced", typeof(string));
-                XQV19lte5vj.Columns.Add("Warning_Count", typeof(string));
-                XQV19lte5vj.Columns.Add("Error_Count", typeof(string));
-                XQV19lte5vj.Columns.Add("OK_Count", typeof(string));
-                XQV19lte5vj.Columns.Add("ControllerName", typeof(string));
-                XQV19lte5vj.Columns.Add("SystemType", typeof(string));
-                XQV19lte5vj.Columns.Add("LastVerified_UserName", typeof(string));
+                dtVerifiedUser.Columns.Add("M_Type_ID",typeof(string));
+                dtVerifiedUser.Columns.Add("ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Reader_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Controller_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Reader_Name", typeof(string));
+                dtVerifiedUser.Columns.Add("Entry_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Entry_Type_Name", typeof(string));
+                dtVerifiedUser.Columns.Add("Exit_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Exit_Type_Name", typeof(string));
+                dtVerifiedUser.Columns.Add("Door_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Door_Name", typeof(string));
+                dtVerifiedUser.Columns.Add("Serial_Number", typeof(string));
+                dtVerifiedUser.Columns.Add("Door_Guid", typeof(string));
+                dtVerifiedUser.Columns.Add("Reader_Type_ID", typeof(string));
+                dtVerifiedUser.Columns.Add("Check_Message_Error", typeof(string));
+                dtVerifiedUser.Columns.Add("Check_Message_Warning", typeof(string));
+                dtVerifiedUser.Columns.Add("Check_Message_OK", typeof(string));
+                dtVerifiedUser.Columns.Add("Check_Time", typeof(string));
+                dtVerifiedUser.Columns.Add("Check_Message", typeof(string));
+                dtVerifiedUser.Columns.Add("Reply_Message", typeof(string));
+                dtVerifiedUser.Columns.Add("imgIconURI", typeof(BitmapImage));
+                dtVerifiedUser.Columns.Add("imgIconCheckURI", typeof(BitmapImage));
+                dtVerifiedUser.Columns.Add("imgIconCheckMessageURI", typeof(BitmapImage));
+                dtVerifiedUser.Columns.Add("imgIconTamperURI", typeof(BitmapImage));
+                dtVerifiedUser.Columns.Add("Is_Monitoring", typeof(string));
+                dtVerifiedUser.Columns.Add("Advanced", typeof(string));
+                dtVerifiedUser.Columns.Add("Warning_Count", typeof(string));
+                dtVerifiedUser.Columns.Add("Error_Count", typeof(string));
+                dtVerifiedUser.Columns.Add("OK_Count", typeof(string));
+                dtVerifiedUser.Columns.Add("ControllerName", typeof(string));
+                dtVerifiedUser.Columns.Add("SystemType", typeof(string));
+                dtVerifiedUser.Columns.Add("LastVerified_UserName", typeof(string));
 
 
-                Wql19AkPoL0.Columns.Clear();
-                Wql19AkPoL0.Columns.Add("id");
-                Wql19AkPoL0.Columns.Add("checkin");
-                Wql19AkPoL0.Columns.Add("doorid");
-                Wql19AkPoL0.Columns.Add("doorname");
-                Wql19AkPoL0.Columns.Add("userid");
-                Wql19AkPoL0.Columns.Add("username");
-                Wql19AkPoL0.Columns.Add("temperature");
-                Wql19AkPoL0.Columns.Add("sensor", typeof(double));
-                Wql19AkPoL0.Columns.Add("mask");
-                Wql19AkPoL0.Columns.Add("verification", typeof(int));
-                Wql19AkPoL0.Columns.Add("LOGPHOTOA15877BF4D4DAG5D02EG485BGA79E1B0F78");
+                dtHealthMonitor.Columns.Clear();
+                dtHealthMonitor.Columns.Add("id");
+                dtHealthMonitor.Columns.Add("checkin");
+                dtHealthMonitor.Columns.Add("doorid");
+                dtHealthMonitor.Columns.Add("doorname");
+                dtHealthMonitor.Columns.Add("userid");
+                dtHealthMonitor.Columns.Add("username");
+                dtHealthMonitor.Columns.Add("temperature");
+                dtHealthMonitor.Columns.Add("sensor", typeof(double));
+                dtHealthMonitor.Columns.Add("mask");
+                dtHealthMonitor.Columns.Add("verification", typeof(int));
+                dtHealthMonitor.Columns.Add("LOGPHOTOA15877BF4D4DAG5D02EG485BGA79E1B0F78");
 
                 CreateDataTableRealTimeMonitor();
 
@@ -152,14 +152,14 @@ namespace Ingress.Monitoring
                 // Created disabled: it only starts in LoadUI and stops in ExitPage, so checks run
                 // only while the screen is open. AutoReset makes it fire repeatedly at the
                 // configured delay rather than once.
-                Kux1KnKuUHM = new System.Timers.Timer();
-                Kux1KnKuUHM.AutoReset = true;
-                Kux1KnKuUHM.Elapsed += _HealthCheck_MonitorTimer_Elapsed;
+                HealthCheck_MonitorTimer = new System.Timers.Timer();
+                HealthCheck_MonitorTimer.AutoReset = true;
+                HealthCheck_MonitorTimer.Elapsed += _HealthCheck_MonitorTimer_Elapsed;
                 // The interval comes from the monitoring delay in system settings, read once here;
                 // a later change to that setting does not affect this timer until the control is
                 // rebuilt.
-                Kux1KnKuUHM.Interval = AppLib.IngressLib.SystemSettings.MonitoringCheckDelay;
-                Kux1KnKuUHM.Enabled = false;
+                HealthCheck_MonitorTimer.Interval = AppLib.IngressLib.SystemSettings.MonitoringCheckDelay;
+                HealthCheck_MonitorTimer.Enabled = false;
             }
             catch
             {
@@ -175,13 +175,13 @@ namespace Ingress.Monitoring
         /// </summary>
         public void LoadUI()
         {
-            if (e4a1KJjSfnc != AppLib.IngressLib.SystemSettings.LanguageCode)
+            if (sLanguageCode != AppLib.IngressLib.SystemSettings.LanguageCode)
             {
                 this.PopulateMultilangual();
                 this.LoadDateComboBox();
                 // Stored after the reload so a failure in either call leaves the old code and the
                 // reload is retried next time.
-                e4a1KJjSfnc = AppLib.IngressLib.SystemSettings.LanguageCode;
+                sLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
             }
 
             PopulateContextMenu();
@@ -192,14 +192,14 @@ namespace Ingress.Monitoring
             {
                 // Only an idle timer is started, so calling LoadUI again while it runs keeps the
                 // current baseline instead of resetting it.
-                if (Kux1KnKuUHM != null)
-                    if (!Kux1KnKuUHM.Enabled)
+                if (HealthCheck_MonitorTimer != null)
+                    if (!HealthCheck_MonitorTimer.Enabled)
                     {
                         // The highest health-monitoring log ID is captured before the timer
                         // starts, giving the periodic checks a starting point so log entries
                         // already present when the screen opens are taken as the baseline.
-                        jHy1KwPm19F = (long)(AppLib.lib.clsFuncs.GetMaxHealthMonitoringLogID());
-                        Kux1KnKuUHM.Enabled = true;
+                        lMaxHealthLogID = (long)(AppLib.lib.clsFuncs.GetMaxHealthMonitoringLogID());
+                        HealthCheck_MonitorTimer.Enabled = true;
                     }
                         
 
@@ -222,8 +222,8 @@ namespace Ingress.Monitoring
             
             try
             {
-                if (Kux1KnKuUHM != null)
-                    Kux1KnKuUHM.Enabled = false;
+                if (HealthCheck_MonitorTimer != null)
+                    HealthCheck_MonitorTimer.Enabled = false;
             }
             catch
             {
