@@ -207,7 +207,7 @@ namespace Ingress.Monitoring
         {
             try
             {
-                if (FQf1ttBJVGt)
+                if (m_bAllDoor)
                 {
                     return modMonitoring.DOOR_COLUMN + " is not null";
                 }
@@ -257,7 +257,7 @@ namespace Ingress.Monitoring
                 // When All was just chosen, it is unchecked again and enabled. If no single
                 // category is left checked, All is checked and locked, so some filter always
                 // applies.
-                if (M2P1tETZYRn)
+                if (m_bAllChecked)
                 {
                     this.checkAll.IsChecked = false;
                     this.checkAll.IsEnabled = true;
@@ -268,7 +268,7 @@ namespace Ingress.Monitoring
                     this.checkAll.IsEnabled = false;
                 }
 
-                lie1tq9YXME = GetCheckFilter();
+                m_sStatusFilter = GetCheckFilter();
                 LoadGridDoorZone();
             }
             catch { }
@@ -276,12 +276,12 @@ namespace Ingress.Monitoring
 
         private void txtDeviceIDFilter_click(object sender, RoutedEventArgs e)
         {
-            reports.popup.wDoor wDoor = new reports.popup.wDoor(m_tblDevice, txtDeviceIDFilter.Text.Trim(), FQf1ttBJVGt, true, 2);
+            reports.popup.wDoor wDoor = new reports.popup.wDoor(m_tblDevice, txtDeviceIDFilter.Text.Trim(), m_bAllDoor, true, 2);
             bool? result = wDoor.ShowDialog();
             if (result == true)
             {
                 m_tblDevice = wDoor.DoorInfo;
-                FQf1ttBJVGt = wDoor.AllSelected;
+                m_bAllDoor = wDoor.AllSelected;
                 txtDeviceIDFilter.Text = wDoor.DoorName;
             }
         }
@@ -294,7 +294,7 @@ namespace Ingress.Monitoring
                 this.checkNormal.IsChecked = false;
                 this.checkAlarm.IsChecked = false;
                 this.checkAll.IsEnabled = false;
-                M2P1tETZYRn = true;
+                m_bAllChecked = true;
                 LoadGridDoorZone();
             }
             else
@@ -312,13 +312,13 @@ namespace Ingress.Monitoring
                     checkAlarm.IsEnabled = true;
                 }
                 this.checkAll.IsEnabled = true;
-                M2P1tETZYRn = false;
+                m_bAllChecked = false;
             }
         }
 
         private void txtDeviceIDFilter_ValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            J9m1tuloMnP = GetSelectDoor();
+            m_sDoorFilter = GetSelectDoor();
             LoadGridDoorZone();
         }
 
@@ -446,7 +446,7 @@ namespace Ingress.Monitoring
 
                     // This flag is passed down so devices reached through a group click show the
                     // count warning. SelectDeselectAllChildItem clears it after the first warning.
-                    qHg1t826fYG = true;
+                    m_bShowConnectWarning = true;
                     this.RecursivelySelectChildItem(item, state);
 
                     if (state)
@@ -507,7 +507,7 @@ namespace Ingress.Monitoring
                 }
                 else if (((object[])item.Tag)[3].ToString() == modMonitoring.DEVICE_KEY)
                 {
-                    this.SelectDeselectAllChildItem(item, c, qHg1t826fYG);
+                    this.SelectDeselectAllChildItem(item, c, m_bShowConnectWarning);
                     UpdateToolCaption();
                     UpdateTreeViewCheckboxState();
                 }
@@ -641,14 +641,14 @@ namespace Ingress.Monitoring
                         objTreeViewSelectedDevice.Add(sKey, new TreeViewSelectedDeviceModel { Item = node, Connected = false, Connecting = true, DoorID = sDoorID });
                     }
 
-                    // The warning only fires once the selection count goes past UtH1tIdHB4m. It
-                    // also clears qHg1t826fYG, so the rest of a recursive group select goes on
+                    // The warning only fires once the selection count goes past m_iConnectWarnCount. It
+                    // also clears m_bShowConnectWarning, so the rest of a recursive group select goes on
                     // without repeating the warning. The device is still connected either way.
-                    if (isShowWarning && objTreeViewSelectedDevice.Count > UtH1tIdHB4m)
+                    if (isShowWarning && objTreeViewSelectedDevice.Count > m_iConnectWarnCount)
                     {
-                        qHg1t826fYG = false;
+                        m_bShowConnectWarning = false;
                         string msg = clsFuncs.PopulateMultilangual(modMonitoring.TREEVIEW_WARN_CONNECT_WARN_COUNT);
-                        msg = msg.Replace(modMonitoring.TREEVIEW_WARN_CONNECT_COUNT_KEY, UtH1tIdHB4m.ToString());
+                        msg = msg.Replace(modMonitoring.TREEVIEW_WARN_CONNECT_COUNT_KEY, m_iConnectWarnCount.ToString());
                         MainWindow.ShowMessageBox(msg, System.Windows.MessageBoxImage.Exclamation);
                     }
 

@@ -678,7 +678,7 @@ namespace Ingress.Monitoring
                 // as the single filter row.
                 m_tblDevice.Rows.Clear();
                 m_tblDevice.Rows.Add(new string[] { doorId, doorNm, "" });
-                FQf1ttBJVGt = false;
+                m_bAllDoor = false;
                 txtDeviceIDFilter.Text = doorNm;
 
                 LoadGridDoorZone();

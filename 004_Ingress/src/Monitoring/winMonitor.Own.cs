@@ -19,14 +19,14 @@ namespace Ingress.Monitoring
     public partial class winMonitor
     {
         // Door filter: all doors (true) or the doors of m_tblDevice; the "All" box just chosen.
-        private bool FQf1ttBJVGt = true;
-        private bool M2P1tETZYRn;
+        private bool m_bAllDoor = true;
+        private bool m_bAllChecked;
         // The status filter (check boxes) and the door filter (names) as row conditions.
-        private string lie1tq9YXME = string.Empty;
-        private string J9m1tuloMnP = string.Empty;
+        private string m_sStatusFilter = string.Empty;
+        private string m_sDoorFilter = string.Empty;
         // Whether a group selection still warns when too many devices are watched, and how many.
-        private bool qHg1t826fYG;
-        private int UtH1tIdHB4m = 30;
+        private bool m_bShowConnectWarning;
+        private int m_iConnectWarnCount = 30;
 
         // The connected devices by device ID.
         private readonly object deviceConnectionsLock = new object();
@@ -113,7 +113,7 @@ namespace Ingress.Monitoring
             {
                 foreach (KeyValuePair<string, Grid> pair in objDoorDevice)
                 {
-                    if (!FQf1ttBJVGt && !selected.Contains(pair.Key)) continue;
+                    if (!m_bAllDoor && !selected.Contains(pair.Key)) continue;
                     Canvas.SetLeft(pair.Value, (index % perRow) * DoorTileWidth);
                     Canvas.SetTop(pair.Value, (index / perRow) * DoorTileHeight);
                     pnlDoor.Children.Add(pair.Value);
