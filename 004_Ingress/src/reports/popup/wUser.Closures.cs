@@ -21,7 +21,7 @@ namespace Ingress.reports.popup {
                     {
                         // A fresh row is made on every pass, so dRowGlobal holds only the last row
                         // added once the loop finishes.
-                        dRowGlobal = dtl.LQf1hLsQBCs.NewRow();
+                        dRowGlobal = dtl.dtUserSource.NewRow();
                         dRowGlobal[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2017354)] = row[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2017362)];
                         dRowGlobal[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2017380)] = row[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2017396)];
                         // A database null in this column is stored as an empty string rather than
@@ -45,7 +45,7 @@ namespace Ingress.reports.popup {
                         dRowGlobal[Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(2017772)] = (object)0;
                         // The row is added only after all its columns are filled, so a row never
                         // appears in the table half-filled.
-                        dtl.LQf1hLsQBCs.Rows.Add(dRowGlobal);
+                        dtl.dtUserSource.Rows.Add(dRowGlobal);
                     }
                 }
             }

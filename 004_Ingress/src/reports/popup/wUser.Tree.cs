@@ -24,10 +24,10 @@ namespace Ingress.reports.popup
             int intChildRow = 0;
             // This must be set before any node is built, because the top-level loop and
             // SubChild/CSubChild pass this field to CreateTreeViewItem for every node.
-            fle1hSqfpd7 = "صفحه کارمندی";
+            sTreeItemTemplate = "صفحه کارمندی";
             try
             {
-                Boolean flgAll = !lQM1h5jRJ0y;
+                Boolean flgAll = !bAllDesignation;
                 DepartmentTreeView.Items.Clear();
 
                 //--Parent
@@ -63,7 +63,7 @@ namespace Ingress.reports.popup
                             // queried again for each top-level row.
                             var pdt = AppLib.Data.Function.User_GetDesignation().Select("Root =" + drFatherSheet["ID"].ToString() + "");
                             intChildRow = pdt.Length;
-                            TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(drFatherSheet["Title"].ToString(), fle1hSqfpd7, true, false);
+                            TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(drFatherSheet["Title"].ToString(), sTreeItemTemplate, true, false);
                             // Top-level Tags hold four slots: id, title, parent and "9". This is
                             // one slot fewer than the root and the nested nodes, so code that
                             // indexes Tag beyond [3] must allow for that.
@@ -78,7 +78,7 @@ namespace Ingress.reports.popup
                 AppTreeView.AppTreeView.InitializeItem(Root);
                 // The root checkbox follows the "all" flag, the same flag that was passed as the
                 // initial state when Root was created.
-                if (lQM1h5jRJ0y)
+                if (bAllDesignation)
                     AppTreeView.AppTreeView.SetChecked(Root, true);
                 else
                     AppTreeView.AppTreeView.SetChecked(Root, false);
@@ -88,12 +88,12 @@ namespace Ingress.reports.popup
 
                 // When either flag is set, the whole tree stays as initialised above and no saved
                 // ids are re-checked.
-                if (Ylb1hlr4bUa || lQM1h5jRJ0y) return;
+                if (Ylb1hlr4bUa || bAllDesignation) return;
                 // When the saved string is blank, the array keeps its full length of null entries.
                 // The length test below then fails and nothing is re-checked.
                 string[] selIds = new string[intPerantRow];
-                if (!string.IsNullOrWhiteSpace(OZE1hrM4GOX))
-                    selIds = OZE1hrM4GOX.Split(',');
+                if (!string.IsNullOrWhiteSpace(sDesignationIDs))
+                    selIds = sDesignationIDs.Split(',');
 
                 // Saved ids are re-applied one node at a time only when there are fewer of them
                 // than there are designation rows.
@@ -124,7 +124,7 @@ namespace Ingress.reports.popup
                 // direct members of this node.
                 var cdt = dt.Select("Root =" + dtRow["ID"].ToString() + "");
                 intChildRowCont = cdt.Length;
-                TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(dtRow["Title"].ToString(), fle1hSqfpd7, true, false);
+                TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(dtRow["Title"].ToString(), sTreeItemTemplate, true, false);
                 FatherSheet.Tag = new Object[] { dtRow["ID"], dtRow["Title"], dtRow["Root"], "", 0 };
 
                 tr.ItemContainerStyle = this.FindResource("Expanded") as Style;
@@ -160,7 +160,7 @@ namespace Ingress.reports.popup
                 {
                     var Ndt = dtBackDS.Select("Root =" + dtRow["ID"].ToString() + "");
                     intChildRowCont = Ndt.Length;
-                    TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(dtRow["Title"].ToString(), fle1hSqfpd7, true, false);
+                    TreeViewItem FatherSheet = AppTreeView.AppTreeView.CreateTreeViewItem(dtRow["Title"].ToString(), sTreeItemTemplate, true, false);
                     FatherSheet.Tag = new Object[] { dtRow["ID"], dtRow["Title"], dtRow["Root"], "", 0 };
                     tr.ItemContainerStyle = this.FindResource("Expanded") as Style;
                     tr.Items.Add(FatherSheet);
@@ -186,16 +186,16 @@ namespace Ingress.reports.popup
                 {
                     // With the "all" flag set, the grid gets a full copy of the source. Otherwise
                     // it gets an empty table with the same columns, which is filled below.
-                    if (cHM1hqD08jE)
-                        tDT = LQf1hLsQBCs.Copy();
+                    if (bAllEmployee)
+                        tDT = dtUserSource.Copy();
                     else
                     {
-                        tDT = LQf1hLsQBCs.Clone();
+                        tDT = dtUserSource.Clone();
 
                         //--Move Selected Personals
                         var OrderedRows =
-                        (from DataRow dtRows in LQf1hLsQBCs.Rows
-                        join DataRow dtrows in rek1h30y432.Rows
+                        (from DataRow dtRows in dtUserSource.Rows
+                        join DataRow dtrows in dtShownUsers.Rows
                         on dtRows.Field<string>("ID")
                         equals dtrows.Field<string>("Root") into jGroup
                         where jGroup.Any() == false
@@ -221,15 +221,15 @@ namespace Ingress.reports.popup
                 //--Get Source or Employee Department
                 dt = Get_Department_Personals();
 
-                strName = g5a1h99fYk7;
+                strName = sEmployeeIDs;
                 // The "all" flag picks the SelectEmployee overload. The id string is passed only
                 // when the selection is partial.
-                tDT = cHM1hqD08jE ? SelectEmployee(dt, dtBackDS) : SelectEmployee(dt, dtBackDS, strName);
+                tDT = bAllEmployee ? SelectEmployee(dt, dtBackDS) : SelectEmployee(dt, dtBackDS, strName);
 
                 gridControl1.ItemsSource = tDT;
                 // This snapshot feeds the exclusion join in the branch above the next time it
                 // runs.
-                rek1h30y432 = tDT.Copy();
+                dtShownUsers = tDT.Copy();
                 SetViewFlag();
             }
             catch (Exception ex)
@@ -247,16 +247,16 @@ namespace Ingress.reports.popup
                 DataTable dtBackDS = new DataTable();
                 if (Ylb1hlr4bUa)
                 {
-                    if (cZv1huVl0Jg)
-                        tDT = LQf1hLsQBCs.Copy();
+                    if (bAllPersonal)
+                        tDT = dtUserSource.Copy();
                     else
                     {
-                        tDT = LQf1hLsQBCs.Clone();
+                        tDT = dtUserSource.Clone();
 
                         //--Move Selected Personals
                         var OrderedRows =
-                        (from DataRow dtRows in LQf1hLsQBCs.Rows
-                        join DataRow dtrows in rek1h30y432.Rows
+                        (from DataRow dtRows in dtUserSource.Rows
+                        join DataRow dtrows in dtShownUsers.Rows
                         on dtRows.Field<string>("ID")
                         equals dtrows.Field<string>("Root") into jGroup
                         where jGroup.Any() == false
@@ -278,11 +278,11 @@ namespace Ingress.reports.popup
                 //--Get Source or Employee Department
                 dt = Get_Department_Personals();
 
-                strName = rQL1hK1Y7nc;
-                tDT = cZv1huVl0Jg ? SelectPersonal(dt, dtBackDS) : SelectPersonal(dt, dtBackDS, strName);
+                strName = sPersonalIDs;
+                tDT = bAllPersonal ? SelectPersonal(dt, dtBackDS) : SelectPersonal(dt, dtBackDS, strName);
 
                 gridControl1.ItemsSource = tDT;
-                rek1h30y432 = tDT.Copy();
+                dtShownUsers = tDT.Copy();
                 SetViewFlag();
             }
             catch (Exception ex)
@@ -300,16 +300,16 @@ namespace Ingress.reports.popup
                 DataTable dtBackDS = new DataTable();
                 if (Ylb1hlr4bUa)
                 {
-                    if (lQM1h5jRJ0y)
-                        tDT = LQf1hLsQBCs.Copy();
+                    if (bAllDesignation)
+                        tDT = dtUserSource.Copy();
                     else
                     {
-                        tDT = LQf1hLsQBCs.Clone();
+                        tDT = dtUserSource.Clone();
 
                         //--Move Selected Personals
                         var OrderedRows =
-                        (from DataRow dtRows in LQf1hLsQBCs.Rows
-                        join DataRow dtrows in rek1h30y432.Rows
+                        (from DataRow dtRows in dtUserSource.Rows
+                        join DataRow dtrows in dtShownUsers.Rows
                         on dtRows.Field<string>("ID")
                         equals dtrows.Field<string>("Root") into jGroup
                         where jGroup.Any() == false
@@ -331,11 +331,11 @@ namespace Ingress.reports.popup
                 //--Get Source or Employee Department
                 dt = Get_Department_Personals();
 
-                strName = OZE1hrM4GOX;
-                tDT = lQM1h5jRJ0y ? SelectDesignation(dt, dtBackDS) : SelectDesignation(dt, dtBackDS, strName);
+                strName = sDesignationIDs;
+                tDT = bAllDesignation ? SelectDesignation(dt, dtBackDS) : SelectDesignation(dt, dtBackDS, strName);
 
                 gridControl1.ItemsSource = tDT;
-                rek1h30y432 = tDT.Copy();
+                dtShownUsers = tDT.Copy();
                 SetViewFlag();
             }
             catch (Exception ex)
@@ -366,7 +366,7 @@ namespace Ingress.reports.popup
                     {
                         //--Move Selected Personal
                         dtBackDS = SelectEmployee(dt, tDT);
-                        cHM1hqD08jE = true;
+                        bAllEmployee = true;
                         strName = "";
                         foreach (TreeViewItem t in Root.Items)
                         {
@@ -376,11 +376,11 @@ namespace Ingress.reports.popup
                     }
                     else
                     {
-                        cHM1hqD08jE = false;
+                        bAllEmployee = false;
                         strName = "";
                     }
                     strName = string.IsNullOrWhiteSpace(strName) ? strName : strName.Remove(strName.Length - 1, 1);
-                    g5a1h99fYk7 = strName;
+                    sEmployeeIDs = strName;
                 }
                 else
                 {
@@ -388,12 +388,12 @@ namespace Ingress.reports.popup
                     // The id list is then rebuilt from the child nodes.
                     if (cBox1.IsChecked == true)
                     {
-                        cHM1hqD08jE = true;
+                        bAllEmployee = true;
                         strName = "";
                     }
                     else
                     {
-                        cHM1hqD08jE = false;
+                        bAllEmployee = false;
                         strName = "";
                     }
                     foreach (TreeViewItem t in Root.Items)
@@ -403,12 +403,12 @@ namespace Ingress.reports.popup
                         strName += CheckedValueforChilds(t, currentItem);
                     }
                     strName = string.IsNullOrWhiteSpace(strName) ? strName : strName.Remove(strName.Length - 2, 2);
-                    g5a1h99fYk7 = strName;
+                    sEmployeeIDs = strName;
                     dtBackDS = SelectEmployee(dt, tDT, strName);
                 }
                 gridControl1.ItemsSource = dtBackDS;
                 // The grid contents are stored as the new snapshot, replacing the previous one.
-                rek1h30y432 = dtBackDS.Copy();
+                dtShownUsers = dtBackDS.Copy();
                 SetViewFlag();
             }
 

@@ -50,7 +50,7 @@ namespace Ingress.reports.popup
 
                         // The flag records whether the whole department tree counts as selected;
                         // it is set from the root state as it will be after the click.
-                        cZv1huVl0Jg = true;
+                        bAllPersonal = true;
 
                         EmployeeId = "base deps : ";
 
@@ -61,26 +61,26 @@ namespace Ingress.reports.popup
                     }
                     else
                     {
-                        cZv1huVl0Jg = false;
+                        bAllPersonal = false;
 
                         EmployeeId = "";
                     }
                     // Removes the final ", " left by the loop; a blank string is kept as is, so
                     // Remove never gets a negative start on an empty list.
                     EmployeeId = string.IsNullOrWhiteSpace(EmployeeId) ? EmployeeId : EmployeeId.Remove(EmployeeId.Length - 2, 2);
-                    rQL1hK1Y7nc = EmployeeId;
+                    sPersonalIDs = EmployeeId;
                 }
                 else
                 {
                     if (departmentsRootCB.IsChecked == true)
                     {
-                        cZv1huVl0Jg = true;
+                        bAllPersonal = true;
 
                         EmployeeId = "base deps : ";
                     }
                     else
                     {
-                        cZv1huVl0Jg = false;
+                        bAllPersonal = false;
 
                         EmployeeId = "";
                     }
@@ -92,7 +92,7 @@ namespace Ingress.reports.popup
                         EmployeeId += CreateDeptString(childItem, item);
                     }
                     EmployeeId = string.IsNullOrWhiteSpace(EmployeeId) ? EmployeeId : EmployeeId.Remove(EmployeeId.Length - 2, 2);
-                    rQL1hK1Y7nc = EmployeeId;
+                    sPersonalIDs = EmployeeId;
 
                     // The ID list, with its "base deps : " prefix when the root is ticked, is
                     // passed as the filter, so the prefix must stay in step with
@@ -104,7 +104,7 @@ namespace Ingress.reports.popup
 
                 // A copy is kept apart from the grid source, so edits in the grid do not change
                 // the stored result.
-                rek1h30y432 = filteredTable.Copy();
+                dtShownUsers = filteredTable.Copy();
 
                 // Runs last, after the new source is bound, so the header reflects the rows that
                 // are now visible.
@@ -143,7 +143,7 @@ namespace Ingress.reports.popup
                     {
                         filteredTable = FilterAllFormNames(dt, filterTable);
 
-                        lQM1h5jRJ0y = true;
+                        bAllDesignation = true;
 
                         EmployeeId = "form names : ";
 
@@ -154,23 +154,23 @@ namespace Ingress.reports.popup
                     }
                     else
                     {
-                        lQM1h5jRJ0y = false;
+                        bAllDesignation = false;
                         EmployeeId = "";
                     }
 
                     EmployeeId = string.IsNullOrWhiteSpace(EmployeeId) ? EmployeeId : EmployeeId.Remove(EmployeeId.Length - 2, 2);
-                    OZE1hrM4GOX = EmployeeId;
+                    sDesignationIDs = EmployeeId;
                 }
                 else
                 {
                     if (departmentsRootCB.IsChecked == true)
                     {
-                        lQM1h5jRJ0y = true;
+                        bAllDesignation = true;
                         EmployeeId = "form names : ";
                     }
                     else
                     {
-                        lQM1h5jRJ0y = false;
+                        bAllDesignation = false;
                         EmployeeId = "";
                     }
 
@@ -184,14 +184,14 @@ namespace Ingress.reports.popup
                     }
 
                     EmployeeId = string.IsNullOrWhiteSpace(EmployeeId) ? EmployeeId : EmployeeId.Remove(EmployeeId.Length - 2, 2);
-                    OZE1hrM4GOX = EmployeeId;
+                    sDesignationIDs = EmployeeId;
 
                     filteredTable = FilterByFormNames(dt, filterTable, EmployeeId);
                 }
 
                 gridControl1.ItemsSource = filteredTable;
 
-                rek1h30y432 = filteredTable.Copy();
+                dtShownUsers = filteredTable.Copy();
 
                 SetViewFlag();
             }
@@ -241,7 +241,7 @@ namespace Ingress.reports.popup
         /// </summary>
         private int getUserSelection()
         {
-            if (!AS71hIOyBkn) return 0;
+            if (!bUseUserSelection) return 0;
 
             switch (SystemSettings.UserFilterBy)
             {
@@ -261,7 +261,7 @@ namespace Ingress.reports.popup
         /// </summary>
         private DataTable GridControlFilteredRows()
         {
-            DataTable dt = LQf1hLsQBCs.Clone();
+            DataTable dt = dtUserSource.Clone();
 
             try
             {

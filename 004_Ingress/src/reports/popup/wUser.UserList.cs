@@ -37,7 +37,7 @@ namespace Ingress.reports.popup
                 // Source rows whose UserID already appears in dt are left out, so a user is never
                 // added on top of a row the caller already has. The ThenBy uses the same Name key
                 // as OrderBy, so the order is by Name only.
-                var var = LQf1hLsQBCs.AsEnumerable().Except(dt.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(r => r["Name"]).ThenBy(r => r["Name"]);
+                var var = dtUserSource.AsEnumerable().Except(dt.AsEnumerable(), new DataRowsComparer_UserID()).OrderBy(r => r["Name"]).ThenBy(r => r["Name"]);
                 // CopyToDataTable throws on an empty sequence, so an empty clone of dt is used
                 // when every source row is already present.
                 _dt = var.Any() ? var.CopyToDataTable() : dt.Clone();
@@ -66,7 +66,7 @@ namespace Ingress.reports.popup
             }
             else
             {
-                foreach (DataRow row in LQf1hLsQBCs.Rows)
+                foreach (DataRow row in dtUserSource.Rows)
                 {
                     dr = _cloneDt.NewRow();
                     dr["Name"] = row["Name"].ToString();
@@ -113,7 +113,7 @@ namespace Ingress.reports.popup
                 return _cloneDt;
             }
             DataRow dr;
-            DataRow[] foundRows = LQf1hLsQBCs.Select(_filter, "Name ASC");
+            DataRow[] foundRows = dtUserSource.Select(_filter, "Name ASC");
 
             // Matches already present in popupFilter (compared by UserID) are skipped, so a
             // double-click never duplicates a listed user.
@@ -153,7 +153,7 @@ namespace Ingress.reports.popup
         {
             string _filter = string.Empty;
             string departmentCode = string.Empty;
-            DataTable dt = LQf1hLsQBCs.Clone();
+            DataTable dt = dtUserSource.Clone();
             try
             {
                 // Exc fills dt with the rows currently ticked in the grid and collects their
@@ -174,7 +174,7 @@ namespace Ingress.reports.popup
                         departmentCode = departmentCode != string.Empty ? departmentCode.Remove(departmentCode.Length - 2, 2) : string.Empty;
                         if (departmentCode != string.Empty)
                         {
-                            var foundRows = LQf1hLsQBCs.Select(@"DepartmentCode IN(" + departmentCode + ")").Except(dt.AsEnumerable(), new DataRowsComparer_UserID()).ToList();
+                            var foundRows = dtUserSource.Select(@"DepartmentCode IN(" + departmentCode + ")").Except(dt.AsEnumerable(), new DataRowsComparer_UserID()).ToList();
                             foreach (DataRow row in foundRows)
                             {
                                 dr = dt.NewRow();
@@ -199,7 +199,7 @@ namespace Ingress.reports.popup
                             // If no ticked row supplied a department code, every row of the source
                             // table is added after the ticked rows, so those ticked rows can
                             // appear twice.
-                            foreach (DataRow row in LQf1hLsQBCs.Rows)
+                            foreach (DataRow row in dtUserSource.Rows)
                             {
                                 dr = dt.NewRow();
                                 dr["Name"] = row["Name"].ToString();
