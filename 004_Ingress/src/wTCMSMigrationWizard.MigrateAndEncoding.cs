@@ -18,7 +18,7 @@ namespace Ingress
         {
             // This flag is true while a migration runs. It stops a second click from starting
             // another run, and DXWindow_Closing reads it to keep the window open.
-            if (this.zgLc4Zi0k8)
+            if (this.bMigrating)
             {
                 return;
             }
@@ -52,11 +52,11 @@ namespace Ingress
             // The flag is raised before the controls are disabled and cleared only after they are
             // re-enabled. The busy state therefore covers the whole synchronous run of
             // MigrateTCMSv2 on the UI thread.
-            this.zgLc4Zi0k8 = true;
+            this.bMigrating = true;
             this.EnabledControl(false);
             this.MigrateTCMSv2();
             this.EnabledControl(true);
-            this.zgLc4Zi0k8 = false;
+            this.bMigrating = false;
         }
 
         private void btnLog_Click(object sender, RoutedEventArgs e)
@@ -75,7 +75,7 @@ namespace Ingress
             {
                 // Closing is cancelled while a migration is in progress. Otherwise wXxYdc9iqn runs
                 // on close.
-                if (this.zgLc4Zi0k8)
+                if (this.bMigrating)
                 {
                     e.Cancel = true;
                 }
@@ -89,7 +89,7 @@ namespace Ingress
             }
         }
 
-        public bool MigrateSuccess => this.kjgcirghg8;
+        public bool MigrateSuccess => this.bMigrationSucceeded;
 
         private void LoadTamirgarTypeEncoding()
         {
@@ -97,7 +97,7 @@ namespace Ingress
             {
                 // The default is set before the file is read. If the connection, the read or the
                 // column lookup fails, the default stays in effect.
-                this.GE8cniL7T2 = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76662);
+                this.sEncodingType = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76662);
                 using (OleDbConnection oLEDBConnection = this.GetOLEDBConnection())
                 {
                     using (DataTable dataTable = this.ReadDBFFile("ukm69405", oLEDBConnection))
@@ -105,7 +105,7 @@ namespace Ingress
                         // Only the first row is used. An empty table keeps the default value.
                         if (dataTable.Rows.Count > 0)
                         {
-                            this.GE8cniL7T2 = dataTable.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76698)].ToString().Trim();
+                            this.sEncodingType = dataTable.Rows[0][Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76698)].ToString().Trim();
                         }
                     }
                 }
@@ -148,53 +148,53 @@ namespace Ingress
             // Every branch converts the original input, not the result of an earlier branch. If
             // more than one check matched, the last match would decide the output. The output is
             // always UTF-8 bytes.
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76718) ||
-                this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76736) ||
-                this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76750))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76718) ||
+                this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76736) ||
+                this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76750))
             {
                 // Code page 1256 bytes are decoded here and re-encoded as UTF-8.
                 array = Encoding.Convert(encoding12, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76766))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76766))
             {
                 array = Encoding.Convert(encoding3, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76786))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76786))
             {
                 array = Encoding.Convert(encoding5, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76806) || this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76822))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76806) || this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76822))
             {
                 array = Encoding.Convert(encoding8, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76844) ||
-                this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76860) ||
-                this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76878) ||
-                this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76894))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76844) ||
+                this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76860) ||
+                this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76878) ||
+                this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76894))
             {
                 array = Encoding.Convert(encoding6, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76912))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76912))
             {
                 array = Encoding.Convert(encoding4, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76928))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76928))
             {
                 array = Encoding.Convert(encoding13, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76952))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76952))
             {
                 array = Encoding.Convert(encoding7, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76970))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76970))
             {
                 array = Encoding.Convert(encoding, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76996))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(76996))
             {
                 array = Encoding.Convert(encoding10, uTF, input);
             }
-            if (this.GE8cniL7T2 == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(77014))
+            if (this.sEncodingType == Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(77014))
             {
                 array = Encoding.Convert(encoding14, uTF, input);
             }

@@ -215,7 +215,7 @@ namespace Ingress
                     {
                         ProcessDevice(dtDevices);
                         UpdateProgress(1100);
-                        if (File.Exists(I52c7YlQRH + "AuditData.mdb"))
+                        if (File.Exists(sSourceFolder + "AuditData.mdb"))
                         {
                             // blnHasAudit is set to true here whether or not ProcessAuditData sets
                             // it, so the attendance pass below runs whenever the audit file
@@ -235,7 +235,7 @@ namespace Ingress
                 }
                 // This is only reached when every step finished without throwing. On failure the
                 // catch shows the exception text, and the wizard still moves to the last tab.
-                kjgcirghg8 = true;
+                bMigrationSucceeded = true;
                 UpdateProgress(1350);
                 this.txtLastStatus.Text = clsFuncs.PopulateMultilangual("4.4.錯誤報告");
             }
@@ -357,8 +357,8 @@ namespace Ingress
             {
                 // The recursive delete removes the whole backup folder. A failure is swallowed, so
                 // the folder can be left behind.
-                if (Directory.Exists(wHGc26gOSb))
-                    Directory.Delete(wHGc26gOSb, true);
+                if (Directory.Exists(sExtractFolder))
+                    Directory.Delete(sExtractFolder, true);
             }
             catch
             {

@@ -272,7 +272,7 @@ namespace Ingress
                 zipHelper = new ZipHelper();
 
                 //Extract TCMS file content
-                if (zipHelper.ExtractFilesFromZip(txtBrowse.Text, wHGc26gOSb, string.Empty) == false)
+                if (zipHelper.ExtractFilesFromZip(txtBrowse.Text, sExtractFolder, string.Empty) == false)
                 {
                     MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("فایل نرم افزار تی سی ام اس معتبر نمی باشد"), MessageBoxImage.Error);
                     // The cursor is reset before this early return, which skips the reset at the
@@ -285,8 +285,8 @@ namespace Ingress
                 DoEvents();
                 // If the archive has no db.xml, lstFiles[0] throws. That exception is logged by
                 // the catch and the wizard stays on the first page.
-                string[] lstFiles = System.IO.Directory.GetFiles(wHGc26gOSb, "db.xml", System.IO.SearchOption.AllDirectories);
-                I52c7YlQRH = Path.GetDirectoryName(lstFiles[0]);
+                string[] lstFiles = System.IO.Directory.GetFiles(sExtractFolder, "db.xml", System.IO.SearchOption.AllDirectories);
+                sSourceFolder = Path.GetDirectoryName(lstFiles[0]);
 
                 // The wizard only moves to the user page when DisplayUser reports success.
                 if (DisplayUser())
@@ -314,10 +314,10 @@ namespace Ingress
         {
             try
             {
-                // ixPcCYd2d3 holds the key last pressed (set in PreviewKeyDown and cleared on
+                // sLastKey holds the key last pressed (set in PreviewKeyDown and cleared on
                 // KeyUp). A mouse click therefore changes selection only while one of these keys
                 // is held.
-                if (ixPcCYd2d3 != "")
+                if (sLastKey != "")
                 {
                     // Batching the cell changes avoids refreshing the grid once per row.
                     grdDetail.BeginDataUpdate();
@@ -326,12 +326,12 @@ namespace Ingress
                     int iSelectedRowsCount = 0;
                     bool isChecked = clsCommon.ToBoolean(grdDetail.GetFocusedRowCellValue("selected"));
 
-                    if (ixPcCYd2d3 == "Space" || ixPcCYd2d3 == "Insert")
+                    if (sLastKey == "Space" || sLastKey == "Insert")
                     {
                         // Space or Insert toggles only the focused row.
                         grdDetail.SetFocusedRowCellValue("selected", !isChecked);
                     }
-                    else if (ixPcCYd2d3 == "Delete" || ixPcCYd2d3 == "Back")
+                    else if (sLastKey == "Delete" || sLastKey == "Back")
                     {
                         // Delete or Back first clears every visible data row, then marks exactly
                         // the grid's selected items.
@@ -365,13 +365,13 @@ namespace Ingress
         /// <summary>Select rows</summary>
         private void grdDetail_KeyUp(object sender, KeyEventArgs e)
         {
-            ixPcCYd2d3 = "";
+            sLastKey = "";
         }
 
         /// <summary>Select rows</summary>
         private void grdDetail_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            ixPcCYd2d3 = e.Key.ToString();
+            sLastKey = e.Key.ToString();
         }
 
         /// <summary>Arrange row number column</summary>
@@ -411,7 +411,7 @@ namespace Ingress
         private void wTSMigrationWizard_Closing(object sender, RoutedEventArgs e)
         {
             // When this flag is set, the wizard is not sent back to its first page.
-            if (zgLc4Zi0k8) return;
+            if (bMigrating) return;
             tabControl1.SelectedIndex = 0;
         }
 

@@ -12,24 +12,24 @@ namespace Ingress
     {
         // The folder the TCMS file is unpacked into (removed again on close), and the folder of
         // its db.xml that the data is read from.
-        private readonly string wHGc26gOSb = Path.Combine(Path.GetTempPath(), "TCMSMigration");
-        private string I52c7YlQRH = string.Empty;
+        private readonly string sExtractFolder = Path.Combine(Path.GetTempPath(), "TCMSMigration");
+        private string sSourceFolder = string.Empty;
 
         // Whether the import runs (closing is refused meanwhile) and whether it succeeded.
-        private bool zgLc4Zi0k8;
-        private bool kjgcirghg8;
+        private bool bMigrating;
+        private bool bMigrationSucceeded;
 
         // The key last pressed in the user grid ("Space", "Insert", ...; empty once released).
-        private string ixPcCYd2d3 = string.Empty;
+        private string sLastKey = string.Empty;
 
         // The source's company details and settings as the import reads them.
-        private string GE8cniL7T2 = string.Empty;
+        private string sEncodingType = string.Empty;
         private string CCCcxDMYJW = string.Empty;
         private string WxxcZ1qRWG = string.Empty;
 
         // Whether the source's check was made, and its answer.
-        private bool jE7ckKu8Sw;
-        private int BJNcBtHM6R;
+        private bool bAllUsersSelected;
+        private int iSelectedUserCount;
 
         /// <summary>The names under which a user's own settings are kept (clsFuncs.UpdateUserSettings).</summary>
         private static class SettingName
@@ -50,7 +50,7 @@ namespace Ingress
         /// <summary>The data is read from the folder of the unpacked file's db.xml.</summary>
         private void SetSourceFile()
         {
-            Src_Dirtectory = I52c7YlQRH + "\\";
+            Src_Dirtectory = sSourceFolder + "\\";
         }
 
         private void SetProgressMaximum(int maximum)

@@ -403,7 +403,7 @@ namespace Ingress
                 AppLib.lib.clsFuncs.UpdateUserSettings(sUserID, SettingName.DATE_OF_BIRTH, dDOB.ToString("d"));
             }
 
-            string sImageFilePath = I52c7YlQRH + "\\" + sUserID + ".jpg";
+            string sImageFilePath = sSourceFolder + "\\" + sUserID + ".jpg";
             
             if (File.Exists(sImageFilePath))
             {
@@ -514,7 +514,7 @@ namespace Ingress
                 
                 // When this flag is set, every valid user counts as selected and the grid is not
                 // consulted.
-                if(jE7ckKu8Sw) return true;
+                if(bAllUsersSelected) return true;
 
                 // The using block disposes the grid's own data source after the lookup.
                 using (DataTable dt = grdDetail.ItemsSource as DataTable)
@@ -543,7 +543,7 @@ namespace Ingress
             try
             {
                 // With the flag set, the stored count is returned instead of counting the grid.
-                if (jE7ckKu8Sw) return BJNcBtHM6R;
+                if (bAllUsersSelected) return iSelectedUserCount;
 
                 using (DataTable dt = grdDetail.ItemsSource as DataTable)
                 {
@@ -558,7 +558,7 @@ namespace Ingress
             catch { }
             
             // An empty or missing grid falls back to the stored count.
-            return BJNcBtHM6R;
+            return iSelectedUserCount;
         }
         #endregion
 
