@@ -29,8 +29,6 @@ namespace Ingress.reports
         private ObservableCollection<objEmail> _listEmail_CC = new ObservableCollection<objEmail>();
         private string sEmailSubject { get => emailSetting.email_subject; set => emailSetting.email_subject = value; }
         private string sEmailMessage { get => emailSetting.email_body; set => emailSetting.email_body = value; }
-        private string FZg1iGmAcCY => sEmailSubject;
-        private string SZM1iBjeKRi => sEmailMessage;
 
         // Export.
         private objExportOptions exportOptions = new objExportOptions();
@@ -81,22 +79,11 @@ namespace Ingress.reports
         private DataTable R0F14KgxKwW = new DataTable();
         private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
         private Dictionary<string, string> JjQ14MS3huw = new Dictionary<string, string>();
-        private DataTable Iru148KBuFc => dtDoor;
-        private DataTable FqY14tFHeev => dtUser;
-        private DataTable jpk14EFV2md => dtUserDept;
         private Dictionary<string, string> dicivtDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
-        private Dictionary<string, string> t1d14SwoKGd => dicivtDevice;
-        private Dictionary<string, string> XTE14AoJnV2 => dicisaDevice;
         private Dictionary<string, string> dictEvent { get => dicivtDevice; set => dicivtDevice = value; }
         private Dictionary<string, string> dictEvent2 { get => dicisaDevice; set => dicisaDevice = value; }
         private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C;
-        private bool qZZ14lbSIdr => IsAllEvent_Ingressus;
-        private bool y1Y14Od9UVP => IsAllEvent_StandAlone;
-        private bool Mkh14snFFBK => IsAllUser;
-        private bool QTW14gkIXGA => IsUserSelection;
-        private bool Xg314yN92tg => IsAllDevice;
-        private bool iVk14Px8CIo => IsAllDoor;
         private string SelectedDevice = string.Empty;
         private string SelectedEvent = string.Empty;
         private string deviceIDs { get => sIVTDevice_SN; set => sIVTDevice_SN = value; }
@@ -114,7 +101,6 @@ namespace Ingress.reports
         private string sFullName = string.Empty, sFullName_hint = string.Empty, sUserIDList = string.Empty, sUserListName = string.Empty;
         private string sUserDeptList = string.Empty, sUserDeptName = string.Empty, sUserDeptName_hint = string.Empty;
         private string IHO1ki0ZTJX, IP51kCN3twU, KjX1kwNfscW, VEB1ko4VclN, XOG1im7c90n, Xfx1kBfdwLX, dh31kxaEcyF, fYt1kpVLLM8, g2F1kkZrqpY, gR91k2Xaetx, mmJ1kG5klAy, w6n1kZmDkkr, wg41kjXHsFk;
-        private string yhV1iJvMwyT => sIVTDevice_SN;
         private string advancedFilter1 = string.Empty, advancedFilter2 = string.Empty;
 
         // Options.

@@ -129,8 +129,8 @@ namespace Ingress.reports
 
                 options.export_format = cboExportFormat.SelectedIndex.ToString();
                 options.export_language = GetExportLanguage();
-                options.email_subject = FZg1iGmAcCY;
-                options.email_body = SZM1iBjeKRi;
+                options.email_subject = sEmailSubject;
+                options.email_body = sEmailMessage;
                 options.objExportOpt = Function.GetExportOptionValue(o9Y1i7NuXeb, cboExportFormat.SelectedIndex.ToString());
 
                 // The user e-mail flag counts only when its check box is shown; a hidden but

@@ -148,9 +148,9 @@ namespace Ingress.reports
                 // The user and department getters react to the same two flags in opposite ways.
                 // When the first flag is set, a false second flag gives "" for users but "A_L_L"
                 // for departments.
-                if (Mkh14snFFBK)
+                if (IsAllUser)
                 {
-                    if (QTW14gkIXGA == false)
+                    if (IsUserSelection == false)
                     {
                         return "";
                     }
@@ -160,7 +160,7 @@ namespace Ingress.reports
                 else
                 {
                     string sUser = string.Empty;
-                    foreach (DataRow dr in FqY14tFHeev.Rows)
+                    foreach (DataRow dr in dtUser.Rows)
                     {
                         // Each name is wrapped in pipes and comma-joined, e.g. "|A|,|B|", after
                         // the last comma is removed.
@@ -182,9 +182,9 @@ namespace Ingress.reports
         {
             try
             {
-                if (Mkh14snFFBK)
+                if (IsAllUser)
                 {
-                    if (QTW14gkIXGA == false)
+                    if (IsUserSelection == false)
                     {
                         return "A_L_L";
                     }
@@ -193,7 +193,7 @@ namespace Ingress.reports
                 else
                 {
                     string sDept = string.Empty;
-                    foreach (DataRow dr in jpk14EFV2md.Rows)
+                    foreach (DataRow dr in dtUserDept.Rows)
                     {
                         sDept += "|" + dr[clsFuncs.GetMultiLanguageDataColumn()].ToString() + "|,";
                     }
@@ -210,21 +210,21 @@ namespace Ingress.reports
         protected string GetDoor()
         {
             // A set flag returns "" instead of the selected door list.
-            if (iVk14Px8CIo == true)
+            if (IsAllDoor == true)
                 return "";
             else
-                return clsCommon.GetQueryString(Iru148KBuFc);
+                return clsCommon.GetQueryString(dtDoor);
         }
 
         protected string GetEvent_Controller()
         {
             // A set flag returns "" (no filter). An empty selection is turned into "A_L_L" rather
             // than left empty.
-            if (qZZ14lbSIdr == true)
+            if (IsAllEvent_Ingressus == true)
                 return "";
             else
             {
-                var valList = clsCommon.GetQueryString(t1d14SwoKGd);
+                var valList = clsCommon.GetQueryString(dicivtDevice);
                 if (valList == "")
                 {
                     return "A_L_L";
@@ -238,11 +238,11 @@ namespace Ingress.reports
         {
             // Same rule as GetEvent_Controller: a set flag gives "", and an empty selection gives
             // "A_L_L".
-            if (y1Y14Od9UVP == true)
+            if (IsAllEvent_StandAlone == true)
                 return "";
             else
             {
-                var valList = clsCommon.GetQueryString(XTE14AoJnV2);
+                var valList = clsCommon.GetQueryString(dicisaDevice);
                 if (valList == "")
                 {
                     return "A_L_L";
@@ -254,10 +254,10 @@ namespace Ingress.reports
 
         protected string GetDevice()
         {
-            if (Xg314yN92tg == true)
+            if (IsAllDevice == true)
                 return "";
             else
-                return yhV1iJvMwyT.Trim();
+                return sIVTDevice_SN.Trim();
         }
 
         protected string GetZone()
