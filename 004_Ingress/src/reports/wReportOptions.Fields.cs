@@ -12,8 +12,8 @@ namespace Ingress.reports
     public partial class wReportOptions
     {
         // The schedule being edited ("" for a new one), the template it copies, the row a report hands over.
-        private string schedulerId { get => MI91ik729Wo; set => MI91ik729Wo = value; }
-        private string reportSchedulerID => MI91ik729Wo;
+        private string schedulerId { get => sSchedulerID; set => sSchedulerID = value; }
+        private string reportSchedulerID => sSchedulerID;
         private string iReportID = string.Empty;
         private DataTable dtReportTemplate => dtData;
         private DataTable dtData = null;
@@ -33,15 +33,15 @@ namespace Ingress.reports
         // Export.
         private objExportOptions exportOptions = new objExportOptions();
         private objExportOptions _oExportOptions = new objExportOptions();
-        private string o9Y1i7NuXeb = string.Empty;
+        private string sExportOptions = string.Empty;
 
         // Loaded language and theme; the window's hidden-instance marker.
-        private string nUL1iaDHKUH = string.Empty;
-        private string AGI1iYi9TvW = string.Empty;
-        private string MI91ik729Wo = string.Empty;
+        private string sLoadedLanguage = string.Empty;
+        private string sLoadedTheme = string.Empty;
+        private string sSchedulerID = string.Empty;
         private string userLanguage = string.Empty;
         private object ULG14rwKglj = null;
-        private bool D9h1i4EfyyH = false;
+        private bool bReloadData = false;
         private string English = "English";
         private string Chinese = "Chinese";
 
@@ -54,36 +54,36 @@ namespace Ingress.reports
         private bool IsAllEvent_Ingressus = false;
         private bool IsAllEvent_StandAlone = false;
         private bool include_subdept;
-        private bool all_leavetype { get => Spb14dl1LsQ; set => Spb14dl1LsQ = value; }
-        private bool all_zone { get => ptw14umJr8C; set => ptw14umJr8C = value; }
+        private bool all_leavetype { get => bAllLeaveType; set => bAllLeaveType = value; }
+        private bool all_zone { get => bAllZone; set => bAllZone = value; }
         private bool all_ingressusEvents_query { get => IsAllEvent_StandAlone; set => IsAllEvent_StandAlone = value; }
         private bool all_systemEvents_query { get => IsAllEvent_Ingressus; set => IsAllEvent_Ingressus = value; }
         private bool all_dept { get => IsAllUser; set => IsAllUser = value; }
         private bool all_device { get => IsAllDevice; set => IsAllDevice = value; }
         private bool all_door { get => IsAllDoor; set => IsAllDoor = value; }
-        private bool all_roster { get => G4114IKJ6jg; set => G4114IKJ6jg = value; }
-        private bool all_schedule { get => JMM145URgiP; set => JMM145URgiP = value; }
+        private bool all_roster { get => bAllRoster; set => bAllRoster = value; }
+        private bool all_schedule { get => bAllSchedule; set => bAllSchedule = value; }
         private DataTable dtUser = new DataTable();
         private DataTable dtUserDept = new DataTable();
         private DataTable dtDepartment { get => dtUserDept; set => dtUserDept = value; }
         private DataTable dtDoor = new DataTable { Columns = { "DoorID", "DoorName", "DoorGroup" } };
         // A loaded schedule's leave types and zone types: their rows (ID, name) are also the pickers' choices that GetLeaveType / GetZone save.
-        private DataTable dt_LeaveType { get => dtLoadedLeaveType; set => V6Q14qMFGJM = IdsAndNames(dtLoadedLeaveType = value); }
-        private DataTable dt_Zone { get => dtLoadedZone; set => JjQ14MS3huw = IdsAndNames(dtLoadedZone = value); }
+        private DataTable dt_LeaveType { get => dtLoadedLeaveType; set => dictLeaveType = IdsAndNames(dtLoadedLeaveType = value); }
+        private DataTable dt_Zone { get => dtLoadedZone; set => dictZoneType = IdsAndNames(dtLoadedZone = value); }
         private DataTable dtLoadedLeaveType, dtLoadedZone;
         private static Dictionary<string, string> IdsAndNames(DataTable rows) => rows.AsEnumerable().ToDictionary(r => r[0].ToString(), r => r[1].ToString());
         private DataTable dt_Door { get => dtDoor; set => dtDoor = value; }
-        private DataTable dt_Roster { get => cdt149INXAJ; set => cdt149INXAJ = value; }
-        private DataTable dt_Schedule { get => R0F14KgxKwW; set => R0F14KgxKwW = value; }
-        private DataTable cdt149INXAJ = new DataTable();
-        private DataTable R0F14KgxKwW = new DataTable();
-        private Dictionary<string, string> V6Q14qMFGJM = new Dictionary<string, string>();
-        private Dictionary<string, string> JjQ14MS3huw = new Dictionary<string, string>();
+        private DataTable dt_Roster { get => dtRoster; set => dtRoster = value; }
+        private DataTable dt_Schedule { get => dtSchedule; set => dtSchedule = value; }
+        private DataTable dtRoster = new DataTable();
+        private DataTable dtSchedule = new DataTable();
+        private Dictionary<string, string> dictLeaveType = new Dictionary<string, string>();
+        private Dictionary<string, string> dictZoneType = new Dictionary<string, string>();
         private Dictionary<string, string> dicivtDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dicisaDevice = new Dictionary<string, string>();
         private Dictionary<string, string> dictEvent { get => dicivtDevice; set => dicivtDevice = value; }
         private Dictionary<string, string> dictEvent2 { get => dicisaDevice; set => dicisaDevice = value; }
-        private bool G4114IKJ6jg, JMM145URgiP, Spb14dl1LsQ, ptw14umJr8C;
+        private bool bAllRoster, bAllSchedule, bAllLeaveType, bAllZone;
         private string SelectedDevice = string.Empty;
         private string SelectedEvent = string.Empty;
         private string deviceIDs { get => sIVTDevice_SN; set => sIVTDevice_SN = value; }
@@ -94,13 +94,13 @@ namespace Ingress.reports
         private string userText, userTooltip, departmentText, departmentTooltip, deviceText, deviceTooltip, doorText, doorTooltip, eventText, eventTooltip;
         private string leaveTypeText, leaveTypeTooltip, rosterText, rosterTooltip, scheduleText, scheduleTooltip, zoneText, zoneTooltip;
         private List<string> _lstDoors, _lstEventType, _lstFullName, _lstUserDepts, _lstUserName, _lstivtDevice;
-        private List<string> FUH1k7Xam6r, pF01k4hNJ4n, uSc1knpjeOQ, ykH1kDyP0QO;
+        private List<string> lstLeaveTypeName, lstZoneTypeName, lstRosterName, lstScheduleName;
         private string sDevice = string.Empty, sDevice_hint = string.Empty, sISADevice = string.Empty, sIVTDevice = string.Empty, sIVTDevice_SN = string.Empty;
         private string sDoorName = string.Empty, sDoorName_hint = string.Empty, sDoorText = string.Empty;
         private string sEventType = string.Empty, sEventTypeIndex = string.Empty, sEventType_All = string.Empty, sEventType_hint = string.Empty;
         private string sFullName = string.Empty, sFullName_hint = string.Empty, sUserIDList = string.Empty, sUserListName = string.Empty;
         private string sUserDeptList = string.Empty, sUserDeptName = string.Empty, sUserDeptName_hint = string.Empty;
-        private string IHO1ki0ZTJX, IP51kCN3twU, KjX1kwNfscW, VEB1ko4VclN, XOG1im7c90n, Xfx1kBfdwLX, dh31kxaEcyF, fYt1kpVLLM8, g2F1kkZrqpY, gR91k2Xaetx, mmJ1kG5klAy, w6n1kZmDkkr, wg41kjXHsFk;
+        private string sLeaveTypeText, sRosterText, sScheduleText, sScheduleName_hint, sAllText, sZoneTypeName_hint, sRosterName_hint, sZoneTypeName, sLeaveTypeName, sLeaveTypeName_hint, sZoneTypeText, sRosterName, sScheduleName;
         private string advancedFilter1 = string.Empty, advancedFilter2 = string.Empty;
 
         // Options.
@@ -109,7 +109,7 @@ namespace Ingress.reports
         private List<CheckEdit> mFirstCheckGroup = new List<CheckEdit>(), mSecondCheckGroup = new List<CheckEdit>(), mThirdCheckGroup = new List<CheckEdit>();
         private List<CheckEdit> chkAttSummaryOption = new List<CheckEdit>(), chkRosterSummaryOption = new List<CheckEdit>(), chkHealthOption = new List<CheckEdit>();
         private List<CheckEdit> extraCheckEdits = new List<CheckEdit>(), healthCheckEdits = new List<CheckEdit>(), optionCheckEdits = new List<CheckEdit>(), tardinessCheckEdits = new List<CheckEdit>();
-        private List<CheckEdit> Js01iQUgq0G = new List<CheckEdit>(), Wxj1ibCsJPM = new List<CheckEdit>(), xR01iRprCQ9 = new List<CheckEdit>();
+        private List<CheckEdit> attSummaryCheckEdits = new List<CheckEdit>(), tardinessOptionCheckEdits = new List<CheckEdit>(), healthOptionCheckEdits = new List<CheckEdit>();
         private List<string> headerSelections = new List<string>(), recurrenceSelections = new List<string>();
         private List<string> recurrenceSet1 = new List<string>(), recurrenceSet2 = new List<string>(), recurrenceSet3 = new List<string>(), recurrenceSet4 = new List<string>(), recurrenceSet5 = new List<string>(), recurrenceSet6 = new List<string>();
 

@@ -72,22 +72,22 @@ namespace Ingress.reports
         {
             try
             {
-                MI91ik729Wo = reportName;
-                D9h1i4EfyyH = false;
+                sSchedulerID = reportName;
+                bReloadData = false;
 
                 // Captions and dropdowns are reloaded only when the language differs from the one
                 // last applied, so reopening in the same language skips the reload.
-                if (nUL1iaDHKUH != SystemSettings.LanguageCode)
+                if (sLoadedLanguage != SystemSettings.LanguageCode)
                 {
-                    nUL1iaDHKUH = SystemSettings.LanguageCode;
+                    sLoadedLanguage = SystemSettings.LanguageCode;
                     PopulateMultilangual();
                     LoadDropdownlist();
                     LanguageHelper.LoadItem(ref cboLanguage, SystemSettings.LanguageCode, 0);
                 }
 
-                if (AGI1iYi9TvW != SystemSettings.ThemeName)
+                if (sLoadedTheme != SystemSettings.ThemeName)
                 {
-                    AGI1iYi9TvW = SystemSettings.ThemeName;
+                    sLoadedTheme = SystemSettings.ThemeName;
                     InitializeWindowIconAndTheme();
                 }
 

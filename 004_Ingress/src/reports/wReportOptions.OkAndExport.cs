@@ -131,7 +131,7 @@ namespace Ingress.reports
                 options.export_language = GetExportLanguage();
                 options.email_subject = sEmailSubject;
                 options.email_body = sEmailMessage;
-                options.objExportOpt = Function.GetExportOptionValue(o9Y1i7NuXeb, cboExportFormat.SelectedIndex.ToString());
+                options.objExportOpt = Function.GetExportOptionValue(sExportOptions, cboExportFormat.SelectedIndex.ToString());
 
                 // The user e-mail flag counts only when its check box is shown; a hidden but
                 // checked box still saves "0".
@@ -253,7 +253,7 @@ namespace Ingress.reports
                     bool hasChecked = false;
                     // The loop stops at the first ticked box, since one is enough to pass the
                     // check.
-                    foreach (CheckEdit checkEdit in Js01iQUgq0G)
+                    foreach (CheckEdit checkEdit in attSummaryCheckEdits)
                     {
                         if (checkEdit.IsChecked == true)
                         {
@@ -270,7 +270,7 @@ namespace Ingress.reports
 
                 // The store result is kept before closing so the caller can tell whether saving
                 // succeeded.
-                D9h1i4EfyyH = StoreReport();
+                bReloadData = StoreReport();
                 this.Close();
             }
             catch (Exception ex)
@@ -285,7 +285,7 @@ namespace Ingress.reports
         {
             // Cancel marks the outcome as not saved before closing, so a stale true from an
             // earlier save is not reported.
-            D9h1i4EfyyH = false;
+            bReloadData = false;
             this.Close();
         }
 

@@ -39,9 +39,9 @@ namespace Ingress.reports
                 string sClientIP = "";
                 // When this field is empty, the old value is blanked before logging and only
                 // "LocalHost" is recorded as the client.
-                if (MI91ik729Wo != "")
+                if (sSchedulerID != "")
                 {
-                    sClientIP = "LocalHost (" + MI91ik729Wo + ")";
+                    sClientIP = "LocalHost (" + sSchedulerID + ")";
                 }
                 else
                 {
@@ -61,9 +61,9 @@ namespace Ingress.reports
             if (from != to)
             {
                 string sClientIP = "";
-                if (MI91ik729Wo != "")
+                if (sSchedulerID != "")
                 {
-                    sClientIP = "LocalHost (" + MI91ik729Wo + ")";
+                    sClientIP = "LocalHost (" + sSchedulerID + ")";
                 }
                 else
                 {
@@ -262,34 +262,34 @@ namespace Ingress.reports
 
         protected string GetZone()
         {
-            if (ptw14umJr8C == true)
+            if (bAllZone == true)
                 return "";
             else
-                return clsCommon.GetQueryString(JjQ14MS3huw);
+                return clsCommon.GetQueryString(dictZoneType);
         }
 
         protected string GetRoster()
         {
-            if (G4114IKJ6jg)
+            if (bAllRoster)
                 return "";
             else
-                return clsCommon.GetQueryString(cdt149INXAJ);
+                return clsCommon.GetQueryString(dtRoster);
         }
 
         protected string GetLeaveType()
         {
-            if (Spb14dl1LsQ)
+            if (bAllLeaveType)
                 return "";
             else
-                return clsCommon.GetQueryString(V6Q14qMFGJM);
+                return clsCommon.GetQueryString(dictLeaveType);
         }
 
         protected string GetSchedule()
         {
-            if (JMM145URgiP)
+            if (bAllSchedule)
                 return "";
             else
-                return clsCommon.GetQueryString(R0F14KgxKwW);
+                return clsCommon.GetQueryString(dtSchedule);
         }
 
         protected int GetCheckBoxValue(CheckEdit chk)
@@ -337,7 +337,7 @@ namespace Ingress.reports
 
             if(rptid == 19)
             { 
-                foreach (CheckEdit chk in Wxj1ibCsJPM)
+                foreach (CheckEdit chk in tardinessOptionCheckEdits)
                 {
                     tardinessOption += GetCheckBoxValue(chk)+ ",";
                 }
@@ -372,7 +372,7 @@ namespace Ingress.reports
 
             if (rptid == 19)
             {
-                foreach (CheckEdit chk in Wxj1ibCsJPM)
+                foreach (CheckEdit chk in tardinessOptionCheckEdits)
                 {
                     tardinessOption += GetCheckBoxValue(chk) + ",";
                 }
@@ -467,7 +467,7 @@ namespace Ingress.reports
         {
             // The layout is radio value first, then one digit per health checkbox, e.g. "0,1,0".
             string healthscreeningfilter = GetHealthRadioButtonValue().ToString()+",";
-            foreach (CheckEdit chk in xR01iRprCQ9)
+            foreach (CheckEdit chk in healthOptionCheckEdits)
             {
                 healthscreeningfilter += GetCheckBoxValue(chk) + ",";
             }
@@ -535,7 +535,7 @@ namespace Ingress.reports
 
             if (rptid == 23)
             {
-                foreach (CheckEdit chk in Js01iQUgq0G)
+                foreach (CheckEdit chk in attSummaryCheckEdits)
                 {
                     attSummaryOption += GetCheckBoxValue(chk) + ",";
                 }
