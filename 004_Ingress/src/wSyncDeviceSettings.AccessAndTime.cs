@@ -79,12 +79,12 @@ namespace Ingress
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void UploadHolidays(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk)
         {
-            ShowCurrentUpdateStatus(FBVboRG6af + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228166) + device.DeviceName, false);
-            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228176), FBVboRG6af);
+            ShowCurrentUpdateStatus(txtHolidayMsg + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228166) + device.DeviceName, false);
+            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228176), txtHolidayMsg);
             using (System.Data.DataTable holidays = _pvtSyncManagement.DBHolidayGlobalization)
             {
-                ShowCurrentUpdateStatus(iuWbDa870B + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228226) + device.DeviceName, false);
-                UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228236), iuWbDa870B);
+                ShowCurrentUpdateStatus(txtHolidayDataMsg + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228226) + device.DeviceName, false);
+                UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228236), txtHolidayDataMsg);
                 WriteSyncLogDetails(device.StreamWritter, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228286), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228306));
                 // Must run before the loop; otherwise slots missing from the current table would
                 // keep their old values.
@@ -128,12 +128,12 @@ namespace Ingress
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void UploadTimezones(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk)
         {
-            ShowCurrentUpdateStatus(D3gbjVNqxD + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228784) + device.DeviceName, false);
-            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228794), D3gbjVNqxD);
+            ShowCurrentUpdateStatus(txtTimezoneMsg + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228784) + device.DeviceName, false);
+            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228794), txtTimezoneMsg);
             using (System.Data.DataTable timezones = _pvtSyncManagement.DBTimezone)
             {
-                ShowCurrentUpdateStatus(xnrbwce62W + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228846) + device.DeviceName, false);
-                UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228856), xnrbwce62W);
+                ShowCurrentUpdateStatus(txtTimezoneDataMsg + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228846) + device.DeviceName, false);
+                UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228856), txtTimezoneDataMsg);
                 foreach (System.Data.DataRow row in timezones.Rows)
                 {
                     // Non-numeric index values go through clsCommon.ToInt, so a bad row writes to
@@ -153,9 +153,9 @@ namespace Ingress
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void UploadAccessGroups(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk, System.Data.DataRow[] accessLevels)
         {
-            ShowCurrentUpdateStatus(string.Concat(D32beKAdeA, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228980), device.DeviceName), false);
-            ShowCurrentUpdateStatus(string.Concat(nKdbWcXWFk, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228990), device.DeviceName), false);
-            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229000), nKdbWcXWFk);
+            ShowCurrentUpdateStatus(string.Concat(txtAccessLevelMsg, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228980), device.DeviceName), false);
+            ShowCurrentUpdateStatus(string.Concat(txtAccessGroupMsg, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(228990), device.DeviceName), false);
+            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(229000), txtAccessGroupMsg);
             string accessMode = string.Empty;
             // The access mode is read once per device and reused for every access level and user
             // below.
@@ -314,8 +314,8 @@ namespace Ingress
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void ResetTimezonesAndHolidays(AppLib.model.DeviceInfo device, zkemkeeper.CZKEMClass zk)
         {
-            ShowCurrentUpdateStatus(xnrbwce62W + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230508) + device.DeviceName, false);
-            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230518), xnrbwce62W);
+            ShowCurrentUpdateStatus(txtTimezoneDataMsg + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230508) + device.DeviceName, false);
+            UpdateDeviceStatus(device.DeviceName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230518), txtTimezoneDataMsg);
             string defaultTimezone = Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(230570);
             for (int timezoneIndex = 1; !(timezoneIndex > 3); timezoneIndex++)
             {

@@ -22,41 +22,41 @@ namespace Ingress
     public partial class wSyncDeviceSettings
     {
         // The texts of the synchronisation's steps, shown before the device's name.
-        private readonly string sDZbpKjKU0 = clsFuncs.PopulateMultilangual("sDZbpKjKU0");
-        private readonly string BPQbGFM6fy = clsFuncs.PopulateMultilangual("BPQbGFM6fy");
-        private readonly string BsEbxjjFlP = clsFuncs.PopulateMultilangual("BsEbxjjFlP");
-        private readonly string BVEb9dLWXy = clsFuncs.PopulateMultilangual("BVEb9dLWXy");
-        private readonly string D32beKAdeA = clsFuncs.PopulateMultilangual("D32beKAdeA");
-        private readonly string D3gbjVNqxD = clsFuncs.PopulateMultilangual("D3gbjVNqxD");
-        private readonly string FBVboRG6af = clsFuncs.PopulateMultilangual("FBVboRG6af");
-        private readonly string HBFbZ1kS4U = clsFuncs.PopulateMultilangual("HBFbZ1kS4U");
-        private readonly string HCYbTpirww = clsFuncs.PopulateMultilangual("HCYbTpirww");
-        private readonly string ISyb2PIVkC = clsFuncs.PopulateMultilangual("ISyb2PIVkC");
-        private readonly string JtWb7HVu9y = clsFuncs.PopulateMultilangual("JtWb7HVu9y");
-        private readonly string VvCbCeuKiJ = clsFuncs.PopulateMultilangual("VvCbCeuKiJ");
-        private readonly string W6pb3CP2MJ = clsFuncs.PopulateMultilangual("W6pb3CP2MJ");
-        private readonly string XYMbSo79VF = clsFuncs.PopulateMultilangual("XYMbSo79VF");
-        private readonly string cSXbV4eSS5 = clsFuncs.PopulateMultilangual("cSXbV4eSS5");
-        private readonly string i2eb4A6qfl = clsFuncs.PopulateMultilangual("i2eb4A6qfl");
-        private readonly string iuWbDa870B = clsFuncs.PopulateMultilangual("iuWbDa870B");
-        private readonly string lnUbkyc2N5 = clsFuncs.PopulateMultilangual("lnUbkyc2N5");
-        private readonly string mrybrLh85i = clsFuncs.PopulateMultilangual("mrybrLh85i");
-        private readonly string nKdbWcXWFk = clsFuncs.PopulateMultilangual("nKdbWcXWFk");
-        private readonly string q4DbBBxCvu = clsFuncs.PopulateMultilangual("q4DbBBxCvu");
-        private readonly string sHcbhRJiCX = clsFuncs.PopulateMultilangual("sHcbhRJiCX");
+        private readonly string txtSynchronizingMsg = clsFuncs.PopulateMultilangual("sDZbpKjKU0");
+        private readonly string txtUploadFailedMsg = clsFuncs.PopulateMultilangual("BPQbGFM6fy");
+        private readonly string txtControllerUsersMsg = clsFuncs.PopulateMultilangual("BsEbxjjFlP");
+        private readonly string txtNoDeviceSelectedMsg = clsFuncs.PopulateMultilangual("BVEb9dLWXy");
+        private readonly string txtAccessLevelMsg = clsFuncs.PopulateMultilangual("D32beKAdeA");
+        private readonly string txtTimezoneMsg = clsFuncs.PopulateMultilangual("D3gbjVNqxD");
+        private readonly string txtHolidayMsg = clsFuncs.PopulateMultilangual("FBVboRG6af");
+        private readonly string txtSynchronizedMsg = clsFuncs.PopulateMultilangual("HBFbZ1kS4U");
+        private readonly string txtDoorSettingsMsg = clsFuncs.PopulateMultilangual("HCYbTpirww");
+        private readonly string txtDeviceInformationMsg = clsFuncs.PopulateMultilangual("ISyb2PIVkC");
+        private readonly string txtStartUploadMsg = clsFuncs.PopulateMultilangual("JtWb7HVu9y");
+        private readonly string txtUploadingMsg = clsFuncs.PopulateMultilangual("VvCbCeuKiJ");
+        private readonly string txtRebootFailedMsg = clsFuncs.PopulateMultilangual("W6pb3CP2MJ");
+        private readonly string txtInvalidDeviceMsg = clsFuncs.PopulateMultilangual("XYMbSo79VF");
+        private readonly string txtCloseCaption = clsFuncs.PopulateMultilangual("cSXbV4eSS5");
+        private readonly string txtDeviceInfoValidMsg = clsFuncs.PopulateMultilangual("i2eb4A6qfl");
+        private readonly string txtHolidayDataMsg = clsFuncs.PopulateMultilangual("iuWbDa870B");
+        private readonly string txtNotConnectedMsg = clsFuncs.PopulateMultilangual("lnUbkyc2N5");
+        private readonly string txtInvalidDevicePromptMsg = clsFuncs.PopulateMultilangual("mrybrLh85i");
+        private readonly string txtAccessGroupMsg = clsFuncs.PopulateMultilangual("nKdbWcXWFk");
+        private readonly string txtPreparingMsg = clsFuncs.PopulateMultilangual("q4DbBBxCvu");
+        private readonly string txtRebootingMsg = clsFuncs.PopulateMultilangual("sHcbhRJiCX");
         private readonly string txtDeleteUsersMsg = clsFuncs.PopulateMultilangual("txtDeleteUsersMsg");
         private readonly string txtSyncUsersMsg = clsFuncs.PopulateMultilangual("txtSyncUsersMsg");
-        private readonly string xnrbwce62W = clsFuncs.PopulateMultilangual("xnrbwce62W");
-        private readonly string y5kbKGqCdA = clsFuncs.PopulateMultilangual("y5kbKGqCdA");
-        private readonly string ziobiBhyIs = clsFuncs.PopulateMultilangual("ziobiBhyIs");
+        private readonly string txtTimezoneDataMsg = clsFuncs.PopulateMultilangual("xnrbwce62W");
+        private readonly string txtEmptyUserPromptMsg = clsFuncs.PopulateMultilangual("y5kbKGqCdA");
+        private readonly string txtSyncFailedMsg = clsFuncs.PopulateMultilangual("ziobiBhyIs");
 
         // The run: the devices synchronised so far, whether it runs and whether it finished.
-        private int fV7bqVMgGH;
-        private bool SJAbbdOLJY;
-        private bool GWTbR7cBQT;
+        private int iSyncedCount;
+        private bool bSyncRunning;
+        private bool bSyncFinished;
 
         // The devices that failed in this run, by name.
-        private readonly List<string> upbbcAPHnp = new List<string>();
+        private readonly List<string> lstFailedDevice = new List<string>();
 
         // The run's choices that the worker reads: restart the terminals after the run, and the
         // names of the devices updated ("A, B, ").
@@ -198,13 +198,13 @@ namespace Ingress
 
         private void AddFailedDeviceList(string deviceName)
         {
-            if (!upbbcAPHnp.Contains(deviceName))
-                upbbcAPHnp.Add(deviceName);
+            if (!lstFailedDevice.Contains(deviceName))
+                lstFailedDevice.Add(deviceName);
         }
 
         private bool IsDeviceFailedSync(string deviceName)
         {
-            return upbbcAPHnp.Contains(deviceName);
+            return lstFailedDevice.Contains(deviceName);
         }
 
         private ObjDeviceSync GetDeviceObj(string deviceName)

@@ -31,13 +31,13 @@ namespace Ingress
                 // The synchronizing flag stays set for the whole run and is cleared near the end,
                 // even when validation fails.
                 AppLib.IngressLib.SystemSettings.IsSynchronizing = true;
-                fV7bqVMgGH = 0;
+                iSyncedCount = 0;
 
                 bool bRebootTerminal = (chkAutoReboot.IsChecked == true);
                 string updateDevice = AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC;
 
                 txtCurrentStatus.Document.Blocks.Clear();
-                upbbcAPHnp.Clear();
+                lstFailedDevice.Clear();
 
                 // The bar starts as a percentage and is reset to a device count once devices
                 // exist.
@@ -108,7 +108,7 @@ namespace Ingress
 
                 #endregion
 
-                btnCancel.Content = cSXbV4eSS5;
+                btnCancel.Content = txtCloseCaption;
                 // Single-device mode writes one successful audit entry. Otherwise each device gets
                 // an entry with the unable-to-ping activity.
                 if (this._pvtDeviceOnly)
@@ -129,7 +129,7 @@ namespace Ingress
             // Status controls, cursor and sync state are restored whether or not validation
             // passed.
             DoEvents();
-            SJAbbdOLJY = false; GWTbR7cBQT = true;
+            bSyncRunning = false; bSyncFinished = true;
             if (this._pvtDeviceOnly) ShowSyncControlStatus_SingleDevice(false); else ShowSyncControlStatus(false);
 
             _pvtSyncManagement.DisposeObject();
@@ -149,7 +149,7 @@ namespace Ingress
                 //*error checking*/
                 if (_pvtAllItemSelected.Count == 0)
                 {
-                    MainWindow.ShowMessageBox(Window.GetWindow(this), BVEb9dLWXy, MessageBoxImage.Warning, FloatingMode.Window);
+                    MainWindow.ShowMessageBox(Window.GetWindow(this), txtNoDeviceSelectedMsg, MessageBoxImage.Warning, FloatingMode.Window);
                     return false;
                 }
 
@@ -184,7 +184,7 @@ namespace Ingress
                 {
                     // The invalid-device prompt defaults to Yes and continues only on Yes. The
                     // prompts below default to No and stop only on No.
-                    if (MainWindow.ShowMessageBox(Window.GetWindow(this), mrybrLh85i + "\r" + strInvalidDevice, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions.None, FloatingMode.Window) != MessageBoxResult.Yes)
+                    if (MainWindow.ShowMessageBox(Window.GetWindow(this), txtInvalidDevicePromptMsg + "\r" + strInvalidDevice, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes, MessageBoxOptions.None, FloatingMode.Window) != MessageBoxResult.Yes)
                     {
                         return false;
                     }
@@ -207,7 +207,7 @@ namespace Ingress
                 }
                 if (strEmptyUser != string.Empty)
                 {
-                    if (MainWindow.ShowMessageBox(Window.GetWindow(this), y5kbKGqCdA + "\r" + strEmptyUser, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No, MessageBoxOptions.None, FloatingMode.Window) == MessageBoxResult.No)
+                    if (MainWindow.ShowMessageBox(Window.GetWindow(this), txtEmptyUserPromptMsg + "\r" + strEmptyUser, AppLib.IngressLib.SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No, MessageBoxOptions.None, FloatingMode.Window) == MessageBoxResult.No)
                     {
                         return false;
                     }
@@ -243,7 +243,7 @@ namespace Ingress
         {
             try
             {
-                ShowCurrentUpdateStatus(sDZbpKjKU0 + " " + objDevice.DeviceName, false);
+                ShowCurrentUpdateStatus(txtSynchronizingMsg + " " + objDevice.DeviceName, false);
                 if (objDevice.ControllerFlag == AppLib.lib.clsConst.True)
                 {
                     ThreadUploadControllerInfo(objDevice.DeviceID, objDevice.DeviceName);
@@ -256,7 +256,7 @@ namespace Ingress
             catch (Exception ex)
             {
                 AddFailedDeviceList(objDevice.DeviceName);
-                ShowCurrentUpdateStatus(BPQbGFM6fy + " " + objDevice.DeviceName, true);
+                ShowCurrentUpdateStatus(txtUploadFailedMsg + " " + objDevice.DeviceName, true);
                 AppLib.lib.clsFuncs.WriteErrorLog("wSyncDeviceSettings", "SynchronizeTerminal", clsConst.Device_Synchronize_FailedToUploadComponentInformation, ex.Message);
             }
         }
@@ -282,12 +282,12 @@ namespace Ingress
             string strCommandForServer = "";
             foreach (var obj in ListRebootDevice)
             {
-                ShowCurrentUpdateStatus(sHcbhRJiCX + " " + obj.DeviceName, false);
+                ShowCurrentUpdateStatus(txtRebootingMsg + " " + obj.DeviceName, false);
                 string strCommand = Client.Client_RebootDevice(clsCommon.ToInt(obj.DeviceID));
 
                 if (strCommand != "")
                 {
-                    UpdateDeviceStatus(obj.DeviceName, "Reboot Successfully", sHcbhRJiCX);
+                    UpdateDeviceStatus(obj.DeviceName, "Reboot Successfully", txtRebootingMsg);
 
                     // Each reboot command is followed by the device separator, so all devices go
                     // to the server in one batch.
@@ -295,8 +295,8 @@ namespace Ingress
                 }
                 else
                 {
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_FAILED, W6pb3CP2MJ);
-                    ShowCurrentUpdateStatus(W6pb3CP2MJ + " " + obj.DeviceName, true);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_FAILED, txtRebootFailedMsg);
+                    ShowCurrentUpdateStatus(txtRebootFailedMsg + " " + obj.DeviceName, true);
                 }
                 ShowGridCurrentStatus();
             }
@@ -332,8 +332,8 @@ namespace Ingress
             bool blnReady = false;
             try
             {
-                ShowCurrentUpdateStatus(q4DbBBxCvu + " " + deviceName, false);
-                UpdateDeviceStatus(deviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, q4DbBBxCvu);
+                ShowCurrentUpdateStatus(txtPreparingMsg + " " + deviceName, false);
+                UpdateDeviceStatus(deviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtPreparingMsg);
                 #region "Received controller info from GetLocalData already in this processHRDB"
                 _pvtSyncManagement.TotalUserCommand = 0;
                 //proceed start
@@ -355,8 +355,8 @@ namespace Ingress
                     obj.StatusFlag = AppLib.lib.clsCommon.ToInt(drDevice[0]["StatusFlag"].ToString());
                     obj.ActivationKey = drDevice[0]["ActivationKey"].ToString();
                     obj.AcInfo = drDevice[0]["AcInfo"].ToString();
-                    ShowCurrentUpdateStatus(i2eb4A6qfl + " : " + deviceName, false);
-                    UpdateDeviceStatus(deviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, i2eb4A6qfl);
+                    ShowCurrentUpdateStatus(txtDeviceInfoValidMsg + " : " + deviceName, false);
+                    UpdateDeviceStatus(deviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtDeviceInfoValidMsg);
                     #region "Get Data"
                     // Mode 0 without port forwarding must answer a ping first. With port
                     // forwarding the ping is skipped. Mode 1 is always treated as ready. Any other
@@ -408,14 +408,14 @@ namespace Ingress
             {
                 case -2:
                     AddFailedDeviceList(deviceName);
-                    ShowCurrentUpdateStatus(lnUbkyc2N5 + " " + deviceName, true);
-                    ShowCurrentUpdateStatus(BPQbGFM6fy + " " + deviceName, true);
+                    ShowCurrentUpdateStatus(txtNotConnectedMsg + " " + deviceName, true);
+                    ShowCurrentUpdateStatus(txtUploadFailedMsg + " " + deviceName, true);
                     break;
                 case 0:
                     break;
                 default:
                     AddFailedDeviceList(deviceName);
-                    ShowCurrentUpdateStatus(BPQbGFM6fy + " " + deviceName, true);
+                    ShowCurrentUpdateStatus(txtUploadFailedMsg + " " + deviceName, true);
                     break;
             }
         }
@@ -431,20 +431,20 @@ namespace Ingress
                 // The process command is sent to the server before the batch is checked with
                 // IsCommandSent.
                 SendCommandToServer(Client.Client_ProcessIngressusCommand(obj.DeviceID.ToString()));
-                ShowCurrentUpdateStatus(VvCbCeuKiJ + " : " + obj.DeviceName, false);
-                UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, VvCbCeuKiJ);
+                ShowCurrentUpdateStatus(txtUploadingMsg + " : " + obj.DeviceName, false);
+                UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtUploadingMsg);
 
                 // IsCommandSent returns 0 on success; any other value marks the device as failed.
                 if (IsCommandSent(strCommand) == 0)
                 {//0 : success;
                     // Alarm sync flags are updated only after a successful send.
                     AppLib.lib.clsFuncs.UpdateZoneFireAndBurglarAlarmSyncFlag();
-                    ShowCurrentUpdateStatus(HBFbZ1kS4U + " : " + obj.DeviceName, false);
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_SYNC, HBFbZ1kS4U);
+                    ShowCurrentUpdateStatus(txtSynchronizedMsg + " : " + obj.DeviceName, false);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_SYNC, txtSynchronizedMsg);
                 }
                 else
                 {
-                    ShowCurrentUpdateStatus(BPQbGFM6fy + " " + obj.DeviceName, true);
+                    ShowCurrentUpdateStatus(txtUploadFailedMsg + " " + obj.DeviceName, true);
                     AddFailedDeviceList(obj.DeviceName);
                 }
             }
@@ -453,8 +453,8 @@ namespace Ingress
         protected string UpdateDevice_Controller_Command(AppLib.model.DeviceInfo obj)
         {
             string strCommand = string.Empty;
-            ShowCurrentUpdateStatus(q4DbBBxCvu + " : " + obj.DeviceName, false);
-            UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, q4DbBBxCvu);
+            ShowCurrentUpdateStatus(txtPreparingMsg + " : " + obj.DeviceName, false);
+            UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtPreparingMsg);
 
             // In single-device mode the existing users and access levels on the controller are
             // kept. In full sync they are deleted first, so the uploads below replace them.
@@ -478,22 +478,22 @@ namespace Ingress
                 // Other devices get user records and authorisation built from the full user table.
                 if (_pvtSyncManagement.IsDeviceUsedInAccessGroup(obj.DeviceID.ToString()))
                 {
-                    ShowCurrentUpdateStatus(D3gbjVNqxD + " : " + obj.DeviceName, false);
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, D3gbjVNqxD);
+                    ShowCurrentUpdateStatus(txtTimezoneMsg + " : " + obj.DeviceName, false);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtTimezoneMsg);
                     strCommand += _pvtSyncManagement.Controller_SetTimezone(obj.DeviceID) + clsConst.b4NextDevice;
 
-                    ShowCurrentUpdateStatus(FBVboRG6af + " : " + obj.DeviceName, false);
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, FBVboRG6af);
+                    ShowCurrentUpdateStatus(txtHolidayMsg + " : " + obj.DeviceName, false);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtHolidayMsg);
                     strCommand += _pvtSyncManagement.Controller_SetHoliday(obj.DeviceID) + clsConst.b4NextDevice;
 
-                    ShowCurrentUpdateStatus(D32beKAdeA + " : " + obj.DeviceName, false);
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, D32beKAdeA);
+                    ShowCurrentUpdateStatus(txtAccessLevelMsg + " : " + obj.DeviceName, false);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtAccessLevelMsg);
                     _pvtSyncManagement.Controller_SetAccessLevel(obj.DeviceID, ref strCommand);
                 }
                 else
                 {
-                    ShowCurrentUpdateStatus(BsEbxjjFlP + " : " + obj.DeviceName, false);
-                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, BsEbxjjFlP);
+                    ShowCurrentUpdateStatus(txtControllerUsersMsg + " : " + obj.DeviceName, false);
+                    UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtControllerUsersMsg);
                     //~only used dataview when its controller-based
                     DataRow[] drArray = _pvtSyncManagement.DBUser.Select("");
 
@@ -517,8 +517,8 @@ namespace Ingress
                     _pvtSyncManagement.Controller_GetUserAuthorize(drArray, obj.DeviceID, strDoorID, 100, ref strCommand);
                 }
                 //~door
-                ShowCurrentUpdateStatus(HCYbTpirww + " : " + obj.DeviceName, false);
-                UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, HCYbTpirww);
+                ShowCurrentUpdateStatus(txtDoorSettingsMsg + " : " + obj.DeviceName, false);
+                UpdateDeviceStatus(obj.DeviceName, AppLib.lib.clsFuncs.DEVICESTATUS_NOTSYNC, txtDoorSettingsMsg);
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorPulseTime, "") + clsConst.b4NextDevice; //doorpulsetime
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorContactTime, "") + clsConst.b4NextDevice; //door contact
                 strCommand += Client.Client_SetAccessControl(obj.DeviceID, clsConst.AccessControl_DoorExitDelayTime, "") + clsConst.b4NextDevice; //door exit delay

@@ -32,8 +32,8 @@ namespace Ingress
             int returnStatus = -1;
             try
             {
-                ShowCurrentUpdateStatus(q4DbBBxCvu + lang.msgInProcessingDevice + deviceName, false);
-                UpdateDeviceStatus(deviceName, lang.issueLD, q4DbBBxCvu);
+                ShowCurrentUpdateStatus(txtPreparingMsg + lang.msgInProcessingDevice + deviceName, false);
+                UpdateDeviceStatus(deviceName, lang.issueLD, txtPreparingMsg);
 
                 // Retrieve Device From Device List By idDevice
                 DataRow[] dr = _pvtSyncManagement.DBDeviceData.Select("id_device='" + idDevice + "'");
@@ -124,8 +124,8 @@ namespace Ingress
                         di.DuressAlarmDelay = drDoor[0]["door_alarm_delay"].ToString();
                     }
 
-                    ShowCurrentUpdateStatus(i2eb4A6qfl + lang.msgInProcessingDevice + deviceName, false);
-                    UpdateDeviceStatus(deviceName, lang.msgDeviceInfoIsValid, i2eb4A6qfl);
+                    ShowCurrentUpdateStatus(txtDeviceInfoValidMsg + lang.msgInProcessingDevice + deviceName, false);
+                    UpdateDeviceStatus(deviceName, lang.msgDeviceInfoIsValid, txtDeviceInfoValidMsg);
                     // Check if portforwarding is checked
                     if(di.PortForwarding == "1")
                     {
@@ -171,12 +171,12 @@ namespace Ingress
                     return;
                 case -2:
                     AddFailedDeviceList(deviceName);
-                    ShowCurrentUpdateStatus(lnUbkyc2N5 + lang.msgDeviceIsNotConnected + deviceName, true);
-                    ShowCurrentUpdateStatus(BPQbGFM6fy + lang.msgDeviceSynchronizedFailed + deviceName, true);
+                    ShowCurrentUpdateStatus(txtNotConnectedMsg + lang.msgDeviceIsNotConnected + deviceName, true);
+                    ShowCurrentUpdateStatus(txtUploadFailedMsg + lang.msgDeviceSynchronizedFailed + deviceName, true);
                     return;
                 default:
                     AddFailedDeviceList(deviceName);
-                    ShowCurrentUpdateStatus(BPQbGFM6fy + lang.msgDeviceSynchronizedFailed + deviceName, true);
+                    ShowCurrentUpdateStatus(txtUploadFailedMsg + lang.msgDeviceSynchronizedFailed + deviceName, true);
                     break;
             }
         }
@@ -206,8 +206,8 @@ namespace Ingress
                 WriteSyncLogDetails(obj.StreamWritter, "START UPLOADING - ");
 
                 // Update device data to bioreader device
-                ShowCurrentUpdateStatus(JtWb7HVu9y + lang.msgInProcessingDevice + obj.DeviceName, false);
-                UpdateDeviceStatus(obj.DeviceName, lang.msgInProcessingDevice, JtWb7HVu9y);
+                ShowCurrentUpdateStatus(txtStartUploadMsg + lang.msgInProcessingDevice + obj.DeviceName, false);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgInProcessingDevice, txtStartUploadMsg);
 
                 zkemkeeper.CZKEMClass sdk = new zkemkeeper.CZKEMClass();
                 // Set CommKey before connect
@@ -264,8 +264,8 @@ namespace Ingress
                         obj.IsFMM100 = strFMM100;
                         WriteSyncLogDetails(obj.StreamWritter, "DEVICE INFORMATION");
 
-                        ShowCurrentUpdateStatus(ISyb2PIVkC + lang.msgInSynchronizedDevice + obj.DeviceName, false);
-                        UpdateDeviceStatus(obj.DeviceName, lang.msgInSynchronizedDevice, ISyb2PIVkC);
+                        ShowCurrentUpdateStatus(txtDeviceInformationMsg + lang.msgInSynchronizedDevice + obj.DeviceName, false);
+                        UpdateDeviceStatus(obj.DeviceName, lang.msgInSynchronizedDevice, txtDeviceInformationMsg);
                         SetDeviceInfo_Stand(obj, sdk);
 
                         sdk = null;
@@ -295,17 +295,17 @@ namespace Ingress
             // Check return status
             if (returnStatus == -1)
             {
-                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, ziobiBhyIs);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, txtSyncFailedMsg);
                 AddFailedDeviceList(obj.DeviceName);
-                ShowCurrentUpdateStatus(ziobiBhyIs + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
-                ShowCurrentUpdateStatus(BPQbGFM6fy + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
+                ShowCurrentUpdateStatus(txtSyncFailedMsg + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
+                ShowCurrentUpdateStatus(txtUploadFailedMsg + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
             }
             else if (returnStatus == -2)
             {
-                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, ziobiBhyIs);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, txtSyncFailedMsg);
                 AddFailedDeviceList(obj.DeviceName);
-                ShowCurrentUpdateStatus(XYMbSo79VF + lang.msgInvalidDeviceSynchronized + obj.DeviceName, true);
-                ShowCurrentUpdateStatus(BPQbGFM6fy + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
+                ShowCurrentUpdateStatus(txtInvalidDeviceMsg + lang.msgInvalidDeviceSynchronized + obj.DeviceName, true);
+                ShowCurrentUpdateStatus(txtUploadFailedMsg + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
             }
 
             // Runs after the status checks on every path, including caught exceptions, so the log
@@ -332,8 +332,8 @@ namespace Ingress
                     sdk.EnableDevice(obj.MachineNo, false);                   
                 }
                 
-                ShowCurrentUpdateStatus(VvCbCeuKiJ + lang.msgInSynchronizedDevice + obj.DeviceName, false);
-                UpdateDeviceStatus(obj.DeviceName, lang.msgInSynchronizedDevice, VvCbCeuKiJ);
+                ShowCurrentUpdateStatus(txtUploadingMsg + lang.msgInSynchronizedDevice + obj.DeviceName, false);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgInSynchronizedDevice, txtUploadingMsg);
 
                 // Setting date time parameter
                 SetDeviceDateTimeOption(obj, sdk, ref isDisconnected);
@@ -414,8 +414,8 @@ namespace Ingress
                 // Refresh the device
                 RefreshData(obj, sdk);
                 
-                ShowCurrentUpdateStatus(HBFbZ1kS4U + lang.msgDeviceIsSynchronized + obj.DeviceName, false);
-                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceIsSynchronized, HBFbZ1kS4U);
+                ShowCurrentUpdateStatus(txtSynchronizedMsg + lang.msgDeviceIsSynchronized + obj.DeviceName, false);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceIsSynchronized, txtSynchronizedMsg);
             }
             catch (Exception exc)
             {
@@ -424,8 +424,8 @@ namespace Ingress
                 sdk.EnableDevice(obj.MachineNo, true);
 
                 AddFailedDeviceList(obj.DeviceName);
-                ShowCurrentUpdateStatus(BPQbGFM6fy + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
-                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, BPQbGFM6fy);
+                ShowCurrentUpdateStatus(txtUploadFailedMsg + lang.msgDeviceSynchronizedFailed + obj.DeviceName, true);
+                UpdateDeviceStatus(obj.DeviceName, lang.msgDeviceSynchronizedFailed, txtUploadFailedMsg);
                 clsFuncs.WriteErrorLog("wSyncDeviceSettings:SetDeviceInfo", lang.msgErrLoadDatabaseTable, lang.msgErrAccessorIsInvalid, exc.Message);
             }
         }
