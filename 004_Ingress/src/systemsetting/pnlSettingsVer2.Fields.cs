@@ -66,7 +66,6 @@ namespace Ingress.systemsetting
         private string fdWorkStatus;
         private bool finishUpdate;
         private int FirstDayOfWorkTmp;
-        private int gR0Ipvjlts => intStartTimingSetting;
         private DateTimeFormat_HourFormat HourDisplayOption;
         private int iAutoDownloadLogInterval => intStartTimingSetting;
         private int iAutoGenerateAuditInterval => intEndTimingSetting;
@@ -90,7 +89,6 @@ namespace Ingress.systemsetting
         private int iSelTabIndex;
         private bool isLoading;
         private int Jk0Ij01hLb;
-        private int JnjIGguKtF => intEndTimingSetting;
         private string m_LangCode;
         private string m_LangCodeVMS;
         private int PayrollCycleTmp;
@@ -118,40 +116,9 @@ namespace Ingress.systemsetting
         private int xsmIwgOG9b;
 
         // The loaded values under the names that the saves compare them by.
-        private string UqE5qQ0XOK => fdCheckUpdate;
-        private string Lug5IcD4Fu => fdTroubleshoot;
-        private string lDW5lMgopd => strEnabled;
-        private string l0Q55l8bgH => strfdtotal;
-        private string t4j5P5hmt6 => fdCurrency;
-        private string nE65LBvPWq => showWorkCode;
-        private int VR2IBQ3IOB => encodingCsv;
-        private int de1I4FZJan => intExpDay;
-        private string o3eI1vguuQ => displayTemperatureLevel;
-        private string iCq5tulHSk => tmpDateFormat;
-        private DateTimeFormat_HourFormat iAw5762uox => HourDisplayOption;
-        private int NswI73vZEB => intCalendarType;
-        private int RXbIiNPEQa => FirstDayOfWorkTmp;
-        private int YSpIVWpXNr => intMiniMapCount;
-        private int BoIIULq2HP => intClientLogOff;
-        private int HmIINvU7oO => intTimeOutValue;
-        private string EAE5rdg5l1 => fdSyncUser;
-        private string qW15SL2Xc0 => fdWiegand;
-        private string aqdIaIk3B0 => fdWorkStatus;
-        private string vVuIm86RRd => enableDisplayTimezone;
-        private string eCy5sQPlWb => fdRemoveOffline;
-        private string YbJ5gaNQPb => fdDisableRealTime;
-        private string xsg5ye6arf => fdDisableOffline;
         private string dU9IHWam1S => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdAutoSyncTime);
-        private string a3IIQGgiaP => fdDisableRealTimeADMS;
-        private string Te15W64SlL => fdDeleteAtt;
-        private string qgH5EuImnO => downloadAttendancePhoto;
         private string q1Q5AjuMNT => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeFirst);
         private string QdB5M8aeSn => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeSecond);
-        private int ggkIk5MwED => intSpecify;
-        private string NVV59KqrjZ => fdGenerate;
-        private string a1K58v6JOL => fdDeleteAttPhoto;
-        private string oXP5KCclCr => fdCreateUser;
-        private string xt45uMj7Xa => fdAutoUpdate;
         private string o_ContentAbsent => txtNameAbsent;
         private int o_PayrollCycle => PayrollCycleTmp;
         private string o_PayrollStartDate => fdPayrollStartDate;

@@ -23,13 +23,13 @@ namespace Ingress.systemsetting
             // The stored timeout is compared as text against the trimmed box. The raw, untrimmed
             // box text is what gets stored, while the trimmed text goes to the audit log and the
             // in-memory setting.
-            if (HmIINvU7oO.ToString() != txtConnectionTimeOut.Text.Trim())
+            if (intTimeOutValue.ToString() != txtConnectionTimeOut.Text.Trim())
             {
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TIMEOUTKEYNAME, txtConnectionTimeOut.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
-                            HmIINvU7oO.ToString(), txtConnectionTimeOut.Text.Trim(), clsLanguage.SetGeneralSetting);
+                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
+                            intTimeOutValue.ToString(), txtConnectionTimeOut.Text.Trim(), clsLanguage.SetGeneralSetting);
 
                     // The in-memory timeout is updated only after the store succeeds, so a failed
                     // store leaves the running value unchanged.
@@ -54,7 +54,7 @@ namespace Ingress.systemsetting
             {
                 // Each flag is stored as "0" or "1". A held value other than these makes neither
                 // branch write anything.
-                if (EAE5rdg5l1 == "0")
+                if (fdSyncUser == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "1"))
                     {
@@ -70,7 +70,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (EAE5rdg5l1 == "1")
+                if (fdSyncUser == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ALLOWSYNCTERMINALKEYNAME, "0"))
                     {
@@ -88,7 +88,7 @@ namespace Ingress.systemsetting
             //Allow WiegandSettings
             if (chkAllowWiegandSettings.IsChecked == true)
             {
-                if (qW15SL2Xc0 == "0")
+                if (fdWiegand == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "1"))
                     {
@@ -104,7 +104,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (qW15SL2Xc0 == "1")
+                if (fdWiegand == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.WIEGANDPROPERTYKEYNAME, "0"))
                     {
@@ -122,7 +122,7 @@ namespace Ingress.systemsetting
             //Device Working Status
             if (chkEnableDeviceWorkingStatus.IsChecked == true)
             {
-                if (aqdIaIk3B0 == "0")
+                if (fdWorkStatus == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DEVICEWORKINGSTATUS, "1"))
                     {
@@ -141,7 +141,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (aqdIaIk3B0 == "1")
+                if (fdWorkStatus == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DEVICEWORKINGSTATUS, "0"))
                     {
@@ -160,7 +160,7 @@ namespace Ingress.systemsetting
             //Timezones Setting
             if (chkEnableTimezoneSettings.IsChecked == true)
             {
-                if (vVuIm86RRd == "0")
+                if (enableDisplayTimezone == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ENABLETIMEZONESKEYNAME, "1"))
                     {
@@ -177,7 +177,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (vVuIm86RRd == "1")
+                if (enableDisplayTimezone == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.ENABLETIMEZONESKEYNAME, "0"))
                     {
@@ -196,7 +196,7 @@ namespace Ingress.systemsetting
             //Remove Terminals Offline
             if (chkRemoveTerminalOffline.IsChecked == true)
             {
-                if (eCy5sQPlWb == "0")
+                if (fdRemoveOffline == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "1"))
                     {
@@ -212,7 +212,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (eCy5sQPlWb == "1")
+                if (fdRemoveOffline == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.REMOVETERMINALSOFFLINEKEYNAME, "0"))
                     {
@@ -232,7 +232,7 @@ namespace Ingress.systemsetting
             {
                 // This checkbox maps to the animation key, not a name about real-time events.
                 // Checked stores "1" and sets DisableRealTimeEvents to true.
-                if (YbJ5gaNQPb == "0")
+                if (fdDisableRealTime == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings("DisableRTEvents", "1"))
                     {
@@ -254,7 +254,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (YbJ5gaNQPb == "1")
+                if (fdDisableRealTime == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings("DisableRTEvents", "0"))
                     {
@@ -278,7 +278,7 @@ namespace Ingress.systemsetting
             //Disable offline events
             if (chkDisableOffline.IsChecked == true)
             {
-                if (xsg5ye6arf == "0")
+                if (fdDisableOffline == "0")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "1"))
                     {
@@ -294,7 +294,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (xsg5ye6arf == "1")
+                if (fdDisableOffline == "1")
                 {
                     if (clsFuncs.UpdateSystemSettings(clsGlobal.DISABLEOFFLINEEVENTS, "0"))
                     {
@@ -325,7 +325,7 @@ namespace Ingress.systemsetting
 
             //Temperature Threshold
             string tmpTemperatureThreshold = string.Format("{0:0.00}", clsCommon.ToDouble(txtTemperatureThreshold.Text.Trim()));
-            if (tmpTemperatureThreshold != o3eI1vguuQ)
+            if (tmpTemperatureThreshold != displayTemperatureLevel)
             {
                 // Both in-memory thresholds are set before the store. If the store fails, the
                 // method returns false but the new threshold stays in effect in memory.
@@ -334,8 +334,8 @@ namespace Ingress.systemsetting
 
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TEMPERATURE_THRESHOLD, tmpTemperatureThreshold))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
-                             o3eI1vguuQ, tmpTemperatureThreshold, clsLanguage.SetGeneralSetting);
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
+                             displayTemperatureLevel, tmpTemperatureThreshold, clsLanguage.SetGeneralSetting);
                 else
                     return false;
             }
@@ -346,7 +346,7 @@ namespace Ingress.systemsetting
             {
                 // The key name comes from a MainWindow field rather than clsGlobal, so it must be
                 // set before this runs.
-                if (a3IIQGgiaP == "0")
+                if (fdDisableRealTimeADMS == "0")
                 {
                     if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "1"))
                     {
@@ -364,7 +364,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (a3IIQGgiaP == "1")
+                if (fdDisableRealTimeADMS == "1")
                 {
                     if(clsFuncs.UpdateSystemSettings(MainWindow.sADMSDisableRealTimeEvents, "0"))
                     {

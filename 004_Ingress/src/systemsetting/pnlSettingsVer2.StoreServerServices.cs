@@ -50,7 +50,7 @@ namespace Ingress.systemsetting
             // that is neither Y nor N causes no write and no audit entry.
             if (chkDeleteAtt.IsChecked == true)
             {
-                if (Te15W64SlL == clsConst.GeneralStatus_N.ToString())
+                if (fdDeleteAtt == clsConst.GeneralStatus_N.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteDataDownloadedFromEquipmentAfterCopyToDatabase, clsConst.GeneralStatus_Y.ToString()))
                     {
@@ -63,7 +63,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (Te15W64SlL == clsConst.GeneralStatus_Y.ToString())
+                if (fdDeleteAtt == clsConst.GeneralStatus_Y.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteDataDownloadedFromEquipmentAfterCopyToDatabase, clsConst.GeneralStatus_N.ToString()))
                     {
@@ -77,7 +77,7 @@ namespace Ingress.systemsetting
 
             if (chkDownloadAttPhoto.IsChecked == true)
             {
-                if (qgH5EuImnO == clsConst.GeneralStatus_N.ToString())
+                if (downloadAttendancePhoto == clsConst.GeneralStatus_N.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDownloadCardHolderPhotosFromEquipment, clsConst.GeneralStatus_Y.ToString()))
                     {
@@ -90,7 +90,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (qgH5EuImnO == clsConst.GeneralStatus_Y.ToString())
+                if (downloadAttendancePhoto == clsConst.GeneralStatus_Y.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDownloadCardHolderPhotosFromEquipment, clsConst.GeneralStatus_N.ToString()))
                     {
@@ -106,14 +106,14 @@ namespace Ingress.systemsetting
             // that number times 60. For example, choosing 5 stores "300". The cached value must be
             // in the same unit as the combo, or the comparison always differs.
             Int32 nAutoDownloadDataFromEquipmentEvery = clsCommon.ToInt(((BaseEdit)cboAutoDownloadLog).EditValue.ToString());
-            if (gR0Ipvjlts != nAutoDownloadDataFromEquipmentEvery)
+            if (intStartTimingSetting != nAutoDownloadDataFromEquipmentEvery)
             {
                 // The audit entry labels this "Minutes", but it records the old cached value next
                 // to the multiplied new value, so the two sides can differ by a factor of 60.
                 nAutoDownloadDataFromEquipmentEvery = nAutoDownloadDataFromEquipmentEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoDownloadDataFromEquipmentEvery, nAutoDownloadDataFromEquipmentEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", gR0Ipvjlts.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", intStartTimingSetting.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -155,11 +155,11 @@ namespace Ingress.systemsetting
             int nSpecifieStatus = 0;
             if (chkSpecify.IsChecked == true) nSpecifieStatus = 1;
 
-            if (nSpecifieStatus != ggkIk5MwED)
+            if (nSpecifieStatus != intSpecify)
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartEndDateForDataTransaction, nSpecifieStatus.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", ggkIk5MwED.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", intSpecify.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
 
                     bStatus = true;
                 }
@@ -168,7 +168,7 @@ namespace Ingress.systemsetting
 
             if (chkGenerateAfter.IsChecked == true)
             {
-                if (NVV59KqrjZ == clsConst.GeneralStatus_N.ToString())
+                if (fdGenerate == clsConst.GeneralStatus_N.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateGenerateCardholderIDAfterRegistration, clsConst.GeneralStatus_Y.ToString()))
                     {
@@ -181,7 +181,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (NVV59KqrjZ == clsConst.GeneralStatus_Y.ToString())
+                if (fdGenerate == clsConst.GeneralStatus_Y.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateGenerateCardholderIDAfterRegistration, clsConst.GeneralStatus_N.ToString()))
                     {
@@ -195,7 +195,7 @@ namespace Ingress.systemsetting
 
             if (chkDeleteAttPhoto.IsChecked == true)
             {
-                if (a1K58v6JOL == clsConst.GeneralStatus_N.ToString())
+                if (fdDeleteAttPhoto == clsConst.GeneralStatus_N.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteCardHolderPhotosAfterDownload, clsConst.GeneralStatus_Y.ToString()))
                     {
@@ -208,7 +208,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (a1K58v6JOL == clsConst.GeneralStatus_Y.ToString())
+                if (fdDeleteAttPhoto == clsConst.GeneralStatus_Y.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateDeleteCardHolderPhotosAfterDownload, clsConst.GeneralStatus_N.ToString()))
                     {
@@ -222,7 +222,7 @@ namespace Ingress.systemsetting
 
             if (chkCreateUser.IsChecked == true)
             {
-                if (oXP5KCclCr == clsConst.GeneralStatus_N.ToString())
+                if (fdCreateUser == clsConst.GeneralStatus_N.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateCreateCardholderAfterRegistration, clsConst.GeneralStatus_Y.ToString()))
                     {
@@ -235,7 +235,7 @@ namespace Ingress.systemsetting
             }
             else
             {
-                if (oXP5KCclCr == clsConst.GeneralStatus_Y.ToString())
+                if (fdCreateUser == clsConst.GeneralStatus_Y.ToString())
                 {
                     if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateCreateCardholderAfterRegistration, clsConst.GeneralStatus_N.ToString()))
                     {
@@ -250,12 +250,12 @@ namespace Ingress.systemsetting
             // Uses the same convention as the download interval: compare in the displayed unit and
             // store the value times 60.
             Int32 nAutoGenerateAuditDataFromLogsEvery = clsCommon.ToInt(((BaseEdit)cboAutoGenerateAuditData).EditValue.ToString());
-            if (JnjIGguKtF != nAutoGenerateAuditDataFromLogsEvery)
+            if (intEndTimingSetting != nAutoGenerateAuditDataFromLogsEvery)
             {
                 nAutoGenerateAuditDataFromLogsEvery = nAutoGenerateAuditDataFromLogsEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoGenerateAuditDataFromLogsEvery, nAutoGenerateAuditDataFromLogsEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", JnjIGguKtF.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", intEndTimingSetting.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -264,13 +264,13 @@ namespace Ingress.systemsetting
 
             // The checkbox state becomes "1" or "0". An unset state (null) converts to "0".
             string NewAutoUpServer = Convert.ToInt32(chkAutoUpServer.IsChecked).ToString();
-            if (NewAutoUpServer != xt45uMj7Xa)
+            if (NewAutoUpServer != fdAutoUpdate)
             {
                 // Tells the server to apply the auto-start change straight away. Because bStatus
                 // is left unchanged, this alone does not reset the download timer.
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.AutoUpServer, NewAutoUpServer))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(xt45uMj7Xa), GetYesNoDesc(NewAutoUpServer), string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(fdAutoUpdate), GetYesNoDesc(NewAutoUpServer), string.Empty);
                     MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());
                 }
                 else return false;

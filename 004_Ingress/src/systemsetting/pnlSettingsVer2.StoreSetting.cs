@@ -53,7 +53,7 @@ namespace Ingress.systemsetting
 
             // The stored date format carries a trailing " 24" part, so only the text before the
             // first space is compared with the newly built format.
-            string[] dateFormat = iCq5tulHSk.Split(' ');
+            string[] dateFormat = tmpDateFormat.Split(' ');
             string oldDateFormat = dateFormat[0].ToString();
 
             var sDateFormat = GetDateFormat();
@@ -119,15 +119,15 @@ namespace Ingress.systemsetting
             }
             // End Time Format
 
-            if (!(clsFuncs.GetEnum_HourFormat(((cboHourFormat.SelectedItem).ToString())) == iAw5762uox))
+            if (!(clsFuncs.GetEnum_HourFormat(((cboHourFormat.SelectedItem).ToString())) == HourDisplayOption))
             {
                 // The hour format is written when the selected text maps to a different enum than
                 // the current one; the selection is stored as text, not as the enum.
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourFormat, (cboHourFormat.SelectedItem).ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                           ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
-                           clsFuncs.GetEnumValue_HourFormat(iAw5762uox), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
+                           ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
+                           clsFuncs.GetEnumValue_HourFormat(HourDisplayOption), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
                     SIl5CSEjhq = true;
                 }
                 else
@@ -147,7 +147,7 @@ namespace Ingress.systemsetting
 
             // The calendar type is stored as the combo index, so the item order in the combo must
             // match the values the date mask helper expects.
-            if (NswI73vZEB != iIndexCalendarType)
+            if (intCalendarType != iIndexCalendarType)
             {
                 // The date mask helper is switched before the store write, so it keeps the new
                 // type even if the write fails and the method returns false.
@@ -165,7 +165,7 @@ namespace Ingress.systemsetting
                         AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
                         ((object[])MainWindow.selectedNode.Tag)[1].ToString(),
                         clsFuncs.PopulateMultilangual("CalendarType"),
-                        NswI73vZEB.ToString(),
+                        intCalendarType.ToString(),
                         iIndexCalendarType.ToString(),
                         "Update Completed !");
                 }
@@ -175,7 +175,7 @@ namespace Ingress.systemsetting
 
             // The first-day combo index is used as a DayOfWeek value, so index 0 must be Sunday
             // through 6 for Saturday.
-            if (!(RXbIiNPEQa == cboFirstDayWork.SelectedIndex))
+            if (!(FirstDayOfWorkTmp == cboFirstDayWork.SelectedIndex))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.FirstDayOfWeek, (cboFirstDayWork.SelectedIndex).ToString()))
                 {
@@ -188,8 +188,8 @@ namespace Ingress.systemsetting
                     bResetAutoDownloadOrGenerate = true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
-                        clsFuncs.GetWeekdayNameByIndex(RXbIiNPEQa, SystemSettings.LanguageCode),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
+                        clsFuncs.GetWeekdayNameByIndex(FirstDayOfWorkTmp, SystemSettings.LanguageCode),
                         clsFuncs.GetWeekdayNameByIndex(cboFirstDayWork.SelectedIndex, SystemSettings.LanguageCode),
                         "Update Completed !");
                 }
@@ -217,7 +217,7 @@ namespace Ingress.systemsetting
                 // grids pick up the new formats.
                 MainWindow.RefreshGridDateTimeFormat();
             }
-            else if (!(NswI73vZEB == iIndexCalendarType))
+            else if (!(intCalendarType == iIndexCalendarType))
             {
                 // When only the calendar type changed, the date mask and date regex still have to
                 // follow it; the time format is unchanged.
@@ -227,13 +227,13 @@ namespace Ingress.systemsetting
 
             // Compares text with text; the combo item is trimmed for the compare but stored
             // untrimmed.
-            if (YSpIVWpXNr.ToString() != (cboMiniMapCount.SelectedItem).ToString().Trim())
+            if (intMiniMapCount.ToString() != (cboMiniMapCount.SelectedItem).ToString().Trim())
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourMiniMapCount, cboMiniMapCount.SelectedItem.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
-                        YSpIVWpXNr.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
+                        intMiniMapCount.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
                 }
                 else
                     return false;
@@ -241,7 +241,7 @@ namespace Ingress.systemsetting
 
             // The log-off box holds minutes and is compared against that same unit; the store
             // takes seconds.
-            if (!(BoIIULq2HP.ToString() == (txtClientLogOff.Text).Trim()))
+            if (!(intClientLogOff.ToString() == (txtClientLogOff.Text).Trim()))
             {
                 // Minutes become seconds, for example 15 gives 900. Text that is not a number goes
                 // through clsCommon.ToInt.
@@ -250,8 +250,8 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.ClientBufferTime, dBufferTime.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
-                        BoIIULq2HP.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
+                        intClientLogOff.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
 
                     // Restarts the idle countdown with the new value at once, rather than leaving
                     // the old count running.
@@ -266,13 +266,13 @@ namespace Ingress.systemsetting
             // gives "0".
             string enableCheckUpdateChk = (Convert.ToInt32(chkAutoCheckUpdate.IsChecked)).ToString();
 
-            if (!(enableCheckUpdateChk == UqE5qQ0XOK))
+            if (!(enableCheckUpdateChk == fdCheckUpdate))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableCheckUpdate, enableCheckUpdateChk))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
-                        GetYesNoDesc(UqE5qQ0XOK), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
+                        GetYesNoDesc(fdCheckUpdate), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
                 }
                 else
                     return false;
@@ -280,7 +280,7 @@ namespace Ingress.systemsetting
 
             string enableTroubleshootLogChk = (Convert.ToInt32(chkEnableTroubleshootLog.IsChecked)).ToString();
 
-            if (!(enableTroubleshootLogChk == Lug5IcD4Fu))
+            if (!(enableTroubleshootLogChk == fdTroubleshoot))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableTroubleshootLog, enableTroubleshootLogChk))
                 {
@@ -289,8 +289,8 @@ namespace Ingress.systemsetting
                     SystemSettings.IsWriteDebugLog = chkEnableTroubleshootLog.IsChecked == true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
-                        GetYesNoDesc(Lug5IcD4Fu), GetYesNoDesc(enableTroubleshootLogChk),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
+                        GetYesNoDesc(fdTroubleshoot), GetYesNoDesc(enableTroubleshootLogChk),
                         " Update Completed ! \r\n Current changes will not affect to Debug log. \r\n Please restart Ingress Software.");
                 }
                 else
@@ -304,13 +304,13 @@ namespace Ingress.systemsetting
                 if (SystemSettings.SystemUserID == 1 || SystemSettings.SystemUserID == 0)
                 {
                     string enableAuthenticationChk = (Convert.ToInt32(chkEnableAuthentication.IsChecked)).ToString();
-                    if (!(enableAuthenticationChk == lDW5lMgopd))
+                    if (!(enableAuthenticationChk == strEnabled))
                     {
                         if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableAuthentication, enableAuthenticationChk))
                         {
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                                ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
-                                GetYesNoDesc(lDW5lMgopd), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
+                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
+                                GetYesNoDesc(strEnabled), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
                         }
                         else
                             return false;
@@ -322,7 +322,7 @@ namespace Ingress.systemsetting
             // against whatever text is in the store.
             string countTreeViewChk = chkTotalCount.IsChecked == true ? "Yes" : "No";
 
-            if (!(countTreeViewChk == l0Q55l8bgH))
+            if (!(countTreeViewChk == strfdtotal))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsDisplayCountTreeView, countTreeViewChk))
                 {
@@ -331,8 +331,8 @@ namespace Ingress.systemsetting
                     SystemSettings.IsDisplayCountTreeView = (countTreeViewChk == "Yes" && (bool)chkTotalCount.IsChecked == true);
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
-                        GetYesNoDesc(l0Q55l8bgH), GetYesNoDesc(countTreeViewChk), "Update Completed !");
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
+                        GetYesNoDesc(strfdtotal), GetYesNoDesc(countTreeViewChk), "Update Completed !");
                 }
                 else
                     return false;
@@ -340,14 +340,14 @@ namespace Ingress.systemsetting
 
             // Trimmed text is compared, stored and audited, so surrounding spaces alone never
             // cause a save.
-            if ((txtCurrency.Text).Trim() != t4j5P5hmt6)
+            if ((txtCurrency.Text).Trim() != fdCurrency)
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CurrencySymbol, (txtCurrency.Text).Trim()))
                 {
                     SystemSettings.CurrencySymbol = (txtCurrency.Text).Trim();
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
-                        t4j5P5hmt6, (txtCurrency.Text).Trim(), "Update Completed !");
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
+                        fdCurrency, (txtCurrency.Text).Trim(), "Update Completed !");
                 }
                 else
                     return false;
@@ -355,7 +355,7 @@ namespace Ingress.systemsetting
 
             string isShowWorkCodeChk = (chkShowWorkCode.IsChecked == true) ? "Yes" : "No";
 
-            if (nE65LBvPWq != isShowWorkCodeChk)
+            if (showWorkCode != isShowWorkCodeChk)
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsShowWorkCode, isShowWorkCodeChk))
                 {
@@ -364,15 +364,15 @@ namespace Ingress.systemsetting
                     SystemSettings.IsShowWorkCode = isShowWorkCodeChk == "Yes";
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
-                        GetYesNoDesc(nE65LBvPWq), GetYesNoDesc(isShowWorkCodeChk),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
+                        GetYesNoDesc(showWorkCode), GetYesNoDesc(isShowWorkCodeChk),
                         "Update Completed ! Please logout and login to apply this change.");
                 }
                 else
                     return false;
             }
 
-            if (!(VR2IBQ3IOB == cboCsvFormat.SelectedIndex))
+            if (!(encodingCsv == cboCsvFormat.SelectedIndex))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.CsvFormat, (cboCsvFormat.SelectedIndex).ToString()))
                 {
@@ -381,8 +381,8 @@ namespace Ingress.systemsetting
                     // been saved.
                     f8K5nD72jq = true;
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
-                        VR2IBQ3IOB.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
+                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
+                        encodingCsv.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
                         "Update Completed !");
                 }
                 else
@@ -392,14 +392,14 @@ namespace Ingress.systemsetting
             // With no selection this becomes an empty string, which is stored as is; the in-memory
             // value falls back to the default.
             string sPasswordExpiryDay = (cboPasswordExpiryDay.SelectedItem ?? string.Empty).ToString();
-            if (!(de1I4FZJan == clsCommon.ToInt(sPasswordExpiryDay)))
+            if (!(intExpDay == clsCommon.ToInt(sPasswordExpiryDay)))
             {
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.PasswordExpiryDays, sPasswordExpiryDay))
                 {
                     MainWindow.sPasswordExpiryDay = string.IsNullOrWhiteSpace(sPasswordExpiryDay) ? clsConst.sPasswordExpiryDaysDefaultValue : sPasswordExpiryDay;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                       ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), de1I4FZJan.ToString(),
+                       ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), intExpDay.ToString(),
                        sPasswordExpiryDay, "Update Completed !");
                 }
                 else
@@ -411,7 +411,7 @@ namespace Ingress.systemsetting
                 // "{0:0}" rounds to a whole number, for example "37.6" gives "38", so only
                 // whole-degree changes are compared and stored.
                 string sTemperatureThreshold = string.Format("{0:0}", clsCommon.ToDouble((txtTemperatureV3.Text).Trim()));
-                if (sTemperatureThreshold != o3eI1vguuQ)
+                if (sTemperatureThreshold != displayTemperatureLevel)
                 {
                     // Memory is updated before the store write, so a failed write leaves memory
                     // ahead of the store.
@@ -422,8 +422,8 @@ namespace Ingress.systemsetting
                         return false;
                     else
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
-                            o3eI1vguuQ, sTemperatureThreshold, "Update Completed !");
+                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
+                            displayTemperatureLevel, sTemperatureThreshold, "Update Completed !");
                 }
             }
 
