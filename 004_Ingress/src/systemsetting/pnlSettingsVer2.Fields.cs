@@ -7,8 +7,8 @@ namespace Ingress.systemsetting
     // loaded from the settings (compared on saving to see what changed) and the working values.
     public partial class pnlSettingsVer2
     {
-        private int aUQIoS7uho;
-        private int BBhIDHg5ju;
+        private int intHolidayColorIndex;
+        private int intLeaveTypeColorIndex;
         private bool blnUseStandardColor;
         private bool boolChange;
         private bool bPayrollStartDateChanged;
@@ -38,7 +38,7 @@ namespace Ingress.systemsetting
         private string enableUserEditable;
         private int encodingCsv;
         private string endCreateUser;
-        private bool f8K5nD72jq;
+        private bool bRestartServices;
         private string fdAcceptEditData;
         private string fdAutoSyncTime;
         private string fdAutoUpdate;
@@ -88,22 +88,22 @@ namespace Ingress.systemsetting
         private string IsDuplicated;
         private int iSelTabIndex;
         private bool isLoading;
-        private int Jk0Ij01hLb;
+        private int intRestdayColorIndex;
         private string m_LangCode;
         private string m_LangCodeVMS;
         private int PayrollCycleTmp;
-        private string rOn5wguacF;
-        private bool RXNIesNXs3;
+        private string strWatermarkFileName;
+        private bool isRefreshingColors;
         private string showLastNameFirst;
         private string showWorkCode;
-        private bool SIl5CSEjhq;
+        private bool bFormatChanged;
         private string startCreateUser;
         private string strAttendanceStatus;
         private string strConnectionStatus;
         private string strEnabled;
         private string strfdtotal;
         private string strUserSyncStatus;
-        private string strWatermarkImagePath => rOn5wguacF ?? string.Empty;
+        private string strWatermarkImagePath => strWatermarkFileName ?? string.Empty;
         private string strWatermarkMoveInstance;
         private string strWatermarkSingleInstance;
         private string strWatermarkTileInstance;
@@ -112,13 +112,13 @@ namespace Ingress.systemsetting
         private string txtNameAbsent;
         private int UserIDFormatTmp;
         private int visitorStartPhoto;
-        private int x2UInEltoh;
-        private int xsmIwgOG9b;
+        private int intWorkingColorIndex;
+        private int intOffdayColorIndex;
 
         // The loaded values under the names that the saves compare them by.
-        private string dU9IHWam1S => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdAutoSyncTime);
-        private string q1Q5AjuMNT => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeFirst);
-        private string QdB5M8aeSn => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeSecond);
+        private string oriAutoSyncTime => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdAutoSyncTime);
+        private string oriSpecifyTimeFirst => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeFirst);
+        private string oriSpecifyTimeSecond => AppLib.lib.clsFuncs.ProcessDateTimeFormat(fdSpecifyTimeSecond);
         private string o_ContentAbsent => txtNameAbsent;
         private int o_PayrollCycle => PayrollCycleTmp;
         private string o_PayrollStartDate => fdPayrollStartDate;

@@ -313,12 +313,12 @@ namespace Ingress.systemsetting
             string tmpAutoSyncTime = clsFuncs.ProcessDateTimeFormat(txtAutoSyncTime.Text.Trim(), true);
             // The box is normalised by ProcessDateTimeFormat before comparing, so a change only in
             // formatting of the same time is not saved again.
-            if (tmpAutoSyncTime != dU9IHWam1S)
+            if (tmpAutoSyncTime != oriAutoSyncTime)
             {
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.AUTOSYNCTIME, tmpAutoSyncTime))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
-                             dU9IHWam1S, tmpAutoSyncTime, clsLanguage.SetGeneralSetting);
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
+                             oriAutoSyncTime, tmpAutoSyncTime, clsLanguage.SetGeneralSetting);
                 else
                     return false;
             }

@@ -127,22 +127,22 @@ namespace Ingress.systemsetting
 
             // The start and end dates are saved separately. If the end date fails to save, a new
             // start date is already stored.
-            if (sSpecifyFirst != q1Q5AjuMNT)
+            if (sSpecifyFirst != oriSpecifyTimeFirst)
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartDateForDataTransaction, sSpecifyFirst))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", q1Q5AjuMNT, sSpecifyFirst, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", oriSpecifyTimeFirst, sSpecifyFirst, string.Empty);
 
                     bStatus = true;
                 }
                 else return false;
             }
 
-            if (sSpecifySecond != QdB5M8aeSn)
+            if (sSpecifySecond != oriSpecifyTimeSecond)
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyEndDateForDataTransaction, sSpecifySecond))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", QdB5M8aeSn, sSpecifySecond, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", oriSpecifyTimeSecond, sSpecifySecond, string.Empty);
 
                     bStatus = true;
                 }

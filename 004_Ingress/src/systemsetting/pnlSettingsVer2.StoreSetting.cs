@@ -68,7 +68,7 @@ namespace Ingress.systemsetting
                             clsFuncs.PopulateMultilangual("DateFormat"), oldDateFormat.ToUpper(), sDateFormat.ToUpper(), "Update Completed !");
                     // This flag makes the block after the first-day-of-week step push the new
                     // formats into memory and refresh the grids.
-                    SIl5CSEjhq = true;
+                    bFormatChanged = true;
                 }
                 else
                     return false;
@@ -92,7 +92,7 @@ namespace Ingress.systemsetting
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
                                 ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
                                 "24 Hours", "12 Hours", "Update Completed !");
-                        SIl5CSEjhq = true;
+                        bFormatChanged = true;
                     }
                     else
                         return false;
@@ -111,7 +111,7 @@ namespace Ingress.systemsetting
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
                                 ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TimeFormat"),
                                 "12 Hours", "24 Hours", "Update Completed !");
-                        SIl5CSEjhq = true;
+                        bFormatChanged = true;
                     }
                     else
                         return false;
@@ -128,7 +128,7 @@ namespace Ingress.systemsetting
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
                            clsFuncs.GetEnumValue_HourFormat(HourDisplayOption), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
-                    SIl5CSEjhq = true;
+                    bFormatChanged = true;
                 }
                 else
                     return false;
@@ -199,7 +199,7 @@ namespace Ingress.systemsetting
 
             // Runs only after every format write above has succeeded, so memory is never updated
             // with formats the store rejected.
-            if (SIl5CSEjhq)
+            if (bFormatChanged)
             {
                 SystemSettings.DateFormat = sDateFormat + " 24";
                 SystemSettings.TimeFormat = clsFuncs.GetEnum_TimeFormat(sTimeFormatEN);
@@ -379,7 +379,7 @@ namespace Ingress.systemsetting
                     SystemSettings.CSVFormat = cboCsvFormat.SelectedIndex;
                     // Asks for a service restart at the end, once every later setting has also
                     // been saved.
-                    f8K5nD72jq = true;
+                    bRestartServices = true;
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
                         ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
                         encodingCsv.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
@@ -429,7 +429,7 @@ namespace Ingress.systemsetting
 
             // The prompt comes last so that a Yes restarts services only after all other settings
             // are stored.
-            if (f8K5nD72jq)
+            if (bRestartServices)
             {
                 if (MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Ingress needs to refresh text import list before logging out." + Environment.NewLine + "Do you want to restart services?"),
                     SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)

@@ -82,8 +82,8 @@ namespace Ingress.systemsetting
                         // 512,000 bytes counts as 500 and is rejected.
                         if ((length / 1024) < AppLib.IngressLib.SystemSettings.FileSize)
                         {
-                            rOn5wguacF = fileDialog.FileName;
-                            this.txtWatermark.Text = rOn5wguacF;
+                            strWatermarkFileName = fileDialog.FileName;
+                            this.txtWatermark.Text = strWatermarkFileName;
                         }
                         else
                         {
@@ -378,14 +378,14 @@ namespace Ingress.systemsetting
             this.cboColor_Offday.Items.Clear();
             this.cboColor_Restday.Items.Clear();
             this.cboColor_Working.Items.Clear();
-            this.cboColor_Holiday.ItemsSource = this.GetItems(x2UInEltoh, Jk0Ij01hLb, xsmIwgOG9b, BBhIDHg5ju);
-            this.cboColor_LeaveType.ItemsSource = GetItems(x2UInEltoh, Jk0Ij01hLb, aUQIoS7uho, xsmIwgOG9b);
-            this.cboColor_Offday.ItemsSource = GetItems(x2UInEltoh, Jk0Ij01hLb, aUQIoS7uho, BBhIDHg5ju);
-            this.cboColor_Restday.ItemsSource = GetItems(x2UInEltoh, xsmIwgOG9b, aUQIoS7uho, BBhIDHg5ju);
+            this.cboColor_Holiday.ItemsSource = this.GetItems(intWorkingColorIndex, intRestdayColorIndex, intOffdayColorIndex, intLeaveTypeColorIndex);
+            this.cboColor_LeaveType.ItemsSource = GetItems(intWorkingColorIndex, intRestdayColorIndex, intHolidayColorIndex, intOffdayColorIndex);
+            this.cboColor_Offday.ItemsSource = GetItems(intWorkingColorIndex, intRestdayColorIndex, intHolidayColorIndex, intLeaveTypeColorIndex);
+            this.cboColor_Restday.ItemsSource = GetItems(intWorkingColorIndex, intOffdayColorIndex, intHolidayColorIndex, intLeaveTypeColorIndex);
             // Each list receives the indexes of the other four day types. For example, with
             // Working=1, Restday=2, Offday=3, Holiday=4 and LeaveType=5, the Working list flags
             // colours 2, 3, 4 and 5, so each colour stays unique across day types.
-            this.cboColor_Working.ItemsSource = GetItems(Jk0Ij01hLb, xsmIwgOG9b, aUQIoS7uho, BBhIDHg5ju);
+            this.cboColor_Working.ItemsSource = GetItems(intRestdayColorIndex, intOffdayColorIndex, intHolidayColorIndex, intLeaveTypeColorIndex);
         }
 
         protected List<DevExpress.Xpf.Editors.ComboBoxEditItem> GetItems(int color1, int color2, int color3, int color4)
@@ -470,7 +470,7 @@ namespace Ingress.systemsetting
 
         private void ColorEdit_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
         {
-            if (RXNIesNXs3)
+            if (isRefreshingColors)
                 return;
 
             // While btnEdit is visible, colour changes do not rebuild the lists.
@@ -482,7 +482,7 @@ namespace Ingress.systemsetting
 
         private void ColorEdit_Changed(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (RXNIesNXs3)
+            if (isRefreshingColors)
                 return;
 
             if (btnEdit.Visibility == Visibility.Visible)
@@ -493,7 +493,7 @@ namespace Ingress.systemsetting
 
         private void ColorEdit_Changed2(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (RXNIesNXs3)
+            if (isRefreshingColors)
                 return;
 
             if (btnEdit.Visibility == Visibility.Visible)
@@ -504,7 +504,7 @@ namespace Ingress.systemsetting
 
         private void ColorEdit_Changed3(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (RXNIesNXs3)
+            if (isRefreshingColors)
                 return;
 
             if (btnEdit.Visibility == Visibility.Visible)
@@ -515,7 +515,7 @@ namespace Ingress.systemsetting
 
         private void ColorEdit_Changed4(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (RXNIesNXs3)
+            if (isRefreshingColors)
                 return;
 
             if (btnEdit.Visibility == Visibility.Visible)
@@ -529,22 +529,22 @@ namespace Ingress.systemsetting
             // This flag makes the colour handlers return at once, because clearing the lists,
             // resetting ItemsSource and restoring SelectedIndex below all raise change events that
             // would otherwise re-enter this method.
-            RXNIesNXs3 = true;
+            isRefreshingColors = true;
             // All five indexes are read before any list is rebuilt, because rebuilding drops the
             // current selections.
-            x2UInEltoh = cboColor_Working.SelectedIndex; 
-            Jk0Ij01hLb = cboColor_Restday.SelectedIndex; 
-            xsmIwgOG9b = cboColor_Offday.SelectedIndex; 
-            aUQIoS7uho = cboColor_Holiday.SelectedIndex; 
-            BBhIDHg5ju = cboColor_LeaveType.SelectedIndex; 
+            intWorkingColorIndex = cboColor_Working.SelectedIndex; 
+            intRestdayColorIndex = cboColor_Restday.SelectedIndex; 
+            intOffdayColorIndex = cboColor_Offday.SelectedIndex; 
+            intHolidayColorIndex = cboColor_Holiday.SelectedIndex; 
+            intLeaveTypeColorIndex = cboColor_LeaveType.SelectedIndex; 
 
             LoadDropdownDayTypeColor();
-            cboColor_Working.SelectedIndex = x2UInEltoh;
-            cboColor_Restday.SelectedIndex = Jk0Ij01hLb;
-            cboColor_Offday.SelectedIndex = xsmIwgOG9b;
-            cboColor_Holiday.SelectedIndex = aUQIoS7uho;
-            cboColor_LeaveType.SelectedIndex = BBhIDHg5ju;
-            RXNIesNXs3 = false;
+            cboColor_Working.SelectedIndex = intWorkingColorIndex;
+            cboColor_Restday.SelectedIndex = intRestdayColorIndex;
+            cboColor_Offday.SelectedIndex = intOffdayColorIndex;
+            cboColor_Holiday.SelectedIndex = intHolidayColorIndex;
+            cboColor_LeaveType.SelectedIndex = intLeaveTypeColorIndex;
+            isRefreshingColors = false;
         }
     }
 }
