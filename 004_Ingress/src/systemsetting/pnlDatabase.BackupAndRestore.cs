@@ -111,29 +111,29 @@ namespace Ingress.systemsetting
                 GetDBCleaning();
                 // The stored execution time is normalized with the same formatting as the value
                 // typed in, so the final update compares like with like.
-                String execTime = clsFuncs.ProcessDateTimeFormat(xHazK3gTDL, true);
+                String execTime = clsFuncs.ProcessDateTimeFormat(strExecTime, true);
                 String executionTime = clsFuncs.ProcessDateTimeFormat(txtExecTime.DisplayText.Trim(), true);
                 String duration = string.Empty;
 
                 duration = GetTextOfCboMonth(this.cboAttnSheet.SelectedIndex);
-                Function.DbCleaningUpdate(duration, ORez3qeOiy, Definition.DuchAtShnew_AttRecSetUpps);
+                Function.DbCleaningUpdate(duration, strAttendanceSheet, Definition.DuchAtShnew_AttRecSetUpps);
 
                 duration = GetTextOfCboMonth(this.cboAdtDta.SelectedIndex);
-                Function.DbCleaningUpdate(duration, WsqzLOZWnQ, Definition.DauchAtShnew_AdtDataSetUpps);
+                Function.DbCleaningUpdate(duration, strAuditData, Definition.DauchAtShnew_AdtDataSetUpps);
 
                 duration = GetTextOfCboMonth(this.cboDeviceLog.SelectedIndex);
                 Function.DbCleaningUpdate(duration, device, Definition.DyCuthAtShnew_DeviceLogSetUpps);
 
                 duration = GetTextOfCboMonth(this.cboErrLog.SelectedIndex);
-                Function.DbCleaningUpdate(duration, zBFz8RXX0T, Definition.DyCuthAtShnew_ErrorLogSetUpps);
+                Function.DbCleaningUpdate(duration, strErrorLog, Definition.DyCuthAtShnew_ErrorLogSetUpps);
 
                 // The roster calendar uses the daily choices, unlike the other cleanup lists,
                 // which use the month choices.
                 duration = GetDailyText(this.cboRstrClndr.SelectedIndex);
-                Function.DbCleaningUpdate(duration, TuVzEK6cqk, Definition.DyCuthAtShnew_DailyCriteriaSetUpps);
+                Function.DbCleaningUpdate(duration, strRosterCalendar, Definition.DyCuthAtShnew_DailyCriteriaSetUpps);
                 
                 duration = GetTextOfCboMonth(this.cboVMS.SelectedIndex);
-                Function.DbCleaningUpdate(duration, h5Az9j52Ih, Definition.MyCuthAtShnew_ExecSetUpps);
+                Function.DbCleaningUpdate(duration, strVMSLog, Definition.MyCuthAtShnew_ExecSetUpps);
                 // The execution time is written last with an empty criteria key; any failure in an
                 // earlier update throws past this line, so the time is then left unchanged.
                 Function.DbCleaningUpdate(executionTime, execTime, "");                
@@ -366,7 +366,7 @@ namespace Ingress.systemsetting
 
 
 
-                wDatabaseManagement db = new wDatabaseManagement(DatabaseManagement.DatabaseBackup, _backupPath, false, p4tzesBcBK, isDumpCommand, keyValuePairs);
+                wDatabaseManagement db = new wDatabaseManagement(DatabaseManagement.DatabaseBackup, _backupPath, false, strBackupQuery, isDumpCommand, keyValuePairs);
                 db.ShowDialog();
             }
             catch (IOException ex)

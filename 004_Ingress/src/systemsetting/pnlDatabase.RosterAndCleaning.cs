@@ -124,23 +124,23 @@ namespace Ingress.systemsetting
                         {
                             case "Attendance Sheet":
                                 
-                                ORez3qeOiy = dt.Rows[i]["DBcleaning"].ToString();
+                                strAttendanceSheet = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                             case "Audit Data":
                                 
-                                WsqzLOZWnQ = dt.Rows[i]["DBcleaning"].ToString();
+                                strAuditData = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                             case "Audit Trail":
                                 
-                                akZztOs6Sy = dt.Rows[i]["DBcleaning"].ToString();
+                                strAuditTrail = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                             case "Roster Calendar":
                                 
-                                TuVzEK6cqk = dt.Rows[i]["DBcleaning"].ToString();
+                                strRosterCalendar = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                             case "Error Log":
                                 
-                                zBFz8RXX0T = dt.Rows[i]["DBcleaning"].ToString();
+                                strErrorLog = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                             case "Device Log":
                                 
@@ -148,7 +148,7 @@ namespace Ingress.systemsetting
                                 break;
                             case "VMS Log":
                                                                 
-                                h5Az9j52Ih = dt.Rows[i]["DBcleaning"].ToString();
+                                strVMSLog = dt.Rows[i]["DBcleaning"].ToString();
                                 break;
                         }
 
@@ -157,7 +157,7 @@ namespace Ingress.systemsetting
                         {
                             // When the setting is _24_Hours, the stored value passes through
                             // Convert2400ToAMPM. Otherwise it is shown exactly as stored.
-                            xHazK3gTDL = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ?
+                            strExecTime = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ?
                                 AppLib.lib.clsFuncs.Convert2400ToAMPM(dt.Rows[i]["ExecutionTime"].ToString()) :
                                 dt.Rows[i]["ExecutionTime"].ToString();
                         }
@@ -184,19 +184,19 @@ namespace Ingress.systemsetting
                 // Must run first; the lines below read the fields it sets.
                 GetDBCleaning();
 
-                cboAttnSheet.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(ORez3qeOiy);
-                cboAdtDta.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(WsqzLOZWnQ);
-                cboAdtTrail.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(akZztOs6Sy);
+                cboAttnSheet.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(strAttendanceSheet);
+                cboAdtDta.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(strAuditData);
+                cboAdtTrail.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(strAuditTrail);
                 // Roster uses its own mapping because its list holds three options instead of six.
-                cboRstrClndr.SelectedIndex = AppLib.Data.Function.DBCleanDropDown_Roster(TuVzEK6cqk);
-                cboErrLog.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(zBFz8RXX0T);
+                cboRstrClndr.SelectedIndex = AppLib.Data.Function.DBCleanDropDown_Roster(strRosterCalendar);
+                cboErrLog.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(strErrorLog);
                 cboDeviceLog.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(device);
-                cboVMS.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(h5Az9j52Ih);
+                cboVMS.SelectedIndex = AppLib.Data.Function.DBCleanDropDown(strVMSLog);
 
 
                 // An empty stored time falls back to midnight instead of leaving the box blank.
-                if (xHazK3gTDL != string.Empty)
-                    txtExecTime.Text = xHazK3gTDL;
+                if (strExecTime != string.Empty)
+                    txtExecTime.Text = strExecTime;
                 else
                     txtExecTime.Text = "00:00:00";
             }

@@ -32,7 +32,7 @@ namespace Ingress.systemsetting
         string strExePath = String.Empty;
         string strDiagnostic = String.Empty;
         string device = String.Empty;
-        string ORez3qeOiy = String.Empty, WsqzLOZWnQ = String.Empty, akZztOs6Sy = String.Empty, TuVzEK6cqk = String.Empty, zBFz8RXX0T = String.Empty, h5Az9j52Ih = String.Empty, xHazK3gTDL = String.Empty, p4tzesBcBK = String.Empty;
+        string strAttendanceSheet = String.Empty, strAuditData = String.Empty, strAuditTrail = String.Empty, strRosterCalendar = String.Empty, strErrorLog = String.Empty, strVMSLog = String.Empty, strExecTime = String.Empty, strBackupQuery = String.Empty;
         string strMDBCR = String.Empty;
         string strExcel = String.Empty;
 
