@@ -14,7 +14,7 @@ namespace TreeViewHelpers
         /// The image held in a base-64 text (a photo column of a log), or null when the text is no
         /// image.
         /// </summary>
-        public static BitmapImage lXX1dRGQiOO(string base64)
+        public static BitmapImage ImageFromBase64(string base64)
         {
             try
             {

@@ -383,7 +383,7 @@ namespace Ingress.Monitoring
             {
                 string value = e.GetListSourceFieldValue("LOGPHOTOA15877BF4D4DAG5D02EG485BGA79E1B0F78") as string;
                 if (!String.IsNullOrEmpty(value))
-                    e.Value = TreeViewHelpers.ControlInvoker.lXX1dRGQiOO(value);
+                    e.Value = TreeViewHelpers.ControlInvoker.ImageFromBase64(value);
                 else
                     e.Value = null;
             }
