@@ -20,7 +20,7 @@ namespace Ingress.Monitoring
 {
     public partial class pnlMonitor : UserControl
     {
-        private sealed partial class oi
+        private sealed partial class HealthRowsClosure
         {
             /// <summary>
             /// Each event is inserted at index 0, so the newest row sits at the top of the grid.
@@ -32,16 +32,16 @@ namespace Ingress.Monitoring
                 {
                     // Only the row insertion runs under the lock. The grid reload below runs after
                     // the lock is released.
-                    lock (dys.Lock_HealthMonitor)
+                    lock (owner.Lock_HealthMonitor)
                     {
                         foreach (AppLib.model.EventLog eventLog in list)
                         {
-                            dys.dtHealthMonitor.Rows.InsertAt(clsFuncs.GetMonitoringHealthDataRow(dys.dtHealthMonitor.NewRow(), eventLog), 0);
+                            owner.dtHealthMonitor.Rows.InsertAt(clsFuncs.GetMonitoringHealthDataRow(owner.dtHealthMonitor.NewRow(), eventLog), 0);
                         }
                     }
                     // This runs only if every insert succeeded. If one fails, the rows already
                     // inserted stay in the table, but the grid is not reloaded.
-                    dys.LoadGridHealthMonitor();
+                    owner.LoadGridHealthMonitor();
                 }
                 catch (System.Exception ex)
                 {

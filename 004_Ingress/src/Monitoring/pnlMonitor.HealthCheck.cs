@@ -366,11 +366,11 @@ namespace Ingress.Monitoring
         }
         protected void RealTimeRefreshHealthCheckGridView(List<AppLib.model.EventLog> list)
         {
-            // The rows are inserted on a pool thread (oi.InsertHealthRows), which then reloads the
+            // The rows are inserted on a pool thread (HealthRowsClosure.InsertHealthRows), which then reloads the
             // grid; LoadGridHealthMonitor re-posts itself to the UI thread.
             Task.Factory.StartNew(() =>
             {
-                new oi { dys = this, list = list }.InsertHealthRows();
+                new HealthRowsClosure { owner = this, list = list }.InsertHealthRows();
             });
         }
         // Conver Byte in Image

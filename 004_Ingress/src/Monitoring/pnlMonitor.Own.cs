@@ -19,9 +19,9 @@ namespace Ingress.Monitoring
     public partial class pnlMonitor
     {
         /// <summary>The work of one health-event batch: the panel and the events to insert.</summary>
-        private sealed partial class oi
+        private sealed partial class HealthRowsClosure
         {
-            internal pnlMonitor dys;
+            internal pnlMonitor owner;
             internal List<AppLib.model.EventLog> list;
         }
 
