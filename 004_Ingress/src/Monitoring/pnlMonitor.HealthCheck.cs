@@ -133,7 +133,7 @@ namespace Ingress.Monitoring
         }
 
         // validate filter Health Check
-        private void hlrazM_RemoveFilter(object sender, RoutedEventArgs e)
+        private void HealthMonitor_RemoveFilter(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -147,7 +147,7 @@ namespace Ingress.Monitoring
             }
             catch { }
         }
-        private void hlrazM_Checked(object sender, RoutedEventArgs e)
+        private void HealthMonitor_Checked(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -173,7 +173,7 @@ namespace Ingress.Monitoring
             }
             catch { }
         }
-        private void hlrazM_AllChecked(object sender, RoutedEventArgs e)
+        private void HealthMonitor_AllChecked(object sender, RoutedEventArgs e)
         {
             // All excludes the specific options, so they are cleared and the flag is raised before
             // the filter is rebuilt.
