@@ -198,7 +198,7 @@ namespace Ingress.Monitoring
                         // The highest health-monitoring log ID is captured before the timer
                         // starts, giving the periodic checks a starting point so log entries
                         // already present when the screen opens are taken as the baseline.
-                        lMaxHealthLogID = (long)(AppLib.lib.clsFuncs.GetMaxHealthMonitoringLogID());
+                        lMaxHealthLogID = AppLib.lib.clsFuncs.GetMaxHealthMonitoringLogID();
                         HealthCheck_MonitorTimer.Enabled = true;
                     }
                         
