@@ -1039,15 +1039,12 @@ namespace Ingress.Monitoring
         /// </summary>
         protected DateTime GetGotoDateFrom()
         {
-             DateTime dt1 = clsCommon.ToDateTime(clsCommon.ToDate(txtDateFromDate.DateTime) + " " + clsFuncs.ProcessDateTimeFormat_Second(txtDateFromTime.Text.Trim(), true));
-            
-            return dt1;
+            return clsCommon.ToDateTime(clsCommon.ToDate(txtDateFromDate.DateTime) + " " + clsFuncs.ProcessDateTimeFormat_Second(txtDateFromTime.Text.Trim(), true));
         }
 
         protected DateTime GetGotoDateTo()
         {
-            DateTime dt1 = clsCommon.ToDateTime(clsCommon.ToDate(txtDateToDate.DateTime) + " " + clsFuncs.ProcessDateTimeFormat_Second(txtDateToTime.Text.Trim(), true));
-            return dt1;
+            return clsCommon.ToDateTime(clsCommon.ToDate(txtDateToDate.DateTime) + " " + clsFuncs.ProcessDateTimeFormat_Second(txtDateToTime.Text.Trim(), true));
         }
 
 		public void SendWindowToFront()

@@ -509,8 +509,7 @@ namespace Ingress.reports
             // ArgumentOutOfRangeException. GetChartTitleName catches that and returns an empty
             // title, so each title resource must contain both [DATE1] and [DATE2].
             int Place = Source.IndexOf(Find);
-            String result = Source.Remove(Place, Find.Length).Insert(Place, Replace);
-            return result;
+            return Source.Remove(Place, Find.Length).Insert(Place, Replace);
         }
 
         /// <summary>

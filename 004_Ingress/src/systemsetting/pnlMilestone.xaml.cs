@@ -410,8 +410,7 @@ namespace Ingress.systemsetting
     /// <returns></returns>
     protected string ErrorFree()
     {
-      string sMsg = "";
-      return sMsg;
+      return "";
     }
     #endregion
   }
