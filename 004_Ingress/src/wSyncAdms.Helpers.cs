@@ -7,9 +7,8 @@ using TreeViewHelpers;
 namespace Ingress
 {
     /// <summary>
-    /// The helpers the transfer to the cloud server uses whose own piece is not in the first
-    /// commit: its caption and style names, its tree of devices (on the tree view helpers) and
-    /// the time of its status lines.
+    /// The helpers the transfer to the cloud server uses: its caption and style names, its tree
+    /// of devices (on the tree view helpers) and the time of its status lines.
     /// </summary>
     public partial class wSyncAdms
     {

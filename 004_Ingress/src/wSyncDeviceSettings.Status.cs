@@ -14,10 +14,9 @@ using AppLib.model;
 namespace Ingress
 {
     /// <summary>
-    /// The state and the status reporting of the synchronisation whose own piece is not in the
-    /// first commit: the texts of its steps, the devices that failed, the status log, the grid's
-    /// states, the log file of each device and the command to the server; written from their
-    /// callers.
+    /// The state and the status reporting of the synchronisation: the texts of its steps, the
+    /// devices that failed, the status log, the grid's states, the log file of each device and
+    /// the command to the server.
     /// </summary>
     public partial class wSyncDeviceSettings
     {

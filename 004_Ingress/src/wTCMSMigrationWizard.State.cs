@@ -4,9 +4,8 @@ using System.Windows;
 namespace Ingress
 {
     /// <summary>
-    /// The import's state whose own piece is not in the first commit, written from its callers:
-    /// the folders it unpacks the TCMS file into and reads from, the run's flags and the
-    /// progress helpers.
+    /// The import's state: the folders it unpacks the TCMS file into and reads from, the run's
+    /// flags and the progress helpers.
     /// </summary>
     public partial class wTCMSMigrationWizard
     {
