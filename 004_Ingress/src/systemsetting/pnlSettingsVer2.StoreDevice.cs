@@ -28,7 +28,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TIMEOUTKEYNAME, txtConnectionTimeOut.Text))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
+                            clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.ConnectionTimeOut,
                             intTimeOutValue.ToString(), txtConnectionTimeOut.Text.Trim(), clsLanguage.SetGeneralSetting);
 
                     // The in-memory timeout is updated only after the store succeeds, so a failed
@@ -317,7 +317,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.AUTOSYNCTIME, tmpAutoSyncTime))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.AutoSyncTime,
                              oriAutoSyncTime, tmpAutoSyncTime, clsLanguage.SetGeneralSetting);
                 else
                     return false;
@@ -334,7 +334,7 @@ namespace Ingress.systemsetting
 
                 if (clsFuncs.UpdateSystemSettings(clsGlobal.TEMPERATURE_THRESHOLD, tmpTemperatureThreshold))
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.SystemGeneralSettings.ToString(),
-                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.YPMBulAOhq.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
+                             clsLanguage.Alert, AppLib.IngressLib.SystemSettings.SystemUserName, ((object[])(MainWindow.selectedNode.Tag))[1].ToString(), clsLanguage.TemperatureThreshold,
                              displayTemperatureLevel, tmpTemperatureThreshold, clsLanguage.SetGeneralSetting);
                 else
                     return false;

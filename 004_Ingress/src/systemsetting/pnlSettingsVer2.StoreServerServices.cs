@@ -113,7 +113,7 @@ namespace Ingress.systemsetting
                 nAutoDownloadDataFromEquipmentEvery = nAutoDownloadDataFromEquipmentEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoDownloadDataFromEquipmentEvery, nAutoDownloadDataFromEquipmentEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", intStartTimingSetting.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoDownloadDataFromEquipmentEvery", intStartTimingSetting.ToString(), nAutoDownloadDataFromEquipmentEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -131,7 +131,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartDateForDataTransaction, sSpecifyFirst))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", oriSpecifyTimeFirst, sSpecifyFirst, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyStartDateForDataTransaction", oriSpecifyTimeFirst, sSpecifyFirst, string.Empty);
 
                     bStatus = true;
                 }
@@ -142,7 +142,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyEndDateForDataTransaction, sSpecifySecond))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", oriSpecifyTimeSecond, sSpecifySecond, string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifySpecifyEndDateForDataTransaction", oriSpecifyTimeSecond, sSpecifySecond, string.Empty);
 
                     bStatus = true;
                 }
@@ -159,7 +159,7 @@ namespace Ingress.systemsetting
             {
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateSpecifyStartEndDateForDataTransaction, nSpecifieStatus.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", intSpecify.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "SpecifyStartEndDateForDataTransaction", intSpecify.ToString(), nSpecifieStatus.ToString(), "Status: 0 - All records; 1 - Specify range of date; 2 - Today onwards; 3 - Past week onwards; 4 - Past month onwards; 5 - Past year onwards; 6 - Yesterday");
 
                     bStatus = true;
                 }
@@ -255,7 +255,7 @@ namespace Ingress.systemsetting
                 nAutoGenerateAuditDataFromLogsEvery = nAutoGenerateAuditDataFromLogsEvery * 60;
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.UpdateAutoGenerateAuditDataFromLogsEvery, nAutoGenerateAuditDataFromLogsEvery.ToString()))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", intEndTimingSetting.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoGenerateAuditDataFromLogsEvery", intEndTimingSetting.ToString(), nAutoGenerateAuditDataFromLogsEvery.ToString(), "Minutes");
 
                     bStatus = true;
                 }
@@ -270,7 +270,7 @@ namespace Ingress.systemsetting
                 // is left unchanged, this alone does not reset the download timer.
                 if (clsFuncs.UpdateSystemSettings(ParamSetting.AutoUpServer, NewAutoUpServer))
                 {
-                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(fdAutoUpdate), GetYesNoDesc(NewAutoUpServer), string.Empty);
+                    clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AuditTrail.ToString(), clsConst.ClientLogFunc_Update, AppLib.IngressLib.SystemSettings.SystemUserID.ToString(), ((object[])MainWindow.selectedNode.Tag)[1].ToString(), "AuditTrail" + ": " + "AutoUpServer", GetYesNoDesc(fdAutoUpdate), GetYesNoDesc(NewAutoUpServer), string.Empty);
                     MainWindow.SendCommandToServer(Client.Client_AutoStartupServer());
                 }
                 else return false;

@@ -126,7 +126,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourFormat, (cboHourFormat.SelectedItem).ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                           ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
+                           ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("HourFormat"),
                            clsFuncs.GetEnumValue_HourFormat(HourDisplayOption), (cboHourFormat.SelectedItem).ToString(), "Update Completed !");
                     bFormatChanged = true;
                 }
@@ -188,7 +188,7 @@ namespace Ingress.systemsetting
                     bResetAutoDownloadOrGenerate = true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("FirstDayOfWeek"),
                         clsFuncs.GetWeekdayNameByIndex(FirstDayOfWorkTmp, SystemSettings.LanguageCode),
                         clsFuncs.GetWeekdayNameByIndex(cboFirstDayWork.SelectedIndex, SystemSettings.LanguageCode),
                         "Update Completed !");
@@ -232,7 +232,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.HourMiniMapCount, cboMiniMapCount.SelectedItem.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("MiniMapCount"),
                         intMiniMapCount.ToString(), (cboMiniMapCount.SelectedItem).ToString(), "Update Completed !");
                 }
                 else
@@ -250,7 +250,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.ClientBufferTime, dBufferTime.ToString()))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("ClientLogOffTime"),
                         intClientLogOff.ToString(), (txtClientLogOff.Text).Trim(), "Update Completed !");
 
                     // Restarts the idle countdown with the new value at once, rather than leaving
@@ -271,7 +271,7 @@ namespace Ingress.systemsetting
                 if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableCheckUpdate, enableCheckUpdateChk))
                 {
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsEnableCheckUpdate"),
                         GetYesNoDesc(fdCheckUpdate), GetYesNoDesc(enableCheckUpdateChk), "Update Completed !");
                 }
                 else
@@ -289,7 +289,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsWriteDebugLog = chkEnableTroubleshootLog.IsChecked == true;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableTroubleshootLog"),
                         GetYesNoDesc(fdTroubleshoot), GetYesNoDesc(enableTroubleshootLogChk),
                         " Update Completed ! \r\n Current changes will not affect to Debug log. \r\n Please restart Ingress Software.");
                 }
@@ -309,7 +309,7 @@ namespace Ingress.systemsetting
                         if (clsFuncs.UpdateSystemSettings(clsConst.SystemSettingKey.IsEnableAuthentication, enableAuthenticationChk))
                         {
                             clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                                ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
+                                ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("EnableAuthentication"),
                                 GetYesNoDesc(strEnabled), GetYesNoDesc(enableAuthenticationChk), "Update Completed !");
                         }
                         else
@@ -331,7 +331,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsDisplayCountTreeView = (countTreeViewChk == "Yes" && (bool)chkTotalCount.IsChecked == true);
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("DisplayCountTreeView"),
                         GetYesNoDesc(strfdtotal), GetYesNoDesc(countTreeViewChk), "Update Completed !");
                 }
                 else
@@ -346,7 +346,7 @@ namespace Ingress.systemsetting
                 {
                     SystemSettings.CurrencySymbol = (txtCurrency.Text).Trim();
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CurrencySymbol"),
                         fdCurrency, (txtCurrency.Text).Trim(), "Update Completed !");
                 }
                 else
@@ -364,7 +364,7 @@ namespace Ingress.systemsetting
                     SystemSettings.IsShowWorkCode = isShowWorkCodeChk == "Yes";
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("IsShowWorkCode"),
                         GetYesNoDesc(showWorkCode), GetYesNoDesc(isShowWorkCodeChk),
                         "Update Completed ! Please logout and login to apply this change.");
                 }
@@ -381,7 +381,7 @@ namespace Ingress.systemsetting
                     // been saved.
                     bRestartServices = true;
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                        ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
+                        ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("CsvFormat"),
                         encodingCsv.ToString(), (cboCsvFormat.SelectedIndex).ToString(),
                         "Update Completed !");
                 }
@@ -399,7 +399,7 @@ namespace Ingress.systemsetting
                     MainWindow.sPasswordExpiryDay = string.IsNullOrWhiteSpace(sPasswordExpiryDay) ? clsConst.sPasswordExpiryDaysDefaultValue : sPasswordExpiryDay;
 
                     clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                       ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), intExpDay.ToString(),
+                       ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("PasswordExpiryDays"), intExpDay.ToString(),
                        sPasswordExpiryDay, "Update Completed !");
                 }
                 else
@@ -422,7 +422,7 @@ namespace Ingress.systemsetting
                         return false;
                     else
                         clsFuncs.WriteAuditTrail(clsConst.ClientLog_TableName.AT_SystemSetting.ToString(), System.Environment.MachineName, AppLib.IngressLib.SystemSettings.SystemUserName.ToString(),
-                            ((object[])MainWindow.YPMBulAOhq.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
+                            ((object[])MainWindow.selectedNode.Tag)[1].ToString(), clsFuncs.PopulateMultilangual("TemperatureThreshold"),
                             displayTemperatureLevel, sTemperatureThreshold, "Update Completed !");
                 }
             }
