@@ -253,7 +253,7 @@ namespace AppLib.lib
         /// takes those the planner gives the day (Planner_Get's LeaveTypeID and DayTypeID: the duty
         /// batch's, the roster import's, the holiday list's public day), and its LeaveType is written (and the planner's as PlannedLeave: a LeaveType so taken follows the planner).
         /// The overtime that takes the roster period's overtime past the differential threshold is
-        /// DiffOT, not OT (AttendanceSheet.7's second tier); Overtime and DiffOTDay mark (1) a day
+        /// DiffOT, not OT (AttendanceSheet.CustomOutput's second tier); Overtime and DiffOTDay mark (1) a day
         /// with overtime and with DiffOT, which the sheet's summary counts. Days marked Modified are kept when asked.
         /// </summary>
         public static void ReCalculateAttendanceSheet(DataTable dtSchedule, DataTable dtRosterDetails, DataTable dtRoster, DataTable dtAttn, DataTable dtPlanner,

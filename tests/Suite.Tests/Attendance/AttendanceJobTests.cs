@@ -157,7 +157,7 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(day.AddDays(1), Assert.Single(absentDays)["DateValue"]);
                 // The filter GetJobCostData runs on it before it binds the grid.
                 Assert.Empty(grid.Select(" TMP_Job_Hour_C <> '00:00' AND user_group = 3"));
-                // Run with a day type keeps the rows of the roster typed (AttendanceSheet.16: "RosterName like"); the name column shows the user's name.
+                // Run with a day type keeps the rows of the roster typed (AttendanceSheet.Run: "RosterName like"); the name column shows the user's name.
                 DataRow[] rostered = clsSQL.Attn_Sheet_Get(false, null, users, day, plannedLeave, string.Empty).Select("RosterName like '%" + user.Substring(2) + "%'");
                 Assert.Equal(5, rostered.Length);
                 Assert.Equal(user, rostered[0]["UserName"]);
@@ -594,7 +594,7 @@ namespace Suite.Tests.Attendance
                 Assert.Equal(new object[] { "1", afternoon, "13:20", "17:10", "3:50", "0:00", "3:50", "0:20", "0:00", "" },
                     Values(sheet.Rows[1], "ShiftNo", "ScheduleID", "In1", "Out1", "WorkHour", "OT", "Total", "LateIn", "EarlyOut", "MissPunch"));
 
-                // The period's totals after an edit (AttendanceSheet.5) count both shifts: 3:55 + 3:50 = 7:45, 0:45 past overtime-only-after 7:00.
+                // The period's totals after an edit (AttendanceSheet.RawData) count both shifts: 3:55 + 3:50 = 7:45, 0:45 past overtime-only-after 7:00.
                 DataTable totals = clsSQL.Attn_Sheet_GetTotalSum(user, day, day, false, false);
                 AttendanceAlgorithm.InsertAttendanceTotalsSum(new AppLib.model.ObjRoster { OT_Only_After = 420 }, totals, (bool[])null);
                 Assert.Equal(new object[] { "7:45", "0:45" }, Values(totals.Rows[0], "Total", "OTOnlyAfter"));

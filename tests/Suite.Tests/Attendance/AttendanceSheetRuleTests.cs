@@ -44,7 +44,7 @@ namespace Suite.Tests.Attendance
                 DataTable sheet = clsSQL.Attn_Get(user, day, day.AddDays(1));
                 Assert.Equal(sche, sheet.Rows[0]["ScheduleID"]);
                 // 09:25-17:30: 8:05 worked; past the grace the whole gap counts, as the sheet's own
-                // code counts it (AttendanceSheet.6's fn_cal_in: total > sche_in + in_grace gives total - sche_in):
+                // code counts it (AttendanceSheet.Calculation's fn_cal_in: total > sche_in + in_grace gives total - sche_in):
                 // late 09:25 - 09:00 = 0:25, early 18:00 - 17:30 = 0:30.
                 Assert.Equal(new object[] { "8:05", "0:25", "0:30" }, new[] { sheet.Rows[0]["WorkHour"], sheet.Rows[0]["LateIn"], sheet.Rows[0]["EarlyOut"] });
                 // 09:10 and 17:55 are within the grace: neither late nor early.
@@ -142,7 +142,7 @@ namespace Suite.Tests.Attendance
                 foreach (DateTime d in new[] { day, day.AddDays(1) })
                     clsFuncs.ReCalculateAttendanceSheet(clsSQL.Sche_Get(), null, users, clsSQL.Attn_Get(user, d, d), null, user, d, new[] { -1, -1, -1 }, false);
 
-                // The sheet's Run table, counted by GetGroupSummaries' filter (AttendanceSheet.8).
+                // The sheet's Run table, counted by GetGroupSummaries' filter (AttendanceSheet.Summaries).
                 DataRow[] extended = clsSQL.Attn_Sheet_Get(false, null, users, day, day.AddDays(1), "").Select("ExtendedBreak <> '' AND ExtendedBreak <> '00:00'");
                 Assert.Equal(new object[] { day.AddDays(1), "0:30" }, new[] { Assert.Single(extended)["DateValue"], extended[0]["ExtendedBreak"] });
             }

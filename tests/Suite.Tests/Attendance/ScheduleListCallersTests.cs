@@ -29,7 +29,7 @@ namespace Suite.Tests.Attendance
             try
             {
                 DataRow row = clsSQL.Sche_Get().Select("ScheduleID = '" + id + "'")[0];
-                // AttendanceSheet.3.xaml.cs:182-186, winUserDutyBatch.xaml.cs:263-266, winRosterBatch.xaml.cs:99-102,
+                // AttendanceSheet.ComboBoxes.cs:182-186, winUserDutyBatch.xaml.cs:263-266, winRosterBatch.xaml.cs:99-102,
                 // pnlRosterExpandShift.xaml.cs:157-158, winHolidaySche.xaml.cs:88-89, pnlNewSchedule.xaml.cs:286.
                 Assert.Equal(new object[] { Convert.ToInt32(id), 0, "Day [" + id }, new object[] { clsCommon.ToInt(row["iID"]), clsCommon.ToInt(row["iType"]), row["sName"] + " [" + row["sCode"] });
                 Assert.Equal(id + "-Day", clsCommon.ToInt(row["Schedule_ID"]) + "-" + row["Name"]);
