@@ -3,7 +3,7 @@ namespace Ingress.Attendance
     /// <summary>
     /// The schedule settings that the pay class screens read and write (name/value pairs of
     /// schedulesetting): each setting the pay class's Apply saves is the name its loader reads it under
-    /// (pnlPayClass.3); the rest (the log's captions, the error log's table) are named after themselves.
+    /// (pnlPayClass.LoadSettings); the rest (the log's captions, the error log's table) are named after themselves.
     /// </summary>
     public static class DataTableColumn
     {

@@ -58,7 +58,7 @@ namespace Suite.Tests.Attendance
                 string maxOT = row.Rows[0]["MaxOT"].ToString();
                 Assert.Equal("0.00", maxOT.Remove(maxOT.Length - 1, 1));
 
-                // Each name the Apply (pnlPayClass.5, .6, pnlPay's General tab) saves and compares under, with the one pnlPayClass.3 loads it under.
+                // Each name the Apply (pnlPayClass.SaveRounding, .RecordUpdate, pnlPay's General tab) saves and compares under, with the one pnlPayClass.LoadSettings loads it under.
                 var names = new Dictionary<string, string> { [Col.SCHEDULESETTINGS_GENERAL_WORKROUNDINGUNIT] = "RoundWork", [Col.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDINGUNIT] = "RoundOvertime",
                     [Col.SCHEDULESETTINGS_GENERAL_WORKROUNDING] = "RoundWorkForm", [Col.SCHEDULESETTINGS_GENERAL_OVERTIMEROUNDING] = "RoundOvertimeForm",
                     [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTBEGINWINDOW] = "FirstHeader", [Col.SCHEDULESETTINGS_GENERAL_COMMINGOTENDWINDOW] = "FirstFooter",
@@ -74,7 +74,7 @@ namespace Suite.Tests.Attendance
                     ["RestdayDeductBreakTime"] = "DoubleIgnore", ["OffdayDeductBreakTime"] = "DoubleIgnore_O", ["HolidayDeductBreakTime"] = "DoubleIgnore_H",
                     ["IOP"] = "InOutMethod", ["MaxWork"] = "MaxWorkHours", ["SepHours"] = "SeparationHours", ["LastOut"] = "LastOutTime" };
                 Assert.All(names.Keys, n => Assert.True(row.Columns.Contains(n), n));
-                // A new pay class's rounding methods as pnlPayClass.3 puts them in cboRoundWork, cboRoundOvertime and cboRoundShort, which the round step reads with ToString().
+                // A new pay class's rounding methods as pnlPayClass.LoadSettings puts them in cboRoundWork, cboRoundOvertime and cboRoundShort, which the round step reads with ToString().
                 Assert.All(new[] { "RoundWorkForm", "RoundOvertimeForm", "RoundShortType" }, n => Assert.Equal("", row.Rows[0][n].ToString()));
                 // Each setting saved with its own name as its value, as the steps' set lists reach Schedule_Settings_UpdateSingleRecord.
                 Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("957102", string.Join(", ", names.Keys.Select(n => n + " = '" + n + "'"))));
@@ -94,7 +94,7 @@ namespace Suite.Tests.Attendance
             try
             {
                 Assert.True(clsSQL.Schedule_Create("1190004", "Pay2055", "", 3) && clsSQL.Schedule_PayClass_Create("1190004"));
-                // Schedule_RecordUpdate's set list; pnlPayClass.3 drops the loaded MaxOT's last character.
+                // Schedule_RecordUpdate's set list; pnlPayClass.LoadSettings drops the loaded MaxOT's last character.
                 Assert.True(clsSQL.Schedule_Settings_UpdateSingleRecord("1190004", "MinOT = '30', MaxOT = '2.00'"));
                 DataRow row = clsSQL.Schedule_GetScheduleSettings("1190004").Rows[0];
                 string maxOT = row["MaxOT"].ToString();

@@ -23,7 +23,7 @@ namespace Suite.Tests.Attendance
             Assert.True(clsSQL.User_InsertUserInfo(user, user, "", 0, true, "0", ""));
             try
             {
-                // pnlPayClass.6's save of its user list, then pnlPayClass.3's read of the class's users.
+                // pnlPayClass.RecordUpdate's save of its user list, then pnlPayClass.LoadSettings's read of the class's users.
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "SchedulePair_ID", "@PayClass", "9917", DbType.String));
                 Assert.Contains(clsSQL.PayClass_GetUser("9917").Rows.Cast<DataRow>(), r => r["PersonID"].ToString() == user);
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord(user, "SchedulePair_ID", "@PayClass", "0", DbType.String));
@@ -46,13 +46,13 @@ namespace Suite.Tests.Attendance
             Assert.True(clsSQL.User_InsertUserInfo("1420001", "s38i Ann", "", 0, true, "0", ""));
             try
             {
-                // pnlPayClass.6's save of its user list.
+                // pnlPayClass.RecordUpdate's save of its user list.
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord("1420001", "SchedulePair_ID", "@PayClass", "1420001", DbType.String));
                 // pnlPay.Update_ScheduleSingleRecord, then StoreID_ToDPT_ID.
                 Assert.True(clsSQL.Schedule_UpdateSingleRecord("1420001", "Schedule", "1420002"));
                 clsSQL.Schedule_UpdateScheduleID("1420002", "1420001");
 
-                // pnlPayClass.3's read of the class's users under its new ID.
+                // pnlPayClass.LoadSettings's read of the class's users under its new ID.
                 Assert.Equal("1420001", Assert.Single(clsSQL.PayClass_GetUser("1420002").Rows.Cast<DataRow>())["PersonID"].ToString());
             }
             finally
