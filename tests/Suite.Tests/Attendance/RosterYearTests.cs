@@ -48,7 +48,7 @@ namespace Suite.Tests.Attendance
                 // pnlRoster's save of a day (SaveCalendarSetting_UpdateSingleDay): its shift, user and event.
                 Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord(id, new DateTime(2032, 3, 5), new[] { "班DE5", "日DE5", "選DE5" }, new[] { "3", "(默認)", "(默認)" }));
 
-                // pnlRoster's load (pnlRoster.7): the year's months found by YearImposed and RosterMonth, then its own W1..W31.
+                // pnlRoster's load (pnlRoster.Load): the year's months found by YearImposed and RosterMonth, then its own W1..W31.
                 clsFuncs.Get_CurrentYearStartEnd(2032, ref start, ref end, ref isLeapYear);
                 DataTable dt = clsSQL.Roster_GetRosterCalendarDisplay(id, start, end);
                 for (int day = 1; day <= 31; day++) dt.Columns.Add(new DataColumn("W" + day, typeof(int)) { DefaultValue = day });
@@ -132,11 +132,11 @@ namespace Suite.Tests.Attendance
             try
             {
                 Assert.True(clsSQL.Roster_Create("1395001", "s38u Roster", "", 0));
-                // pnlRoster.3 Update_ChangeRosterID: the ID typed in txtRosterID, then UpdateNavigatorItemID.
+                // pnlRoster.Apply Update_ChangeRosterID: the ID typed in txtRosterID, then UpdateNavigatorItemID.
                 Assert.True(clsSQL.Roster_UpdateSingleRecord("1395001", "ROSTER_ID", "1395002"));
                 clsSQL.Roster_UpdateRosterID("1395002", "1395001");
 
-                // pnlRoster.7's load of the roster under its new ID.
+                // pnlRoster.Load's load of the roster under its new ID.
                 Assert.Equal("s38u Roster", Assert.Single(clsSQL.Roster_GetAllInfo("1395002").Rows.Cast<DataRow>())["RosterName"].ToString());
                 Assert.Empty(clsSQL.Roster_GetAllInfo("1395001").Rows);
             }
@@ -158,7 +158,7 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.User_AddNewUser(new AppLib.model.ObjUser { sUserID = "1415001", sUsername = "s38r3 Ann" }, ""));
                 // pnlUser's save of the user's roster (UserInfo_UpdateSingleRecord "RosterID").
                 Assert.True(clsSQL.UserInfo_UpdateSingleRecord("1415001", "RosterID", "", "1415001", DbType.String));
-                // pnlRoster.3 Update_ChangeRosterID, then UpdateNavigatorItemID.
+                // pnlRoster.Apply Update_ChangeRosterID, then UpdateNavigatorItemID.
                 Assert.True(clsSQL.Roster_UpdateSingleRecord("1415001", "ROSTER_ID", "1415002"));
                 clsSQL.Roster_UpdateRosterID("1415002", "1415001");
 
@@ -182,12 +182,12 @@ namespace Suite.Tests.Attendance
             try
             {
                 Assert.True(clsSQL.Roster_Create("1395003", "s38u Auto", "", 0));
-                // pnlRoster.3's Apply after the auto-schedule dialog's OK (Saturday, the dialog's ID 6).
+                // pnlRoster.Apply's Apply after the auto-schedule dialog's OK (Saturday, the dialog's ID 6).
                 Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_DayType", "1"));
                 Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_Sche_1", "S1"));
                 Assert.True(clsSQL.Roster_UpdateSingleRecord("1395003", "AutoSche_Restday", "6"));
 
-                // pnlRoster.7's load, whose sAutoSche_Restday the dialog (AutoSchedule) selects again.
+                // pnlRoster.Load's load, whose sAutoSche_Restday the dialog (AutoSchedule) selects again.
                 DataRow roster = Assert.Single(clsSQL.Roster_GetAllInfo("1395003").Rows.Cast<DataRow>());
                 Assert.Equal("6", roster["AutoSchedule_Rest"].ToString());
                 Assert.Equal("S1", roster["AutoSchedule_Schedule_1"].ToString());

@@ -48,7 +48,7 @@ namespace Suite.Tests.Attendance
             try
             {
                 Assert.True(clsSQL.Roster_Weekly_Create_Simple("1420003", 2026));
-                // pnlRoster.4's save of day 6 (班DE6, 日DE6, 選DE6), and winHolidaySche's schedule of day 5 (its own UPDATE).
+                // pnlRoster.SaveCalendar's save of day 6 (班DE6, 日DE6, 選DE6), and winHolidaySche's schedule of day 5 (its own UPDATE).
                 Assert.True(clsSQL.Roster_Calendar_UpdateMultiRecord("1420003", new DateTime(2026, 3, 6), new[] { "班DE6", "日DE6", "選DE6" }, new[] { "1420003", "(默認)", "(默認)" }));
                 Assert.True(clsCommon.SQLUpdateCommand("Update Atnd_RosterCalendar Set A5 = 1420003 Where RosterCode = '1420003' and AYear = 2026 and AMonth = 3"));
                 // pnlScheduleDaily.Schedule_UpdateScheduleID, then UpdateScheduleIDInRoster.
@@ -84,7 +84,7 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.Schedule_UpdateSingleRecord("1425001", "sch_id", "1425002"));
                 clsSQL.Schedule_UpdateScheduleID("1425002", "1425001");
 
-                // pnlRoster.7 reads the dialog's schedules back with Roster_GetAllInfo.
+                // pnlRoster.Load reads the dialog's schedules back with Roster_GetAllInfo.
                 System.Data.DataRow roster = clsSQL.Roster_GetAllInfo("1425001").Rows[0];
                 Assert.Equal("1425002|1425003|1425002", roster["AutoSchedule_Schedule_1"] + "|" + roster["AutoSchedule_Schedule_2"] + "|" + roster["AutoSchedule_Schedule_3"]);
             }
