@@ -78,7 +78,7 @@ namespace Suite.Tests.Attendance
             Assert.True(clsSQL.Roster_Create("1425001", "s38j Roster", "", 0));
             try
             {
-                // pnlRosterShift.3's save of the auto-schedule dialog (AutoSche_DayType, AutoSche_Sche_1..3).
+                // pnlRosterShift.Apply's save of the auto-schedule dialog (AutoSche_DayType, AutoSche_Sche_1..3).
                 Assert.True(clsSQL.Roster_UpdateMultiRecord("1425001", new[] { "AutoSche_DayType", "AutoSche_Sche_1", "AutoSche_Sche_2", "AutoSche_Sche_3" }, new[] { "1", "1425001", "1425003", "1425001" }));
                 // pnlScheduleDaily.Schedule_UpdateScheduleID, then UpdateScheduleIDInRoster.
                 Assert.True(clsSQL.Schedule_UpdateSingleRecord("1425001", "sch_id", "1425002"));
