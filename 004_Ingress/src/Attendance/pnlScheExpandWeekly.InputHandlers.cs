@@ -18,7 +18,7 @@ using AppLib;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// Interaction logic for pnlSchedule.expand.weekly.xaml
+    /// Interaction logic for pnlScheExpandWeekly.xaml
     /// </summary>
     public partial class pnlScheExpandWeekly : UserControl
     {
