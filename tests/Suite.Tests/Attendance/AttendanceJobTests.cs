@@ -454,12 +454,12 @@ namespace Suite.Tests.Attendance
                 // pnlSchedule's save of a new schedule compares with the stored row and writes what differs.
                 DataTable stored = clsSQL.Schedule_GetScheduleSettings(sche);
                 Assert.Equal("", stored.Rows[0]["ROUND_IN"].ToString());
-                // AddChangedValue (pnlSchedule.8) lists its second argument: RoundIn, RoundInUnit, GraceBreak, FlexiBreak (pnlSchedule.6).
+                // AddChangedValue (pnlSchedule.SaveSettings) lists its second argument: RoundIn, RoundInUnit, GraceBreak, FlexiBreak (pnlSchedule.SaveGrid).
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new List<string> { "RoundIn", "RoundInUnit", "GraceBreak", "FlexiBreak" }, new List<string> { "15", "2", "5", "30" }));
                 // Its load, and the next save's comparison.
                 DataRow loaded = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 Assert.Equal(new object[] { "15", "2", "5", "30", "", "15", "5" }, Values(loaded, "IN_Round", "IN_RoundType", "BRK_Grace", "FBrk_Mins", "OT_Max", "ROUND_IN", "BREAK_GRACE"));
-                // Its week grid's save (pnlSchedule.6) of a day, the grid's load (pnlSchedule.2) and the next save's comparison.
+                // Its week grid's save (pnlSchedule.SaveGrid) of a day, the grid's load (pnlSchedule.Load) and the next save's comparison.
                 Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "1", new[] { "WEEK_DAY", "MIN_IN", "MIN_OUT" }, new[] { "Monday", "08:00", "17:00" }));
                 Assert.Equal(new object[] { "1", "Monday", "08:00", "17:00", "", "Monday", "08:00" }, Values(clsSQL.Schedule_GetScheduleWeekday(sche, "").Rows[0], "ID", "WeekDay", "MinIn", "MinOut", "MinOT", "Day", "MIN_IN"));
             }

@@ -118,7 +118,7 @@ namespace Suite.Tests.SystemSettingsTests
             try
             {
                 Assert.True(clsFuncs.SwitchDefaultScheduleToFlexi());
-                // 2: flexible, as pnlWScheFlexi.xaml.cs:639 makes them; pnlSchedule.2.xaml.cs:249 shows Work_Hour.
+                // 2: flexible, as pnlWScheFlexi.xaml.cs:639 makes them; pnlSchedule.Load.cs:249 shows Work_Hour.
                 Assert.Equal("2", clsSQL.Sche_Get("1").Rows[0]["Work_Hour"].ToString());
             }
             finally
@@ -361,7 +361,7 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
-                // the schedule panels' auto-fill box (pnlSchedule.5; pnlScheduleFlexi.5 writes "Auto_Fill_Schedule" too)
+                // the schedule panels' auto-fill box (pnlSchedule.Apply; pnlScheduleFlexi.5 writes "Auto_Fill_Schedule" too)
                 new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.Auto_Fill_Schedule.ToString(), "True", null, "Auto_Fill_Schedule" },
                 new[] { "Report_Scheduler_Run", "False", null, null },
             };
