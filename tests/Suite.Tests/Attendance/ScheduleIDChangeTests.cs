@@ -24,7 +24,7 @@ namespace Suite.Tests.Attendance
                 // pnlPay.Update_ScheduleSingleRecord (pnlPay.xaml.cs:291) then StoreID_ToDPT_ID (:327).
                 Assert.True(clsSQL.Schedule_UpdateSingleRecord(a, "Schedule", b));
                 clsSQL.Schedule_UpdateScheduleID(b, a);
-                // pnlScheduleDaily.Schedule_UpdateScheduleID (pnlScheduleDaily.4.xaml.cs:150) then UpdateScheduleIDInRoster (:175).
+                // pnlScheduleDaily.Schedule_UpdateScheduleID (pnlScheduleDaily.Apply.cs:150) then UpdateScheduleIDInRoster (:175).
                 Assert.True(clsSQL.Schedule_UpdateSingleRecord(b, "sch_id", c));
                 clsSQL.Schedule_UpdateScheduleID(c, b);
 
