@@ -2,7 +2,7 @@ namespace Ingress.Attendance
 {
     /// <summary>
     /// Settings of a schedule that the flexible schedule panel saves and compares under the names its load
-    /// (pnlScheduleFlexi.9) reads them by.
+    /// (pnlScheduleFlexi.LoadSettings) reads them by.
     /// </summary>
     internal static class clsDBConstants
     {

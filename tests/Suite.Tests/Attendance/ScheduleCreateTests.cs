@@ -143,7 +143,7 @@ namespace Suite.Tests.Attendance
                 Assert.Equal("", clsSQL.Schedule_GetScheduleSettings(sche).Rows[0]["ID"].ToString());
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "tb_round_tin", "flexi_break", "Break_Time", "Ignore_Break", "Auto_Add_Break", "Max_OT" },
                     new[] { "5", "30", "1.00", "Y", "Y", "2.00" }));
-                // Its load (pnlScheduleFlexi.9) ticks on "1" (the automatic break on "0") and drops MaxOT's last character.
+                // Its load (pnlScheduleFlexi.LoadSettings) ticks on "1" (the automatic break on "0") and drops MaxOT's last character.
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 string maxOT = row["MaxOT"].ToString();
                 Assert.Equal("5 30 1.00 1 0 2.00", string.Join(" ", row["RoundInMinute"], row["FlexiBreak"], row["DeductBreak"], row["IgnoreBreak"], row["AutoAddBreak"], maxOT.Remove(maxOT.Length - 1, 1)));
@@ -165,7 +165,7 @@ namespace Suite.Tests.Attendance
                 Assert.True(clsSQL.Schedule_Create(sche, "Flexi1470001", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
                 // pnlScheduleFlexi's Apply (UpdateSettings) saves the deduct-break-from-work box under Deduct_break_from_OT and compares with that column.
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "Deduct_break_from_OT" }, new[] { "1.50" }));
-                // Its load (pnlScheduleFlexi.9) fills the box from DeductBreakFromWork.
+                // Its load (pnlScheduleFlexi.LoadSettings) fills the box from DeductBreakFromWork.
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 Assert.Equal("1.50 1.50", row["Deduct_break_from_OT"] + " " + row["DeductBreakFromWork"]);
             }
@@ -207,7 +207,7 @@ namespace Suite.Tests.Attendance
                 // pnlScheduleFlexi's Apply (UpdateRecord): the boxes' IDs "1305001,1305002" as names (GetDeviceNames), "all devices" as _ALL_.
                 Assert.True(clsSQL.Schedule_Settings_UpdateMultiRecord(sche, new[] { "dev_tin", "dev_tbreakout", "dev_tresume", "dev_tout", "dev_tot", "dev_tdone" },
                     new[] { "s38f gate a,s38f gate b", "_ALL_", "s38f gate b", "s38f gate a", "s38f gate a", "s38f gate b" }));
-                // Its load (pnlScheduleFlexi.9) hands DeviceIn.. to GetDevice, which keeps every row ticked for "All", else ticks the rows whose InIDList is listed.
+                // Its load (pnlScheduleFlexi.LoadSettings) hands DeviceIn.. to GetDevice, which keeps every row ticked for "All", else ticks the rows whose InIDList is listed.
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 Assert.Equal("s38f gate a,s38f gate b|All|s38f gate b|s38f gate a|s38f gate a|s38f gate b",
                     string.Join("|", row["DeviceIn"], row["DeviceBreak"], row["DeviceResume"], row["DeviceOut"], row["DeviceOT"], row["DeviceDone"]));

@@ -361,7 +361,7 @@ namespace Suite.Tests.SystemSettingsTests
                 new[] { clsConst.strVisitor_Photo, "1", "VMSVisitorPhoto", null },
                 new[] { clsConst.strVMS_Language, "en", "VMSLanguageCode", null },
                 new[] { clsConst.strWorkingDay, "1", null, "WorkingDay" },
-                // the schedule panels' auto-fill box (pnlSchedule.Apply; pnlScheduleFlexi.5 writes "Auto_Fill_Schedule" too)
+                // the schedule panels' auto-fill box (pnlSchedule.Apply; pnlScheduleFlexi.Apply writes "Auto_Fill_Schedule" too)
                 new[] { global::Ingress.Attendance.PC.Common.ACS_Settings.Auto_Fill_Schedule.ToString(), "True", null, "Auto_Fill_Schedule" },
                 new[] { "Report_Scheduler_Run", "False", null, null },
             };
