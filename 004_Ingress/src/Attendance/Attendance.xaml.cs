@@ -31,7 +31,7 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange()) return;
             // Nothing happens until this flag is set; a change of server configuration also
             // cancels the double-click before any cell is read.
-            if (!E9uHmODuMIN) return;
+            if (!isEditState) return;
 
             //Test if datalist control is valid
             var rowHandle2 = gridControl1.View.GetRowHandleByMouseEventArgs(e);
@@ -339,13 +339,13 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (aj8HaH3jmaS != null)
+                if (sheetParams != null)
                 {
                     // Selecting all forward applies only to PUB work mode and only when the stored
                     // source is a DataTable.
-                    if (aj8HaH3jmaS["workmode"].ToString() == clsCommon.PUB)
+                    if (sheetParams["workmode"].ToString() == clsCommon.PUB)
                     {
-                        DataTable dt = aj8HaH3jmaS["ItemsSource"] as DataTable;
+                        DataTable dt = sheetParams["ItemsSource"] as DataTable;
                         if (dt != null)
                         {
                             Select_All_Forward_Backward(dt, 1);
@@ -367,10 +367,10 @@ namespace Ingress.Attendance
             try
             {
                 //Show job dialog                
-                if (luUHa6qimkB >= 0)
+                if (focusedRowHandle >= 0)
                 {
-                    date = Convert.ToDateTime(gridControl1.GetCellValue(luUHa6qimkB, "Date"));
-                    user = (gridControl1.GetCellValue(luUHa6qimkB, "User")).ToString();
+                    date = Convert.ToDateTime(gridControl1.GetCellValue(focusedRowHandle, "Date"));
+                    user = (gridControl1.GetCellValue(focusedRowHandle, "User")).ToString();
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace Ingress.Attendance
                     user = (gridControl1.GetFocusedRowCellValue("User")).ToString();
                 }
 
-                win_job = new winJobList(user, date, gv7Hmur2dXE);
+                win_job = new winJobList(user, date, jobQueryString);
                 // The OK handler is added to each new dialog before it is shown modally.
                 win_job.btnOK.Click += new RoutedEventHandler(btnOK_Click);
                 win_job.ShowDialog();
@@ -392,7 +392,7 @@ namespace Ingress.Attendance
         private void chkFillter_Checked(object sender, System.Windows.RoutedEventArgs e)
         {
             // This flag suppresses the handler while the checkboxes are being set from code.
-            if (DoZHmXbAgOS) return;
+            if (suppressHandlers) return;
             System.Text.StringBuilder sFillter = new System.Text.StringBuilder();
 
             try

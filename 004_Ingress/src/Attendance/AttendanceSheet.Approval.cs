@@ -43,8 +43,8 @@ namespace Ingress.Attendance
 
                 // An empty table makes the first dt.Rows[0] below throw. The catch logs it and
                 // nothing is written.
-                DateTime attDate = clsCommon.ToDateTime(aj8HaH3jmaS["att_date"].ToString());
-                int acc = clsCommon.ToInt(aj8HaH3jmaS["acc_id"]);
+                DateTime attDate = clsCommon.ToDateTime(sheetParams["att_date"].ToString());
+                int acc = clsCommon.ToInt(sheetParams["acc_id"]);
 
 
                 // Fills tmp and set from the schedule in force for this date and acc_id.

@@ -107,7 +107,7 @@ namespace Ingress.Attendance {
 				// Roster_CheckOptions fills three of the flags by ref before the schedule scan.
 				// The scan below only ever sets flags to true and never resets them, so anything
 				// set here or on an earlier call stays on.
-				Function.Roster_CheckOptions(ref QF7HaGoG8aW, ref HZ7HaB0wcc1, ref TDHHaUqU0pd);
+				Function.Roster_CheckOptions(ref showDailyTotals, ref showAutoCalcOT, ref showDiffOT);
 				using (DataTable dt = AppLib.lib.clsSQL.Sche_All_Get()) {
 					if (dt != null && dt.Rows.Count > 0) {
 						int iRowCount = dt.Rows.Count;
@@ -116,20 +116,20 @@ namespace Ingress.Attendance {
 							// other value leaves them unchanged.
 							switch (dt.Rows[i]["sType"].ToString()) {
 								case "0":
-									if (!string.IsNullOrEmpty(dt.Rows[i]["sFirstIn"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sSecondIn"].ToString()))     FyEHaptdOTf = true;
-									if (!string.IsNullOrEmpty(dt.Rows[i]["sFirstOut"].ToString())|| !string.IsNullOrEmpty(dt.Rows[i]["sSecondOut"].ToString())) e2XHaN3yHBH = true;
+									if (!string.IsNullOrEmpty(dt.Rows[i]["sFirstIn"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sSecondIn"].ToString()))     showBreakResume = true;
+									if (!string.IsNullOrEmpty(dt.Rows[i]["sFirstOut"].ToString())|| !string.IsNullOrEmpty(dt.Rows[i]["sSecondOut"].ToString())) showOTDone = true;
 									break;
 								case "1":
-									if (!string.IsNullOrEmpty(dt.Rows[i]["sM_FirstIn"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sM_SecondIn"].ToString()))    FyEHaptdOTf = true;
-									if (!string.IsNullOrEmpty(dt.Rows[i]["sM_FirstOut"].ToString())|| !string.IsNullOrEmpty(dt.Rows[i]["sM_SecondOut"].ToString())) e2XHaN3yHBH = true;
+									if (!string.IsNullOrEmpty(dt.Rows[i]["sM_FirstIn"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sM_SecondIn"].ToString()))    showBreakResume = true;
+									if (!string.IsNullOrEmpty(dt.Rows[i]["sM_FirstOut"].ToString())|| !string.IsNullOrEmpty(dt.Rows[i]["sM_SecondOut"].ToString())) showOTDone = true;
 									break;
 								case "2":
 									// For sType "2", both the in and out flags turn on only when
 									// bShift is "0" and at least one of sFirstName or sSecondName
 									// is blank.
 									if (dt.Rows[i]["bShift"].ToString() == "0" && (dt.Rows[i]["sFirstName"].ToString() == ""  || dt.Rows[i]["sSecondName"].ToString() == "")) {
-										FyEHaptdOTf = true;
-										e2XHaN3yHBH = true;
+										showBreakResume = true;
+										showOTDone = true;
 									}
 									break;
 							}
@@ -137,14 +137,14 @@ namespace Ingress.Attendance {
                             // break total, or a flat total above zero minutes. This applies
                             // whatever the schedule's sType.
                             if (!string.IsNullOrEmpty(dt.Rows[i]["sTotalStand"].ToString()) || !string.IsNullOrEmpty(dt.Rows[i]["sTotalBreak"].ToString()) || (AppLib.lib.clsFuncs.GetTotalMinuteByHour(dt.Rows[i]["sTotalFlat"].ToString()) > 0)) {
-                                if (!TDHHaUqU0pd) TDHHaUqU0pd = true;
+                                if (!showDiffOT) showDiffOT = true;
                             }
 						}
                     }
 				}
 				// The column layout is driven entirely by these five flags, so all of them must be
 				// final before this call.
-				Rearrange_ColumnLocation(FyEHaptdOTf, e2XHaN3yHBH, TDHHaUqU0pd, QF7HaGoG8aW, HZ7HaB0wcc1);
+				Rearrange_ColumnLocation(showBreakResume, showOTDone, showDiffOT, showDailyTotals, showAutoCalcOT);
 			}
 			catch (Exception ex) {
 				// Errors are logged and swallowed, so the date list, headers or column layout may
@@ -215,16 +215,16 @@ namespace Ingress.Attendance {
 				// The day-type captions are cached by code "0" to "3". The picker is rebuilt only
 				// on the first call, or when any MainWindow caption no longer matches its cached
 				// value.
-				if (MblHaijvDND.Count == 0) {
-					MblHaijvDND.Add("0", MainWindow.gContentWorkday);
-					MblHaijvDND.Add("1", MainWindow.gContentRestday);
-					MblHaijvDND.Add("2", MainWindow.gContentOffday);
-					MblHaijvDND.Add("3", MainWindow.gContentHoliday);
+				if (dayTypeCaptions.Count == 0) {
+					dayTypeCaptions.Add("0", MainWindow.gContentWorkday);
+					dayTypeCaptions.Add("1", MainWindow.gContentRestday);
+					dayTypeCaptions.Add("2", MainWindow.gContentOffday);
+					dayTypeCaptions.Add("3", MainWindow.gContentHoliday);
 					_bPopulate = true;
 				} else {
 					// The cached values are compared but not refreshed. Once a caption changes,
 					// the comparison keeps failing and the picker is rebuilt on every later call.
-					if (MblHaijvDND["0"] != MainWindow.gContentWorkday || MblHaijvDND["1"] != MainWindow.gContentRestday || MblHaijvDND["2"] != MainWindow.gContentOffday || MblHaijvDND["3"] != MainWindow.gContentHoliday) {
+					if (dayTypeCaptions["0"] != MainWindow.gContentWorkday || dayTypeCaptions["1"] != MainWindow.gContentRestday || dayTypeCaptions["2"] != MainWindow.gContentOffday || dayTypeCaptions["3"] != MainWindow.gContentHoliday) {
 						_bPopulate = true;
 					}
 				}

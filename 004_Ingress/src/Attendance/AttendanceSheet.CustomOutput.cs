@@ -260,15 +260,15 @@ namespace Ingress.Attendance
                                     // When a punch changed, a row keyed by user, date and shift is
                                     // made to exist, and a new row is added only if none matches.
                                     // Only the key columns are filled here.
-                                    var getRows = IOwHmvP0BIy.Select("UserId = '" + empid + "' AND Date = '" + listAttendance[0]["Date"]?.ToString() + "' AND Shift = '" + listAttendance[0]["Shift"]?.ToString() + "'");
+                                    var getRows = changedRows.Select("UserId = '" + empid + "' AND Date = '" + listAttendance[0]["Date"]?.ToString() + "' AND Shift = '" + listAttendance[0]["Shift"]?.ToString() + "'");
                                     if (getRows.Length == 0)
                                     {
                                         //not found add in new
-                                        DataRow dtnew = IOwHmvP0BIy.NewRow();
+                                        DataRow dtnew = changedRows.NewRow();
                                         dtnew["UserId"] = empid;
                                         dtnew["Date"] = listAttendance[0]["Date"].ToString();
                                         dtnew["Shift"] = listAttendance[0]["Shift"].ToString();
-                                        IOwHmvP0BIy.Rows.Add(dtnew);
+                                        changedRows.Rows.Add(dtnew);
                                     }    
                                 }    
                                 // ****** 11Nov20 added more logic for insert back to oright timerecord end ******    

@@ -51,7 +51,7 @@ namespace Ingress.Attendance
                     bAllUser = winUser.AllSelected;
                     dtUser = winUser.UserInfo;
                     // Clears the stored tag so the next view refresh uses the new user selection.
-                    SANHaQin8p5 = "";
+                    dateSelectionTag = "";
 
                     if (bAllUser)
                     {
@@ -161,26 +161,26 @@ namespace Ingress.Attendance
                                 
                                 // Skips the person once a record with the same person, leave and
                                 // hour exists. Importing twice does not add duplicate rows.
-                                DataRow[] drPersonLeave = IOwHmvP0BIy.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveSystemID = " + foundPerson[0]["fLeave"].ToString() + " AND AdditionalLeaveSystemID = " + foundPerson[0]["fLeaveHour"].ToString() + "");
+                                DataRow[] drPersonLeave = changedRows.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveSystemID = " + foundPerson[0]["fLeave"].ToString() + " AND AdditionalLeaveSystemID = " + foundPerson[0]["fLeaveHour"].ToString() + "");
                                 if (drPersonLeave.Length != 0)
                                 {
                                     continue;
                                 }
 
-                                FMkHa1YZCGs            = IOwHmvP0BIy.NewRow();
-                                FMkHa1YZCGs["PersonSystemID"]                  = foundPerson[0]["fPersonSystemID"].ToString();
-                                FMkHa1YZCGs["LeaveSystemID"]                   = foundPerson[0]["fLeave"].ToString();
-                                FMkHa1YZCGs["AdditionalLeaveSystemID"]           = foundPerson[0]["fLeaveHour"].ToString();
+                                newChangeRow            = changedRows.NewRow();
+                                newChangeRow["PersonSystemID"]                  = foundPerson[0]["fPersonSystemID"].ToString();
+                                newChangeRow["LeaveSystemID"]                   = foundPerson[0]["fLeave"].ToString();
+                                newChangeRow["AdditionalLeaveSystemID"]           = foundPerson[0]["fLeaveHour"].ToString();
 
-                                IOwHmvP0BIy.Rows.Add(FMkHa1YZCGs);
+                                changedRows.Rows.Add(newChangeRow);
 
                                 // Only one detail row is kept per person and day. If the day
                                 // already has a row, the new leave is not recorded here.
-                                DataRow[] drFoundLeave = pRiHa0IoWNL.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveDate = '" + foundPerson[0]["fSheetsDate"].ToString() + "'");
+                                DataRow[] drFoundLeave = importedLeaves.Select("PersonSystemID = " + foundPerson[0]["fPersonSystemID"].ToString() + " AND LeaveDate = '" + foundPerson[0]["fSheetsDate"].ToString() + "'");
                                 
                                 if (drFoundLeave.Length == 0)
                                 {
-                                    drNewLeave = pRiHa0IoWNL.NewRow();
+                                    drNewLeave = importedLeaves.NewRow();
                                     drNewLeave["PersonSystemID"]    = foundPerson[0]["fPersonSystemID"].ToString();
                                     drNewLeave["LeaveDate"]         = ucT.dRowLeave["Date"].ToString();
 
@@ -203,7 +203,7 @@ namespace Ingress.Attendance
                                     drNewLeave["Remark"]            = ucT.dRowLeave["Remark"].ToString();
                                     drNewLeave["Shift"]             = ucT.dRowLeave["Shift"].ToString();
 
-                                    pRiHa0IoWNL.Rows.Add(drNewLeave);
+                                    importedLeaves.Rows.Add(drNewLeave);
                                 }
                             }
                         }
@@ -241,7 +241,7 @@ namespace Ingress.Attendance
                 sDate = chk.Tag.ToString();
 
                 // Clears the stored tag before a new user choice is applied.
-                SANHaQin8p5 = "";
+                dateSelectionTag = "";
 
                 if (sDate != "SelectDate")
                 {                    
@@ -290,7 +290,7 @@ namespace Ingress.Attendance
             try
             {
                 DevExpress.Xpf.Editors.ComboBoxEditItem chk = sender as DevExpress.Xpf.Editors.ComboBoxEditItem;
-                SANHaQin8p5 = chk.Tag.ToString();
+                dateSelectionTag = chk.Tag.ToString();
 
                 // A saved custom range is shown from its stored start and end dates, not from a
                 // dialog.
@@ -392,7 +392,7 @@ namespace Ingress.Attendance
                 }
 
                 string currentValue = gridControl1.GetCellValue(
-                    luUHa6qimkB, o9sHmMOrFIu).ToString();
+                    focusedRowHandle, clockingFieldName).ToString();
 
                 // Picking the value already in the cell closes the window without marking the
                 // sheet as changed.
@@ -403,11 +403,11 @@ namespace Ingress.Attendance
                 }
 
                 // Set before the cell is written so the change is flagged for later handling.
-                HjjHmsdxcPE = true;
+                clockingChanged = true;
 
                 // The write is wrapped in Begin and EndDataUpdate so the grid refreshes once.
                 gridControl1.BeginDataUpdate();
-                gridControl1.SetCellValue(luUHa6qimkB, o9sHmMOrFIu, _timeDisplay);
+                gridControl1.SetCellValue(focusedRowHandle, clockingFieldName, _timeDisplay);
                 gridControl1.EndDataUpdate();
 
                 win_clocking.Close();

@@ -16,7 +16,7 @@ namespace Ingress.Attendance
 	{
 		/// <summary>
 		/// Runs after a grid combo value changes. It does nothing during a server configuration
-		/// change, while E9uHmODuMIN is false, while inlHmdRWUr4 is true, or when there is no
+		/// change, while isEditState is false, while suppressCellChanges is true, or when there is no
 		/// focused cell.
 		/// </summary>
 		private void DXGridCombo_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
@@ -26,30 +26,30 @@ namespace Ingress.Attendance
 
 			try
 			{
-				if (E9uHmODuMIN == false) 
+				if (isEditState == false) 
 					return;
 
-				if (E9uHmODuMIN == false && IsCHmPBvgI0 == false)
+				if (isEditState == false && firstComboChangeIgnored == false)
 				{
-					IsCHmPBvgI0 = true;
+					firstComboChangeIgnored = true;
 					return;
 				}
 
-				if (inlHmdRWUr4 == true) 
+				if (suppressCellChanges == true) 
 					return;
 
-				if (E9mHakS1AXJ == null || luUHa6qimkB < 0)
+				if (lastCellChange == null || focusedRowHandle < 0)
 					return;
 
-				if (E9mHakS1AXJ.Column == null) 
+				if (lastCellChange.Column == null) 
 					return;
 
 				if (e.NewValue == e.OldValue)
 					return;
 
-				string sFieldName = ((((E9mHakS1AXJ.Column.FieldName ?? string.Empty).ToString()) as string));
+				string sFieldName = ((((lastCellChange.Column.FieldName ?? string.Empty).ToString()) as string));
 
-				int rowHandle = E9mHakS1AXJ.RowHandle;
+				int rowHandle = lastCellChange.RowHandle;
 
 				// masuk condition ini bila di sel shift dipilih "Workday" (absent) or "Offday" (absent) or "Holiday" (absent)
 				if ((Convert.ToString(e.NewValue) == "Workday (absent)") || (Convert.ToString(e.NewValue) == "Offday (absent)") ||
@@ -75,7 +75,7 @@ namespace Ingress.Attendance
 
 				string strEditValue = e.NewValue as string;
 
-				DataTable dtSource = aj8HaH3jmaS["Source"] as DataTable;
+				DataTable dtSource = sheetParams["Source"] as DataTable;
 
 
 				//-- fields dalam row yang di edit
@@ -283,10 +283,10 @@ namespace Ingress.Attendance
 
 
 				//-- to check Cell data is exist in data source
-				string sID = (((gridControl1.GetCellValue(luUHa6qimkB, "US ID"))).ToString());
-				string sEN = (((gridControl1.GetCellValue(luUHa6qimkB, "EN"))).ToString());
-				string sSH = (((gridControl1.GetCellValue(luUHa6qimkB, "SH"))).ToString());
-				string sCheck = gridControl1.GetCellDisplayText(luUHa6qimkB, "CHK").ToString();
+				string sID = (((gridControl1.GetCellValue(focusedRowHandle, "US ID"))).ToString());
+				string sEN = (((gridControl1.GetCellValue(focusedRowHandle, "EN"))).ToString());
+				string sSH = (((gridControl1.GetCellValue(focusedRowHandle, "SH"))).ToString());
+				string sCheck = gridControl1.GetCellDisplayText(focusedRowHandle, "CHK").ToString();
 
 
 
@@ -327,20 +327,20 @@ namespace Ingress.Attendance
 						dtSource.Rows[rowHandle][string.Concat(sFieldName, "_check")] = 0;
 				}
 
-				// IOwHmvP0BIy holds each edited userid/clocking_en/iSche key at most once, so a
+				// changedRows holds each edited userid/clocking_en/iSche key at most once, so a
 				// key that is already listed is not added again.
-				DataRow[] dtF = this.IOwHmvP0BIy.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
+				DataRow[] dtF = this.changedRows.Select("userid='" + sID + "' and clocking_en='" + sEN + "' and iSche=" + sSH);
 				if (dtF.Length > 0)
 					return;
 
-				FMkHa1YZCGs = this.IOwHmvP0BIy.NewRow();
-				FMkHa1YZCGs["userid"] = sID;
-				FMkHa1YZCGs["clocking_en"] = sEN;
-				FMkHa1YZCGs["iSche"] = sSH;
+				newChangeRow = this.changedRows.NewRow();
+				newChangeRow["userid"] = sID;
+				newChangeRow["clocking_en"] = sEN;
+				newChangeRow["iSche"] = sSH;
 
-				this.IOwHmvP0BIy.Rows.Add(FMkHa1YZCGs);
+				this.changedRows.Rows.Add(newChangeRow);
 				// Cleared after a new key is recorded.
-				HjjHmsdxcPE = false;
+				clockingChanged = false;
 			}
 			catch (Exception ex)
 			{
@@ -361,17 +361,17 @@ namespace Ingress.Attendance
 			{
 				try
 				{
-					if (luUHa6qimkB >= 0 && E9mHakS1AXJ != null)
+					if (focusedRowHandle >= 0 && lastCellChange != null)
 					{
 
-						if ((E9mHakS1AXJ.Column.FieldName != "Shift name") && (E9mHakS1AXJ.Column.FieldName != "Att. In") && (E9mHakS1AXJ.Column.FieldName != "Att. Out") && (E9mHakS1AXJ.Column.FieldName != "Att. Break") && (E9mHakS1AXJ.Column.FieldName != "Att. Over Time") && (E9mHakS1AXJ.Column.FieldName != "Remark"))
+						if ((lastCellChange.Column.FieldName != "Shift name") && (lastCellChange.Column.FieldName != "Att. In") && (lastCellChange.Column.FieldName != "Att. Out") && (lastCellChange.Column.FieldName != "Att. Break") && (lastCellChange.Column.FieldName != "Att. Over Time") && (lastCellChange.Column.FieldName != "Remark"))
 						{
 							b.Handled = true;
 							return;
 						}
 						else
 						{
-							if ((((gridControl1.GetCellValue(luUHa6qimkB, "End Date")).ToString()) == string.Empty))
+							if ((((gridControl1.GetCellValue(focusedRowHandle, "End Date")).ToString()) == string.Empty))
 							{
 								b.Handled = true;
 								return;

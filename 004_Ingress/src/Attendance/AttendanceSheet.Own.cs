@@ -88,25 +88,23 @@ namespace Ingress.Attendance
         private const char SEPARATOR = ',';
 
         // Fields the pieces share.
-        private int luUHa6qimkB = -1;
-        private string o9sHmMOrFIu = string.Empty;
-        private DevExpress.Xpf.Grid.CellValueChangedEventArgs E9mHakS1AXJ;
+        private int focusedRowHandle = -1;
+        private string clockingFieldName = string.Empty;
+        private DevExpress.Xpf.Grid.CellValueChangedEventArgs lastCellChange;
         private DataTable dtAttnSheet;
-        private DataTable IOwHmvP0BIy = new DataTable();
-        private DataTable pRiHa0IoWNL = new DataTable();
-        private DataRow FMkHa1YZCGs;
-        private Hashtable aj8HaH3jmaS;
-        private Dictionary<string, string> MblHaijvDND = new Dictionary<string, string>();
-        private bool FjXHmy7nCfN, DoZHmXbAgOS, HjjHmsdxcPE, IsCHmPBvgI0, inlHmdRWUr4, Lg7Ha4yrAug;
-        private bool QF7HaGoG8aW, HZ7HaB0wcc1, TDHHaUqU0pd, FyEHaptdOTf, e2XHaN3yHBH;
-        private string SANHaQin8p5 = string.Empty, aglHmSPlkXU = string.Empty, gv7Hmur2dXE = string.Empty;
+        private DataTable changedRows = new DataTable();
+        private DataTable importedLeaves = new DataTable();
+        private DataRow newChangeRow;
+        private Hashtable sheetParams;
+        private Dictionary<string, string> dayTypeCaptions = new Dictionary<string, string>();
+        private bool isEditing, suppressHandlers, clockingChanged, firstComboChangeIgnored, suppressCellChanges, isSettingShortMin;
+        private bool showDailyTotals, showAutoCalcOT, showDiffOT, showBreakResume, showOTDone;
+        private string dateSelectionTag = string.Empty, aglHmSPlkXU = string.Empty, jobQueryString = string.Empty;
         private string strQuery = string.Empty, remarkAuditTrail = string.Empty;
         private DataTable leaveChanges, auditChanges = new DataTable(), dtJobCost = new DataTable();
         private DataTable attendanceData = NewAttendanceData();
         private DataRow selectedRow;
         private bool isFilterResetting, isEditState, isInitialized, firstChangeIgnored, isLoading, skipAuditCheck;
-        // Edit mode under the name the Edit, Cancel and Generate buttons and the grid's edit handlers read it by.
-        private bool E9uHmODuMIN { get { return isEditState; } set { isEditState = value; } }
         private bool ExternalChange, isDontScan, m_isFreezeSheet, m_isRecalculateAll;
         private DateTime dtTimeClick, scanDate = DateTime.Now;
 

@@ -33,7 +33,7 @@ namespace Ingress.Attendance
         /// Under German and Kurdish, smaller fonts are set on some labels, and Kurdish also shrinks
         /// the overtime label.
         /// </summary>
-        private void ca5HFsBlYmI()
+        private void SetLanguageFontSizes()
         {
             #region Language
             if (AppLib.IngressLib.SystemSettings.LanguageCode == AppLib.lib.clsLanguage.LNG_GERMAN)
@@ -51,19 +51,19 @@ namespace Ingress.Attendance
         }
 
         /// <summary>
-        /// When E9uHmODuMIN is already set, TO2HF2j9yOp is called with false. Otherwise it is
+        /// When isEditState is already set, SetEditMode is called with false. Otherwise it is
         /// called with true and the flag is set.
         /// </summary>
-        private void CkQHFdHuJJ8(object sender, RoutedEventArgs e)
+        private void btnEdit_OnClick(object sender, RoutedEventArgs e)
         {
-            if (E9uHmODuMIN)
+            if (isEditState)
             {
                 SetEditMode(false);
             }
             else
             {
                 SetEditMode(true);
-                E9uHmODuMIN = true;
+                isEditState = true;
             }
 
         }
@@ -71,9 +71,9 @@ namespace Ingress.Attendance
         /// <summary>
         /// This handler toggles the same way. It then reloads the view.
         /// </summary>
-        private void OEOHFyKTxGh(object sender, RoutedEventArgs e)
+        private void btnCancel_OnClick(object sender, RoutedEventArgs e)
         {
-            if (E9uHmODuMIN)
+            if (isEditState)
             {
                 SetEditMode(false);
             }
@@ -102,7 +102,7 @@ namespace Ingress.Attendance
             
         }
 
-        private void aoOHFgkxMX0(object sender, RoutedEventArgs e)
+        private void btnApply_OnClick(object sender, RoutedEventArgs e)
         {
             if (MainWindow.IsServerConfigurationChange()) return;
 
@@ -131,18 +131,18 @@ namespace Ingress.Attendance
             }
         }
 
-        private void kjMHFXBVXyY(object sender, RoutedEventArgs e)
+        private void btnExport_OnClick(object sender, RoutedEventArgs e)
         {
             winExport winExport = new winExport();
             winExport.ShowDialog();
         }
 
-        private void c12HFv0y4cF(object sender, RoutedEventArgs e)
+        private void btnGenerate_OnClick(object sender, RoutedEventArgs e)
         {
             try
             {
-                // While E9uHmODuMIN is set, the generate dialog is not opened.
-                if (E9uHmODuMIN)
+                // While isEditState is set, the generate dialog is not opened.
+                if (isEditState)
                     return;
 
                 generate_sheet = new GenerateSheet();
@@ -276,7 +276,7 @@ namespace Ingress.Attendance
             }
         }
 
-        private void OONHm0lqPHc(object sender, RoutedEventArgs e)
+        private void btnDownload_OnClick(object sender, RoutedEventArgs e)
         {
             try
             {
@@ -292,7 +292,7 @@ namespace Ingress.Attendance
             }
         }
 
-        private void pwBHm1gnXC4(object sender, RoutedEventArgs e)
+        private void btnImportLeave_OnClick(object sender, RoutedEventArgs e)
         {
             try
             {

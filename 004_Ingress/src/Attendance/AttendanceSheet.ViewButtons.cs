@@ -28,9 +28,9 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         void ShowAll_Checked(object sender, RoutedEventArgs e)
         {
-            // While Lg7Ha4yrAug is true, checkbox changes are ignored, so setting IsChecked from
+            // While isSettingShortMin is true, checkbox changes are ignored, so setting IsChecked from
             // code does not save the setting again.
-            if (Lg7Ha4yrAug == true)
+            if (isSettingShortMin == true)
                 return;
             try
             {
@@ -48,9 +48,9 @@ namespace Ingress.Attendance
                     ConfigurationManager.RefreshSection("appSettings");
                     MainWindow.gShortMin_Visible = true;
                     grcShort.Visible = true;
-                    // The sum column is shown only when QF7HaGoG8aW is set, while the unchecked
+                    // The sum column is shown only when showDailyTotals is set, while the unchecked
                     // branch always hides both columns.
-                    grcSumShort.Visible = QF7HaGoG8aW ? true : false;
+                    grcSumShort.Visible = showDailyTotals ? true : false;
                 }
                 else //false
                 {
@@ -74,7 +74,7 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void Generate_MouseLeftButtonDown(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
             try
             {
@@ -108,7 +108,7 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void Generate_PreviewMouseLeftButtonUp(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
             try
             {
@@ -133,14 +133,14 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
             try
             {
                 // The flag is set before the panel is redrawn so that ShowPanel and
                 // Toggle_ShowSummary see edit mode. In edit mode all four buttons are then
                 // disabled.
-                FjXHmy7nCfN = true;
+                isEditing = true;
                 // A date-range view is redrawn as "New_Daily" over the stored range, while any
                 // other view is redrawn under its own name.
                 if(m_sDateSelection != "New_DateRange")
@@ -153,10 +153,10 @@ namespace Ingress.Attendance
                     ShowPanelDateRange("New_Daily", m_dTimeStart, m_dTimeEnd, false, true);
                     Toggle_ShowSummary();
                 }
-                btnEdit.IsEnabled = !FjXHmy7nCfN;
-                btnExport.IsEnabled = !FjXHmy7nCfN;
-                btnGenerate.IsEnabled = !FjXHmy7nCfN;
-                btnDownload.IsEnabled = !FjXHmy7nCfN;
+                btnEdit.IsEnabled = !isEditing;
+                btnExport.IsEnabled = !isEditing;
+                btnGenerate.IsEnabled = !isEditing;
+                btnDownload.IsEnabled = !isEditing;
             }
             catch (Exception ex)
             {
@@ -170,13 +170,13 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
             try
             {
                 // Leaving edit mode enables each button only when the user holds the matching
                 // right. With a right, a button is on (!false); without it, the button stays off.
-                FjXHmy7nCfN = false;
+                isEditing = false;
                 if (m_sDateSelection != "New_DateRange")
                 {
                     ShowPanel(m_sDateSelection, false, true);
@@ -187,10 +187,10 @@ namespace Ingress.Attendance
                     ShowPanelDateRange("New_Daily", m_dTimeStart, m_dTimeEnd, false, true);
                     Toggle_ShowSummary();
                 }
-                btnEdit.IsEnabled = UserPrivilege.Attendance.EditAttendance ? !FjXHmy7nCfN : false;
-                btnExport.IsEnabled = UserPrivilege.Attendance.ExportAttendance ? !FjXHmy7nCfN : false;
-                btnGenerate.IsEnabled = UserPrivilege.Attendance.GenerateAttendance ? !FjXHmy7nCfN : false;
-                btnDownload.IsEnabled = UserPrivilege.Attendance.DownloadTransactionLog ? !FjXHmy7nCfN : false;
+                btnEdit.IsEnabled = UserPrivilege.Attendance.EditAttendance ? !isEditing : false;
+                btnExport.IsEnabled = UserPrivilege.Attendance.ExportAttendance ? !isEditing : false;
+                btnGenerate.IsEnabled = UserPrivilege.Attendance.GenerateAttendance ? !isEditing : false;
+                btnDownload.IsEnabled = UserPrivilege.Attendance.DownloadTransactionLog ? !isEditing : false;
             }
             catch (Exception ex)
             {
@@ -204,7 +204,7 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void btnExpandAll_Click(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
 
             Cursor = Cursors.Wait;
@@ -242,7 +242,7 @@ namespace Ingress.Attendance
         /// <param name="e"></param>
         private void btnCollapseAll_Click(object sender, RoutedEventArgs e)
         {
-            if (DoZHmXbAgOS == true)
+            if (suppressHandlers == true)
                 return;
 
             Cursor = Cursors.Wait;

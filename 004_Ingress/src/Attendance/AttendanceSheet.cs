@@ -53,7 +53,7 @@ namespace Ingress.Attendance
                 }
                 // The fetched table is also stored in the field, and every edit below goes through
                 // that field. The field and dDatatable must therefore name the same instance.
-                using (DataTable dDatatable = dtAttnSheet = AppLib.Data.Function.Attn_Sheet_Get(bAllUser, FjXHmy7nCfN, dtUser, sDateSelection, ref dTimeStart, ref dTimeEnd, sLimit))
+                using (DataTable dDatatable = dtAttnSheet = AppLib.Data.Function.Attn_Sheet_Get(bAllUser, isEditing, dtUser, sDateSelection, ref dTimeStart, ref dTimeEnd, sLimit))
                 {
                     // The separator fixes apply only to MySQL, and only when the local culture
                     // uses the compared separator. Other databases keep their values as returned.

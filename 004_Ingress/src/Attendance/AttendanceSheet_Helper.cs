@@ -21,15 +21,15 @@ namespace Ingress.Attendance
             try
             {
                 // The first change event after load is swallowed when both flags are false. It
-                // only sets IsCHmPBvgI0, so the next edit is processed normally.
-                if (!E9uHmODuMIN && !IsCHmPBvgI0)
+                // only sets firstComboChangeIgnored, so the next edit is processed normally.
+                if (!isEditState && !firstComboChangeIgnored)
                 {
-                    IsCHmPBvgI0 = true;
+                    firstComboChangeIgnored = true;
                     return;
                 }
 
-                // While inlHmdRWUr4 is set, changes pass through without updating any data.
-                if (inlHmdRWUr4) return;
+                // While suppressCellChanges is set, changes pass through without updating any data.
+                if (suppressCellChanges) return;
 
                 #region Update data
 
@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 // lookup run.
                 string[] arrCol = e.Column.FieldName.ToString().Split('_');
                 int inRowHandle = e.RowHandle;
-                DataTable workSheet = aj8HaH3jmaS["WorkSheet_Result"] as DataTable;
+                DataTable workSheet = sheetParams["WorkSheet_Result"] as DataTable;
 
                 #region Field
 
@@ -116,18 +116,18 @@ namespace Ingress.Attendance
                 #region Recalculate Finish Time
 
                 // Only a gate change triggers the finish, overtime and short-time recalculation.
-                // All reads and writes in this block use row luUHa6qimkB, not inRowHandle.
+                // All reads and writes in this block use row focusedRowHandle, not inRowHandle.
                 if (arrCol[0] == "OUT_GATE")
                 {
                     ObjSche sche = new ObjSche();
                     ObjScheSettings scheSettings = new ObjScheSettings();
                     // WorkDay, SetupTime, BreakTime and WorkTime must be present and parseable on
                     // that row. A failure is caught and logged below.
-                    DateTime workDay = AppLib.lib.clsCommon.ToDateTime(gridControl1.GetCellValue(luUHa6qimkB, "WorkDay").ToString());
-                    int setupTime = Convert.ToInt32(gridControl1.GetCellDisplayText(luUHa6qimkB, "SetupTime"));
-                    string breakTime_Time = gridControl1.GetCellValue(luUHa6qimkB, "BreakTime").ToString();
-                    int breakTime_Minute = clsFuncs.GetTotalMinuteByHour(gridControl1.GetCellDisplayText(luUHa6qimkB, "BreakTime"));
-                    string workTime_Time = gridControl1.GetCellValue(luUHa6qimkB, "WorkTime").ToString();
+                    DateTime workDay = AppLib.lib.clsCommon.ToDateTime(gridControl1.GetCellValue(focusedRowHandle, "WorkDay").ToString());
+                    int setupTime = Convert.ToInt32(gridControl1.GetCellDisplayText(focusedRowHandle, "SetupTime"));
+                    string breakTime_Time = gridControl1.GetCellValue(focusedRowHandle, "BreakTime").ToString();
+                    int breakTime_Minute = clsFuncs.GetTotalMinuteByHour(gridControl1.GetCellDisplayText(focusedRowHandle, "BreakTime"));
+                    string workTime_Time = gridControl1.GetCellValue(focusedRowHandle, "WorkTime").ToString();
 
                     clsFuncs.SetObjectSchedule(sche, scheSettings, workDay, setupTime);
                     string[] result = clsFuncs.CalculateWorkOTShortJobCosting(sche, workSheet, setupTime, breakTime_Time, breakTime_Minute, workTime_Time);
@@ -167,44 +167,44 @@ namespace Ingress.Attendance
                     // because these values come from the schedule and not from a hand edit.
                     if (result[0] != "00:00")
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF01", result[0]);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF01_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF01", result[0]);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF01_H", 0);
                     }
                     else
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF01", "");
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF01_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF01", "");
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF01_H", 0);
                     }
                     if (HOF05 != "00:00")
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF05", HOF05);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF05_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF05", HOF05);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF05_H", 0);
                     }
                     else
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF05", "");
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF05_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF05", "");
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF05_H", 0);
                     }
 
                     if (HOF08 != "00:00")
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF08", HOF08);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF08_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF08", HOF08);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF08_H", 0);
                     }
                     else
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF08", "");
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF08_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF08", "");
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF08_H", 0);
                     }
                     if (result[2] != "00:00")
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF20", result[2]);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF20_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF20", result[2]);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF20_H", 0);
                     }
                     else
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF20", "");
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "HOF20_H", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF20", "");
+                        this.gridControl1.SetCellValue(focusedRowHandle, "HOF20_H", 0);
                     }
 
                     ObjAttendance objAt = new ObjAttendance();
@@ -246,12 +246,12 @@ namespace Ingress.Attendance
                         }
                         // The log-in, log-out and gate display cells always come from the first
                         // sheet row, regardless of the loop above.
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "LogIn_Time_DL", workSheet.Rows[0]["LogIn_Time"].ToString());
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "LogOut_Time_DL", workSheet.Rows[0]["LogOut_Time"].ToString());
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "OUT_GATE_DL", workSheet.Rows[0]["OUT_GATE"].ToString());
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "AttnRemark", out_gate);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "Remark_DL", remark);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "Absent", absent);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "LogIn_Time_DL", workSheet.Rows[0]["LogIn_Time"].ToString());
+                        this.gridControl1.SetCellValue(focusedRowHandle, "LogOut_Time_DL", workSheet.Rows[0]["LogOut_Time"].ToString());
+                        this.gridControl1.SetCellValue(focusedRowHandle, "OUT_GATE_DL", workSheet.Rows[0]["OUT_GATE"].ToString());
+                        this.gridControl1.SetCellValue(focusedRowHandle, "AttnRemark", out_gate);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "Remark_DL", remark);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "Absent", absent);
                         // Minutes are taken from the first row's log-out time and from the gate
                         // time chosen by the loop. OtherProcess receives both.
                         objAt.total_in = clsFuncs.GetTotalMinute(clsFuncs.ProcessDateTimeFormat(workSheet.Rows[0]["LogOut_Time"].ToString(), true));
@@ -259,14 +259,14 @@ namespace Ingress.Attendance
                     }
                     else
                     {
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "LogIn_Time_DL", string.Empty);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "LogOut_Time_DL", string.Empty);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "OUT_GATE_DL", 0);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "AttnRemark", string.Empty);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "Remark_DL", string.Empty);
-                        this.gridControl1.SetCellValue(luUHa6qimkB, "Absent", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "LogIn_Time_DL", string.Empty);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "LogOut_Time_DL", string.Empty);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "OUT_GATE_DL", 0);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "AttnRemark", string.Empty);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "Remark_DL", string.Empty);
+                        this.gridControl1.SetCellValue(focusedRowHandle, "Absent", 0);
                     }
-                    SetLeaveAndMC(objAt, sche, luUHa6qimkB);
+                    SetLeaveAndMC(objAt, sche, focusedRowHandle);
                     gridControl1.EndDataUpdate();
                 }
                 #endregion
@@ -283,13 +283,13 @@ namespace Ingress.Attendance
 
                 #region Work time insert to database
 
-                string worker = gridControl1.GetCellValue(luUHa6qimkB, "BadgeNumber").ToString();
-                string workDate = gridControl1.GetCellValue(luUHa6qimkB, "WorkDay").ToString();
-                string attnenceCode = gridControl1.GetCellValue(luUHa6qimkB, "AttnCode").ToString();
-                var se = gridControl1.GetCellDisplayText(luUHa6qimkB, "WorkHourToday").ToString();
+                string worker = gridControl1.GetCellValue(focusedRowHandle, "BadgeNumber").ToString();
+                string workDate = gridControl1.GetCellValue(focusedRowHandle, "WorkDay").ToString();
+                string attnenceCode = gridControl1.GetCellValue(focusedRowHandle, "AttnCode").ToString();
+                var se = gridControl1.GetCellDisplayText(focusedRowHandle, "WorkHourToday").ToString();
                 // Single quotes are doubled because the values go into a DataTable.Select filter
                 // expression. Without this, a quote in a badge number would break the filter.
-                DataRow[] drRowCheck = IOwHmvP0BIy.Select("WORKER_ID='" + worker.Replace("'", "''")
+                DataRow[] drRowCheck = changedRows.Select("WORKER_ID='" + worker.Replace("'", "''")
                                             + "' AND WORK_DATE='" + workDate.Replace("'", "''")
                                             + "' AND ATTNCODE='" + attnenceCode.Replace("'", "''")
                                             + "'");
@@ -297,11 +297,11 @@ namespace Ingress.Attendance
                 // edits on the same day add no new rows.
                 if (drRowCheck.Length == 0)
                 {
-                    FMkHa1YZCGs = IOwHmvP0BIy.NewRow();
-                    FMkHa1YZCGs["WORKER_ID"] = worker;
-                    FMkHa1YZCGs["WORK_DATE"] = workDate;
-                    FMkHa1YZCGs["ATTNCODE"] = attnenceCode;
-                    IOwHmvP0BIy.Rows.Add(FMkHa1YZCGs);
+                    newChangeRow = changedRows.NewRow();
+                    newChangeRow["WORKER_ID"] = worker;
+                    newChangeRow["WORK_DATE"] = workDate;
+                    newChangeRow["ATTNCODE"] = attnenceCode;
+                    changedRows.Rows.Add(newChangeRow);
                 }
                 #endregion
 
