@@ -127,7 +127,7 @@ namespace Ingress.Attendance
                   if(iCountDayOfWeek == 0)
                      eachRow = dtbl.NewRow();
 
-                  Qy9HNdY1fJ1 = dtmFirstDayOfMonth.AddDays(i - 1);
+                  dtmDay = dtmFirstDayOfMonth.AddDays(i - 1);
 
                   eachRow["Day" + (iCountDayOfWeek + 1).ToString()] = i.ToString();
                   eachRow["Year"] = currentYear;
@@ -142,7 +142,7 @@ namespace Ingress.Attendance
                         // The comparison is inclusive at both ends, so a holiday whose start and
                         // end dates are the same still marks that day. The match is against the
                         // whole DateTime, so the day is taken at midnight.
-                        if (Qy9HNdY1fJ1 >= objHolidayCalendar.StartDate && Qy9HNdY1fJ1 <= objHolidayCalendar.EndDate)
+                        if (dtmDay >= objHolidayCalendar.StartDate && dtmDay <= objHolidayCalendar.EndDate)
                         {
                            eachRow["Holiday" + (iCountDayOfWeek + 1).ToString() + "_Id" + iCount.ToString()] = objHolidayCalendar.id.ToString();
                            // The text wrap width is one seventh of the grid width, one per weekday
@@ -203,16 +203,16 @@ namespace Ingress.Attendance
       /// </summary>
       public void EnabledController()
       {
-         if (cuBHpYwmNjp)
+         if (isEditMode)
          {
             DoEditProcess(false);
-            cuBHpYwmNjp = false;
+            isEditMode = false;
             SystemSettings.IsEditState = false;
          }
          else
          {
             DoEditProcess(true);
-            cuBHpYwmNjp = true;
+            isEditMode = true;
             SystemSettings.IsEditState = true;
          }
       }
@@ -413,16 +413,16 @@ namespace Ingress.Attendance
             InsertHolidayIntoHolidayGroup();
             UpdateScheduleFromHoliday();
 
-            if (cuBHpYwmNjp)
+            if (isEditMode)
             {
                DoEditProcess(false);
-               cuBHpYwmNjp = false;
+               isEditMode = false;
                SystemSettings.IsEditState = false;
             }
             else
             {
                DoEditProcess(true);
-               cuBHpYwmNjp = true;
+               isEditMode = true;
                SystemSettings.IsEditState = true;
             }
 

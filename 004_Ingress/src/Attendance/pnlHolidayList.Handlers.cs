@@ -20,18 +20,18 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            HQoHNy0q9iB = new DataTable();
-            HQoHNy0q9iB.Columns.Add("Index", typeof(int));
-            HQoHNy0q9iB.Columns.Add("Calendar", typeof(int));
-            HQoHNy0q9iB.Columns.Add("MonthStart", typeof(int));
-            HQoHNy0q9iB.Columns.Add("DayStart", typeof(string));
-            HQoHNy0q9iB.Columns.Add("MonthEnd", typeof(int));
-            HQoHNy0q9iB.Columns.Add("DayEnd", typeof(int));
-            HQoHNy0q9iB.Columns.Add("Colors", typeof(int));
-            HQoHNy0q9iB.Columns.Add("Country", typeof(int));
-            HQoHNy0q9iB.Columns.Add("Name", typeof(string));
-            HQoHNy0q9iB.Columns.Add("Flag", typeof(bool));
-            HQoHNy0q9iB.Columns.Add("Year", typeof(int));
+            keptHolidays = new DataTable();
+            keptHolidays.Columns.Add("Index", typeof(int));
+            keptHolidays.Columns.Add("Calendar", typeof(int));
+            keptHolidays.Columns.Add("MonthStart", typeof(int));
+            keptHolidays.Columns.Add("DayStart", typeof(string));
+            keptHolidays.Columns.Add("MonthEnd", typeof(int));
+            keptHolidays.Columns.Add("DayEnd", typeof(int));
+            keptHolidays.Columns.Add("Colors", typeof(int));
+            keptHolidays.Columns.Add("Country", typeof(int));
+            keptHolidays.Columns.Add("Name", typeof(string));
+            keptHolidays.Columns.Add("Flag", typeof(bool));
+            keptHolidays.Columns.Add("Year", typeof(int));
             try
             {
                 //Check selected flag
@@ -47,7 +47,7 @@ namespace Ingress.Attendance
                         bool flag = Convert.ToBoolean(gridControl1.GetCellValue(rowHandle, "Flag"));
                         if (!flag)
                         {
-                            row = HQoHNy0q9iB.NewRow();
+                            row = keptHolidays.NewRow();
                             row["Index"] = gridControl1.GetCellDisplayText(rowHandle, "Index");
                             row["Calendar"] = gridControl1.GetCellDisplayText(rowHandle, "Calendar");
                             row["MonthStart"] = gridControl1.GetCellDisplayText(rowHandle, "MonthStart");
@@ -61,7 +61,7 @@ namespace Ingress.Attendance
                             row["Year"] = year;
 
                             //add row
-                            HQoHNy0q9iB.Rows.Add(row);
+                            keptHolidays.Rows.Add(row);
                         }
                         else
                         {
@@ -92,10 +92,10 @@ namespace Ingress.Attendance
                     }
                 }
 
-                if (HQoHNy0q9iB.Rows.Count == 0)
+                if (keptHolidays.Rows.Count == 0)
                     SetViewHeaderChecked(false);
 
-                gridControl1.ItemsSource = HQoHNy0q9iB;
+                gridControl1.ItemsSource = keptHolidays;
                 SetThemeColor();
                 UpdateButtonState();
             }
@@ -244,9 +244,9 @@ namespace Ingress.Attendance
         #region Load & Paging
         private void cboYear_SelectedIndexChanged(object a, RoutedEventArgs b)
         {
-            if (!ypfHpVhthBj)
+            if (!isYearLoaded)
             {
-                ypfHpVhthBj = true;
+                isYearLoaded = true;
                 return;
             }            
                                  
@@ -274,7 +274,7 @@ namespace Ingress.Attendance
 
         private void gridControl1_MouseUp(object a, MouseButtonEventArgs b)
         {
-            if (!cuBHpYwmNjp)
+            if (!isEditMode)
                 return;
 
             //check and uncheck function 
@@ -282,16 +282,16 @@ namespace Ingress.Attendance
             {
                 gridControl1.BeginDataUpdate();
 
-                if (wmOHpfQmI8W != "")
+                if (lastKey != "")
                 {
                     int rowHandle = gridControl1.View.FocusedRowHandle;
                     int count = 0;
                     bool flag = clsCommon.ToBoolean(gridControl1.GetFocusedRowCellValue("Flag"));
-                    if (wmOHpfQmI8W == "Space" || wmOHpfQmI8W == "Return")
+                    if (lastKey == "Space" || lastKey == "Return")
                     {
                         gridControl1.SetFocusedRowCellValue("Flag", !flag);
                     }
-                    else if (wmOHpfQmI8W == "LControl" || wmOHpfQmI8W == "RControl")
+                    else if (lastKey == "LControl" || lastKey == "RControl")
                     {
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                         {
@@ -331,12 +331,12 @@ namespace Ingress.Attendance
 
         private void gridControl1_KeyDown(object a, KeyEventArgs b)
         {
-            wmOHpfQmI8W = b.Key.ToString();
+            lastKey = b.Key.ToString();
         }
 
         private void gridControl1_KeyUp(object a, KeyEventArgs b)
         {
-            wmOHpfQmI8W = "";
+            lastKey = "";
         }
         #endregion
     }

@@ -141,9 +141,9 @@ namespace Ingress.Attendance
 							if ( dtTemp >= item.StartDate && dtTemp <= item.EndDate )
 							{
 								dr[ "id" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = item.id.ToString();
-								// The shown name is cut to one seventh of qGvHppI0TDs, so it fits
+								// The shown name is cut to one seventh of calendarWidth, so it fits
 								// one day column.
-								dr[ "Type" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = clsFuncs.cutString( item.holidayname, ( int ) ( qGvHppI0TDs / 7 ) );
+								dr[ "Type" + ( intShiftday + 1 ).ToString() + "-" + ( intCount ).ToString() ] = clsFuncs.cutString( item.holidayname, ( int ) ( calendarWidth / 7 ) );
 								// Each tooltip line pairs the day number of this month with the
 								// month of the holiday's StartDate. For a holiday that began in
 								// the previous month, the two therefore come from different

@@ -13,11 +13,11 @@ namespace Ingress.Attendance
     /// </summary>
     public partial class pnlHolidayList
     {
-        private DateTime Qy9HNdY1fJ1;
-        private DataTable HQoHNy0q9iB;
-        private bool cuBHpYwmNjp, ypfHpVhthBj, rI3HpUWG7Qu, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, JcfHpJ36mQP, quPHpN7eUkU;
-        private string wmOHpfQmI8W = string.Empty, vWhHpc1Gdw8 = string.Empty;
-        private double qGvHppI0TDs;
+        private DateTime dtmDay;
+        private DataTable keptHolidays;
+        private bool isEditMode, isYearLoaded, rI3HpUWG7Qu, isEditHoliday, isCalendarViewChecked, isListViewChecked, isViewLoaded, wasTotalShown;
+        private string lastKey = string.Empty, holidayDescription = string.Empty;
+        private double calendarWidth;
         private int intDay;
 
         // The holidays of the list; with isSelectedOnly, only the ticked ones (isEdit).

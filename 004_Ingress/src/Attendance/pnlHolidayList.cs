@@ -69,7 +69,7 @@ namespace Ingress.Attendance
 
                     string strRow = tb.Tag.ToString();
 
-                    if (cuBHpYwmNjp)
+                    if (isEditMode)
                     {
                         int _intRowHandle = GridRowHelper.FindRowHandleByTag(gridControl1, strRow);
 
@@ -84,11 +84,11 @@ namespace Ingress.Attendance
                         int _intLastDay = clsCommon.ToInt(gridControl1.GetCellValue(_intRowHandle, "lastDay").ToString());
                         string _txtRowName = gridControl1.GetCellDisplayText(_intRowHandle, "rowName").ToString();
 
-                        GULHpbLb5Fv = true;
+                        isEditHoliday = true;
                         uHoliday = new Ingress.Access.UpdateHoliday(_txtRowName, _rowID, _intRecordsNumber, _intFirstDay,
                             _intLastDay, 46, _intRowHandle, gridControl1, 
                             "o@@m1D", 
-                            "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
+                            "olAD1W@@@X1D", holidayDescription, currentYear, isEditHoliday, isCalendarViewChecked, isListViewChecked, lssHoliday);
                         uHoliday.ShowDialog();
                         Access_ShowData();
                     }
@@ -102,13 +102,13 @@ namespace Ingress.Attendance
 
                     if (CheckTotalHoliday())
                     {
-                        if (cuBHpYwmNjp)
+                        if (isEditMode)
                         {
-                            GULHpbLb5Fv = false;
+                            isEditHoliday = false;
                             Ingress.Access.UpdateHoliday wHpVk = new Ingress.Access.UpdateHoliday(string.Empty,
                                 _intMonth, _intDay, _intMonth, _intDay, 46, 0, gridControl1,
                                 "olAD1W@@@X1D",
-                                "olAD1W@@@X1D", vWhHpc1Gdw8, currentYear, GULHpbLb5Fv, IVrHpRgw98U, tkZHpQ1yNwn, lssHoliday);
+                                "olAD1W@@@X1D", holidayDescription, currentYear, isEditHoliday, isCalendarViewChecked, isListViewChecked, lssHoliday);
                             wHpVk.ShowDialog();
                             Access_ShowData();
                         }
@@ -135,7 +135,7 @@ namespace Ingress.Attendance
         }
         void gridCalendar_SelectedItemChanged(object sender, RoutedEventArgs e)
         {
-            if (cuBHpYwmNjp)
+            if (isEditMode)
             {
                 SetViewFlag();
                 GetHolidayList();
@@ -145,7 +145,7 @@ namespace Ingress.Attendance
 
         void gridControl1_ShowGridMenu(object sender, RoutedEventArgs e)
         {
-            if (!cuBHpYwmNjp)
+            if (!isEditMode)
             {
                 return;
             }
@@ -346,7 +346,7 @@ namespace Ingress.Attendance
             ResizeRowHeight(
                 (gridCalendar.ActualHeight - c_tblvwCal.ActualHeight) / gridCalendar.VisibleRowCount);
 
-            qGvHppI0TDs = gridCalendar.ActualWidth;
+            calendarWidth = gridCalendar.ActualWidth;
 
             SetGridCalendarColumnWidth(gridCalendar.ActualWidth);
 
@@ -365,7 +365,7 @@ namespace Ingress.Attendance
 
                 ResizeRowHeight((e.NewSize.Height - c_tblvwCal.ActualHeight) / gridCalendar.VisibleRowCount);
 
-                qGvHppI0TDs = gridCalendar.ActualWidth;
+                calendarWidth = gridCalendar.ActualWidth;
                 SetGridCalendarColumnWidth(gridCalendar.ActualWidth);
             }
             catch { }
@@ -423,7 +423,7 @@ namespace Ingress.Attendance
 
         void rdio_Checked(object sender, RoutedEventArgs e)
         {
-            if (JcfHpJ36mQP)
+            if (isViewLoaded)
             {
                 gridCalendar.Visibility = Visibility.Visible;
                 gridControl1.Visibility = Visibility.Hidden;
@@ -435,21 +435,21 @@ namespace Ingress.Attendance
                 cboYear.Margin = new Thickness(385, 3, 0, 0);
                 cboYear.Width = 90;
 
-                IVrHpRgw98U = true;
-                tkZHpQ1yNwn = false;
+                isCalendarViewChecked = true;
+                isListViewChecked = false;
 
-                if (quPHpN7eUkU)
+                if (wasTotalShown)
                 {
                     tblTotalHoliday.Visibility = Visibility.Visible;
                     tblColorHoliday.Visibility = Visibility.Visible;
                 }
             }
-            JcfHpJ36mQP = true;
+            isViewLoaded = true;
         }
 
         void rdioRelation_Checked(object sender, RoutedEventArgs e)
         {
-            if (JcfHpJ36mQP)
+            if (isViewLoaded)
             {
                 gridCalendar.Visibility = Visibility.Hidden;
                 gridControl1.Visibility = Visibility.Visible;
@@ -461,27 +461,27 @@ namespace Ingress.Attendance
                 cboYear.Margin = new Thickness(255, 3, 0, 0);
                 cboYear.Width = 125;
                 
-                IVrHpRgw98U = false;
-                tkZHpQ1yNwn = true;
+                isCalendarViewChecked = false;
+                isListViewChecked = true;
 
-                quPHpN7eUkU = tblTotalHoliday.Visibility == Visibility.Visible;
+                wasTotalShown = tblTotalHoliday.Visibility == Visibility.Visible;
                 tblTotalHoliday.Visibility = Visibility.Hidden;
                 tblColorHoliday.Visibility = Visibility.Hidden;
             }
-            JcfHpJ36mQP = true;
+            isViewLoaded = true;
             
         }
 
         void rdioShamsi_Checked(object sender, RoutedEventArgs e)
         {
-            IVrHpRgw98U = false;
-            tkZHpQ1yNwn = true;
+            isCalendarViewChecked = false;
+            isListViewChecked = true;
         }
 
         void rdioGrgorian_Checked(object sender, RoutedEventArgs e)
         {
-            tkZHpQ1yNwn = false;
-            IVrHpRgw98U = true;
+            isListViewChecked = false;
+            isCalendarViewChecked = true;
         }
     }
 }
