@@ -199,7 +199,7 @@ namespace Ingress.Attendance
             // The ID is only checked for duplicates and rewritten when it differs from the loaded
             // one, so saving an unchanged ID never trips the existing-ID message against its own
             // record.
-            if (rU81vkoGOg7 != AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim()))
+            if (iScheduleID != AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim()))
             {
                 // Get the last. Check if exits? If exited, message.
                 if (clsSQL.Schedule_CheckExisted(txtScheduleID.Text.Trim()))
@@ -223,13 +223,13 @@ namespace Ingress.Attendance
                 }
                 // bln_New is overwritten by the name update result, so a successful ID change
                 // followed by a failed name update leaves the tree entry unrefreshed.
-                bln_New = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "schedulename", rU81vkoGOg7, OMU1vCjcwhs, Convert.ToString(AuditType.UPDATE));
+                bln_New = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "schedulename", iScheduleID, sAuditCaption, Convert.ToString(AuditType.UPDATE));
             }
             if (sDesc_old != txtDesc.Text.Trim())
             {
                 // The remarks result is ignored, so a remarks-only edit never refreshes the tree
                 // entry.
-                clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "remarks", rU81vkoGOg7, OMU1vCjcwhs, Convert.ToString(AuditType.UPDATE));
+                clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "remarks", iScheduleID, sAuditCaption, Convert.ToString(AuditType.UPDATE));
             }
             DoThreadDelegate1 objSchSetProgress = null;
 
@@ -240,7 +240,7 @@ namespace Ingress.Attendance
             // The settings row is read using the current ID, which reflects a successful ID change
             // above; the save steps below index Rows[0], so an empty result is caught and logged
             // inside each step rather than saved.
-            using (DataTable dttModu = clsSQL.Schedule_GetScheduleSettings(rU81vkoGOg7.ToString()))
+            using (DataTable dttModu = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
             {
                 SaveData_GeneralTab(objSchSetProgress, dttModu);
                 SaveRoundSettings(objSchSetProgress, dttModu);
@@ -251,17 +251,17 @@ namespace Ingress.Attendance
             barProgress.Visibility = Visibility.Hidden;
             #region "Switch edit/non-edit"
             // The mode is toggled, not forced to view, so this method is expected to run only from
-            // edit mode; SystemSettings.IsEditState is kept in step with MIN1viYIpRy.
-            if (MIN1viYIpRy)
+            // edit mode; SystemSettings.IsEditState is kept in step with isEditState.
+            if (isEditState)
             {
                 SwitchView(false);
-                MIN1viYIpRy = false;
+                isEditState = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 SwitchView(true);
-                MIN1viYIpRy = true;
+                isEditState = true;
                 SystemSettings.IsEditState = true;
             }
             #endregion
@@ -273,7 +273,7 @@ namespace Ingress.Attendance
                 item = MainWindow.tvwDepartment.SelectedItem as TreeViewItem;
                 item.Header = libTreeView.TreeViewHeaderLeft(txtName.Text.Trim(), 
                     AppLib.lib.Program.const_Left_TreeView_Schedule, false, false);
-                item.Tag = new object[] { rU81vkoGOg7, txtName.Text.Trim(), 2, AppLib.lib.Program.const_Left_TreeView_Schedule };
+                item.Tag = new object[] { iScheduleID, txtName.Text.Trim(), 2, AppLib.lib.Program.const_Left_TreeView_Schedule };
                 // Multilangual
                 libTreeView.TV_UpdateRecord(item, txtScheduleID.Text.Trim(), "Schedule");
             }
@@ -291,19 +291,19 @@ namespace Ingress.Attendance
                 if (clsSQL.Schedule_UpdateSingleRecord(sID_old, "Schedule", txtScheduleID.Text.Trim()))
                 {
                     clsFuncs.WriteClientAttendanceLog("Update schedule id",
-                        OMU1vCjcwhs, 
+                        sAuditCaption, 
                         "Schedule ID",
                         "Schedule",
                         sID_old,
                         txtScheduleID.Text.Trim());
-                    // OMU1vCjcwhs is passed as the caption to later logging and update calls, so
+                    // sAuditCaption is passed as the caption to later logging and update calls, so
                     // it is rebuilt from the new ID here.
-                    OMU1vCjcwhs = clsFuncs.PopulateMultilangual(MultilingualConstant.FUNCTION_ATTENDANCE_SCHEDULE) + " - " + txtScheduleID.Text.Trim();
-                    rU81vkoGOg7 = AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim());
+                    sAuditCaption = clsFuncs.PopulateMultilangual(MultilingualConstant.FUNCTION_ATTENDANCE_SCHEDULE) + " - " + txtScheduleID.Text.Trim();
+                    iScheduleID = AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim());
                     // This must run before sID_old is replaced, because StoreID_ToDPT_ID still
                     // needs the old ID to find the linked rows.
                     StoreID_ToDPT_ID();
-                    sID_old = rU81vkoGOg7.ToString();
+                    sID_old = iScheduleID.ToString();
                     return true;
                 }
             }
@@ -373,7 +373,7 @@ namespace Ingress.Attendance
                     // is removed; for example "a, b, " becomes "a, b". When nothing changed, the
                     // update is skipped entirely.
                     sSchedSet = sSchedSet.Remove(sSchedSet.Length - 2, 2);
-                    clsSQL.Schedule_Settings_UpdateSingleRecord(rU81vkoGOg7.ToString(), sSchedSet);
+                    clsSQL.Schedule_Settings_UpdateSingleRecord(iScheduleID.ToString(), sSchedSet);
                 }
             }
             catch (Exception ex)

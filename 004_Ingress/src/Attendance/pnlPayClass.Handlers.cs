@@ -27,28 +27,28 @@ namespace Ingress.Attendance
         /// </summary>
         private void btnEditPeriodList_Click(object sender, RoutedEventArgs e)
         {
-            if (MIN1viYIpRy)
+            if (isEditState)
             {
                 BtnSetEnabled(false);
-                MIN1viYIpRy = false;
+                isEditState = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 BtnSetEnabled(true);
-                MIN1viYIpRy = true;
+                isEditState = true;
                 SystemSettings.IsEditState = true;
             }
             if (MainWindow.IsServerConfigurationChange()) return;
-            // When Fgh1vZEcbrQ equals the selected time code the whole panel is shown; otherwise
-            // it is reloaded for rU81vkoGOg7.
-            if(Fgh1vZEcbrQ == SystemSettings.SelTimecode)
+            // When sShowMode equals the selected time code the whole panel is shown; otherwise
+            // it is reloaded for iScheduleID.
+            if(sShowMode == SystemSettings.SelTimecode)
             {
                 ShowPanel();                
             }
             else
             {
-                ShowPanelByDoubleClick(rU81vkoGOg7);
+                ShowPanelByDoubleClick(iScheduleID);
             }
         }
         /// <summary>
@@ -62,13 +62,13 @@ namespace Ingress.Attendance
             try
             {
                 ApplyChanged();
-                if (Fgh1vZEcbrQ == SystemSettings.SelTimecode)
+                if (sShowMode == SystemSettings.SelTimecode)
                 {
                     ShowPanel();
                 }
                 else
                 {
-                    ShowPanelByDoubleClick(rU81vkoGOg7);
+                    ShowPanelByDoubleClick(iScheduleID);
                 }
             }
             catch (Exception ex) { clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "", "Ingress.Times.frmPayClass.btnUpdPeriodList_Click", ex.ToString()); }
@@ -79,8 +79,8 @@ namespace Ingress.Attendance
             if (MainWindow.IsServerConfigurationChange()) return;
             try
             {
-                // The picker gets both the grid and Prp1v4HeqvA.
-                TreeViewUser treeview = new TreeViewUser(gridControl2, Prp1v4HeqvA);
+                // The picker gets both the grid and dtSelectedUsers.
+                TreeViewUser treeview = new TreeViewUser(gridControl2, dtSelectedUsers);
                 treeview.GenerateTreeView();
                 treeview.ShowDialog();
             }
@@ -88,7 +88,7 @@ namespace Ingress.Attendance
         }
         /// <summary>
         /// Rebuilds the staff grid from its unticked rows only. Ticked rows leave the grid; they
-        /// are added to Prp1v4HeqvA only when their SYSUSERID is found in WD01vBaKcy9.
+        /// are added to dtSelectedUsers only when their SYSUSERID is found in dtKnownUsers.
         /// </summary>
         private void btnResetPeriodList_Click(object sender, RoutedEventArgs e)
         {
@@ -142,13 +142,13 @@ namespace Ingress.Attendance
                         else
                         {
                             string sUserID = gridControl2.GetCellDisplayText(rowHandle, "SYSUSERID").ToString();
-                            // A ticked row whose SYSUSERID is not in WD01vBaKcy9 is dropped from
+                            // A ticked row whose SYSUSERID is not in dtKnownUsers is dropped from
                             // both tables.
-                            if (!WD01vBaKcy9.AsEnumerable().Where(x => x.Field<string>("SYSUSERID") == sUserID).Any()) continue;
-                            DataRow dr = Prp1v4HeqvA.NewRow();
+                            if (!dtKnownUsers.AsEnumerable().Where(x => x.Field<string>("SYSUSERID") == sUserID).Any()) continue;
+                            DataRow dr = dtSelectedUsers.NewRow();
                             dr["SYSUSERID"] = gridControl2.GetCellDisplayText(rowHandle, "SYSUSERID").ToString();
                             dr["CARDNUMBER"] = gridControl2.GetCellDisplayText(rowHandle, "CARDNUMBER").ToString();
-                            Prp1v4HeqvA.Rows.Add(dr);
+                            dtSelectedUsers.Rows.Add(dr);
                         }
                     }
                 }
@@ -170,13 +170,13 @@ namespace Ingress.Attendance
         }
         #region Content Selection Changed
         /// <summary>
-        /// The view's index is copied to AttendanceManagement only once HZg1v2B9HB9 is true. This
+        /// The view's index is copied to AttendanceManagement only once isTabLoaded is true. This
         /// handler sets that flag on its first run, so a first call with the flag false leaves the
         /// index as it is.
         /// </summary>
         private void ReportsSelectionChanged(object sender, TabControlSelectionChangedEventArgs e)
         {
-            if (HZg1v2B9HB9)
+            if (isTabLoaded)
             {
                 AttendanceManagement.SelectedIndex = e.NewSelectedIndex;
             }
@@ -189,7 +189,7 @@ namespace Ingress.Attendance
             {
                 scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
-            HZg1v2B9HB9 = true;
+            isTabLoaded = true;
         }
         #endregion
         #region Selected Row - Selected Cell
@@ -200,22 +200,22 @@ namespace Ingress.Attendance
         /// </summary>
         private void gridControl2_PreviewMouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            if (!MIN1viYIpRy) return;            
+            if (!isEditState) return;            
             try
             {
                 // The matching EndDataUpdate is in finally, so the grid is released even when an
                 // exception is logged.
                 gridControl2.BeginDataUpdate();
-                if (CMr1v7xE5Nc != "")
+                if (sLastKey != "")
                 {
                     int rowHandle = gridControl2.View.FocusedRowHandle;
                     int SelectedCnt = 0;
                     bool IsSelected = clsCommon.ToBoolean(gridControl2.GetFocusedRowCellValue("IsSelected"));
-                    if (CMr1v7xE5Nc == "Space" || CMr1v7xE5Nc == "Enter")
+                    if (sLastKey == "Space" || sLastKey == "Enter")
                     {
                         gridControl2.SetFocusedRowCellValue("IsSelected", !IsSelected);
                     }
-                    else if (CMr1v7xE5Nc == "Down" || CMr1v7xE5Nc == "Up")
+                    else if (sLastKey == "Down" || sLastKey == "Up")
                     {
                         for (int i = 0; i < gridControl2.VisibleRowCount; i++)
                         {
@@ -249,12 +249,12 @@ namespace Ingress.Attendance
         private void gridControl2_GotFocused(object sender, KeyEventArgs e)
         {
             // Stores the key name, such as "Space" or "Down", for the next mouse press.
-            CMr1v7xE5Nc = e.Key.ToString();
+            sLastKey = e.Key.ToString();
         }
         private void gridControl2_LostFocus(object sender, KeyEventArgs e)
         {
             // Clearing the key makes the next mouse press do nothing.
-            CMr1v7xE5Nc = "";
+            sLastKey = "";
         }
         #endregion
         #region Sorting
@@ -277,7 +277,7 @@ namespace Ingress.Attendance
         private void chkIsSelected_CheckedChanged(object sender, RoutedEventArgs e)
         {
             // Ticks only refresh the header and the counts while in edit mode.
-            if (MIN1viYIpRy)
+            if (isEditState)
             {
                 User_SetViewFlag();
                 BtnSetEnabled_CountText();
@@ -442,16 +442,16 @@ namespace Ingress.Attendance
         /// </summary>
         public void EnabledController()
         {
-            if (MIN1viYIpRy)
+            if (isEditState)
             {
                 BtnSetEnabled(false);
-                MIN1viYIpRy = false;
+                isEditState = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 BtnSetEnabled(true);
-                MIN1viYIpRy = true;
+                isEditState = true;
                 SystemSettings.IsEditState = true;
             }
         }

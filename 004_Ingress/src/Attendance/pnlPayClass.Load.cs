@@ -153,15 +153,15 @@ namespace Ingress.Attendance
     {
       // Language-dependent texts are only reapplied when the language code differs from the one
       // last applied, so repeated loads in the same language skip the relabeling.
-      if (ajM1vxg9BoL != SystemSettings.LanguageCode)
+      if (sLanguageCode != SystemSettings.LanguageCode)
       {
         ChangeLanguage();
-        ajM1vxg9BoL = SystemSettings.LanguageCode;
+        sLanguageCode = SystemSettings.LanguageCode;
       }
 
       // All three rounding combos are bound to the same list instance, so it has to be loaded
       // before Update_Combo_Rounding runs.
-      c6R1vGJBPgr = clsFuncs.List_GetRounding();
+      roundingList = clsFuncs.List_GetRounding();
       Update_Combo_Rounding(cboRoundWork);
       Update_Combo_Rounding(cboRoundOvertime);
       Update_Combo_Rounding(cboRoundShort);
@@ -246,7 +246,7 @@ namespace Ingress.Attendance
     {
       // Each rounding item must expose a "Name" property for display and a "Code" property for the
       // stored value.
-      combo.ItemsSource = c6R1vGJBPgr;
+      combo.ItemsSource = roundingList;
       combo.DisplayMember = "Name";
       combo.ValueMember = "Code";
     }
@@ -263,10 +263,10 @@ namespace Ingress.Attendance
 
         // This mode string and the pay class ID must be set before GetData, which reads the ID to
         // load the row.
-        Fgh1vZEcbrQ = "control";
+        sShowMode = "control";
         // The pay class ID comes from the first element of the object array stored in the tag of
         // the shared table, and it is converted with clsCommon.ToInt.
-        rU81vkoGOg7 = clsCommon.ToInt(((object[])MainWindow.ssTable.Tag)[0]);
+        iScheduleID = clsCommon.ToInt(((object[])MainWindow.ssTable.Tag)[0]);
         GetData();
       }
       catch (Exception ex)
@@ -287,8 +287,8 @@ namespace Ingress.Attendance
       {
         OnLoad();
 
-        Fgh1vZEcbrQ = "control_dbclick";
-        rU81vkoGOg7 = iPayClass;
+        sShowMode = "control_dbclick";
+        iScheduleID = iPayClass;
         GetData();
       }
       catch (Exception ex)
@@ -303,7 +303,7 @@ namespace Ingress.Attendance
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private void GetData()
     {
-      using (DataTable dt = clsSQL.Sche_Get(rU81vkoGOg7.ToString()))
+      using (DataTable dt = clsSQL.Sche_Get(iScheduleID.ToString()))
       {
         // When the lookup returns no rows, the text boxes and old-value fields keep whatever they
         // held before.
@@ -318,7 +318,7 @@ namespace Ingress.Attendance
       // Only the ID and name are joined here, with a trailing separator; with ID "A01" and name
       // "Day" the value is "A01|Day|". If no row was found, the earlier values of the old-value
       // fields are used.
-      OMU1vCjcwhs = sID_old + "|" + sName_old + "|";
+      sAuditCaption = sID_old + "|" + sName_old + "|";
 
       LoadScheduleSettings();
       SetEditMode(false);

@@ -50,7 +50,7 @@ namespace Ingress.Attendance
                 // Only the first row of the result is read. If the account has no settings row,
                 // every editor keeps whatever it showed before, including values from a previously
                 // loaded pay class; only the masks are reset.
-                using (var dt = clsSQL.Schedule_GetScheduleSettings(rU81vkoGOg7.ToString()))
+                using (var dt = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                 {
                     if (dt.Rows.Count > 0)
                     {
@@ -233,7 +233,7 @@ namespace Ingress.Attendance
         }
         /// <summary>
         /// Rebuilds the staff list for the current account. Each row starts unchecked, and
-        /// rU81vkoGOg7 is stamped on each row so that later saves know the owning class.
+        /// iScheduleID is stamped on each row so that later saves know the owning class.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void LoadPayClassUsers()
@@ -249,7 +249,7 @@ namespace Ingress.Attendance
                 DataRow NewRow;
                 
 
-                using (var dt = AppLib.lib.clsSQL.PayClass_GetUser(rU81vkoGOg7.ToString()))
+                using (var dt = AppLib.lib.clsSQL.PayClass_GetUser(iScheduleID.ToString()))
                 {
                     if (dt != null)
                     {
@@ -267,7 +267,7 @@ namespace Ingress.Attendance
                                 NewRow[Menu.Employee.SubgroupName] = r["SubgroupName"].ToString();
                                 NewRow[Menu.User.Col_2] = clsCommon.ToInt(r["DepartmentID"]);
 
-                                NewRow[Menu.Menu_Setting.rU81vkoGOg7] = rU81vkoGOg7;
+                                NewRow[Menu.Menu_Setting.rU81vkoGOg7] = iScheduleID;
                                 NewRow["Payon"] = 0;
                                 _dtPayClass.Rows.Add(NewRow);
                             }

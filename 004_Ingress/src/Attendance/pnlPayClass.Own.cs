@@ -15,12 +15,12 @@ namespace Ingress.Attendance
     public partial class pnlPayClass
     {
         // The pay class shown (its schedule ID) and the audit text of its changes.
-        private int rU81vkoGOg7;
-        private string OMU1vCjcwhs = string.Empty;
-        private string Fgh1vZEcbrQ = string.Empty, ajM1vxg9BoL = string.Empty, CMr1v7xE5Nc = string.Empty;
-        private bool MIN1viYIpRy, HZg1v2B9HB9, _isEditMode;
-        private IEnumerable c6R1vGJBPgr;
-        private DataTable Prp1v4HeqvA = new DataTable(), WD01vBaKcy9 = new DataTable();
+        private int iScheduleID;
+        private string sAuditCaption = string.Empty;
+        private string sShowMode = string.Empty, sLanguageCode = string.Empty, sLastKey = string.Empty;
+        private bool isEditState, isTabLoaded, _isEditMode;
+        private IEnumerable roundingList;
+        private DataTable dtSelectedUsers = new DataTable(), dtKnownUsers = new DataTable();
         private DataTable _dtPayClass = new DataTable(), dtCombobox = new DataTable();
 
         private delegate void DoThreadDelegate1(DependencyProperty dp, object value);

@@ -78,7 +78,7 @@ namespace Ingress.Attendance
                     // Strips the trailing ", " left by the last changed column so the SET list
                     // ends cleanly.
                     sSQL = sSQL.Remove(sSQL.Length - 2, 2);
-                    clsSQL.Schedule_Settings_UpdateSingleRecord(rU81vkoGOg7.ToString(), sSQL);
+                    clsSQL.Schedule_Settings_UpdateSingleRecord(iScheduleID.ToString(), sSQL);
                 }
             }
             catch (Exception ex)
@@ -106,23 +106,23 @@ namespace Ingress.Attendance
                     {
                         sUserID = gridControl2.GetCellDisplayText(rHandle, "UserID").ToString();
 
-                        if (clsSQL.UserInfo_UpdateSingleRecord(sUserID, "SchedulePair_ID", "@PayClass", rU81vkoGOg7.ToString(), DbType.String))
+                        if (clsSQL.UserInfo_UpdateSingleRecord(sUserID, "SchedulePair_ID", "@PayClass", iScheduleID.ToString(), DbType.String))
                         {
                             string sUsernameOrID = gridControl2.GetCellDisplayText(rHandle, "FullName").ToString();
 
-                            clsFuncs.WriteClientAttendanceLog("PayClass", OMU1vCjcwhs, "User List", "Add", "", sUsernameOrID);
+                            clsFuncs.WriteClientAttendanceLog("PayClass", sAuditCaption, "User List", "Add", "", sUsernameOrID);
                         }
                     }
                 }
 
                 // Users in this table are unassigned by setting their class to "0"; each success
                 // is logged as a removal.
-                foreach (DataRow dr in Prp1v4HeqvA.Rows)
+                foreach (DataRow dr in dtSelectedUsers.Rows)
                 {
                     if (clsSQL.UserInfo_UpdateSingleRecord(dr["UserID"].ToString(), "SchedulePair_ID", "@PayClass", "0", DbType.String))
                     {
                         string sUsernameOrID = dr["FullName"].ToString();
-                        clsFuncs.WriteClientAttendanceLog("PayClass", OMU1vCjcwhs, "User List", "Delete", sUsernameOrID, "");
+                        clsFuncs.WriteClientAttendanceLog("PayClass", sAuditCaption, "User List", "Delete", sUsernameOrID, "");
                     }
                 }
             }
@@ -148,7 +148,7 @@ namespace Ingress.Attendance
             // update or the attendance log.
             if (chgText != curText)
             {
-                clsFuncs.WriteClientAttendanceLog("PayClass", OMU1vCjcwhs, compareItem, "Update", chgText, curText);
+                clsFuncs.WriteClientAttendanceLog("PayClass", sAuditCaption, compareItem, "Update", chgText, curText);
                 // Single quotes are doubled because the value goes straight into the SQL text.
                 return newText + " = '" + curText.Replace("'", "''") + "', ";
             }
@@ -194,7 +194,7 @@ namespace Ingress.Attendance
 
             // Opacity always follows the state, but tab and hit-test changes are applied only when
             // this flag is set.
-            if (!MIN1viYIpRy) return;
+            if (!isEditState) return;
 
             txtDeductBreakFromOT.IsTabStop = enabled;
             txtDeductBreakFromOT.IsHitTestVisible = enabled;
@@ -213,7 +213,7 @@ namespace Ingress.Attendance
             tblWorkSurpassed.Opacity = enabled ? 1d : 0.5;
             txtWorkSurpassed.Opacity = enabled ? 1d : 0.5;
 
-            if (!MIN1viYIpRy) return;
+            if (!isEditState) return;
 
             txtAutoAddTime.IsTabStop = enabled;
             txtAutoAddTime.IsHitTestVisible = enabled;

@@ -55,7 +55,7 @@ namespace Ingress.Attendance
                 if (condition != string.Empty)
                 {
                     condition = condition.Remove(condition.Length - 2, 2);
-                    clsSQL.Schedule_Settings_UpdateSingleRecord(rU81vkoGOg7.ToString(), condition);
+                    clsSQL.Schedule_Settings_UpdateSingleRecord(iScheduleID.ToString(), condition);
                 }
             }
             catch (Exception ex)
@@ -115,7 +115,7 @@ namespace Ingress.Attendance
                 if (condition != string.Empty)
                 {
                     condition = condition.Remove(condition.Length - 2, 2);
-                    clsSQL.Schedule_Settings_UpdateSingleRecord(rU81vkoGOg7.ToString(), condition);
+                    clsSQL.Schedule_Settings_UpdateSingleRecord(iScheduleID.ToString(), condition);
                 }
             }
             catch (Exception ex)
