@@ -10,7 +10,7 @@ using IngressLib = AppLib.IngressLib;
 namespace Ingress.Attendance
 {
     /// <summary>
-    /// Interaction logic for Attendance_Sheet.xaml
+    /// Interaction logic for AttendanceSheet.xaml
     /// </summary>
     public partial class AttendanceSheet : UserControl
     {
