@@ -80,11 +80,11 @@ namespace Ingress.Attendance
                         return false;
                     }
                     else
-                        isUpdateTreeView = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, PC.Common.ACS_SYSTEMLOG_TABLE.ATT_SCHEDULE.ToString(), JK6HB47ypUv, VIVHBkhGIQW, PC.Common.ACS_SYSTEMLOG_EVENTS.Schedule_Name.ToString());
+                        isUpdateTreeView = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, PC.Common.ACS_SYSTEMLOG_TABLE.ATT_SCHEDULE.ToString(), iScheduleID, sAuditCaption, PC.Common.ACS_SYSTEMLOG_EVENTS.Schedule_Name.ToString());
                 }
 
                 if (sDesc_old != txtDesc.Text.Trim())
-                    clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, PC.Common.ACS_SYSTEMLOG_TABLE.ATT_SCHEDULE.ToString(), JK6HB47ypUv, VIVHBkhGIQW, PC.Common.ACS_SYSTEMLOG_EVENTS.Schedule_Description.ToString());
+                    clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, PC.Common.ACS_SYSTEMLOG_TABLE.ATT_SCHEDULE.ToString(), iScheduleID, sAuditCaption, PC.Common.ACS_SYSTEMLOG_EVENTS.Schedule_Description.ToString());
 
                 if (SystemSettings.IsAutoFill != chkAutofill.IsChecked)
                 {
@@ -108,11 +108,11 @@ namespace Ingress.Attendance
                 barProgress.Visibility = Visibility.Visible;
 
                 //Weekday
-                using (DataTable dt = clsSQL.Schedule_GetScheduleWeekday(JK6HB47ypUv.ToString()))
+                using (DataTable dt = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString()))
                 {
                     // Both tables are read once and shared by all six update steps; they are
                     // disposed when the block ends.
-                    using (DataTable dt2 = clsSQL.Schedule_GetScheduleSettings(JK6HB47ypUv.ToString()))
+                    using (DataTable dt2 = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                     {
                         UpdateScheduleGrid(o, dt, dt2);
                         UpdateHoliday(o, dt, dt2);
@@ -127,16 +127,16 @@ namespace Ingress.Attendance
                 barProgress.Visibility = Visibility.Hidden;
                 // Each successful apply flips the edit state, so the panel, this flag and
                 // SystemSettings.IsEditState stay in step.
-                if (F9xHB75rjyy)
+                if (isEditState)
                 {
                     SetControlsEditable(false);
-                    F9xHB75rjyy = false;
+                    isEditState = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     SetControlsEditable(true);
-                    F9xHB75rjyy = true;
+                    isEditState = true;
                     SystemSettings.IsEditState = true;
                 }
 
@@ -147,7 +147,7 @@ namespace Ingress.Attendance
                     item.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), PC.Common.TreeViewItemType.Schedule.ToString(), false, false);
                     // Tag layout is {ID, name, 0, "Schedule"}; the audit write above reads the
                     // name from index 1, and UpdateLabel writes the ID into index 0.
-                    item.Tag = new object[] { JK6HB47ypUv, txtName.Text.Trim(), 0, "Schedule" };
+                    item.Tag = new object[] { iScheduleID, txtName.Text.Trim(), 0, "Schedule" };
                     CommonMethod.AddToolTip(item, txtScheduleID.Text.Trim(), "Schedule ID: ");
                 }
                 return true;
@@ -168,13 +168,13 @@ namespace Ingress.Attendance
                 // it succeeds.
                 if (clsSQL.Schedule_UpdateSingleRecord(sID_old, "ScheduleID", txtScheduleID.Text.Trim()))
                 {
-                    clsFuncs.WriteClientAttendanceLog(SystemSettings.AttendanceFunction.Schedule.ToString(), VIVHBkhGIQW, SystemSettings.LogUpdate, SystemSettings.LogScheduleID, sID_old, txtScheduleID.Text.Trim());
+                    clsFuncs.WriteClientAttendanceLog(SystemSettings.AttendanceFunction.Schedule.ToString(), sAuditCaption, SystemSettings.LogUpdate, SystemSettings.LogScheduleID, sID_old, txtScheduleID.Text.Trim());
                     // The caption is rebuilt after the log is written, so the log entry still
                     // carries the caption from before the rename.
-                    VIVHBkhGIQW = clsFuncs.PopulateMultilangual("Schedule") + ": " + txtScheduleID.Text.Trim();
-                    // JK6HB47ypUv takes the new ID here, before the name, description and weekday
+                    sAuditCaption = clsFuncs.PopulateMultilangual("Schedule") + ": " + txtScheduleID.Text.Trim();
+                    // iScheduleID takes the new ID here, before the name, description and weekday
                     // steps below use it, so those steps work on the renamed record.
-                    JK6HB47ypUv = clsCommon.ToInt(txtScheduleID.Text.Trim());
+                    iScheduleID = clsCommon.ToInt(txtScheduleID.Text.Trim());
                     UpdateLabel();
                     return true;
                 }

@@ -82,7 +82,7 @@ namespace Ingress.Attendance
                     // settingID and settingActualValue are passed as parallel lists. Entries at
                     // the same index belong together, so both lists must be appended in the same
                     // order.
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), settingID, settingActualValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), settingID, settingActualValue);
                 }
             }
             catch (Exception ex)
@@ -154,9 +154,9 @@ namespace Ingress.Attendance
                 AddChangedValue(RoundLast, "00004", "12", tmpData.Rows[0]["R_Last"].ToString(), settingID, settingActualValue);
                 if (settingID.Count > 0)
                 {
-                    // Same update call as the other sections, keyed by JK6HB47ypUv, so only the
+                    // Same update call as the other sections, keyed by iScheduleID, so only the
                     // currently selected schedule group is written.
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), settingID, settingActualValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), settingID, settingActualValue);
                 }
             }
             catch (Exception ex)
@@ -221,7 +221,7 @@ namespace Ingress.Attendance
                 AddChangedValue(OvertimeExceed, "00002", "07", tmpData.Rows[0]["F_Overtime_Exceed"].ToString(), settingID, settingActualValue);
                 if (settingID.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), settingID, settingActualValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), settingID, settingActualValue);
                 }
             }
             catch (Exception ex)

@@ -26,33 +26,33 @@ namespace Ingress.Attendance
         }
 
         /// <summary>The ID of the schedule shown.</summary>
-        private int JK6HB47ypUv;
-        /// <summary>Set once the panel has loaded; the handlers do nothing before.</summary>
-        private bool F9xHB75rjyy;
+        private int iScheduleID;
+        /// <summary>Set while the panel is in edit mode; the paste handlers do nothing outside it.</summary>
+        private bool isEditState;
         /// <summary>Set while a tab change is allowed to pass on to the module's tab.</summary>
-        private bool xK6HBZOZftF;
+        private bool isTabLoaded;
         private bool isEditing;
         private bool boolRequired;
         private string status = string.Empty;
         /// <summary>The language the captions were last set in.</summary>
-        private string usVHBid37Th = string.Empty;
+        private string sLanguageCode = string.Empty;
 
         private string sID_old = string.Empty;
         private string sName_old = string.Empty;
         private string sDesc_old = string.Empty;
         /// <summary>The audit text of the schedule's ID and name before the change.</summary>
-        private string VIVHBkhGIQW = string.Empty;
+        private string sAuditCaption = string.Empty;
         private string strFlexiOTBreak = string.Empty;
         /// <summary>The flexible OT break and exclude-OT-break values as loaded, restored on cancel.</summary>
-        private string g5PHB2cZooI = string.Empty;
-        private bool VOpHBCAJ9uf;
+        private string strFlexiOTBreakLoaded = string.Empty;
+        private bool isExcludeOTBreakLoaded;
         private string strIn = string.Empty, strBreak = string.Empty, strResume = string.Empty;
         private string strOut = string.Empty, strOT = string.Empty, strDone = string.Empty;
 
-        private List<DefaultColumnName> lBxHBBrHEeC;
-        private object sNSHBNRulSe;
-        private object cWWHBpPTkIi;
-        private object tmNHBGjRiqn;
+        private List<DefaultColumnName> defaultColumnNames;
+        private object dayTypeList;
+        private object roundingList;
+        private object deviceList;
 
         /// <summary>
         /// A box of minutes: whole minutes, and none (0 or no number) shows as an empty box, as a

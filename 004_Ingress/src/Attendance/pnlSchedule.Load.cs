@@ -24,10 +24,10 @@ namespace Ingress.Attendance
             // Language resources are reloaded only when the system language has changed since the
             // last load; the stored code is updated afterwards, so a failed load is tried again
             // next time.
-            if (usVHBid37Th != SystemSettings.LanguageCode)
+            if (sLanguageCode != SystemSettings.LanguageCode)
             {
                 HandleLanguageChanges();
-                usVHBid37Th = SystemSettings.LanguageCode;
+                sLanguageCode = SystemSettings.LanguageCode;
             }
 
             grcIn.HeaderTemplate = TreeViewHelpers.ControlInvoker.CreateHeaderTemplate(MainWindow.gContentInName);
@@ -59,8 +59,8 @@ namespace Ingress.Attendance
                 grcDoneRange.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(MainWindow.gContentDoneName, System.Windows.Media.Colors.Black);
             }
 
-            sNSHBNRulSe = Ingress.Common.GetListDayTypeForTimeHub(false);
-            cWWHBpPTkIi = clsFuncs.List_GetRounding();
+            dayTypeList = Ingress.Common.GetListDayTypeForTimeHub(false);
+            roundingList = clsFuncs.List_GetRounding();
 
             SetCombobox(cboRoundIn);
             SetCombobox(cboRoundBreak);
@@ -72,19 +72,19 @@ namespace Ingress.Attendance
             SetCombobox(cboRoundOvertime);
             SetCombobox(cboRoundShort);
 
-            tmNHBGjRiqn = clsFuncs.List_GetDevice();
+            deviceList = clsFuncs.List_GetDevice();
             // The first entry, "auto_mandatory" with an empty header, always comes before the
             // leave types read from the database. If no leave types exist, the list holds only
             // this entry.
-            lBxHBBrHEeC = new List<DefaultColumnName>();
-            lBxHBBrHEeC.Add(new DefaultColumnName() { ActualHeader = "auto_mandatory", Header = "" });
+            defaultColumnNames = new List<DefaultColumnName>();
+            defaultColumnNames.Add(new DefaultColumnName() { ActualHeader = "auto_mandatory", Header = "" });
             using (DataTable dt = clsSQL.LeaveType_Get())
             {
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     for (int i = 0, n = dt.Rows.Count; i < n; i++)
                     {
-                        lBxHBBrHEeC.Add(new DefaultColumnName()
+                        defaultColumnNames.Add(new DefaultColumnName()
                         {
                             ActualHeader = dt.Rows[i]["Leave_Name"].ToString(),
                             Header = dt.Rows[i]["Leave_Description"].ToString()
@@ -144,7 +144,7 @@ namespace Ingress.Attendance
             // Writes defaults only when no "card" record exists, so existing card settings are
             // never overwritten. Each field in lstField is paired by index with the value at the
             // same index in lstValue.
-            if (clsSQL.Schedule_Settings_GetSingleRecord(JK6HB47ypUv.ToString(), "card") == string.Empty)
+            if (clsSQL.Schedule_Settings_GetSingleRecord(iScheduleID.ToString(), "card") == string.Empty)
             {
                 List<string> lstField = new List<string>();
                 List<string> lstValue = new List<string>();
@@ -157,7 +157,7 @@ namespace Ingress.Attendance
                 lstValue.Add("In_Time");
                 lstValue.Add("Out_Time");
 
-                clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), lstField, lstValue);
+                clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), lstField, lstValue);
             }
 
             #endregion ========================================
@@ -168,7 +168,7 @@ namespace Ingress.Attendance
         {
             // All rounding combos share one list instance, which LoadDefault builds before any of
             // them is set up.
-            cbo.ItemsSource = cWWHBpPTkIi;
+            cbo.ItemsSource = roundingList;
             cbo.DisplayMember = "ActualHeader";
             cbo.ValueMember = "Header";
         }
@@ -176,7 +176,7 @@ namespace Ingress.Attendance
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void SetCombobox_Long(ComboBoxEdit cbo)
         {
-            cbo.ItemsSource = lBxHBBrHEeC;
+            cbo.ItemsSource = defaultColumnNames;
             cbo.DisplayMember = "ActualHeader";
             cbo.ValueMember = "Header";
             // Every leave combo starts with EditValue 1, which is matched against the Header value
@@ -197,7 +197,7 @@ namespace Ingress.Attendance
                 // The schedule id comes from the first element of the object array held in the
                 // location menu item's Tag. The cast throws if the Tag is not an object array, and
                 // the catch below then logs it.
-                JK6HB47ypUv = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
+                iScheduleID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
 
                 LoadData();
             }
@@ -215,7 +215,7 @@ namespace Ingress.Attendance
                 LoadDefault();
                 status = "double_click";
 
-                JK6HB47ypUv = id;
+                iScheduleID = id;
 
                 LoadData();
             }
@@ -237,13 +237,13 @@ namespace Ingress.Attendance
                 // Makes sure the schedule has a "card" settings record before it is read; an empty
                 // result for "card" means none exists, so the default field-to-column mapping is
                 // written first.
-                using (DataTable dt = clsSQL.Sche_Get(JK6HB47ypUv.ToString()))
+                using (DataTable dt = clsSQL.Sche_Get(iScheduleID.ToString()))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
                         // The old-value fields are filled only when the schedule row exists.
                         // Otherwise they keep whatever they held before.
-                        sID_old = txtScheduleID.Text = JK6HB47ypUv.ToString();
+                        sID_old = txtScheduleID.Text = iScheduleID.ToString();
                         sName_old = txtName.Text = dt.Rows[0]["Description"].ToString();
                         sDesc_old = txtDesc.Text = dt.Rows[0]["Long_Description"].ToString();
                         txtWork.Text = clsFuncs.ReturnStringWorkSchedule(clsCommon.ToInt(dt.Rows[0]["Work_Hour"]));
@@ -252,7 +252,7 @@ namespace Ingress.Attendance
 
                 sDayFormat = clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat);
 
-                using (DataTable dtSchedule = clsSQL.Schedule_GetScheduleWeekday(JK6HB47ypUv.ToString(), sDayFormat))
+                using (DataTable dtSchedule = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString(), sDayFormat))
                 {
                     dtSchedule_AddColumn(dtSchedule);
                     LoadScheduleDetails();
@@ -270,7 +270,7 @@ namespace Ingress.Attendance
 
                 // Builds an "id|name|" key from the loaded name. If the schedule row was not
                 // found, it uses the earlier sName_old.
-                VIVHBkhGIQW = JK6HB47ypUv.ToString() + "|" + sName_old + "|";
+                sAuditCaption = iScheduleID.ToString() + "|" + sName_old + "|";
             }
             catch (Exception ex)
             {
@@ -309,11 +309,11 @@ namespace Ingress.Attendance
                 // the other.
                 gridControl1.ItemsSource = dt;
 
-                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)((DevExpress.Xpf.Grid.ColumnBase)gridControl1.Columns["Day_Type"]).EditSettings).ItemsSource = sNSHBNRulSe;
+                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)((DevExpress.Xpf.Grid.ColumnBase)gridControl1.Columns["Day_Type"]).EditSettings).ItemsSource = dayTypeList;
 
                 gridControl2.ItemsSource = dt;
 
-                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)((DevExpress.Xpf.Grid.ColumnBase)gridControl2.Columns["Day_Type"]).EditSettings).ItemsSource = sNSHBNRulSe;
+                ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)((DevExpress.Xpf.Grid.ColumnBase)gridControl2.Columns["Day_Type"]).EditSettings).ItemsSource = dayTypeList;
             }
             catch (Exception ex)
             {

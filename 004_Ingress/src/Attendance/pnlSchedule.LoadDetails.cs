@@ -59,7 +59,7 @@ namespace Ingress.Attendance
                 // Reads the settings for the schedule in MyKey. A null table or a table with no
                 // rows leaves every control with its current contents, which can still be those of
                 // the previously shown schedule. Only the first row is used.
-                using (DataTable _result = clsSQL.Schedule_GetScheduleSettings(JK6HB47ypUv.ToString()))
+                using (DataTable _result = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                 {
                     if (_result != null && _result.Rows.Count > 0)
                     {

@@ -20,7 +20,7 @@ namespace Ingress.Attendance
                     if (gridControl1.IsGroupRowHandle(rowHandle)) continue;
                     string dayType = Convert.ToString(gridControl1.GetCellValue(rowHandle, "Day_Type"));
                     if (!dtbl.Columns.Contains(stored) || dayType == dtbl.Rows[i][stored].ToString()) continue;
-                    clsSQL.Schedule_Weekday_UpdateMultiRecord(JK6HB47ypUv.ToString(), Convert.ToString(gridControl1.GetCellValue(rowHandle, "ID")), new[] { clsSQL.ScheduleWeekday_DayType }, new[] { dayType });
+                    clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), Convert.ToString(gridControl1.GetCellValue(rowHandle, "ID")), new[] { clsSQL.ScheduleWeekday_DayType }, new[] { dayType });
                 }
             }
             catch (Exception ex)

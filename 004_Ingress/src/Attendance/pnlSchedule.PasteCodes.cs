@@ -16,7 +16,7 @@ namespace Ingress.Attendance
     {
         private void btnPasteSameWeekCode_Click(object sender, RoutedEventArgs e)
         {
-            if (!F9xHB75rjyy)
+            if (!isEditState)
                 return;
 
             string DayName = string.Empty;
@@ -100,7 +100,7 @@ namespace Ingress.Attendance
 
         private void btnPrevDayScheduleCodes_Click(object sender, RoutedEventArgs e)
         {
-            if (!F9xHB75rjyy)
+            if (!isEditState)
                 return;
 
             // Finds the grid row that holds the clicked button. A negative handle is not a data

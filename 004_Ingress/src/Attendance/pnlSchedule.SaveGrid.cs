@@ -115,7 +115,7 @@ namespace Ingress.Attendance
                             // the ones that changed.
                             string[] strWeekValue = { sWeekDay, strMinIn, strMinBreak, strMinResume, strMinOut, strMinOT, strMinDone };
 
-                            clsSQL.Schedule_Weekday_UpdateMultiRecord(JK6HB47ypUv.ToString(), WeekDayID.ToString(), strWeekColumn, strWeekValue);
+                            clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), WeekDayID.ToString(), strWeekColumn, strWeekValue);
                         }
                     }
                 }
@@ -197,7 +197,7 @@ namespace Ingress.Attendance
                 // If no setting changed, no update call is made.
                 if (strColumn.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), strColumn, strValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), strColumn, strValue);
                 }
 
                 #endregion Settings

@@ -123,7 +123,7 @@ namespace Ingress.Attendance
                 // Nothing is written when no setting differs from its stored value.
                 if (strColName.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), strColName, strValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), strColName, strValue);
                 }
             }
             catch (Exception ex)
@@ -142,7 +142,7 @@ namespace Ingress.Attendance
             // It returns an empty string when nothing changed.
             if (sDefaultValue != sValue)
             {
-                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521612), VIVHBkhGIQW, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521636), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521654),
+                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521612), sAuditCaption, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521636), Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521654),
                     (clsFuncs.GetCurrentDayTypeFromDayType(sDefaultValue)),  //From
                     (clsFuncs.GetCurrentDayTypeFromDayType(sValue))); //To
                 return Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521674) + sValue + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521700);
@@ -157,7 +157,7 @@ namespace Ingress.Attendance
             // config name, and prefixes the fragment with the change name.
             if (sDefaultValue != sValue)
             {
-                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521710), VIVHBkhGIQW, sConfigName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521734), 
+                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521710), sAuditCaption, sConfigName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521734), 
                     sDefaultValue, //From
                     sValue); //To
                 return sChangeName + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521754) + sValue + Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521766);
@@ -181,7 +181,7 @@ namespace Ingress.Attendance
             {
                 // Every change is logged with its old and new values before it is queued, so the
                 // log also records changes whose batch write later fails.
-                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521790), VIVHBkhGIQW, sConfigName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521814),
+                clsFuncs.WriteClientAttendanceLog(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521790), sAuditCaption, sConfigName, Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521814),
                     sPrevValue, //From
                     sValue); //To
 
@@ -200,7 +200,7 @@ namespace Ingress.Attendance
                     Lab1.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521964));
                     Lab1.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521970));
                     Lab1.Add(Jqjn5mRAshI2bvUF4lw.ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1521976));
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), Val1, Lab1);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), Val1, Lab1);
                 }
 
                 // The two lists are appended together so that index i in strColName always matches
@@ -255,16 +255,16 @@ namespace Ingress.Attendance
         {
             // Each call flips the edit flag, so every check or uncheck toggles between view mode
             // and edit mode. The global IsEditState is kept in step with the flag.
-            if (F9xHB75rjyy)
+            if (isEditState)
             {
                 SetControlsEditable(false);
-                F9xHB75rjyy = false;
+                isEditState = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 SetControlsEditable(true);
-                F9xHB75rjyy = true;
+                isEditState = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
         }
@@ -273,16 +273,16 @@ namespace Ingress.Attendance
         {
             // The same toggle as in the Checked handler. Unchecking also reloads the panel, unless
             // a server configuration change is in progress.
-            if (F9xHB75rjyy)
+            if (isEditState)
             {
                 SetControlsEditable(false);
-                F9xHB75rjyy = false;
+                isEditState = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 SetControlsEditable(true);
-                F9xHB75rjyy = true;
+                isEditState = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
 
@@ -297,7 +297,7 @@ namespace Ingress.Attendance
             }
             else
             {
-                ShowPanelByDoubleClick(JK6HB47ypUv);
+                ShowPanelByDoubleClick(iScheduleID);
             }
         }
 
@@ -322,7 +322,7 @@ namespace Ingress.Attendance
                     }
                     else
                     {
-                        ShowPanelByDoubleClick(JK6HB47ypUv);
+                        ShowPanelByDoubleClick(iScheduleID);
                     }
                 }
             }
@@ -348,14 +348,14 @@ namespace Ingress.Attendance
         {
             // The flag is false on the first selection change, so the initial tab selection is not
             // copied. From then on, every tab change is mirrored.
-            if (xK6HBZOZftF) AttendanceManagement.SelectedIndex = e.NewSelectedIndex;
+            if (isTabLoaded) AttendanceManagement.SelectedIndex = e.NewSelectedIndex;
             // Horizontal scrolling is turned off for the first two tabs and left automatic for the
             // rest.
             if (AttendanceManagement.SelectedIndex == 0 || AttendanceManagement.SelectedIndex == 1)
                 scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             else
                 scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Auto;
-            xK6HBZOZftF = true;
+            isTabLoaded = true;
         }
 
 
@@ -380,7 +380,7 @@ namespace Ingress.Attendance
             {
                 // The dependent break options are enabled only while the edit flag is set. In view
                 // mode, checking this box leaves them unchanged.
-                if (F9xHB75rjyy)
+                if (isEditState)
                 {
                     chkIncludeBreak.IsTabStop = chkIncludeBreak.IsHitTestVisible = true;
                     chkDeductBreakAuto.IsTabStop = chkDeductBreakAuto.IsHitTestVisible = true;
@@ -397,7 +397,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (F9xHB75rjyy)
+                if (isEditState)
                 {
                     // The dependent boxes are cleared before they are disabled, so no option can
                     // stay checked while it cannot be reached.

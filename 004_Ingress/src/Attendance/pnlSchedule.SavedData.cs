@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                         {
                             string[] Field = { "Label", "Col0", "Col1", "Col2", "Col3", "Col4", "Col5", };
                             string[] Value = { strLabel, strCol0, strCol1, strCol2, strCol3, strCol4, strCol5, };
-                            clsSQL.Schedule_Weekday_UpdateMultiRecord(JK6HB47ypUv.ToString(), iWeekday.ToString(), Field, Value);
+                            clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), iWeekday.ToString(), Field, Value);
                         }
                     }
                 }
@@ -207,7 +207,7 @@ namespace Ingress.Attendance
                 // empty update.
                 if (InsertField.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(JK6HB47ypUv.ToString(), InsertField, InsertValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), InsertField, InsertValue);
                 }
             }
             catch (Exception ex)

@@ -20,9 +20,9 @@ namespace Ingress.Attendance
 
         private void btnFillInFirstRound_Click(object sender, RoutedEventArgs e)
         {
-            // Nothing runs unless the F9xHB75rjyy flag is set; the same guard applies to the other
+            // Nothing runs unless the isEditState flag is set; the same guard applies to the other
             // fill handlers.
-            if (!F9xHB75rjyy) return;
+            if (!isEditState) return;
         try
             {
                 // The using block disposes the DataTable that still backs the grid when the
@@ -71,7 +71,7 @@ namespace Ingress.Attendance
 
         private void btnFillInLastRound_Click(object sender, RoutedEventArgs e)
         {
-            if (!F9xHB75rjyy) return;
+            if (!isEditState) return;
         try
             {
                 using (var dt = gridControl1.ItemsSource as DataTable)
@@ -135,7 +135,7 @@ namespace Ingress.Attendance
         {
             int rowIndex;
             string rowData;
-            if (!F9xHB75rjyy) return;
+            if (!isEditState) return;
             if (chkAutofill.IsChecked == false) return;
             rowIndex = e.RowHandle;
             if (rowIndex < 0) return;
@@ -187,8 +187,8 @@ namespace Ingress.Attendance
 
             chkExcludeOTBreak.IsTabStop = chkExcludeOTBreak.IsHitTestVisible = chkExcludeOTBreak.IsEnabled = true;
             txtFlexiOTBreak.IsTabStop = txtFlexiOTBreak.IsHitTestVisible = txtFlexiOTBreak.IsEnabled = true;
-            txtFlexiOTBreak.Text = g5PHB2cZooI;
-            chkExcludeOTBreak.IsChecked = VOpHBCAJ9uf;
+            txtFlexiOTBreak.Text = strFlexiOTBreakLoaded;
+            chkExcludeOTBreak.IsChecked = isExcludeOTBreakLoaded;
             txtGraceOT.IsTabStop = txtGraceOT.IsHitTestVisible = txtGraceOT.IsEnabled = true;
             txtGraceDone.IsTabStop = txtGraceDone.IsHitTestVisible = txtGraceDone.IsEnabled = true;
             grcOT.HeaderTemplate = TreeViewHelpers.ControlInvoker.Image(clsFuncs.PopulateMultilangual(global::Language.Find(4501)), System.Windows.Media.Colors.Black);
@@ -203,7 +203,7 @@ namespace Ingress.Attendance
             // Nothing changes while a server configuration change is in progress, so loading
             // settings does not lock or unlock columns.
             if (MainWindow.IsServerConfigurationChange()) return;
-            if (F9xHB75rjyy)
+            if (isEditState)
             {
                 // The sender is expected to be a ComboBoxEdit whose Name picks which range column
                 // is affected; a name outside the six listed does nothing.
