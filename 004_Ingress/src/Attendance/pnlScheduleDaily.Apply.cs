@@ -53,7 +53,7 @@ namespace Ingress.Attendance
                     return false;
                 }
 
-                // The ID change runs first because it reassigns GHXH46JLt5d and SYcH4bORs7i, which
+                // The ID change runs first because it reassigns iScheduleID and sAuditCaption, which
                 // the name and description updates below then use as their key and log label.
                 if (sID_old != txtScheduleID.Text.Trim())
                 {
@@ -84,14 +84,14 @@ namespace Ingress.Attendance
 
                     // This overwrites any result from the ID update, so a failed name update after
                     // a successful ID change leaves the tree node stale.
-                    isUpdated = AppLib.lib.clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "schedule_name", GHXH46JLt5d, SYcH4bORs7i, "Schedule Name: ");
+                    isUpdated = AppLib.lib.clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "schedule_name", iScheduleID, sAuditCaption, "Schedule Name: ");
                 }
                 // A description change alone leaves isUpdated false, so the tree node is not
                 // refreshed; only an ID or name change triggers that.
                 if (sDesc_old != txtDesc.Text.Trim())
                 {
 
-                    AppLib.lib.clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "schedule_desc", GHXH46JLt5d, SYcH4bORs7i, "Schedule Description: ");
+                    AppLib.lib.clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "schedule_desc", iScheduleID, sAuditCaption, "Schedule Description: ");
                 }
 
 
@@ -103,9 +103,9 @@ namespace Ingress.Attendance
 
                 barProgress.Visibility = Visibility.Visible;
                 // Settings are reloaded by the possibly new ID, so this must come after
-                // Schedule_UpdateScheduleID has updated GHXH46JLt5d.
-                using (DataTable dt1 = AppLib.lib.clsSQL.Schedule_GetScheduleWeekday(GHXH46JLt5d.ToString()))
-                using (DataTable dt2 = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(GHXH46JLt5d.ToString()))
+                // Schedule_UpdateScheduleID has updated iScheduleID.
+                using (DataTable dt1 = AppLib.lib.clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString()))
+                using (DataTable dt2 = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                 {
                      UpdateRecord(CWorkingHour_Object, dt1, dt2);
                      ScheduleSettingWorkingDays(CWorkingHour_Object, dt1, dt2);
@@ -118,16 +118,16 @@ namespace Ingress.Attendance
 
                 // The edit-mode flag flips on every successful call, so each call alternates
                 // between locking the controls and enabling them for editing.
-                if (n1qH4VRPthO)
+                if (isEditState)
                 {
                     EnabledController(false);
-                    n1qH4VRPthO = false;
+                    isEditState = false;
                     AppLib.IngressLib.SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     EnabledController(true);
-                    n1qH4VRPthO = true;
+                    isEditState = true;
                     AppLib.IngressLib.SystemSettings.IsEditState = true;
                 }
 
@@ -137,7 +137,7 @@ namespace Ingress.Attendance
                     tvItem.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu((txtName.Text.Trim()), "Schedule.png", false, false);
                     // The tag layout is id, name, 1, "Schedule"; other code reads the id from slot
                     // 0.
-                    tvItem.Tag = new object[] { GHXH46JLt5d, txtName.Text.Trim(), 1, "Schedule" };
+                    tvItem.Tag = new object[] { iScheduleID, txtName.Text.Trim(), 1, "Schedule" };
                     TreeviewHelper.Treeview_UpdateNodeTooltip(tvItem, txtScheduleID.Text.Trim(),"Schedule ID");
                 }
 
@@ -161,11 +161,11 @@ namespace Ingress.Attendance
                 // success; otherwise false is returned and the old ID is kept.
                 if (AppLib.lib.clsSQL.Schedule_UpdateSingleRecord(sID_old, "sch_id", txtScheduleID.Text.Trim()))
                 {
-                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(GHXH46JLt5d.ToString(), SYcH4bORs7i, "sch_id", "EV_SCHEDULE", sID_old, txtScheduleID.Text.Trim());
+                    AppLib.lib.clsFuncs.WriteClientAttendanceLog(iScheduleID.ToString(), sAuditCaption, "sch_id", "EV_SCHEDULE", sID_old, txtScheduleID.Text.Trim());
                     // Renaming the label after logging keeps the log entry under the label the
                     // schedule had before the change.
-                    SYcH4bORs7i = AppLib.lib.clsFuncs.PopulateMultilangual("Schedule ID: ") + txtScheduleID.Text.Trim();
-                    GHXH46JLt5d = AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim());
+                    sAuditCaption = AppLib.lib.clsFuncs.PopulateMultilangual("Schedule ID: ") + txtScheduleID.Text.Trim();
+                    iScheduleID = AppLib.lib.clsCommon.ToInt(txtScheduleID.Text.Trim());
                    
                     // Roster rows still point at sID_old until this runs, so it must follow the
                     // successful record update.

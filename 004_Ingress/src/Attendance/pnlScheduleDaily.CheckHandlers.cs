@@ -21,8 +21,8 @@ namespace Ingress.Attendance
     {
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
-            // This does nothing unless n1qH4VRPthO is true.
-            if (!n1qH4VRPthO)
+            // This does nothing unless isEditState is true.
+            if (!isEditState)
                 return;
 
             try
@@ -87,7 +87,7 @@ namespace Ingress.Attendance
 
             txtFlexiOTBreak.IsTabStop = txtFlexiOTBreak.IsHitTestVisible = txtFlexiOTBreak.IsEnabled = false;
             // The break text is emptied so a disabled field keeps no old value. The Checked
-            // handler restores it from gwmH4QL8aEp.
+            // handler restores it from strFlexiOTBreakLoaded.
             txtFlexiOTBreak.Text = string.Empty;
 
             txtGraceOT.IsTabStop = txtGraceOT.IsHitTestVisible = txtGraceOT.IsEnabled = false;
@@ -107,9 +107,9 @@ namespace Ingress.Attendance
             chkExcludeOTBreak.IsTabStop = chkExcludeOTBreak.IsHitTestVisible = chkExcludeOTBreak.IsEnabled = true;
 
             txtFlexiOTBreak.IsTabStop = txtFlexiOTBreak.IsHitTestVisible = txtFlexiOTBreak.IsEnabled = true;
-            txtFlexiOTBreak.Text = gwmH4QL8aEp;
-            // The check state is restored from L4eH4NmVe7i, not left as it was.
-            chkExcludeOTBreak.IsChecked = L4eH4NmVe7i;
+            txtFlexiOTBreak.Text = strFlexiOTBreakLoaded;
+            // The check state is restored from isExcludeOTBreakLoaded, not left as it was.
+            chkExcludeOTBreak.IsChecked = isExcludeOTBreakLoaded;
 
             txtGraceOT.IsTabStop = txtGraceOT.IsHitTestVisible = txtGraceOT.IsEnabled = true;
             txtGraceDone.IsTabStop = txtGraceDone.IsHitTestVisible = txtGraceDone.IsEnabled = true;
@@ -124,11 +124,11 @@ namespace Ingress.Attendance
         private void chkTiming_CheckedChanged(object sender, EditValueChangedEventArgs e)
         {
             // This ignores changes made while the server configuration is being applied, and
-            // changes made while n1qH4VRPthO is false.
+            // changes made while isEditState is false.
             if (MainWindow.IsServerConfigurationChange())
                 return;
 
-            if (!n1qH4VRPthO)
+            if (!isEditState)
                 return;
 
             // Any value except the exact text "Don't Care" locks that range column and clears its
@@ -250,7 +250,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (!n1qH4VRPthO)
+                if (!isEditState)
                     return;
 
                 chkIncludeBreak.IsTabStop = chkIncludeBreak.IsHitTestVisible = true;
@@ -268,7 +268,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                if (!n1qH4VRPthO)
+                if (!isEditState)
                     return;
 
                 // Both values are cleared before the boxes stop taking clicks. This keeps a

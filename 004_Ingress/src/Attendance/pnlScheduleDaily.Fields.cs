@@ -21,11 +21,11 @@ namespace Ingress.Attendance
         }
 
         /// <summary>The ID of the schedule shown.</summary>
-        private int GHXH46JLt5d;
+        private int iScheduleID;
         /// <summary>Set while the panel is in edit mode.</summary>
-        private bool n1qH4VRPthO;
+        private bool isEditState;
         private bool _IsEditState;
-        private bool ziiH4UauFTf;
+        private bool isTabLoaded;
         private bool isProcessingCheckBox;
         private string status = string.Empty;
         private string currentLanguageCode = string.Empty;
@@ -34,17 +34,17 @@ namespace Ingress.Attendance
         private string sName_old = string.Empty;
         private string sDesc_old = string.Empty;
         /// <summary>The audit text of the schedule's ID and name before the change.</summary>
-        private string SYcH4bORs7i = string.Empty;
+        private string sAuditCaption = string.Empty;
         private string txtFlexiOTBreakOld = string.Empty;
         /// <summary>The flexible OT break and exclude-OT-break values as loaded, restored on cancel.</summary>
-        private string gwmH4QL8aEp = string.Empty;
-        private bool L4eH4NmVe7i;
+        private string strFlexiOTBreakLoaded = string.Empty;
+        private bool isExcludeOTBreakLoaded;
 
         private List<LeaveType> leaveTypes;
         private object roundingList;
         private object deviceList;
-        private object TLuH4YET5bH;
-        private object qQwH4JroMW4;
+        private object defaultControlList;
+        private object leaveTypeList;
 
         /// <summary>
         /// A box of minutes: whole minutes, and none (0 or no number) shows as an empty box, as a

@@ -22,7 +22,7 @@ namespace Ingress.Attendance
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void LoadDefaultControl(DevExpress.Xpf.Editors.ComboBoxEdit cb)
         {
-            cb.ItemsSource = TLuH4YET5bH;
+            cb.ItemsSource = defaultControlList;
             cb.DisplayMember = "dfName";
             cb.ValueMember = "dfValue";
         }
@@ -30,7 +30,7 @@ namespace Ingress.Attendance
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void Loadcbo_LeaveType(DevExpress.Xpf.Editors.ComboBoxEdit cb)
         {
-            cb.ItemsSource = qQwH4JroMW4;
+            cb.ItemsSource = leaveTypeList;
             cb.DisplayMember = "dfName";
             cb.ValueMember = "dfValue";
         }
@@ -38,9 +38,9 @@ namespace Ingress.Attendance
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void LoadMultiSelectComboBox(string sScheID)
         {
-            // Reads the GHXH46JLt5d field, not sScheID, so callers must set that field before
+            // Reads the iScheduleID field, not sScheID, so callers must set that field before
             // calling this method.
-            DataTable dt = Function.ExportScheduleSetting_Device_Get(GHXH46JLt5d.ToString());
+            DataTable dt = Function.ExportScheduleSetting_Device_Get(iScheduleID.ToString());
             string strDeviceIn = string.Empty;
 
             // Only the last row's value survives the loop. With no rows the string stays empty,
@@ -167,10 +167,10 @@ namespace Ingress.Attendance
                 // Tag must be an object[] whose first item is the schedule id. Otherwise the cast
                 // or conversion throws, and the catch only logs it, leaving the panel partly
                 // loaded.
-                GHXH46JLt5d = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
+                iScheduleID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
                 // This call must come after the assignment above because the method reads the
                 // field, not its argument.
-                LoadMultiSelectComboBox(GHXH46JLt5d.ToString());
+                LoadMultiSelectComboBox(iScheduleID.ToString());
                 genCode1();
             }
             catch (Exception ex)
@@ -190,7 +190,7 @@ namespace Ingress.Attendance
                 // The id comes straight from the caller. The terminal combo boxes are not reloaded
                 // here.
                 status = "Edit";
-                GHXH46JLt5d = id;
+                iScheduleID = id;
                 genCode1();
             }
             catch (Exception ex)
@@ -204,13 +204,13 @@ namespace Ingress.Attendance
         {
             string query = string.Empty;
 
-            using (DataTable dt = clsSQL.Sche_Get(GHXH46JLt5d.ToString()))
+            using (DataTable dt = clsSQL.Sche_Get(iScheduleID.ToString()))
             {
                 if (dt.Rows.Count > SystemSettings.ZERO)
                 {
                     // These fields are assigned only when a row exists. If none is found, they
                     // keep whatever values the previous schedule left in them.
-                    sID_old = txtScheduleID.Text = GHXH46JLt5d.ToString();
+                    sID_old = txtScheduleID.Text = iScheduleID.ToString();
                     sName_old = txtName.Text = dt.Rows[0]["Sname"].ToString();
                     sDesc_old = txtDesc.Text = dt.Rows[0]["SDesc"].ToString();
                     txtWork.Text = clsFuncs.ReturnStringWorkSchedule(clsCommon.ToInt(dt.Rows[0]["work_type1"]));
@@ -219,7 +219,7 @@ namespace Ingress.Attendance
 
             query = clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat);
 
-            using (DataTable dt = clsSQL.Schedule_GetScheduleWeekday_Daily(GHXH46JLt5d.ToString(), query))
+            using (DataTable dt = clsSQL.Schedule_GetScheduleWeekday_Daily(iScheduleID.ToString(), query))
             {
                 // Only values containing '.' are rewritten, for example "08.30" becomes "08:30".
                 // Values without a dot are written back unchanged.
@@ -244,7 +244,7 @@ namespace Ingress.Attendance
 
             // For example, schedule 12 named "Day" gives "12 : Day : ". This uses sName_old, which
             // may still hold the previous schedule's name when no row was found.
-            SYcH4bORs7i = GHXH46JLt5d.ToString() + " : " + sName_old + " : ";
+            sAuditCaption = iScheduleID.ToString() + " : " + sName_old + " : ";
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

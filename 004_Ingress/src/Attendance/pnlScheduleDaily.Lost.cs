@@ -59,7 +59,7 @@ namespace Ingress.Attendance
         /// <summary>Proposes the last round from the busiest block-time day's clock-out (one hour either side).</summary>
         private void btnLastRecommend_Click(object sender, RoutedEventArgs e)
         {
-            if (!n1qH4VRPthO) return;
+            if (!isEditState) return;
             try
             {
                 DataTable sourceTable = gridControl1.ItemsSource as DataTable;

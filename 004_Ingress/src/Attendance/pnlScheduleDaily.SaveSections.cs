@@ -81,7 +81,7 @@ namespace Ingress.Attendance
                 {
                     // The names and values lists are filled together by FormatControlValues and
                     // must stay index-aligned for the multi-record update.
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), lstParamNames, lstParamVAlues);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), lstParamNames, lstParamVAlues);
                 }
             }
             catch (Exception ex)
@@ -160,7 +160,7 @@ namespace Ingress.Attendance
 
                 if (lstParamNames.Count > 0)
                 {
-                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), lstParamNames, lstParamVAlues);
+                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), lstParamNames, lstParamVAlues);
                 }
 
             }
@@ -226,7 +226,7 @@ namespace Ingress.Attendance
 
                 if (lstParamNames.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), lstParamNames, lstParamVAlues);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), lstParamNames, lstParamVAlues);
                 }
 
             }

@@ -105,7 +105,7 @@ namespace Ingress.Attendance
                 // Nothing is written when no setting changed.
                 if (colName.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), colName, strValue);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), colName, strValue);
                 }
 
             }
@@ -119,7 +119,7 @@ namespace Ingress.Attendance
         {
             if (Current_Data != value)
             {
-                clsFuncs.WriteClientAttendanceLog("Schedule", SYcH4bORs7i, ColumnName, "sys_Schedules_Settings", Current_Data, value);
+                clsFuncs.WriteClientAttendanceLog("Schedule", sAuditCaption, ColumnName, "sys_Schedules_Settings", Current_Data, value);
                 return colName + " = '" + (value ?? string.Empty).Replace("'", "''") + "'" + "," + "\n";
             }
             else return String.Empty;
@@ -143,7 +143,7 @@ namespace Ingress.Attendance
             if (Current_Data != value)
             {
 
-                clsFuncs.WriteClientAttendanceLog("Schedule", SYcH4bORs7i, ColumnName, "sys_Schedules_Settings", Current_Data, value);
+                clsFuncs.WriteClientAttendanceLog("Schedule", sAuditCaption, ColumnName, "sys_Schedules_Settings", Current_Data, value);
                 // When hour_double_total is turned off ("0"), the three ignore flags and
                 // deduct_short are written as FALSE at once, in their own update, before the main
                 // batch. This update is separate, so it is not undone if the later batch fails.
@@ -159,7 +159,7 @@ namespace Ingress.Attendance
                     strValue1.Add("FALSE");
                     strValue1.Add("FALSE");
                     strValue1.Add("FALSE");
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), colName1, strValue1);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), colName1, strValue1);
                 }
                 strColName.Add(colName);
                 strValue.Add(value);
@@ -208,32 +208,32 @@ namespace Ingress.Attendance
         {
             // Edit and Cancel both toggle the edit state. Pressing Cancel while not editing
             // switches editing on.
-            if (n1qH4VRPthO)
+            if (isEditState)
             {
                 EnabledController(false);
-                n1qH4VRPthO = false;
+                isEditState = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 EnabledController(true);
-                n1qH4VRPthO = true;
+                isEditState = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            if (n1qH4VRPthO)
+            if (isEditState)
             {
                 EnabledController(false);
-                n1qH4VRPthO = false;
+                isEditState = false;
                 IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 EnabledController(true);
-                n1qH4VRPthO = true;
+                isEditState = true;
                 IngressLib.SystemSettings.IsEditState = true;
             }
 
@@ -249,7 +249,7 @@ namespace Ingress.Attendance
             }
             else
             {
-                ShowPanelByDoubleClick(GHXH46JLt5d);
+                ShowPanelByDoubleClick(iScheduleID);
             }
         }
 
@@ -269,7 +269,7 @@ namespace Ingress.Attendance
                     }
                     else
                     {
-                        ShowPanelByDoubleClick(GHXH46JLt5d);
+                        ShowPanelByDoubleClick(iScheduleID);
                     }
                 }
             }
@@ -287,7 +287,7 @@ namespace Ingress.Attendance
         {
             // The first selection change, during load, does not force the index. After that, the
             // new tab is applied explicitly.
-            if(ziiH4UauFTf)
+            if(isTabLoaded)
                 AttendanceManagement.SelectedIndex = e.NewSelectedIndex;
 
             // Only tab 2 allows horizontal scrolling.
@@ -300,7 +300,7 @@ namespace Ingress.Attendance
                 scrollViewer.HorizontalScrollBarVisibility = ScrollBarVisibility.Disabled;
             }
 
-            ziiH4UauFTf = true;
+            isTabLoaded = true;
         }
         # endregion
 
@@ -338,7 +338,7 @@ namespace Ingress.Attendance
         {
             // Prefilling runs only while the panel is in edit state, so opening the panel
             // read-only never changes the shown values.
-            if (!n1qH4VRPthO) return;
+            if (!isEditState) return;
             try
             {
                 // The block-time rows are grouped by date and the busiest date comes first. The

@@ -41,7 +41,7 @@ namespace Ingress.Attendance
                 }
                 // The settings row is keyed by the schedule code as text; with no row, every
                 // control keeps its current value.
-                using (DataTable dtSettings = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(GHXH46JLt5d.ToString()))
+                using (DataTable dtSettings = AppLib.lib.clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                 {
                     if (dtSettings.Rows.Count > 0)
                     {

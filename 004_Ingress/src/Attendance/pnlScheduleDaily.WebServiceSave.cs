@@ -74,7 +74,7 @@ namespace Ingress.Attendance
                             string[] tagValueData = new string[] { strIn, strBreak, strResume, strOut, strOT, strOTDone };
                             // When anything in the row changed, all six times are written, not
                             // just the changed ones.
-                            AppLib.lib.clsSQL.Schedule_Weekday_UpdateMultiRecord(GHXH46JLt5d.ToString(), rowIndex.ToString(), tagNameData, tagValueData);
+                            AppLib.lib.clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), rowIndex.ToString(), tagNameData, tagValueData);
                         }
                     }
                 }
@@ -152,7 +152,7 @@ namespace Ingress.Attendance
                 //Update Setting details
                 if (xmlCol.Count > 0)
                 {
-                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), xmlCol, xmlData);
+                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), xmlCol, xmlData);
                 }
             }
             catch (System.Exception ex)

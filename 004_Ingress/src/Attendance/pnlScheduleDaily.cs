@@ -71,7 +71,7 @@ namespace Ingress.Attendance
                             // insertion must be made in both arrays.
                             string[] strItem = { "strWorking_IO", "strBreak_IO", "strResume_IO", "strOut_IO", "strOT_IO", "strDone_IO" };
                             string[] strItemValue = { strWorking, strBreak, strResume, strOut, strOT, strDone };
-                            AppLib.lib.clsSQL.Schedule_Weekday_UpdateMultiRecord(GHXH46JLt5d.ToString(), "list", strItem, strItemValue);
+                            AppLib.lib.clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), "list", strItem, strItemValue);
                         }
                     }
                 }
@@ -179,7 +179,7 @@ namespace Ingress.Attendance
                 // setting.
                 if (lst.Count > 0)
                 {
-                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(GHXH46JLt5d.ToString(), lst, lstVal);
+                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), lst, lstVal);
                 }
             }
             catch (Exception err)
