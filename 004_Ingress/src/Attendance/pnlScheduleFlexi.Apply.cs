@@ -140,12 +140,12 @@ namespace Ingress.Attendance
                     }
                     // The result replaces the one from the ID update, so blSuccess only shows
                     // whether the last rename attempted worked.
-                    blSuccess = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "Schedule", LN0HkkgR06X, YbsHkCFhTIe, "Name");
+                    blSuccess = clsFuncs.Update_ScheduleInformation(txtName.Text.Trim(), sName_old, "Schedule", iScheduleID, sAuditCaption, "Name");
                 }
 
                 /******************************* Schedule Description ***************************************/
                 if (sDesc_old != txtDesc.Text.Trim()) 
-                    clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "Schedule Description", LN0HkkgR06X, YbsHkCFhTIe, "Description");
+                    clsFuncs.Update_ScheduleInformation(txtDesc.Text.Trim(), sDesc_old, "Schedule Description", iScheduleID, sAuditCaption, "Description");
 
                 /******************************* AUTOFILL IF IN-OUT PAIR MISSING ***************************************/
                 if (SystemSettings.IsAutoFill != chkAutofill.IsChecked)
@@ -178,17 +178,17 @@ namespace Ingress.Attendance
                         // Switching from "None" to "None" writes nothing and logs nothing.
                         if (sPayClass_old != "None") //if old payclass is none, no log is need to create
                         {
-                            if (clsSQL.Schedule_UpdateSingleRecord(LN0HkkgR06X.ToString(), "PayClass", "None"))
+                            if (clsSQL.Schedule_UpdateSingleRecord(iScheduleID.ToString(), "PayClass", "None"))
                             {
-                                clsFuncs.WriteClientAttendanceLog("None", YbsHkCFhTIe, "Schedule", "Payclass", sPayClass_old, "None");
+                                clsFuncs.WriteClientAttendanceLog("None", sAuditCaption, "Schedule", "Payclass", sPayClass_old, "None");
                             }
                         }
 
                         // Both tables are read with the current schedule ID, which is the new one
                         // if the ID was just changed.
-                        using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString()))
+                        using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString()))
                         {
-                            using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
+                            using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                             {
                                 UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
                                 UpdateSettings(asf, dtSchedSettings);
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                     {
                         ObjSche objSche = new ObjSche();
                         ObjScheSettings objScheSettings = new ObjScheSettings();
-                        Saa(objSche, objScheSettings);
+                        FillScheduleRecord(objSche, objScheSettings);
 
                         var paycls = cboPayClass.ItemsSource as List<PayClass>;
                         // The pay class is only kept when neither the schedule nor its settings
@@ -212,22 +212,22 @@ namespace Ingress.Attendance
                         {
                             if (sPayClass_old != cboPayClass.EditValue.ToString())
                             {
-                                if (clsSQL.Schedule_UpdateSingleRecord(LN0HkkgR06X.ToString(), "PayClass", cboPayClass.EditValue.ToString()))
+                                if (clsSQL.Schedule_UpdateSingleRecord(iScheduleID.ToString(), "PayClass", cboPayClass.EditValue.ToString()))
                                 {
-                                    clsFuncs.WriteClientAttendanceLog("None", YbsHkCFhTIe, "Schedule", "Payclass", sPayClass_old, cboPayClass.EditValue.ToString());
+                                    clsFuncs.WriteClientAttendanceLog("None", sAuditCaption, "Schedule", "Payclass", sPayClass_old, cboPayClass.EditValue.ToString());
                                 }
                             }
                         }
                         else
                         {
-                            if (clsSQL.Schedule_UpdateSingleRecord(LN0HkkgR06X.ToString(), "PayClass", "None"))
+                            if (clsSQL.Schedule_UpdateSingleRecord(iScheduleID.ToString(), "PayClass", "None"))
                             {
-                                clsFuncs.WriteClientAttendanceLog("None", YbsHkCFhTIe, "Schedule", "Payclass", sPayClass_old, "None");
+                                clsFuncs.WriteClientAttendanceLog("None", sAuditCaption, "Schedule", "Payclass", sPayClass_old, "None");
                             }
 
-                            using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString()))
+                            using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString()))
                             {
-                                using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
+                                using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                                 {
                                     UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
                                     UpdateSettings(asf, dtSchedSettings);
@@ -243,9 +243,9 @@ namespace Ingress.Attendance
                 else
                 {
                     // With pay classes hidden, the schedule's own settings are always saved.
-                    using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString()))
+                    using (DataTable dtSchedWeekday = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString()))
                     {
-                        using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(LN0HkkgR06X.ToString()))
+                        using (DataTable dtSchedSettings = clsSQL.Schedule_GetScheduleSettings(iScheduleID.ToString()))
                         {
                             UpdateRecord(asf, dtSchedWeekday, dtSchedSettings);
                             UpdateSettings(asf, dtSchedSettings);
@@ -262,25 +262,25 @@ namespace Ingress.Attendance
 
                 // Each successful save flips edit mode, so the panel alternates between editing
                 // and viewing.
-                if (BXaHkiYMTLp)
+                if (isEditState)
                 {
-                    lay30(false);
-                    BXaHkiYMTLp = false;
+                    SetEditLayout(false);
+                    isEditState = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
-                    lay30(true);
-                    BXaHkiYMTLp = true;
+                    SetEditLayout(true);
+                    isEditState = true;
                     SystemSettings.IsEditState = true;
                 }
                 // The tree node header, tag and ID are only refreshed when the last rename
                 // attempted worked.
                 if (blSuccess)
                 {
-                    MainWindow.selectedNode.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
-                    MainWindow.selectedNode.Tag = new object[] { LN0HkkgR06X, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
-                    treeMenu.UpdateNodeID(MainWindow.selectedNode, txtScheduleID.Text.Trim(), "Schedule");
+                    MainWindow.YPMBulAOhq.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
+                    MainWindow.YPMBulAOhq.Tag = new object[] { iScheduleID, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
+                    treeMenu.UpdateNodeID(MainWindow.YPMBulAOhq, txtScheduleID.Text.Trim(), "Schedule");
                 }
 
                 return true;
@@ -306,14 +306,14 @@ namespace Ingress.Attendance
                 // when this runs.
                 if (clsSQL.Schedule_UpdateSingleRecord(sID_old, "ScheduleID", txtScheduleID.Text.Trim()))
                 {
-                    clsFuncs.WriteClientAttendanceLog("None", YbsHkCFhTIe, "Schedule", "ID", sID_old, txtScheduleID.Text.Trim());
+                    clsFuncs.WriteClientAttendanceLog("None", sAuditCaption, "Schedule", "ID", sID_old, txtScheduleID.Text.Trim());
 
                     // This label has no closing bracket, unlike the tree header built in
                     // ApplyChanged.
-                    YbsHkCFhTIe = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + txtScheduleID.Text.Trim();
+                    sAuditCaption = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + txtScheduleID.Text.Trim();
                     // The schedule key changes here so that later updates and logs during this
                     // save go to the renamed record.
-                    LN0HkkgR06X = clsCommon.ToInt(txtScheduleID.Text.Trim());
+                    iScheduleID = clsCommon.ToInt(txtScheduleID.Text.Trim());
                     ApplyScheduleIDChange();
 
                     return true;

@@ -13,7 +13,7 @@ namespace Ingress.Attendance
         /// day-schedule grid columns but makes the side fields take clicks and focus, and shows
         /// Apply and Cancel. A false argument does the reverse and shows only Edit.
         /// </summary>
-        private void lay30(bool bTableReadOnly)
+        private void SetEditLayout(bool bTableReadOnly)
         {
             // Any exception is swallowed. Controls set before the failing line keep their new
             // state, and later ones keep their old state.

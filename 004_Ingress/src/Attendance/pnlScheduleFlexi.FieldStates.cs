@@ -17,7 +17,7 @@ namespace Ingress.Attendance
         /// Copies the panel inputs into the schedule record and its settings record. Blank time
         /// fields fall back to defaults, and every time value is stored as a count of minutes.
         /// </summary>
-        private void Saa(ObjSche oSche, ObjScheSettings oSet)
+        private void FillScheduleRecord(ObjSche oSche, ObjScheSettings oSet)
         {
             #region Sche
 
@@ -154,9 +154,9 @@ namespace Ingress.Attendance
         /// <summary>
         /// Sets the break-paid, break-time, include and exclude controls to full opacity when
         /// valCheck is true and half opacity otherwise. Opacity is always updated. Hit-testing and
-        /// tab stops change only when BXaHkiYMTLp is true.
+        /// tab stops change only when isEditState is true.
         /// </summary>
-        private void Acp(bool valCheck)
+        private void SetBreakFieldsEnabled(bool valCheck)
         {
             tblBreakPaid.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             chkBreakPaid.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
@@ -167,15 +167,15 @@ namespace Ingress.Attendance
             tblExcludeBreak.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             chkExcludeBreak.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
 
-            // When BXaHkiYMTLp is false, the controls are dimmed but still accept input and focus.
-            if (!BXaHkiYMTLp) return;
+            // When isEditState is false, the controls are dimmed but still accept input and focus.
+            if (!isEditState) return;
             chkBreakPaid.IsHitTestVisible = txtBreakTime.IsHitTestVisible = chkIncludeBreak.IsHitTestVisible = chkExcludeBreak.IsHitTestVisible = valCheck;
             chkBreakPaid.IsTabStop = txtBreakTime.IsTabStop = chkIncludeBreak.IsTabStop = chkExcludeBreak.IsTabStop = valCheck;
         }
         /// <summary>
-        /// Does the same as Acp for the deduct-break and exceed fields.
+        /// Does the same as SetBreakFieldsEnabled for the deduct-break and exceed fields.
         /// </summary>
-        private void Adt(bool valCheck)
+        private void SetDeductionFieldsEnabled(bool valCheck)
         {
             tblDeductBreakFromOT.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             txtDeductBreakFromOT.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
@@ -186,37 +186,37 @@ namespace Ingress.Attendance
             tblTotalWorkExceed.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             txtTotalWorkExceed.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
 
-            if (!BXaHkiYMTLp) return;
+            if (!isEditState) return;
             txtDeductBreakFromOT.IsHitTestVisible = txtOvertimeExceed.IsHitTestVisible = txtDeductBreakFromWork.IsHitTestVisible = txtTotalWorkExceed.IsHitTestVisible = valCheck;
             txtDeductBreakFromOT.IsTabStop = txtOvertimeExceed.IsTabStop = txtDeductBreakFromWork.IsTabStop = txtTotalWorkExceed.IsTabStop = valCheck;
         }
 
         /// <summary>
-        /// Does the same as Acp for the auto-add time and work-surpassed fields.
+        /// Does the same as SetBreakFieldsEnabled for the auto-add time and work-surpassed fields.
         /// </summary>
-        private void Avs(bool valCheck)
+        private void SetAutoAddFieldsEnabled(bool valCheck)
         {
             tblAutoAddTime.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             txtAutoAddTime.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             tblWorkSurpassed.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
             txtWorkSurpassed.Opacity = (valCheck) ? SM.Op100 : SM.Op50;
 
-            if (!BXaHkiYMTLp) return;
+            if (!isEditState) return;
             txtAutoAddTime.IsHitTestVisible = txtWorkSurpassed.IsHitTestVisible = valCheck;
             txtAutoAddTime.IsTabStop = txtWorkSurpassed.IsTabStop = valCheck;
         }
 
         /// <summary>
-        /// The logic here is inverted compared with Acp, Adt and Avs. A true valCheck dims
+        /// The logic here is inverted compared with SetBreakFieldsEnabled, SetDeductionFieldsEnabled and SetAutoAddFieldsEnabled. A true valCheck dims
         /// auto-add-break and pairs, and turns off their editing.
         /// </summary>
-        private void laVt(bool valCheck)
+        private void SetFILOFieldsState(bool valCheck)
         {
             tblAutoAddBreak.Opacity = (valCheck) ? SM.Op50 : SM.Op100;
             chkAutoAddBreak.Opacity = (valCheck) ? SM.Op50 : SM.Op100;
             tblPairs.Opacity = (valCheck) ? SM.Op50 : SM.Op100;
             cboPairs.Opacity = (valCheck) ? SM.Op50 : SM.Op100;
-            if (!BXaHkiYMTLp) return;
+            if (!isEditState) return;
             // The in and out grid columns are re-enabled on every call. Only the break, resume,
             // overtime and done columns depend on the state below.
             grcIn.AllowEditing = grcOut.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
@@ -224,17 +224,17 @@ namespace Ingress.Attendance
             {
                 // Saves the break texts before clearing them so that a later call with valCheck
                 // false can put them back. If that branch runs before this one ever has, it
-                // restores whatever aYEHknNFZjA and Vo3HkjnI55E hold at that time.
-                aYEHknNFZjA = txtFlexiBreak.Text.Trim();
-                Vo3HkjnI55E = txtFlexiOTBreak.Text.Trim();
+                // restores whatever strFlexiBreakSaved and strFlexiOTBreakSaved hold at that time.
+                strFlexiBreakSaved = txtFlexiBreak.Text.Trim();
+                strFlexiOTBreakSaved = txtFlexiOTBreak.Text.Trim();
                 txtFlexiBreak.Text = txtFlexiOTBreak.Text = "";
 
                 grcBreak.AllowEditing = grcResume.AllowEditing = grcOT.AllowEditing = grcDone.AllowEditing = DevExpress.Utils.DefaultBoolean.False;
             }
             else
             {
-                txtFlexiBreak.Text = aYEHknNFZjA;
-                txtFlexiOTBreak.Text = Vo3HkjnI55E;
+                txtFlexiBreak.Text = strFlexiBreakSaved;
+                txtFlexiOTBreak.Text = strFlexiOTBreakSaved;
 
                 grcBreak.AllowEditing = grcResume.AllowEditing = grcOT.AllowEditing = grcDone.AllowEditing = DevExpress.Utils.DefaultBoolean.True;
                 // When the pairs value equals SM.VR61, the break and resume columns stay read-only

@@ -22,13 +22,13 @@ namespace Ingress.Attendance
 
         private bool _isloaded;
         /// <summary>Set while the panel is in edit mode; the handlers do nothing outside it.</summary>
-        private bool BXaHkiYMTLp;
+        private bool isEditState;
         /// <summary>The flexible break and flexible OT break as loaded, restored on cancel.</summary>
-        private string aYEHknNFZjA = string.Empty;
-        private string Vo3HkjnI55E = string.Empty;
+        private string strFlexiBreakSaved = string.Empty;
+        private string strFlexiOTBreakSaved = string.Empty;
         /// <summary>The grid's rows kept aside while the pair type hides their columns.</summary>
-        private List<string> iOjHkD9PreO = new List<string>();
-        private List<string> lARHkeTdwKl = new List<string>();
+        private List<string> savedBreakTimes = new List<string>();
+        private List<string> savedResumeTimes = new List<string>();
         /// <summary>The stored maximum work hours and automatic break, before any format change.</summary>
         private string maxworkhours = string.Empty;
         private string breaktime = string.Empty;
@@ -71,17 +71,17 @@ namespace Ingress.Attendance
                 : clsFuncs.ConvertHMToHH(clsFuncs.ConvertHHTOHM(txt.Text));
         }
 
-        private void chkFILO_Checked(object sender, RoutedEventArgs e) { laVt(true); }
+        private void chkFILO_Checked(object sender, RoutedEventArgs e) { SetFILOFieldsState(true); }
 
-        private void chkFILO_Unchecked(object sender, RoutedEventArgs e) { laVt(false); }
+        private void chkFILO_Unchecked(object sender, RoutedEventArgs e) { SetFILOFieldsState(false); }
 
-        private void chkAutoDeduction_Checked(object sender, RoutedEventArgs e) { Adt(true); }
+        private void chkAutoDeduction_Checked(object sender, RoutedEventArgs e) { SetDeductionFieldsEnabled(true); }
 
-        private void chkAutoDeduction_Unchecked(object sender, RoutedEventArgs e) { Adt(false); }
+        private void chkAutoDeduction_Unchecked(object sender, RoutedEventArgs e) { SetDeductionFieldsEnabled(false); }
 
-        private void chkAutoAddition_Checked(object sender, RoutedEventArgs e) { Avs(true); }
+        private void chkAutoAddition_Checked(object sender, RoutedEventArgs e) { SetAutoAddFieldsEnabled(true); }
 
-        private void chkAutoAddition_Unchecked(object sender, RoutedEventArgs e) { Avs(false); }
+        private void chkAutoAddition_Unchecked(object sender, RoutedEventArgs e) { SetAutoAddFieldsEnabled(false); }
 
         /// <summary>A pay class chosen: the panel shows its settings.</summary>
         private void cboPayClass_SelectedIndexChanged(object sender, RoutedEventArgs e)

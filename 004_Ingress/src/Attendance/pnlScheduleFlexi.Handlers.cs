@@ -211,12 +211,12 @@ namespace Ingress.Attendance
 
     private void pnlSchedule_CheckedBreak(object sender, RoutedEventArgs e)
     {
-      Acp(true); 
+      SetBreakFieldsEnabled(true); 
     }
 
     private void pnlSchedule_UncheckedBreak(object sender, RoutedEventArgs e)
     {
-      Acp(false); 
+      SetBreakFieldsEnabled(false); 
     }
 
     private void ChkWorkingDay_Checked(object sender, RoutedEventArgs e)

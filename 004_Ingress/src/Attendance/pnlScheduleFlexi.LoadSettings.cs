@@ -198,23 +198,23 @@ namespace Ingress.Attendance
                     // Setting IsChecked from code does not raise the WPF Click event. The handler
                     // is therefore called directly, so the controls that depend on this box follow
                     // the new state.
-                    Adt(true);
+                    SetDeductionFieldsEnabled(true);
                 }
                 else
                 {
                     chkAutoDeduction.IsChecked = false;
-                    Adt(false);
+                    SetDeductionFieldsEnabled(false);
                 }
 
                 if (getPayClassList[index].objPayClassSettings.auto_addition.ToString() == "1")
                 {
                     chkAutoAddition.IsChecked = true;
-                    Avs(true);
+                    SetAutoAddFieldsEnabled(true);
                 }
                 else
                 {
                     chkAutoAddition.IsChecked = false;
-                    Avs(false);
+                    SetAutoAddFieldsEnabled(false);
                 }
 
                 // A zero total is mapped straight to "00:00", so the blanking test below clears it
@@ -339,12 +339,12 @@ namespace Ingress.Attendance
                         if (oDataTable.Rows[0]["isFILO"].ToString() == "1")
                         {
                             chkFILO.IsChecked = true;
-                            laVt(true);
+                            SetFILOFieldsState(true);
                         }
                         else
                         {
                             chkFILO.IsChecked = false;
-                            laVt(false);
+                            SetFILOFieldsState(false);
                         }
 
                         cboPairs.EditValue = oDataTable.Rows[0]["PairID"].ToString();
@@ -461,23 +461,23 @@ namespace Ingress.Attendance
                         if (oDataTable.Rows[0]["AutoDeduction"].ToString() == "1")
                         {
                             chkAutoDeduction.IsChecked = true;
-                            Adt(true);
+                            SetDeductionFieldsEnabled(true);
                         }
                         else
                         {
                             chkAutoDeduction.IsChecked = false;
-                            Adt(false); 
+                            SetDeductionFieldsEnabled(false); 
                         }
 
                         if (oDataTable.Rows[0]["AutoAddition"].ToString() == "1")
                         {
                             chkAutoAddition.IsChecked = true;
-                            Avs(true);
+                            SetAutoAddFieldsEnabled(true);
                         }
                         else
                         {
                             chkAutoAddition.IsChecked = false;
-                            Avs(false);
+                            SetAutoAddFieldsEnabled(false);
                         }
      
                         // Stored durations are read as text and converted only when the hh_mm hour

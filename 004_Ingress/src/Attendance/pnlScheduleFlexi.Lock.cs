@@ -26,7 +26,7 @@ namespace Ingress.Attendance
         /// unlocks them and restores their saved values when it is false. Calls are expected to
         /// alternate, because a second true call in a row would save the already cleared values.
         /// </summary>
-        private void Event(bool blnUnchecked)
+        private void LockSettings(bool blnUnchecked)
         {
             // The rounding inputs are hidden while locked, and also while chkRounding is checked.
             txtRoundBreak.Visibility = blnUnchecked == true ? Visibility.Hidden : (chkRounding.IsChecked == true ? Visibility.Hidden : Visibility.Visible);

@@ -31,7 +31,7 @@ namespace Ingress.Attendance
         /// <summary>A work code schedule takes in and out only, as first-in/last-out does: the break, resume, OT and done columns and the pairs lock.</summary>
         private void chkWorkCode_Click(bool isChecked)
         {
-            laVt(isChecked || chkFILO.IsChecked == true);
+            SetFILOFieldsState(isChecked || chkFILO.IsChecked == true);
         }
 
         /// <summary>The last-out box holds a time in the system's format.</summary>

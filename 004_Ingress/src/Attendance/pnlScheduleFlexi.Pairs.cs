@@ -20,9 +20,9 @@ namespace Ingress.Attendance
     {
         private void cboPairs_EditValueChanged(object sender, EditValueChangedEventArgs e)
         {
-            // Nothing here runs while the screen is locked; EnabledController sets BXaHkiYMTLp to
+            // Nothing here runs while the screen is locked; EnabledController sets isEditState to
             // true only when editing is unlocked.
-            if (!BXaHkiYMTLp)
+            if (!isEditState)
                 return;
             try
             {
@@ -35,24 +35,24 @@ namespace Ingress.Attendance
                     case EX.EX.UEYc7DblsU:
                         // Each time this pair count is chosen, new lists replace the saved values,
                         // so only the times captured most recently can be restored.
-                        iOjHkD9PreO = new List<string>();
-                        lARHkeTdwKl = new List<string>();
+                        savedBreakTimes = new List<string>();
+                        savedResumeTimes = new List<string>();
                         // Batching the cell writes means the grid refreshes once at EndDataUpdate
                         // instead of once per row.
                         gridControl1.BeginDataUpdate();
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                         {
-                            int CIl44Dd7OD = gridControl1.GetRowHandleByVisibleIndex(i);
+                            int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                             // Group rows have no data cells, so they are skipped and add nothing
                             // to the saved lists.
-                            if (!gridControl1.IsGroupRowHandle(CIl44Dd7OD))
+                            if (!gridControl1.IsGroupRowHandle(rowHandle))
                             {
                                 // The display text is read before the two cells below are cleared,
                                 // so the times are kept for a later switch back.
-                                iOjHkD9PreO.Add(gridControl1.GetCellDisplayText(CIl44Dd7OD, EX.EX.PGAcvVmAJR).ToString());
-                                lARHkeTdwKl.Add(gridControl1.GetCellDisplayText(CIl44Dd7OD, EX.EX.ZBOcaSCaEH).ToString());
-                                gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.Aw1cnTQ5FF, "");
-                                gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.L4Rclepskk, "");
+                                savedBreakTimes.Add(gridControl1.GetCellDisplayText(rowHandle, EX.EX.PGAcvVmAJR).ToString());
+                                savedResumeTimes.Add(gridControl1.GetCellDisplayText(rowHandle, EX.EX.ZBOcaSCaEH).ToString());
+                                gridControl1.SetCellValue(rowHandle, EX.EX.Aw1cnTQ5FF, "");
+                                gridControl1.SetCellValue(rowHandle, EX.EX.L4Rclepskk, "");
                             }
                         }
                         gridControl1.EndDataUpdate();
@@ -70,19 +70,19 @@ namespace Ingress.Attendance
                     case EX.EX.IABcIGgN92:
                         // Restoring only happens once values have been saved; otherwise just the
                         // editing rules below are changed.
-                        if (iOjHkD9PreO.Count > 0 || lARHkeTdwKl.Count > 0)
+                        if (savedBreakTimes.Count > 0 || savedResumeTimes.Count > 0)
                         {
                             gridControl1.BeginDataUpdate();
                             int savedIdx = 0;
                             for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                             {
-                                int CIl44Dd7OD = gridControl1.GetRowHandleByVisibleIndex(i);
-                                if (!gridControl1.IsGroupRowHandle(CIl44Dd7OD))
+                                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                                if (!gridControl1.IsGroupRowHandle(rowHandle))
                                 {
                                     // The saved times are written back into this layout's columns
                                     // before its editing rules are applied.
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.ANicgUnEEs, iOjHkD9PreO[savedIdx]);
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.mb1cfA7JIP, lARHkeTdwKl[savedIdx]);
+                                    gridControl1.SetCellValue(rowHandle, EX.EX.ANicgUnEEs, savedBreakTimes[savedIdx]);
+                                    gridControl1.SetCellValue(rowHandle, EX.EX.mb1cfA7JIP, savedResumeTimes[savedIdx]);
                                     savedIdx++;
                                 }
                             }
@@ -101,17 +101,17 @@ namespace Ingress.Attendance
                         break;
                     // All time columns and both break boxes are editable for this pair count.
                     case EX.EX.iQScclB0uq:
-                        if (iOjHkD9PreO.Count > 0 || lARHkeTdwKl.Count > 0)
+                        if (savedBreakTimes.Count > 0 || savedResumeTimes.Count > 0)
                         {
                             gridControl1.BeginDataUpdate();
                             int savedIdx = 0;
                             for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                             {
-                                int CIl44Dd7OD = gridControl1.GetRowHandleByVisibleIndex(i);
-                                if (!gridControl1.IsGroupRowHandle(CIl44Dd7OD))
+                                int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
+                                if (!gridControl1.IsGroupRowHandle(rowHandle))
                                 {
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.DYCcNUrJHl, iOjHkD9PreO[savedIdx]);
-                                    gridControl1.SetCellValue(CIl44Dd7OD, EX.EX.Gc1co9Du4F, lARHkeTdwKl[savedIdx]);
+                                    gridControl1.SetCellValue(rowHandle, EX.EX.DYCcNUrJHl, savedBreakTimes[savedIdx]);
+                                    gridControl1.SetCellValue(rowHandle, EX.EX.Gc1co9Du4F, savedResumeTimes[savedIdx]);
                                     savedIdx++;
                                 }
                             }
@@ -147,16 +147,16 @@ namespace Ingress.Attendance
         {
             // Each call flips the lock state, and the local flag and SystemSettings.IsEditState
             // always change together, so both report the same state.
-            if (BXaHkiYMTLp)
+            if (isEditState)
             {
-                lay30(false);
-                BXaHkiYMTLp = false;
+                SetEditLayout(false);
+                isEditState = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
-                lay30(true);
-                BXaHkiYMTLp = true;
+                SetEditLayout(true);
+                isEditState = true;
                 SystemSettings.IsEditState = true;
             }
         }

@@ -87,7 +87,7 @@ namespace Ingress.Attendance
                 // When no field was added, no update is sent, so saving an unchanged form does
                 // nothing to the database.
                 if (Fields.Count > 0)
-                { clsSQL.Schedule_Settings_UpdateMultiRecord(LN0HkkgR06X.ToString(), Fields, Values); }
+                { clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), Fields, Values); }
                 #endregion
             }
             catch (Exception ex)
@@ -152,9 +152,9 @@ namespace Ingress.Attendance
                 CheckControl(l_s_LastRound, clsDBConstants.Fld_Schedule_Settings_Last_Round, clsLocalizationConstants.DateTime_DefaultLastRound, ScheduleSettings.Rows[0][clsDBConstants.Fld_Schedule_Settings_Last_Round].ToString(), Fields, Values);
 
                 // Only the fields collected above are written, all in one call keyed by
-                // LN0HkkgR06X.
+                // iScheduleID.
                 if (Fields.Count > 0)
-                { clsSQL.Schedule_Settings_UpdateMultiRecord(LN0HkkgR06X.ToString(), Fields, Values); }
+                { clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), Fields, Values); }
 
                 #endregion
             }

@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                 // changed columns in a single call.
                 if (FieldWhere.Count > 0)
                 {
-                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(LN0HkkgR06X.ToString(), FieldWhere, strValue);
+                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), FieldWhere, strValue);
                 }
             }
             catch (Exception ex)
@@ -162,7 +162,7 @@ namespace Ingress.Attendance
 
                 if (FieldWhere.Count > 0)
                 {
-                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(LN0HkkgR06X.ToString(), FieldWhere, strValue);
+                    AppLib.lib.clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), FieldWhere, strValue);
                 }
             }
             catch (Exception ex)
@@ -178,7 +178,7 @@ namespace Ingress.Attendance
         {
             if (SettingValue != DefaultValue)
             {
-                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, YbsHkCFhTIe, "Day Type", "Changed ", AppLib.lib.clsFuncs.GetCurrentDayTypeFromDayType(SettingValue), AppLib.lib.clsFuncs.GetCurrentDayTypeFromDayType(DefaultValue));
+                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, sAuditCaption, "Day Type", "Changed ", AppLib.lib.clsFuncs.GetCurrentDayTypeFromDayType(SettingValue), AppLib.lib.clsFuncs.GetCurrentDayTypeFromDayType(DefaultValue));
                 // Single quotes are doubled so the value fits inside the quoted SQL literal, and
                 // null becomes ''.
                 return "Day_Type = '" + (DefaultValue ?? string.Empty).Replace("'", "''") + "' , ";
@@ -190,7 +190,7 @@ namespace Ingress.Attendance
         {
             if (Custom != SettingValue)
             {
-                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, YbsHkCFhTIe, ModuleName, "Changed ", Custom, SettingValue);
+                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, sAuditCaption, ModuleName, "Changed ", Custom, SettingValue);
                 return Setting + " = '" + (SettingValue ?? string.Empty).Replace("'", "''") + "' , ";
             }
             return string.Empty;
@@ -212,7 +212,7 @@ namespace Ingress.Attendance
             if (Custom != SettingValue)
             {
                 // The log records the old value, then the new one.
-                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, YbsHkCFhTIe, ModuleName, "Changed ", Custom, SettingValue);
+                AppLib.lib.clsFuncs.WriteClientAttendanceLog(AppLib.IngressLib.SystemSettings.ModuleName, sAuditCaption, ModuleName, "Changed ", Custom, SettingValue);
                 strColName.Add(ColName);
                 strValue.Add(SettingValue);
             }

@@ -7,11 +7,11 @@ namespace Ingress.Attendance
 {
     public partial class pnlScheduleFlexi
     {
-        // The schedule shown (ID is read by LoadPayClassSettings, LN0HkkgR06X by ApplyChanged),
+        // The schedule shown (ID is read by LoadPayClassSettings, iScheduleID by ApplyChanged),
         // its log name, the values ApplyChanged compares against, and the first-load flag.
         private int ID;
-        private int LN0HkkgR06X;
-        private string YbsHkCFhTIe = "";
+        private int iScheduleID;
+        private string sAuditCaption = "";
         private string sID_old = "";
         private string sName_old = "";
         private string sDesc_old = "";
@@ -27,19 +27,19 @@ namespace Ingress.Attendance
             try
             {
                 IsLoading = true;
-                ID = LN0HkkgR06X = MainWindow.selectedNodeID;
-                YbsHkCFhTIe = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + LN0HkkgR06X;
-                using (DataTable dt = clsSQL.Sche_Get(LN0HkkgR06X.ToString()))
+                ID = iScheduleID = MainWindow.KoEB5fXsgN;
+                sAuditCaption = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + iScheduleID;
+                using (DataTable dt = clsSQL.Sche_Get(iScheduleID.ToString()))
                 {
                     if (dt != null && dt.Rows.Count > 0)
                     {
-                        sID_old = txtScheduleID.Text = LN0HkkgR06X.ToString();
+                        sID_old = txtScheduleID.Text = iScheduleID.ToString();
                         sName_old = txtName.Text = dt.Rows[0]["Description"].ToString();
                         sPayClass_old = dt.Rows[0]["PayClass"].ToString();
                         sDesc_old = txtDesc.Text = dt.Rows[0]["Long_Description"].ToString();
                     }
                 }
-                gridControl1.ItemsSource = clsSQL.Schedule_GetScheduleWeekday(LN0HkkgR06X.ToString(), clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat));
+                gridControl1.ItemsSource = clsSQL.Schedule_GetScheduleWeekday(iScheduleID.ToString(), clsFuncs.Schedule_GetQueryTimeFormat(SystemSettings.TimeFormat));
                 cboPayClass.EditValue = sPayClass_old == string.Empty ? "None" : sPayClass_old;
                 LoadPayClassSettings(cboPayClass.SelectedIndex);
             }

@@ -16,7 +16,7 @@ namespace Ingress.Attendance
     {
         /// <summary>
         /// Saves the weekday punch times, then the rounding, device and break settings for the
-        /// schedule in LN0HkkgR06X; any exception is logged, the wait dialog is closed and the
+        /// schedule in iScheduleID; any exception is logged, the wait dialog is closed and the
         /// exception is passed on to the caller.
         /// </summary>
         private void UpdateRecord(SetValueDelegate waitD, DataTable wdt, DataTable dt)
@@ -71,7 +71,7 @@ namespace Ingress.Attendance
                             string[] fields = { "Schedule_Settings_Weekday_no", "Ts_Weekday_General_In_1", "Ts_Weekday_General_Off_1", "Ts_Weekday_General_In_2", "Ts_Weekday_General_Off_2", "Ts_Weekday_General_In_3", "Ts_Weekday_General_Off_3" };
                             // values must stay in the same order as fields, pair by pair.
                             string[] values = { wdayname, d1, d2, d3, d4, d5, d6 };
-                            clsSQL.Schedule_Weekday_UpdateMultiRecord(LN0HkkgR06X.ToString(), wdayNo.ToString(), fields, values);
+                            clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), wdayNo.ToString(), fields, values);
                         }
                     }
                 }
@@ -202,7 +202,7 @@ namespace Ingress.Attendance
                 // changes the database is not touched.
                 if (fields_sett.Count > 0)
                 {
-                    clsSQL.Schedule_Settings_UpdateMultiRecord(LN0HkkgR06X.ToString(), fields_sett, values_sett);
+                    clsSQL.Schedule_Settings_UpdateMultiRecord(iScheduleID.ToString(), fields_sett, values_sett);
                 }
             }
             catch (Exception ex)
