@@ -28,7 +28,7 @@ namespace Ingress.Attendance
         /// </summary>
         public bool ApplyChanged()
         {
-            IDSH1IBSNok = string.Empty;
+            sRegenerateRoster = string.Empty;
             bool isRenamed = false;
             try
             {
@@ -96,11 +96,11 @@ namespace Ingress.Attendance
                     }
                     // The result here overwrites isRenamed, so a successful ID change followed by
                     // a failed name update leaves isRenamed false.
-                    isRenamed = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "Name", _iRosterNo, TE2H1uy5rfn, "NameChanged");
+                    isRenamed = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "Name", _iRosterNo, sAuditCaption, "NameChanged");
                 }
                 if (sDesc_old != txtDesc.Text.Trim())
                 {
-                    clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "Description", _iRosterNo, TE2H1uy5rfn, "DescriptionChanged");
+                    clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "Description", _iRosterNo, sAuditCaption, "DescriptionChanged");
                 }
                 if (sOpenSchedule_old != sOpenSchedule_new)
                 {
@@ -108,17 +108,17 @@ namespace Ingress.Attendance
                     if (string.IsNullOrEmpty(sOpenSchedule_new))
                     {
                         if (clsSQL.Roster_UpdateSingleRecord_ToNull(_iRosterNo.ToString(), "OpenSchedCode"))
-                            clsFuncs.WriteClientUserLog("Roster", TE2H1uy5rfn, "OpenSchedChangedCode", "_Empty_", sOpenSchedule_old, sOpenSchedule_new);
+                            clsFuncs.WriteClientUserLog("Roster", sAuditCaption, "OpenSchedChangedCode", "_Empty_", sOpenSchedule_old, sOpenSchedule_new);
                     }
                     else
                     {
                         if (clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "OpenSchedCode", sOpenSchedule_new))
-                            clsFuncs.WriteClientUserLog("Roster", TE2H1uy5rfn, "OpenSchedChangedCode", "780", sOpenSchedule_old, sOpenSchedule_new);
+                            clsFuncs.WriteClientUserLog("Roster", sAuditCaption, "OpenSchedChangedCode", "780", sOpenSchedule_old, sOpenSchedule_new);
                     }
                 }
                 MainWindow.DisableWindow(this, true);
                 UpdateRosterDetails();
-                // SelectedIndex1 equal to 0 regenerates the year inline. Otherwise xiPH112TaUH
+                // SelectedIndex1 equal to 0 regenerates the year inline. Otherwise GetRegenerateRoster
                 // decides whether to ask for confirmation through winRegenerateSheet.
                 if (AttendanceManagement.SelectedIndex1 == 0)
                 {
@@ -127,29 +127,29 @@ namespace Ingress.Attendance
                 else
                 {
                     bool isRegenerate = false;
-                    IDSH1IBSNok = xiPH112TaUH(ref isRegenerate);
+                    sRegenerateRoster = GetRegenerateRoster(ref isRegenerate);
                     if (isRegenerate)
                     {
                         this.Cursor = Cursors.Arrow;
                         wid = new winRegenerateSheet();
                         // The handler is detached before being attached so that btnOK never ends
                         // up with a duplicate subscription.
-                        wid.btnOK.Click -= new RoutedEventHandler(Cc3H1CFZPOp);
-                        wid.btnOK.Click += new RoutedEventHandler(Cc3H1CFZPOp);
+                        wid.btnOK.Click -= new RoutedEventHandler(btnRegenerate_OK_Click);
+                        wid.btnOK.Click += new RoutedEventHandler(btnRegenerate_OK_Click);
                         wid.ShowDialog();
                     }
                 }
                 // Each successful apply flips the panel's edit state.
-                if (FUMH1yYSNVS)
+                if (isEditState)
                 {
                     Roster_EnableDisableController(false);
-                    FUMH1yYSNVS = false;
+                    isEditState = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     Roster_EnableDisableController(true);
-                    FUMH1yYSNVS = true;
+                    isEditState = true;
                     SystemSettings.IsEditState = true;
                 }
                 // The navigator node's header, tag and ID are rebuilt from the saved values so the
@@ -183,10 +183,10 @@ namespace Ingress.Attendance
             {
                 if (clsSQL.Roster_UpdateSingleRecord(sID_old, "ROSTER_ID", txtRosterID.Text.Trim())) // Update Roster_ID in table Roster
                 {
-                    clsFuncs.WriteClientAttendanceLog("ChangeRosterID", TE2H1uy5rfn, clsFuncs.PopulateMultilangual("284"), "IDChanged", sID_old, txtRosterID.Text.Trim());
-                    // TE2H1uy5rfn and _iRosterNo are updated only after the database write
+                    clsFuncs.WriteClientAttendanceLog("ChangeRosterID", sAuditCaption, clsFuncs.PopulateMultilangual("284"), "IDChanged", sID_old, txtRosterID.Text.Trim());
+                    // sAuditCaption and _iRosterNo are updated only after the database write
                     // succeeds.
-                    TE2H1uy5rfn = clsFuncs.PopulateMultilangual("34") + " : " + txtRosterID.Text.Trim();
+                    sAuditCaption = clsFuncs.PopulateMultilangual("34") + " : " + txtRosterID.Text.Trim();
                     _iRosterNo = clsCommon.ToInt(txtRosterID.Text.Trim());
 
                     UpdateNavigatorItemID();
@@ -244,13 +244,13 @@ namespace Ingress.Attendance
                             ? txtDiffOT.Text.Trim() : clsFuncs.ConvertHHTOHM(txtDiffOT.Text.Trim());
                 DefaultOT2If = cboDiffOT.EditValue.ToString();
 
-                clsFuncs.Update_RosterDetails(DailyTotals, sDailyTotals_old, "DailyTotals", _iRosterNo, TE2H1uy5rfn, "DailyTotalsChanged");
-                clsFuncs.Update_RosterDetails(AutoCalcOT, sAutoCalcOT_old, "AutoCalcOT", _iRosterNo, TE2H1uy5rfn, "AutoCalcOTChanged");
-                clsFuncs.Update_RosterDetails(_7thDayOT, s7thDayOT_old, "7thDayOT", _iRosterNo, TE2H1uy5rfn, "_7thDayOTChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT1, sOTOnlyAfter_old, "OTOnlyAfter", _iRosterNo, TE2H1uy5rfn, "OTOnlyAfterChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT1If, sOTOnlyAfterIf_old, "OTOnlyAfterIf", _iRosterNo, TE2H1uy5rfn, "OTOnlyAfterIfChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT2, sDiffOTOnlyAfter_old, "DiffOTOnlyAfter", _iRosterNo, TE2H1uy5rfn, "DiffOTOnlyAfterChanged");
-                clsFuncs.Update_RosterDetails(DefaultOT2If, sDiffOTOnlyAfterIf_old, "DiffOTOnlyAfterIf", _iRosterNo, TE2H1uy5rfn, "DiffOTOnlyAfterIfChanged");
+                clsFuncs.Update_RosterDetails(DailyTotals, sDailyTotals_old, "DailyTotals", _iRosterNo, sAuditCaption, "DailyTotalsChanged");
+                clsFuncs.Update_RosterDetails(AutoCalcOT, sAutoCalcOT_old, "AutoCalcOT", _iRosterNo, sAuditCaption, "AutoCalcOTChanged");
+                clsFuncs.Update_RosterDetails(_7thDayOT, s7thDayOT_old, "7thDayOT", _iRosterNo, sAuditCaption, "_7thDayOTChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT1, sOTOnlyAfter_old, "OTOnlyAfter", _iRosterNo, sAuditCaption, "OTOnlyAfterChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT1If, sOTOnlyAfterIf_old, "OTOnlyAfterIf", _iRosterNo, sAuditCaption, "OTOnlyAfterIfChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT2, sDiffOTOnlyAfter_old, "DiffOTOnlyAfter", _iRosterNo, sAuditCaption, "DiffOTOnlyAfterChanged");
+                clsFuncs.Update_RosterDetails(DefaultOT2If, sDiffOTOnlyAfterIf_old, "DiffOTOnlyAfterIf", _iRosterNo, sAuditCaption, "DiffOTOnlyAfterIfChanged");
             }
             catch (Exception ex)
             {
@@ -270,7 +270,7 @@ namespace Ingress.Attendance
                 {
                     if (wirid.isImportSuccess)
                     {
-                        dt = NZmH1QrxWta();
+                        dt = GetImportedRows();
                         counter = dt.Rows.Count;
                     }
                 }
@@ -289,7 +289,7 @@ namespace Ingress.Attendance
                 StringBuilder strB = new StringBuilder();
                 for (int i = 0; i <= 11; i++)
                 {
-                    DataRow[] dRowsSelect = I68HHH2pWoE.Select("[Month] = '" + i + "'"); // update schedule
+                    DataRow[] dRowsSelect = dtRosterChanges.Select("[Month] = '" + i + "'"); // update schedule
                     if (dRowsSelect.Length > 0)
                     {
                         Task task;
@@ -302,7 +302,7 @@ namespace Ingress.Attendance
                             task = Task.Factory.StartNew(() =>
                             {
                                 StringBuilder strC = new StringBuilder();
-                                GGBH1dm0smQ(dRowsSelect, strC);
+                                AppendMonthChanges(dRowsSelect, strC);
 
                                 lock (objLock)
                                 {
@@ -313,7 +313,7 @@ namespace Ingress.Attendance
                             tasks.Add(task);
                         }
                     }
-                    DataRow[] dRowsHol = VCCHHmuEbTj.Select("[Month] = '" + i + "'"); // update holiday
+                    DataRow[] dRowsHol = dtHolidayTotals.Select("[Month] = '" + i + "'"); // update holiday
                     if (dRowsHol.Length > 0)
                     {
                         counter = counter + 1;
@@ -324,7 +324,7 @@ namespace Ingress.Attendance
                                 // The holiday and dt-row tasks build into a local builder and
                                 // append it to the shared strB under objLock.
                                 StringBuilder strC = new StringBuilder();
-                                rreH17X97U9(dRowsHol, strC);
+                                AppendHolidayChanges(dRowsHol, strC);
                                 lock (objLock)
                                 {
                                     strB.Append(strC.ToString());
@@ -345,7 +345,7 @@ namespace Ingress.Attendance
                     // databases get one task per row.
                     if (SystemSettings.Database == DatabaseType.MDB)
                     {
-                        eWgH1fZQ3D4(dRowObject);
+                        SaveImportedDay(dRowObject);
                         i_Callback(timer, progressCounter);
                         DoEventsMethod();
                         progressCounter = progressCounter + 1;
@@ -356,7 +356,7 @@ namespace Ingress.Attendance
                         task2 = Task.Factory.StartNew(() =>
                         {
                             StringBuilder strC = new StringBuilder();
-                            WSoH1Tr0R5p(dRowObject, strC);
+                            SaveImportedDay(dRowObject, strC);
                             lock (objLock)
                             {
                                 strB.Append(strC.ToString());
@@ -398,25 +398,25 @@ namespace Ingress.Attendance
                 {
                     clsCommon.SQLUpdateCommand(strB.ToString());
                 }
-                if (XH1H1z1oPUj)
+                if (isAutoScheduleSet)
                 {
                     clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_DayType", sAutoSche_DayType);
                     clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_Sche_1", sAutoSche_Sche_1);
                     clsSQL.Roster_UpdateSingleRecord(_iRosterNo.ToString(), "AutoSche_Restday", sAutoSche_Restday);
                 }
 
-                if (I68HHH2pWoE.Rows.Count > 0)
+                if (dtRosterChanges.Rows.Count > 0)
                 {
                     // A log entry is written only when exactly one of the two flags is set. Both
                     // set or neither set writes nothing.
-                    if (!KqSH1vOmYh9 & XH1H1z1oPUj)
+                    if (!isEventsCleared & isAutoScheduleSet)
                     {
-                        string newValue = _iRosterNo.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
+                        string newValue = _iRosterNo.ToString() + ":" + dtYearStart.ToString("yyyy-MM-dd") + ":" + dtYearEnd.ToString("yyyy-MM-dd");
                         clsFuncs.WriteClientAttendanceLog("AutoGenerateSheet", newValue, "AutoGenerate", "", "", sAutoSche_Sche_1);
                     }
-                    else if (KqSH1vOmYh9 & !XH1H1z1oPUj)
+                    else if (isEventsCleared & !isAutoScheduleSet)
                     {
-                        string newValue = _iRosterNo.ToString() + ":" + ax9HHcp43nu.ToString("yyyy-MM-dd") + ":" + zrZHHJfnWVH.ToString("yyyy-MM-dd");
+                        string newValue = _iRosterNo.ToString() + ":" + dtYearStart.ToString("yyyy-MM-dd") + ":" + dtYearEnd.ToString("yyyy-MM-dd");
                         clsFuncs.WriteClientAttendanceLog("RegenerateSheet", newValue, "Regenerate", "", "", "207");
                     }
                 }

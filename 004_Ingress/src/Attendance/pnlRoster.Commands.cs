@@ -22,7 +22,7 @@ namespace Ingress.Attendance
             {
                 int iSche = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, o2IHH01wP4T)) return;
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, bLeapYear)) return;
 
                 // Column captions carry the day after an underscore, and sd[1] selects the
                 // matching Status, Schedule and H columns; a caption without an underscore throws,
@@ -48,7 +48,7 @@ namespace Ingress.Attendance
             {
                 int iL = 0;
                 GridColumn col = gridControl1.CurrentColumn as GridColumn;
-                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, o2IHH01wP4T)) return;
+                if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(col, iSelectedHandle, bLeapYear)) return;
 
                 string[] sd = col.HeaderCaption.ToString().Split('_');
                 string sLeaveCellCol = "H" + sd[1];
@@ -147,12 +147,12 @@ namespace Ingress.Attendance
         private void updateSel_Grid(GridColumn sCI, string sVal)
         {
             string[] sd = sCI.HeaderCaption.ToString().Split('_');
-            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sCI, iSelectedHandle, o2IHH01wP4T)) return;
+            if (!Ingress.Helpers.UiHelpers.IsValidDayColumn(sCI, iSelectedHandle, bLeapYear)) return;
 
             // Leaves the cell unchanged when the leave table marks this day's status column as
             // TERMINATED for the employee. The employee code goes into the filter unquoted, so it
             // must be something the filter accepts as a number.
-            DataRow[] sr = sRHHHFudjwd.Select("EmpCode=" + iSelectedHandle.ToString() + " AND Attn_Column='Status" + sd[1] + "' AND Attn_Status='TERMINATED'");
+            DataRow[] sr = dtDayTotals.Select("EmpCode=" + iSelectedHandle.ToString() + " AND Attn_Column='Status" + sd[1] + "' AND Attn_Status='TERMINATED'");
             if (sr.Length > 0) return;
 
             // BeginDataUpdate and EndDataUpdate bracket the edits so the grid redraws once; an
@@ -339,38 +339,38 @@ namespace Ingress.Attendance
         {
             // Starts a fresh ID/Value table and clears both flags each time edit mode is toggled;
             // the import window later receives this table.
-            I68HHH2pWoE = new DataTable();
-            I68HHH2pWoE.Columns.Add("ID", typeof(int));
-            I68HHH2pWoE.Columns.Add("Value", typeof(string));
-            KqSH1vOmYh9 = false;
-            XH1H1z1oPUj = false;
+            dtRosterChanges = new DataTable();
+            dtRosterChanges.Columns.Add("ID", typeof(int));
+            dtRosterChanges.Columns.Add("Value", typeof(string));
+            isEventsCleared = false;
+            isAutoScheduleSet = false;
             // Flips edit mode and keeps the global IsEditState equal to the local flag.
-            if (FUMH1yYSNVS)
+            if (isEditState)
             {
                 Roster_EnableDisableController(false);
-                FUMH1yYSNVS = false;
+                isEditState = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 Roster_EnableDisableController(true);
-                FUMH1yYSNVS = true;
+                isEditState = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
         }
        
         private void btnEdit_Click(object sender, RoutedEventArgs e)
         {
-            if (FUMH1yYSNVS)
+            if (isEditState)
             {
                 Roster_EnableDisableController(false);
-                FUMH1yYSNVS = false;
+                isEditState = false;
                 AppLib.IngressLib.SystemSettings.IsEditState = false;
             }
             else
             {
                 Roster_EnableDisableController(true);
-                FUMH1yYSNVS = true;
+                isEditState = true;
                 AppLib.IngressLib.SystemSettings.IsEditState = true;
             }
             // The toggle happens before the server-configuration check, so mode changes even when
@@ -403,7 +403,7 @@ namespace Ingress.Attendance
             {
                 // The import window is kept in the field, because FilterRosterChange later reads
                 // its dTableCurrent; a year that does not parse goes through clsCommon.ToInt.
-                wirid = new winImportRosterFile(gridControl1, clsCommon.ToInt(cboYear.EditValue), I68HHH2pWoE, false);
+                wirid = new winImportRosterFile(gridControl1, clsCommon.ToInt(cboYear.EditValue), dtRosterChanges, false);
                 wirid.ShowDialog();
             }
             catch (Exception ex)

@@ -51,15 +51,15 @@ namespace Ingress.Attendance
         private void btnAutoSchedule_OK_Click(object sender, RoutedEventArgs e)
         {
             sAutoSche_Restday = Convert.ToString(asid.cboAlternateRestday.EditValue);
-            XH1H1z1oPUj = true;
-            KqSH1vOmYh9 = false;
+            isAutoScheduleSet = true;
+            isEventsCleared = false;
         }
 
         /// <summary>The clicked day of the calendar (the row under the mouse, the day of the current column "..._day") is saved to the roster calendar and the sheet.</summary>
         private void SaveEditedRow()
         {
             GridColumn column = gridControl1.CurrentColumn as GridColumn;
-            if (column == null || iSelectedHandle < 0 || !Ingress.Helpers.UiHelpers.IsValidDayColumn(column, iSelectedHandle, o2IHH01wP4T)) return;
+            if (column == null || iSelectedHandle < 0 || !Ingress.Helpers.UiHelpers.IsValidDayColumn(column, iSelectedHandle, bLeapYear)) return;
             SaveCalendarSetting(iSelectedHandle, column.HeaderCaption.ToString().Split('_')[1], gridControl1.Columns.IndexOf(column));
         }
         /// <summary>Marks the day (the column's day, from its caption "..._day") of the selected rows (or the clicked row) with a colour; an empty colour clears the mark.</summary>
@@ -80,43 +80,43 @@ namespace Ingress.Attendance
             gridControl1.RefreshData();
         }
         /// <summary>Whether the year must be regenerated after the apply: when the calendar holds changes; returns the roster the regeneration is for.</summary>
-        private string xiPH112TaUH(ref bool isRegenerate)
+        private string GetRegenerateRoster(ref bool isRegenerate)
         {
-            isRegenerate = I68HHH2pWoE != null && I68HHH2pWoE.Rows.Count > 0;
+            isRegenerate = dtRosterChanges != null && dtRosterChanges.Rows.Count > 0;
             return isRegenerate ? _iRosterNo.ToString() : string.Empty;
         }
 
         /// <summary>The regeneration dialog's OK: the year is regenerated.</summary>
-        private void Cc3H1CFZPOp(object sender, RoutedEventArgs e)
+        private void btnRegenerate_OK_Click(object sender, RoutedEventArgs e)
         {
             ApplyEditYear();
         }
 
         /// <summary>The rows the roster import brought in.</summary>
-        private System.Data.DataTable NZmH1QrxWta()
+        private System.Data.DataTable GetImportedRows()
         {
             return wirid.dTableCurrent ?? new System.Data.DataTable();
         }
 
         // The year's generation steps: a month's changed days and holidays become calendar update
         // statements; each imported row is saved as its day of the roster calendar.
-        private void GGBH1dm0smQ(System.Data.DataRow[] monthRows, System.Text.StringBuilder sql)
+        private void AppendMonthChanges(System.Data.DataRow[] monthRows, System.Text.StringBuilder sql)
         {
             sql.Append(CopyCalendarToEmployees(monthRows, false));
         }
 
-        private void rreH17X97U9(System.Data.DataRow[] holidayRows, System.Text.StringBuilder sql)
+        private void AppendHolidayChanges(System.Data.DataRow[] holidayRows, System.Text.StringBuilder sql)
         {
             string statements = CopyCalendarToEmployees(holidayRows, false);
             lock (sql) sql.Append(statements);
         }
 
-        private void eWgH1fZQ3D4(System.Data.DataRow importedRow)
+        private void SaveImportedDay(System.Data.DataRow importedRow)
         {
             SaveCalendarSetting_UpdateSingleDay(importedRow);
         }
 
-        private void WSoH1Tr0R5p(System.Data.DataRow importedRow, System.Text.StringBuilder sql)
+        private void SaveImportedDay(System.Data.DataRow importedRow, System.Text.StringBuilder sql)
         {
             SaveCalendarSetting_UpdateSingleDay(importedRow);
         }

@@ -84,7 +84,7 @@ namespace Ingress.Attendance
 
                 // Day and month come from today's date, and the year comes from the text of
                 // cboYear.
-                VwVH1lQqQuD = DateTime.Now.ToString("dd-MM-") + cboYear.Text;
+                sCurrentDate = DateTime.Now.ToString("dd-MM-") + cboYear.Text;
 
                 tblOvertime.Visibility = Visibility.Visible;
                 tblSymbol.Visibility = Visibility.Visible;
@@ -126,14 +126,14 @@ namespace Ingress.Attendance
 
         private void Populate_Roster()
         {
-            sRHHHFudjwd = new DataTable();
-            sRHHHFudjwd.Columns.Add("Types");
-            sRHHHFudjwd.Columns.Add("Total");
+            dtDayTotals = new DataTable();
+            dtDayTotals.Columns.Add("Types");
+            dtDayTotals.Columns.Add("Total");
 
-            VCCHHmuEbTj = new DataTable();
-            VCCHHmuEbTj.Columns.Add("Types");
-            VCCHHmuEbTj.Columns.Add("Remarks");
-            VCCHHmuEbTj.Columns.Add("Total");
+            dtHolidayTotals = new DataTable();
+            dtHolidayTotals.Columns.Add("Types");
+            dtHolidayTotals.Columns.Add("Remarks");
+            dtHolidayTotals.Columns.Add("Total");
 
             DateTime dTimeStart = DateTime.Now;
             DateTime dTimeEnd = DateTime.Now;
@@ -186,12 +186,12 @@ namespace Ingress.Attendance
                             // worker started.
                             if (r1.Equals(1))
                             {
-                                dr1 = sRHHHFudjwd.NewRow();
+                                dr1 = dtDayTotals.NewRow();
                                 dr1["Types"] = MainWindow.gContentWorkday;
                                 // This produces a count followed by the word "days", so a value of
                                 // 5 shows as "5 days".
                                 dr1["Total"] = string.Format("{0:0 days}", dRet);
-                                sRHHHFudjwd.Rows.Add(dr1);
+                                dtDayTotals.Rows.Add(dr1);
                             }
                             else
                             {
@@ -205,14 +205,14 @@ namespace Ingress.Attendance
                             var r2 = clsAppDBHandler.GetDBHandler().GetValue(AppEnum.StoreProcedure.usp_Roster, pList2, "return");
                             if (r2.Equals(1))
                             {
-                                dr1 = sRHHHFudjwd.NewRow();
+                                dr1 = dtDayTotals.NewRow();
                                 dr1["Types"] = MainWindow.gContentOffday;
                                 dr1["Total"] = string.Format("{0:0 days}", dRet);
-                                sRHHHFudjwd.Rows.Add(dr1);
+                                dtDayTotals.Rows.Add(dr1);
 
                                 // The grid is bound only after both rows exist. Binding is queued
                                 // to the UI thread, and column widths are fitted after it.
-                                Dispatcher.BeginInvoke((Action)(() => gridControl1.ItemsSource = sRHHHFudjwd));
+                                Dispatcher.BeginInvoke((Action)(() => gridControl1.ItemsSource = dtDayTotals));
                                 Dispatcher.BeginInvoke((Action)(() => tableView1.BestFitColumns()));
 
                                 mode = 103;
@@ -259,8 +259,8 @@ namespace Ingress.Attendance
             {
                 // The user list is replaced as a whole, and any selection is cleared, so no row
                 // stays selected after a reload.
-                qxMHH1kM00h = Roster_GetUserDisplay(pRosterID);
-                gridControl2.ItemsSource = qxMHH1kM00h;
+                dtRosterUsers = Roster_GetUserDisplay(pRosterID);
+                gridControl2.ItemsSource = dtRosterUsers;
                 gridControl2.UnselectAll();
             }
             catch (Exception ex)
@@ -275,16 +275,16 @@ namespace Ingress.Attendance
         /// </summary>
         public void EnabledController()
         {
-            if (FUMH1yYSNVS)
+            if (isEditState)
             {
                 Roster_EnableDisableController(false);
-                FUMH1yYSNVS = false;
+                isEditState = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 Roster_EnableDisableController(true);
-                FUMH1yYSNVS = true;
+                isEditState = true;
                 SystemSettings.IsEditState = true;
             }
         }

@@ -135,9 +135,9 @@ namespace Ingress.Attendance
                     dateTime = clsFuncs.Convert_ToActualDateTime(_iYear, beginIndex + 1, clsCommon.ToInt(showDateValue));
 
                     // The current employee shift.
-                    userShiftID = UeUHHfBMYJh.Rows[beginIndex]["班次_" + showDateValue].ToString();
-                    shiftID = UeUHHfBMYJh.Rows[beginIndex]["原始班次_" + showDateValue].ToString();
-                    evtID = UeUHHfBMYJh.Rows[beginIndex]["事件_" + showDateValue].ToString();
+                    userShiftID = dTableRoster_KeepUnchanged.Rows[beginIndex]["班次_" + showDateValue].ToString();
+                    shiftID = dTableRoster_KeepUnchanged.Rows[beginIndex]["原始班次_" + showDateValue].ToString();
+                    evtID = dTableRoster_KeepUnchanged.Rows[beginIndex]["事件_" + showDateValue].ToString();
 
                     blockEmployeeID = gridControl1.GetCellValue(beginIndex, "用戶名_" + showDateValue).ToString();
                     // A moved block carries its shift in the source row. A copy reads the shift
@@ -179,7 +179,7 @@ namespace Ingress.Attendance
                             if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "名冊行班", exactShiftID) &&
                                 clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "自動計算出勤", "暫不使用"))
                             {
-                                clsFuncs.WriteClientAttendanceLog("班次設置", TE2H1uy5rfn, "出勤", "更新", userShiftID, exactShiftID);
+                                clsFuncs.WriteClientAttendanceLog("班次設置", sAuditCaption, "出勤", "更新", userShiftID, exactShiftID);
                             }
                         }
                     }
@@ -209,7 +209,7 @@ namespace Ingress.Attendance
                             // Save the CypherRoster profile.
                             if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "密文名冊", blockEmployeeID))
                             {
-                                clsFuncs.WriteClientAttendanceLog("密文名冊設置", TE2H1uy5rfn, "出勤", "更新", shiftID, blockEmployeeID);
+                                clsFuncs.WriteClientAttendanceLog("密文名冊設置", sAuditCaption, "出勤", "更新", shiftID, blockEmployeeID);
                             }
                         }
                     }
@@ -230,8 +230,8 @@ namespace Ingress.Attendance
                             {
                                 // The event log entry is skipped while either flag is set.
                                 // pnlRosterEvents_ClearEvent sets the first flag to true.
-                                if (!KqSH1vOmYh9 && !XH1H1z1oPUj)
-                                    clsFuncs.WriteClientAttendanceLog("事件設置", TE2H1uy5rfn, "出勤", "更新", evtID, blockEvtID);
+                                if (!isEventsCleared && !isAutoScheduleSet)
+                                    clsFuncs.WriteClientAttendanceLog("事件設置", sAuditCaption, "出勤", "更新", evtID, blockEvtID);
                             }
                         }
                     }
@@ -357,9 +357,9 @@ namespace Ingress.Attendance
 
                 // publicShiftID starts from the employee's own shift and is replaced below only by
                 // a non-empty public shift.
-                userShiftID = publicShiftID = UeUHHfBMYJh.Rows[rowIndex]["班次_" + showDateValue].ToString();
-                shiftID = UeUHHfBMYJh.Rows[rowIndex]["原始班次_" + showDateValue].ToString();
-                evtID = UeUHHfBMYJh.Rows[rowIndex]["事件_" + showDateValue].ToString();
+                userShiftID = publicShiftID = dTableRoster_KeepUnchanged.Rows[rowIndex]["班次_" + showDateValue].ToString();
+                shiftID = dTableRoster_KeepUnchanged.Rows[rowIndex]["原始班次_" + showDateValue].ToString();
+                evtID = dTableRoster_KeepUnchanged.Rows[rowIndex]["事件_" + showDateValue].ToString();
 
                 using (DataTable dt = clsSQL.Planner_GetPublic(dateTime))
                 {
@@ -417,7 +417,7 @@ namespace Ingress.Attendance
 
                         if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "密文名冊", blockEmployeeID))
                         {
-                            clsFuncs.WriteClientAttendanceLog("密文名冊設置", TE2H1uy5rfn, "出勤", "更新", shiftID, blockEmployeeID);
+                            clsFuncs.WriteClientAttendanceLog("密文名冊設置", sAuditCaption, "出勤", "更新", shiftID, blockEmployeeID);
                         }
                     }
 
@@ -431,7 +431,7 @@ namespace Ingress.Attendance
                             if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "名冊行班", exactShiftID) &&
                                 clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "自動計算出勤", "暫不使用"))
                             {
-                                clsFuncs.WriteClientAttendanceLog("班次設置", TE2H1uy5rfn, "出勤", "更新", userShiftID, exactShiftID);
+                                clsFuncs.WriteClientAttendanceLog("班次設置", sAuditCaption, "出勤", "更新", userShiftID, exactShiftID);
                             }
                         }
                     }
@@ -444,8 +444,8 @@ namespace Ingress.Attendance
 
                         if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(_iRosterNo.ToString(), dateTime, "事件名冊", blockEvtID))
                         {
-                            if (!KqSH1vOmYh9 && !XH1H1z1oPUj)
-                                clsFuncs.WriteClientAttendanceLog("事件設置", TE2H1uy5rfn, "出勤", "更新", evtID, blockEvtID);
+                            if (!isEventsCleared && !isAutoScheduleSet)
+                                clsFuncs.WriteClientAttendanceLog("事件設置", sAuditCaption, "出勤", "更新", evtID, blockEvtID);
                         }
                     }
                 }
@@ -509,7 +509,7 @@ namespace Ingress.Attendance
 
                                 // A cell that has a matching source row keeps its shift. Only the
                                 // event and the day value are cleared.
-                                DataRow[] matchedRows = sRHHHFudjwd.Select("序號=" + rowHandle + " and 刷卡時間=" + i.ToString() + "");
+                                DataRow[] matchedRows = dtDayTotals.Select("序號=" + rowHandle + " and 刷卡時間=" + i.ToString() + "");
 
                                 // If the source match then do not delete the calendar item.
                                 if (matchedRows.Length == 0) gridControl1.SetCellValue(rowHandle, shiftID, null);
@@ -522,9 +522,9 @@ namespace Ingress.Attendance
 
                 // Reloads the year range after clearing, then sets the flags that suppress event
                 // logging.
-                clsFuncs.Get_CurrentYearStartEnd(_iYear, ref ax9HHcp43nu, ref zrZHHJfnWVH, ref o2IHH01wP4T);
-                KqSH1vOmYh9 = true;
-                XH1H1z1oPUj = false;
+                clsFuncs.Get_CurrentYearStartEnd(_iYear, ref dtYearStart, ref dtYearEnd, ref bLeapYear);
+                isEventsCleared = true;
+                isAutoScheduleSet = false;
             }
             catch (Exception ex)
             {

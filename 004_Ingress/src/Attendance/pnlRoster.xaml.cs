@@ -37,12 +37,10 @@ namespace Ingress.Attendance
         private winImportRosterFile wirid;
         // The selected cells and the working state of the roster grid.
         int iSelectedHandleMonth, iSelectedHandle;
-        string TE2H1uy5rfn, IDSH1IBSNok, VwVH1lQqQuD, sCurrentRoster;
-        bool FUMH1yYSNVS, KqSH1vOmYh9, XH1H1z1oPUj, bSuspendInit, o2IHH01wP4T, isLeapYear_Roster;
-        DataTable sRHHHFudjwd, I68HHH2pWoE, VCCHHmuEbTj, dTableRoster_KeepUnchanged, qxMHH1kM00h;
-        // The calendar as loaded (kept by GetSituation), which the saves compare the grid's edits with.
-        DataTable UeUHHfBMYJh { get { return dTableRoster_KeepUnchanged; } }
-        DateTime ax9HHcp43nu, zrZHHJfnWVH, dTimeStart_Roster, dTimeEnd_Roster;
+        string sAuditCaption, sRegenerateRoster, sCurrentDate, sCurrentRoster;
+        bool isEditState, isEventsCleared, isAutoScheduleSet, bSuspendInit, bLeapYear, isLeapYear_Roster;
+        DataTable dtDayTotals, dtRosterChanges, dtHolidayTotals, dTableRoster_KeepUnchanged, dtRosterUsers;
+        DateTime dtYearStart, dtYearEnd, dTimeStart_Roster, dTimeEnd_Roster;
 
         /// <summary>
         /// Return Datatable of roster
