@@ -29,7 +29,7 @@ namespace Ingress.Attendance
         {
             // The affected-user list from any earlier apply is cleared, so a failed or
             // regular-shift apply never leaves stale IDs behind.
-            ucbH0iuj0CG = string.Empty;
+            sAffectedRoster = string.Empty;
 
             var rosterIDFound = false;
 
@@ -62,7 +62,7 @@ namespace Ingress.Attendance
                         return false;
                     }
                     // Renaming the ID runs first, so the name, description and schedule updates
-                    // below use the new iRoster_ID and CchH0kGgHki.
+                    // below use the new iRoster_ID and sAuditCaption.
                     if (sID_old != txtRosterID.Text.Trim())
                     {
                         if (clsSQL.Roster_CheckExisted(txtRosterID.Text.Trim()))
@@ -89,13 +89,13 @@ namespace Ingress.Attendance
                         {
                             // rosterIDFound is overwritten here, so when both the ID and the name
                             // change, the tree node refresh depends on the name update's result.
-                            rosterIDFound = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "a.Description", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Roster Name");
+                            rosterIDFound = clsFuncs.Update_RosterInformation(txtName.Text.Trim(), sName_old, "a.Description", iRoster_ID, sAuditCaption, "Roster.Edit.Change Roster Name");
                         }
                     }
 
                     if (sDesc_old != txtDesc.Text.Trim())
                     {
-                        clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "a.Remarks", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Description");
+                        clsFuncs.Update_RosterInformation(txtDesc.Text.Trim(), sDesc_old, "a.Remarks", iRoster_ID, sAuditCaption, "Roster.Edit.Change Description");
                     }
 
                     // An empty new open-schedule date clears the column to NULL rather than
@@ -106,12 +106,12 @@ namespace Ingress.Attendance
                         if (string.IsNullOrEmpty(sOpenSchedule_new))
                         {
                             if (clsSQL.Roster_UpdateSingleRecord_ToNull(iRoster_ID.ToString(), "OpenScheduleDate"))
-                                clsFuncs.WriteClientUserLog("#S0001", CchH0kGgHki, "Roster.Edit.Clear Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
+                                clsFuncs.WriteClientUserLog("#S0001", sAuditCaption, "Roster.Edit.Clear Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
                         }
                         else
                         {
                             if (clsSQL.Roster_UpdateSingleRecord(iRoster_ID.ToString(), "OpenScheduleDate", sOpenSchedule_new))
-                                clsFuncs.WriteClientUserLog("#S0001", CchH0kGgHki, "Roster.Edit.Change Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
+                                clsFuncs.WriteClientUserLog("#S0001", sAuditCaption, "Roster.Edit.Change Open Schedule Date", "#S0002", sOpenSchedule_old, sOpenSchedule_new);
                         }
                     }
                 }
@@ -134,7 +134,7 @@ namespace Ingress.Attendance
                 {
                     bool regenerate = false;
 
-                    ucbH0iuj0CG = GetAffectRoster(ref regenerate);
+                    sAffectedRoster = GetAffectRoster(ref regenerate);
 
                     if (regenerate)
                     {
@@ -143,8 +143,8 @@ namespace Ingress.Attendance
                         win = new winRegenerateSheet();
                         // The handler is removed before it is added so that a second subscription
                         // cannot occur.
-                        win.btnOK.Click -= new RoutedEventHandler(MkN1zgEKwjX);
-                        win.btnOK.Click += new RoutedEventHandler(MkN1zgEKwjX);
+                        win.btnOK.Click -= new RoutedEventHandler(btnRegenerate_OK_Click);
+                        win.btnOK.Click += new RoutedEventHandler(btnRegenerate_OK_Click);
                         win.ShowDialog();
                     }
                 }
@@ -153,16 +153,16 @@ namespace Ingress.Attendance
 
                 // Each successful apply toggles the edit state, flipping the panel between editing
                 // and read-only.
-                if (trNH0n62H9B)
+                if (isEditMode)
                 {
                     EnableEdit(false);
-                    trNH0n62H9B = false;
+                    isEditMode = false;
                     SystemSettings.IsEditState = false;
                 }
                 else
                 {
                     EnableEdit(true);
-                    trNH0n62H9B = true;
+                    isEditMode = true;
                     SystemSettings.IsEditState = true;
                 }
 
@@ -224,13 +224,13 @@ namespace Ingress.Attendance
                 // fields are changed only when that update succeeds.
                 if (clsSQL.Roster_UpdateSingleRecord(sID_old, "RosterID", txtRosterID.Text.Trim()))
                 {
-                    clsFuncs.WriteClientAttendanceLog("#ROS0007", CchH0kGgHki, clsFuncs.PopulateMultilangual("#COM0059"), "#ROS0009", sID_old, txtRosterID.Text.Trim());
+                    clsFuncs.WriteClientAttendanceLog("#ROS0007", sAuditCaption, clsFuncs.PopulateMultilangual("#COM0059"), "#ROS0009", sID_old, txtRosterID.Text.Trim());
 
                     #region Variables
 
                     // The log key is rebuilt so that later log entries in this apply refer to the
                     // new roster ID.
-                    CchH0kGgHki = clsFuncs.PopulateMultilangual("#S0001") + "|" + txtRosterID.Text.Trim();
+                    sAuditCaption = clsFuncs.PopulateMultilangual("#S0001") + "|" + txtRosterID.Text.Trim();
                     iRoster_ID = clsCommon.ToInt(txtRosterID.Text.Trim());
 
                     UpdateRosterIDRosterDetails();
@@ -276,7 +276,7 @@ namespace Ingress.Attendance
                 // Value of Shifts per day
                 dayTypeNew = sedShift.EditValue.ToString();
 
-                clsFuncs.Update_RosterDetails(dayTypeNew, sShiftsDay_old, "ShiftsDay", iRoster_ID, CchH0kGgHki, "Roster.Edit.Change Shift Per Day");
+                clsFuncs.Update_RosterDetails(dayTypeNew, sShiftsDay_old, "ShiftsDay", iRoster_ID, sAuditCaption, "Roster.Edit.Change Shift Per Day");
             }
             catch (Exception ex)
             {
@@ -298,7 +298,7 @@ namespace Ingress.Attendance
                 if (winRiss != null)
                     if (winRiss.isImportSuccess)
                     {
-                        dtImportData = iXE1zMiBMlT();
+                        dtImportData = GetImportedRows();
                         objCount = dtImportData.Rows.Count;
                     }
 
@@ -329,7 +329,7 @@ namespace Ingress.Attendance
                 // expected to be zero-based.
                 for (int iCount = 0; iCount <= 11; iCount++)
                 {
-                    var dRowsSelect = qfhH03U2PBq.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
+                    var dRowsSelect = dtRosterChanges.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
                     if (dRowsSelect.Length > 0)
                     {
                         // Each month's rows go to their own task. The rows are copied into a local
@@ -355,7 +355,7 @@ namespace Ingress.Attendance
                         taskQueue.Add(tasks);
                     }
 
-                    var dRowsHol = exdH0ETF1X3.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
+                    var dRowsHol = dtLeaveDays.Select("SheetMonth = " + iCount.ToString() + " AND SheetID = " + sheetID);
                     if (dRowsHol.Length > 0)
                     {
                         var task = Task.Factory.StartNew(() =>
@@ -385,7 +385,7 @@ namespace Ingress.Attendance
                 {
                     if (SystemSettings.Database == DatabaseType.MDB)
                     {
-                        psy1zWPNauu(row);
+                        SaveImportedRow(row);
                         SetProgressValue(myProgressBarTextEdit, wprogress);
                         DoEvents();
                         wprogress = wprogress + 1;
@@ -454,9 +454,9 @@ namespace Ingress.Attendance
 
                 #endregion
 
-                // The auto-schedule columns are written only when UUkH0DtslYe is set, and they are
+                // The auto-schedule columns are written only when isAutoScheduleSet is set, and they are
                 // always written as a group of four.
-                if (UUkH0DtslYe)
+                if (isAutoScheduleSet)
                 {
                     string[] columns = { "AutoSche_DayType", "AutoSche_Sche_1", "AutoSche_Sche_2", "AutoSche_Sche_3" };
                     string[] values = { sAutoSche_DayType, sAutoSche_Sche_1, sAutoSche_Sche_2, sAutoSche_Sche_3 };

@@ -53,7 +53,7 @@ namespace Ingress.Attendance
 
                 // The OK handler is attached before ShowDialog, because ShowDialog blocks until
                 // the dialog closes.
-                winLeave.btnOK.Click += new RoutedEventHandler(XdU1zdP7nVf);
+                winLeave.btnOK.Click += new RoutedEventHandler(btnLeave_OK_Click);
 
                 winLeave.ShowDialog();
 
@@ -141,8 +141,8 @@ namespace Ingress.Attendance
                     {
                         DateTime dtDateSche = clsFuncs.Convert_ToActualDateTime(sYear, iMonth + 1, iDay);
 
-                        DataRow[] drHoliday = this.QRYH0taRhnL.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + "");
-                        DataRow[] drMonthIndex = voeH0L1r2wb.Select("Number = " + (iMonth + 1) + "");
+                        DataRow[] drHoliday = this.dtHolidayDays.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + "");
+                        DataRow[] drMonthIndex = dtDeptRoster.Select("Number = " + (iMonth + 1) + "");
 
                         string SDP_ShiftName = "SCH" + iDay.ToString();
                         string SDP_ShiftSch = "SSCH" + iDay.ToString();
@@ -195,24 +195,24 @@ namespace Ingress.Attendance
                             {
                                 if (tLvType[iLeaveIndex] != "")
                                 {
-                                    DataRow[] drBeingRow = exdH0ETF1X3.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + " and LV_IsAutoSche_sch=1");
+                                    DataRow[] drBeingRow = dtLeaveDays.Select("MonthIndex = " + iMonth + " and DayIndex= " + iDay + " and LV_IsAutoSche_sch=1");
                                     if (drBeingRow.Length > 0)
                                     {
                                         drBeingRow[0]["LV_Type"] = tLvType[iLeaveIndex];
                                     }
                                     else
                                     {
-                                        DataRow drLeaveNew = exdH0ETF1X3.NewRow();
+                                        DataRow drLeaveNew = dtLeaveDays.NewRow();
                                         drLeaveNew["MonthIndex"] = iMonth;
                                         drLeaveNew["DayIndex"] = iDay;
                                         drLeaveNew["LV_Type"] = tLvType[iLeaveIndex];
-                                        exdH0ETF1X3.Rows.Add(drLeaveNew);
+                                        dtLeaveDays.Rows.Add(drLeaveNew);
                                     }
                                 }
                             }
 
                             // Writes the leave code into the grid whenever that day's leave cell
-                            // in voeH0L1r2wb is empty, so on a holiday the grid can still take the
+                            // in dtDeptRoster is empty, so on a holiday the grid can still take the
                             // code. This relies on the month number matching exactly one row,
                             // because drMonthIndex[0] is read without a check.
                             if (drMonthIndex[0][SDP_ShiftLvType].ToString() == "") gridControl_Shift1.SetCellValue(iMonth, SDP_ShiftLvType, tLvType[iLeaveIndex]);
@@ -305,24 +305,24 @@ namespace Ingress.Attendance
         /// </summary>
         private void btnEditRoster_Click(object sender, RoutedEventArgs e)
         {
-            qfhH03U2PBq = new DataTable();
-            qfhH03U2PBq.Columns.Add("SchID", typeof(System.Int32));
-            qfhH03U2PBq.Columns.Add("MonthIndex", typeof(System.String));
+            dtRosterChanges = new DataTable();
+            dtRosterChanges.Columns.Add("SchID", typeof(System.Int32));
+            dtRosterChanges.Columns.Add("MonthIndex", typeof(System.String));
 
-            IYyH0oibCDV = false;
-            UUkH0DtslYe = false;
+            isEventsCleared = false;
+            isAutoScheduleSet = false;
 
-            if (trNH0n62H9B == true)
+            if (isEditMode == true)
             {
                 EnableEdit(false);
-                trNH0n62H9B = false;
+                isEditMode = false;
                 SystemSettings.IsEditState = false;
 
             }
             else
             {
                 EnableEdit(true);
-                trNH0n62H9B = true;
+                isEditMode = true;
                 SystemSettings.IsEditState = true;
             }
         }
@@ -332,24 +332,24 @@ namespace Ingress.Attendance
         /// </summary>
         private void btnToggleAndReload_Click(object sender, RoutedEventArgs e)
         {
-            if (trNH0n62H9B == true)
+            if (isEditMode == true)
             {
                 EnableEdit(false);
-                trNH0n62H9B = false;
+                isEditMode = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnableEdit(true);
-                trNH0n62H9B = true;
+                isEditMode = true;
                 SystemSettings.IsEditState = true;
             }
 
             if (MainWindow.IsServerConfigurationChange()) return;
 
-            znw1zxMeqwO();
-            TJK1zk6OvZw();
-            tJq1zCtiNRv();
+            ListRosterShifts();
+            ListRosterUsers();
+            ShowEmployeeColumns();
         }
 
         private void btnRefreshRoster_Click(object sender, RoutedEventArgs e)
@@ -361,9 +361,9 @@ namespace Ingress.Attendance
                 // The reload runs only when ApplyChanged returns true.
                 if (ApplyChanged())
                 {
-                    znw1zxMeqwO();
-                    TJK1zk6OvZw();
-                    tJq1zCtiNRv();
+                    ListRosterShifts();
+                    ListRosterUsers();
+                    ShowEmployeeColumns();
 
                 }// endSaveChanges
 
@@ -381,7 +381,7 @@ namespace Ingress.Attendance
             {
                 // Passes the grid, the selected year and the pending change table to the import
                 // dialog, and keeps a reference to it for BuildImportedRosterTable.
-                winRiss = new winImportRosterFile(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), qfhH03U2PBq, true);
+                winRiss = new winImportRosterFile(gridControl_Shift1, clsCommon.ToInt(cboYear_1.EditValue), dtRosterChanges, true);
                 winRiss.ShowDialog();
             }
             catch (Exception ex)
@@ -399,7 +399,7 @@ namespace Ingress.Attendance
 
             try
             {
-                n7H1z8IR4Dp();
+                CreateNextYear();
             }
             catch (Exception ex)
             {
@@ -418,14 +418,14 @@ namespace Ingress.Attendance
             {
                 // sAutoSche_DayType is passed both as the seventh and as the last argument.
                 winAutoSche = new AutoSchedule(clsCommon.ToInt(cboYear_1.EditValue),
-                    CvOH02q2qlt,
+                    sAutoScheduleMode,
                     clsCommon.ToInt(sedShift.EditValue),
                     sOpenSchedule_new, iRoster_ID,
                     true,
                     sAutoSche_DayType, sAutoSche_Sche_1,
                     sAutoSche_Sche_2, sAutoSche_Sche_3, sAutoSche_DayType);
 
-                winAutoSche.btnOK.Click += new RoutedEventHandler(vxD1zPytGtY);
+                winAutoSche.btnOK.Click += new RoutedEventHandler(btnAutoSchedule_OK_Click);
 
                 winAutoSche.ShowDialog();
 

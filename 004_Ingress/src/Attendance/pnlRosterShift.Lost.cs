@@ -29,17 +29,17 @@ namespace Ingress.Attendance
 
         // After an edit toggle or a refresh: the shift calendar, the roster's users, and the ID
         // column the user list shows.
-        private void znw1zxMeqwO()
+        private void ListRosterShifts()
         {
             ListRosterShiftWithFillter();
         }
 
-        private void TJK1zk6OvZw()
+        private void ListRosterUsers()
         {
             ListRosterPerson(iRoster_ID);
         }
 
-        private void tJq1zCtiNRv()
+        private void ShowEmployeeColumns()
         {
             ControlEmployeeColumn();
         }
@@ -54,19 +54,19 @@ namespace Ingress.Attendance
             }
         }
         /// <summary>The regeneration dialog's OK: the roster's year is written again.</summary>
-        private void MkN1zgEKwjX(object sender, System.Windows.RoutedEventArgs e)
+        private void btnRegenerate_OK_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             UpdateRosterRegular();
         }
 
         /// <summary>The rows the roster import brought in.</summary>
-        private System.Data.DataTable iXE1zMiBMlT()
+        private System.Data.DataTable GetImportedRows()
         {
             return winRiss.dTableCurrent ?? new System.Data.DataTable();
         }
 
         /// <summary>One imported row, written on the calling thread (MS Access), as the other databases' tasks write it.</summary>
-        private void psy1zWPNauu(System.Data.DataRow importedRow)
+        private void SaveImportedRow(System.Data.DataRow importedRow)
         {
             if (!AppLib.IngressLib.SystemSettings.ExceptionDayOff) UpdateRosterSummaryForImportSQL(importedRow);
             if (winRiss.isImportSuccess)
@@ -77,7 +77,7 @@ namespace Ingress.Attendance
         }
 
         /// <summary>The leave dialog's OK: the ticked leave type goes into the selected day's leave cell (SLV&lt;day&gt;).</summary>
-        private void XdU1zdP7nVf(object sender, System.Windows.RoutedEventArgs e)
+        private void btnLeave_OK_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             GridColumn column = gridControl_Shift1.CurrentColumn as GridColumn;
             if (column == null || _SelectedRowHnadler < 0) return;
@@ -190,7 +190,7 @@ namespace Ingress.Attendance
         /// order) fills the whole chosen year of the grid, and the next apply writes the roster's
         /// auto-schedule settings.
         /// </summary>
-        private void vxD1zPytGtY(object sender, System.Windows.RoutedEventArgs e)
+        private void btnAutoSchedule_OK_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             int rows = winAutoSche.gridControl1.VisibleRowCount;
             if (rows <= 0) return;
@@ -205,11 +205,11 @@ namespace Ingress.Attendance
             System.Globalization.Calendar calendar = AppLib.IngressLib.SystemSettings.CurrentCalendar;
             int months = calendar.GetMonthsInYear(year);
             FillRosterCells(gridControl_Shift1, year, rows, 1, months, 1, calendar.GetDaysInMonth(year, months), codes, schedules, hours, leaves, true);
-            UUkH0DtslYe = true;
+            isAutoScheduleSet = true;
         }
 
         /// <summary>Creates the roster's calendar of the coming year when it is missing, and shows the roster again.</summary>
-        private void n7H1z8IR4Dp()
+        private void CreateNextYear()
         {
             clsFuncs.Roster_CheckNextYear(iRoster_ID, 1);
             PopulateData();

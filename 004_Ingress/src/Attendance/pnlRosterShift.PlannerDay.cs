@@ -46,11 +46,11 @@ namespace Ingress.Attendance
                 // row 11 becomes month 12. The day text must parse to a valid day for that month.
                 DateTime iWorkingDate = clsFuncs.Convert_ToActualDateTime(iYear_Now, rowIndex + 1, clsCommon.ToInt(day));
                 // Settings by Department
-                deptSchedule = publicSchedule = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_SCHED + day].ToString();
-                deptShift = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_SHIFT + day].ToString();
-                deptUnpaid1 = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_TIMEIN + day].ToString();
-                deptUnpaid2 = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_TIMEOUT + day].ToString();
-                deptNote = voeH0L1r2wb.Rows[rowIndex][resDbCol.DEPT_UNPAID1 + day].ToString();
+                deptSchedule = publicSchedule = dtDeptRoster.Rows[rowIndex][resDbCol.DEPT_SCHED + day].ToString();
+                deptShift = dtDeptRoster.Rows[rowIndex][resDbCol.DEPT_SHIFT + day].ToString();
+                deptUnpaid1 = dtDeptRoster.Rows[rowIndex][resDbCol.DEPT_TIMEIN + day].ToString();
+                deptUnpaid2 = dtDeptRoster.Rows[rowIndex][resDbCol.DEPT_TIMEOUT + day].ToString();
+                deptNote = dtDeptRoster.Rows[rowIndex][resDbCol.DEPT_UNPAID1 + day].ToString();
 
                 // Settings by Public Calendar
                 using (DataTable vtbl = clsSQL.Planner_GetPublic(iWorkingDate))
@@ -153,7 +153,7 @@ namespace Ingress.Attendance
                         shift = shift == clsDbConsts.BLANK ? clsDbConsts.OFFCAL : shift;
                         if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.DEPT_STAT, shift))
                         {
-                            clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki,
+                            clsFuncs.WriteClientAttendanceLog("Planner", sAuditCaption,
                                 "DEPT_STAT", "Clicked MAIN Planner Scheduke", deptShift, shift);
                         }
                     }
@@ -172,7 +172,7 @@ namespace Ingress.Attendance
                             if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.SHIFT_ID, schedule)
                                 && clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.SHIFT_ISCHANGED, "True"))
                             {
-                                clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki,
+                                clsFuncs.WriteClientAttendanceLog("Planner", sAuditCaption,
                                     "SHIFT_ID", "Clicked MAIN Planner Shift", deptSchedule, schedule);
                             }
                         }
@@ -186,8 +186,8 @@ namespace Ingress.Attendance
                         {
                             // The log entry is skipped when either flag is set, but the sheet
                             // update has already happened.
-                            if (!IYyH0oibCDV && !UUkH0DtslYe)
-                                clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki, "DEPT_UNPAID1",
+                            if (!isEventsCleared && !isAutoScheduleSet)
+                                clsFuncs.WriteClientAttendanceLog("Planner", sAuditCaption, "DEPT_UNPAID1",
                                     "Clicked MAIN Planner Shift", deptUnpaid1, unpaid1);
                         }
                     }
@@ -198,8 +198,8 @@ namespace Ingress.Attendance
                         unpaid2 = unpaid2 == string.Empty ? clsDbConsts.STD_UNPD1 : unpaid2;
                         if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.STD_IN_UNPAID_2, unpaid2, ""))
                         {
-                            if (!IYyH0oibCDV && !UUkH0DtslYe)
-                                clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki, "DEPT_UNPAID2",
+                            if (!isEventsCleared && !isAutoScheduleSet)
+                                clsFuncs.WriteClientAttendanceLog("Planner", sAuditCaption, "DEPT_UNPAID2",
                                     "Clicked MAIN Planner Shift", deptUnpaid2, unpaid2);
                         }
                     }
@@ -210,8 +210,8 @@ namespace Ingress.Attendance
                         note = note == string.Empty ? clsDbConsts.NOTE_PAYGROUP : note;
                         if (clsSQL.Attendance_Sheet_UpdateSingleRecord_FromPlanner(iRoster_ID.ToString(), iWorkingDate, clsDbConsts.NOTE, note, ""))
                         {
-                            if (!IYyH0oibCDV && !UUkH0DtslYe)
-                                clsFuncs.WriteClientAttendanceLog("Planner", CchH0kGgHki, "NOTE",
+                            if (!isEventsCleared && !isAutoScheduleSet)
+                                clsFuncs.WriteClientAttendanceLog("Planner", sAuditCaption, "NOTE",
                                     "Clicked MAIN Planner Shift", deptNote, note);
                         }
                     }

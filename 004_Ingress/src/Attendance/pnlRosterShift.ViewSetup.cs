@@ -74,7 +74,7 @@ namespace Ingress.Attendance
         {
             try
             {
-                CvOH02q2qlt = "";
+                sAutoScheduleMode = "";
                 grcNo1.Visible = false;
                 grcUserID.Visible = false;
                 grcEmployeeID.Visible = false;
@@ -109,14 +109,14 @@ namespace Ingress.Attendance
         {
             // Both tables are rebuilt before the worker starts, so each load begins with empty
             // day/month data and no rows left from the previous roster.
-            QRYH0taRhnL = new DataTable();
-            QRYH0taRhnL.Columns.Add("Day");
-            QRYH0taRhnL.Columns.Add("Month");
+            dtHolidayDays = new DataTable();
+            dtHolidayDays.Columns.Add("Day");
+            dtHolidayDays.Columns.Add("Month");
 
-            exdH0ETF1X3 = new DataTable();
-            exdH0ETF1X3.Columns.Add("Day");
-            exdH0ETF1X3.Columns.Add("Month");
-            exdH0ETF1X3.Columns.Add("Status");
+            dtLeaveDays = new DataTable();
+            dtLeaveDays.Columns.Add("Day");
+            dtLeaveDays.Columns.Add("Month");
+            dtLeaveDays.Columns.Add("Status");
 
             try
             {
@@ -150,8 +150,8 @@ namespace Ingress.Attendance
             {
                 // The list is stored in a field as well as bound to the grid, so other handlers
                 // work on the same rows that are displayed.
-                em0H0hnQkRG = RosterShift_GetUserDisplay(isAssign);
-                gridControl2.ItemsSource = em0H0hnQkRG;
+                dtRosterUsers = RosterShift_GetUserDisplay(isAssign);
+                gridControl2.ItemsSource = dtRosterUsers;
                 // Selection is cleared after rebinding so no row picked from an earlier list stays
                 // selected.
                 gridControl2.UnselectAll();
@@ -174,16 +174,16 @@ namespace Ingress.Attendance
             // Each call flips the form between viewing and editing and mirrors the new state into
             // SystemSettings.IsEditState. Calling it twice in a row returns the form to where it
             // started.
-            if (trNH0n62H9B == true)
+            if (isEditMode == true)
             {
                 EnableEdit(false);
-                trNH0n62H9B = false;
+                isEditMode = false;
                 SystemSettings.IsEditState = false;
             }
             else
             {
                 EnableEdit(true);
-                trNH0n62H9B = true;
+                isEditMode = true;
                 SystemSettings.IsEditState = true;
             }
         }

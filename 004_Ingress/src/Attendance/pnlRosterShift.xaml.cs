@@ -68,9 +68,9 @@ namespace Ingress.Attendance
         winImportRosterFile winRiss;
         // The selected cells and the working state of the shift grid.
         int rowHandle, _SelectedRowHnadler;
-        string CchH0kGgHki, _HexaCode, CvOH02q2qlt, ucbH0iuj0CG;
-        bool trNH0n62H9B, UUkH0DtslYe, IYyH0oibCDV, _IsPreloadingState, _IsPostLoadingState, _IsAdvancedScheduleEnabled, _IsEditState, _IsStart, _IsYearState, _IsRosterChange;
-        DataTable exdH0ETF1X3, voeH0L1r2wb, qfhH03U2PBq, _dtRosterSchedule, QRYH0taRhnL, tblDate, em0H0hnQkRG, _dtRosterConstraint;
+        string sAuditCaption, _HexaCode, sAutoScheduleMode, sAffectedRoster;
+        bool isEditMode, isAutoScheduleSet, isEventsCleared, _IsPreloadingState, _IsPostLoadingState, _IsAdvancedScheduleEnabled, _IsEditState, _IsStart, _IsYearState, _IsRosterChange;
+        DataTable dtLeaveDays, dtDeptRoster, dtRosterChanges, _dtRosterSchedule, dtHolidayDays, tblDate, dtRosterUsers, _dtRosterConstraint;
         DataRow rwDate;
         DateTime _StartDate, _EndDate;
         /// <summary>The calendar of the system's settings, whose months the roster's rows are.</summary>
