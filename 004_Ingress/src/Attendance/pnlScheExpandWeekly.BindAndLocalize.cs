@@ -16,26 +16,26 @@ namespace Ingress.Attendance
     public partial class pnlScheExpandWeekly
     {
         /// <summary>
-        /// Fills the overtime drop-down from f8wH6Gc0amk; the member names come from
+        /// Fills the overtime drop-down from overtimeCalcItems; the member names come from
         /// ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC, so they must match property names on the items in that
         /// source or the editor shows and returns nothing useful.
         /// </summary>
         private void BindOvertimeCalculation(ComboBoxEdit a)
         {
-            a.ItemsSource = f8wH6Gc0amk;
+            a.ItemsSource = overtimeCalcItems;
             a.DisplayMember = ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1405258);
             a.ValueMember = ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1405274);
-            // Preselects the second item, so f8wH6Gc0amk needs at least two entries for a valid
+            // Preselects the second item, so overtimeCalcItems needs at least two entries for a valid
             // default.
             a.SelectedIndex = 1;
         }
 
         /// <summary>
-        /// Fills the lunch-break drop-down the same way as the overtime one, but from EGCH6BBmjYq.
+        /// Fills the lunch-break drop-down the same way as the overtime one, but from lunchCalcItems.
         /// </summary>
         private void BindLunchCalculation(ComboBoxEdit a)
         {
-            a.ItemsSource = EGCH6BBmjYq;
+            a.ItemsSource = lunchCalcItems;
             a.DisplayMember = ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1405302);
             a.ValueMember = ohEJ1DRXN6nDsWuknVi.z4YfmDYFPOC(1405318);
             // Preselects the first item; an empty source leaves nothing selected.

@@ -80,12 +80,12 @@ namespace Ingress.Attendance
 
         private bool OnScan;
         private bool bReplaced;
-        private bool QtnH6eYu3bv;
+        private bool skipAutoMatch;
 
         /// <summary>The items of the overtime and lunch calculation boxes, of the auto-break column and of the shift columns.</summary>
-        private object f8wH6Gc0amk;
-        private object EGCH6BBmjYq;
-        private object xFpH6Ntwt5l;
+        private object overtimeCalcItems;
+        private object lunchCalcItems;
+        private object autoBreakItems;
         private object drpSource;
     }
 }

@@ -246,7 +246,7 @@ namespace Ingress.Attendance
                 // and reset the template choice.
                 if(cboCopyFrom.SelectedIndex == 0)
                 {
-                    if (!QtnH6eYu3bv)
+                    if (!skipAutoMatch)
                     {
                         autoMatch();
                     }
@@ -263,7 +263,7 @@ namespace Ingress.Attendance
                         cboReplaceLatest.SelectedIndex = 0;
 
                     gridControl1.ItemsSource = _objScheWeekday[index].dt;
-                    ((ComboBoxEditSettings)gridControl1.Columns["autobreak"].EditSettings).ItemsSource = xFpH6Ntwt5l;
+                    ((ComboBoxEditSettings)gridControl1.Columns["autobreak"].EditSettings).ItemsSource = autoBreakItems;
                 }
 
                 // A zero flexi break, minimum OT or rounding minute is shown as an empty box

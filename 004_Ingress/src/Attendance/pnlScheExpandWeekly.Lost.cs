@@ -14,7 +14,7 @@ namespace Ingress.Attendance
         private void autoMatch()
         {
             gridControl1.ItemsSource = _objScheWeekday[0].dt;
-            ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)gridControl1.Columns["autobreak"].EditSettings).ItemsSource = xFpH6Ntwt5l;
+            ((DevExpress.Xpf.Editors.Settings.ComboBoxEditSettings)gridControl1.Columns["autobreak"].EditSettings).ItemsSource = autoBreakItems;
         }
     }
 }
