@@ -250,7 +250,7 @@ namespace Ingress.Attendance
                 return;
             }            
                                  
-            if(!rI3HpUWG7Qu)
+            if(!skipYearUpdate)
             {
                 imgPreviousMonth.IsEnabled = true;
                 imgNextMonth.IsEnabled = true;

@@ -15,7 +15,7 @@ namespace Ingress.Attendance
     {
         private DateTime dtmDay;
         private DataTable keptHolidays;
-        private bool isEditMode, isYearLoaded, rI3HpUWG7Qu, isEditHoliday, isCalendarViewChecked, isListViewChecked, isViewLoaded, wasTotalShown;
+        private bool isEditMode, isYearLoaded, skipYearUpdate, isEditHoliday, isCalendarViewChecked, isListViewChecked, isViewLoaded, wasTotalShown;
         private string lastKey = string.Empty, holidayDescription = string.Empty;
         private double calendarWidth;
         private int intDay;

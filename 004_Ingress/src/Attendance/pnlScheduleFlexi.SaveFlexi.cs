@@ -71,7 +71,7 @@ namespace Ingress.Attendance
                 List<String> Fields = new List<String>();
                 List<String> Values = new List<String>();
 
-                // Each setting is handed to n2rHkFCvGic with its field name, a default and the
+                // Each setting is handed to CheckControl with its field name, a default and the
                 // value already stored in the first row of ScheduleSettings, and that call adds to
                 // Fields and Values. Fields and Values are passed as a pair, so an entry at one
                 // index in Fields goes with the entry at the same index in Values.
