@@ -164,7 +164,7 @@ namespace Ingress.Attendance
                             AttendanceCore.LateIn_Duration = MainWindow.gLateInOutDuration;
                             AttendanceCore.middleShiftBreakHour = middleShiftBreak;
                             AttendanceCore.LateInGracePeriod = LateInGracePeriod;
-                            AttendanceCore.EarlyOutGracePeriod = (int)EarlyOutGracePeriod;
+                            AttendanceCore.EarlyOutGracePeriod = EarlyOutGracePeriod;
                             int countProgress = 0;
                             // Loads the sheet rows. The ref arguments pass back the leave table,
                             // the effective start and end, the limit flag and text, and the
@@ -208,8 +208,8 @@ namespace Ingress.Attendance
                                                     {
                                                         _datarow["in_remark_bgcolor"] = style._datacolorconverted;// bg color
                                                         _datarow["in_remark_sequence"] = style.sequence;// sequence
-                                                        _datarow["in_remark_preceedby_Data_1"] = ((int)style.preceedbyData1).ToString();//preceedby data1
-                                                        _datarow["in_remark_preceedby_Data_2"] = ((int)style.preceedbyData2).ToString();//preceedby data2
+                                                        _datarow["in_remark_preceedby_Data_1"] = style.preceedbyData1.ToString();//preceedby data1
+                                                        _datarow["in_remark_preceedby_Data_2"] = style.preceedbyData2.ToString();//preceedby data2
                                                         _datarow["in_remark_abbr"] = style.abbr.ToString();
                                                     }
                                                     else
@@ -245,8 +245,8 @@ namespace Ingress.Attendance
                                                     {
                                                         _datarow["out_remark_bgcolor"] = style._datacolorconverted;
                                                         _datarow["out_remark_sequence"] = style.sequence;// sequence
-                                                        _datarow["out_remark_preceedby_Data_1"] = ((int)style.preceedbyData1).ToString();//preceedby data1
-                                                        _datarow["out_remark_preceedby_Data_2"] = ((int)style.preceedbyData2).ToString();//preceedby data2
+                                                        _datarow["out_remark_preceedby_Data_1"] = style.preceedbyData1.ToString();//preceedby data1
+                                                        _datarow["out_remark_preceedby_Data_2"] = style.preceedbyData2.ToString();//preceedby data2
                                                         _datarow["out_remark_abbr"] = style.abbr.ToString();
                                                     }
                                                     else
@@ -470,8 +470,8 @@ namespace Ingress.Attendance
                                                     {
                                                         _datarow["in_remark_bgcolor"] = style._datacolorconverted;// bg color
                                                         _datarow["in_remark_sequence"] = style.sequence;// sequence
-                                                        _datarow["in_remark_preceedby_Data_1"] = ((int)style.preceedbyData1).ToString();//preceedby data1
-                                                        _datarow["in_remark_preceedby_Data_2"] = ((int)style.preceedbyData2).ToString();//preceedby data2
+                                                        _datarow["in_remark_preceedby_Data_1"] = style.preceedbyData1.ToString();//preceedby data1
+                                                        _datarow["in_remark_preceedby_Data_2"] = style.preceedbyData2.ToString();//preceedby data2
                                                         _datarow["in_remark_abbr"] = style.abbr.ToString();
                                                     }
                                                     else
@@ -500,8 +500,8 @@ namespace Ingress.Attendance
                                                     {
                                                         _datarow["out_remark_bgcolor"] = style._datacolorconverted;
                                                         _datarow["out_remark_sequence"] = style.sequence;// sequence
-                                                        _datarow["out_remark_preceedby_Data_1"] = ((int)style.preceedbyData1).ToString();//preceedby data1
-                                                        _datarow["out_remark_preceedby_Data_2"] = ((int)style.preceedbyData2).ToString();//preceedby data2
+                                                        _datarow["out_remark_preceedby_Data_1"] = style.preceedbyData1.ToString();//preceedby data1
+                                                        _datarow["out_remark_preceedby_Data_2"] = style.preceedbyData2.ToString();//preceedby data2
                                                         _datarow["out_remark_abbr"] = style.abbr.ToString();
                                                     }
                                                     else
