@@ -40,7 +40,7 @@ namespace Ingress.Attendance
                 for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                 {
                     //variable for pointing row index
-                    int rowHandle = (int)gridControl1.GetRowHandleByVisibleIndex(i);
+                    int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                     //Ensure that the row is not a group row           
                     if (!gridControl1.IsGroupRowHandle(rowHandle))
                     {
@@ -164,7 +164,7 @@ namespace Ingress.Attendance
                     for (int i = 0; i < _winImportHoliday.grdHoliday.VisibleRowCount; i++)
                     {
                         //variable for pointing row index    
-                        int rowHandle = (int)_winImportHoliday.grdHoliday.GetRowHandleByVisibleIndex(i);       
+                        int rowHandle = _winImportHoliday.grdHoliday.GetRowHandleByVisibleIndex(i);       
                         //Ensure that the row is not a group row           
                         if (!_winImportHoliday.grdHoliday.IsGroupRowHandle(rowHandle))
                         {
@@ -296,7 +296,7 @@ namespace Ingress.Attendance
                         for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                         {
                             //variable for pointing row index    
-                            int rowHandleIndex = (int)gridControl1.GetRowHandleByVisibleIndex(i);
+                            int rowHandleIndex = gridControl1.GetRowHandleByVisibleIndex(i);
 
                             //Ensure that the row is not a group row           
                             if (!gridControl1.IsGroupRowHandle(rowHandleIndex))

@@ -357,10 +357,10 @@ namespace Ingress.Attendance
                                 iRow["idHolidayDay"] = dr["idHolidayDay"];
 
                                 iRow["Description"] = dr["Description"];
-                                iRow["startMonth"] = (int)sM;
-                                iRow["startDay"] = (int)sD;
-                                iRow["endMonth"] = (int)eM;
-                                iRow["endDay"] = (int)eD;
+                                iRow["startMonth"] = sM;
+                                iRow["startDay"] = sD;
+                                iRow["endMonth"] = eM;
+                                iRow["endDay"] = eD;
                                 iRow["HolidayLocale"] = dr["HolidayLocale"].ToString();
                                 iRow["HolidayID"] = dr["HolidayID"];
 
