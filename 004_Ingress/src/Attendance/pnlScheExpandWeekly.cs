@@ -23,7 +23,7 @@ namespace Ingress.Attendance
 		/// </summary>
 		private void cboUseTemplate_EditValueChanged(object sender, DevExpress.Xpf.Editors.EditValueChangedEventArgs e)
 		{
-            int SelectedIdx = (int)cboUseTemplate.SelectedIndex;
+            int SelectedIdx = cboUseTemplate.SelectedIndex;
 
             if (SelectedIdx == 0)
             {
