@@ -272,7 +272,7 @@ namespace Suite.Tests.Attendance
             DateTime sunday = new DateTime(2042, 1, 5), nextSunday = sunday.AddDays(7);
             try
             {
-                // frmNewSchedule's Add of a flexible schedule (type 2): its week has Sunday, the resting day, off.
+                // winNewSchedule.CreateSchedule's Add of a flexible schedule (type 2): its week has Sunday, the resting day, off.
                 Assert.True(clsSQL.Schedule_Create(sche, "Flexi", "", 2) && clsSQL.Schedule_Flexi_Create(sche));
                 // pnlScheduleFlexi's Apply in decimal mode (UpdateSettings1): the stored work-exceeds less its last character
                 // against the empty box's "0.00", then Min OT "0.50" and Max OT "2.00" as typed.
@@ -307,7 +307,7 @@ namespace Suite.Tests.Attendance
             args[0] = sche;
             try
             {
-                // frmNewSchedule's Add of a flexible schedule from its expanded panel, then pnlScheduleFlexi's Apply in decimal mode
+                // winNewSchedule.CreateSchedule's Add of a flexible schedule from its expanded panel, then pnlScheduleFlexi's Apply in decimal mode
                 // (UpdateSettings1: the stored work-exceeds less its last character, then Max OT "2" as typed).
                 Assert.True(clsSQL.Schedule_Create(sche, "Flexi", "", 2) && (bool)typeof(AppLib.Data.Function).GetMethod("Schedule_FlexiExpand_Create").Invoke(null, args));
                 string exceeds = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0]["Approved_Wrk_Exceeds_OT"].ToString();

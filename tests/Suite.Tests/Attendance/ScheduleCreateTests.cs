@@ -118,7 +118,7 @@ namespace Suite.Tests.Attendance
             args[0] = sche;
             try
             {
-                // frmNewSchedule's Add of a daily schedule from its expanded panel; pnlScheduleDaily's load and overtime Apply drop MaxOAfterShift's and MaxOT's last character.
+                // winNewSchedule.CreateSchedule's Add of a daily schedule from its expanded panel; pnlScheduleDaily's load and overtime Apply drop MaxOAfterShift's and MaxOT's last character.
                 Assert.True(clsSQL.Schedule_Create(sche, "Daily2056", "", 1) && (bool)create.Invoke(null, args));
                 DataRow row = clsSQL.Schedule_GetScheduleSettings(sche).Rows[0];
                 string maxShift = row["MaxOAfterShift"].ToString(), maxOT = row["MaxOT"].ToString();

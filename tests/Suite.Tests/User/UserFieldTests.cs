@@ -232,7 +232,7 @@ namespace Suite.Tests.User
             Dictionary<string, object> p = new Dictionary<string, object> { ["@s"] = sche };
             try
             {
-                // frmNewSchedule's Schedule_Create of a weekly schedule (type 0).
+                // winNewSchedule.CreateSchedule's Schedule_Create of a weekly schedule (type 0).
                 Assert.True(clsSQL.Schedule_Create(sche, "Day", "", 0));
                 Assert.True(clsSQL.Schedule_Weekday_UpdateMultiRecord(sche, "1", new[] { "MIN_IN", "MIN_OUT" }, new[] { "08:00", "17:00" }));
                 // pnlUser.PopulateTimeAttendanceComboBox
