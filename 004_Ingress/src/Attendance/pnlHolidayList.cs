@@ -105,11 +105,11 @@ namespace Ingress.Attendance
                         if (isEditMode)
                         {
                             isEditHoliday = false;
-                            Ingress.Access.UpdateHoliday wHpVk = new Ingress.Access.UpdateHoliday(string.Empty,
+                            Ingress.Access.UpdateHoliday addHoliday = new Ingress.Access.UpdateHoliday(string.Empty,
                                 _intMonth, _intDay, _intMonth, _intDay, 46, 0, gridControl1,
                                 "olAD1W@@@X1D",
                                 "olAD1W@@@X1D", holidayDescription, currentYear, isEditHoliday, isCalendarViewChecked, isListViewChecked, lssHoliday);
-                            wHpVk.ShowDialog();
+                            addHoliday.ShowDialog();
                             Access_ShowData();
                         }
                     }
