@@ -197,7 +197,7 @@ namespace Ingress.Attendance
                 // The schedule id comes from the first element of the object array held in the
                 // location menu item's Tag. The cast throws if the Tag is not an object array, and
                 // the catch below then logs it.
-                iScheduleID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                iScheduleID = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
 
                 LoadData();
             }

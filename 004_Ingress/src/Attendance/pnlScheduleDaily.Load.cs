@@ -167,7 +167,7 @@ namespace Ingress.Attendance
                 // Tag must be an object[] whose first item is the schedule id. Otherwise the cast
                 // or conversion throws, and the catch only logs it, leaving the panel partly
                 // loaded.
-                iScheduleID = Convert.ToInt32(((object[])MainWindow.YPMBulAOhq.Tag)[0]);
+                iScheduleID = Convert.ToInt32(((object[])MainWindow.selectedNode.Tag)[0]);
                 // This call must come after the assignment above because the method reads the
                 // field, not its argument.
                 LoadMultiSelectComboBox(iScheduleID.ToString());

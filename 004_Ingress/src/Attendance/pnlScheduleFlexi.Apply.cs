@@ -278,9 +278,9 @@ namespace Ingress.Attendance
                 // attempted worked.
                 if (blSuccess)
                 {
-                    MainWindow.YPMBulAOhq.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
-                    MainWindow.YPMBulAOhq.Tag = new object[] { iScheduleID, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
-                    treeMenu.UpdateNodeID(MainWindow.YPMBulAOhq, txtScheduleID.Text.Trim(), "Schedule");
+                    MainWindow.selectedNode.Header = TreeViewHelpers.ControlInvoker.populateTreeViewMenu(txtName.Text.Trim(), "Schedule (ID: " + txtScheduleID.Text.Trim() + ")", false, false);
+                    MainWindow.selectedNode.Tag = new object[] { iScheduleID, txtName.Text.Trim(), (int)treeMenu.TreeMenuStatus.Edit, "Schedule" };
+                    treeMenu.UpdateNodeID(MainWindow.selectedNode, txtScheduleID.Text.Trim(), "Schedule");
                 }
 
                 return true;

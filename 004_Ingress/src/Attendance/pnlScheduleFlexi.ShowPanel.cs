@@ -27,7 +27,7 @@ namespace Ingress.Attendance
             try
             {
                 IsLoading = true;
-                ID = iScheduleID = MainWindow.KoEB5fXsgN;
+                ID = iScheduleID = MainWindow.selectedNodeID;
                 sAuditCaption = clsFuncs.PopulateMultilangual("Schedule") + " (ID: " + iScheduleID;
                 using (DataTable dt = clsSQL.Sche_Get(iScheduleID.ToString()))
                 {
