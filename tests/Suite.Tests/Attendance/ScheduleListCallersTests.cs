@@ -53,10 +53,10 @@ namespace Suite.Tests.Attendance
             NewID();
             try
             {
-                // Add Schedule (winNewSchedule.CreateSchedule, weekly) and Add PayClass (winNewSchedule.2.xaml.cs:343, type 3).
+                // Add Schedule (winNewSchedule.CreateSchedule, weekly) and Add PayClass (winNewSchedule.LoadAndValidate.cs:343, type 3).
                 Assert.True(clsSQL.Schedule_Create("34101", "Day", "", 0) && clsSQL.Schedule_Weekly_Create("34101"));
                 Assert.True(clsSQL.Schedule_Create("34102", "Pay", "", 3) && clsSQL.Schedule_PayClass_Create("34102"));
-                // AttendanceManagement.GenerateScheduleItems, pnlAttendance.LoadSchedule, pnlUser.6's pickers and pnlScheExpandWeekly's list.
+                // AttendanceManagement.GenerateScheduleItems, pnlAttendance.LoadSchedule, pnlUser.Common's pickers and pnlScheExpandWeekly's list.
                 List<string> ids = clsSQL.Schedule_Get().Rows.Cast<DataRow>().Select(r => r["ScheduleID"].ToString()).ToList();
                 Assert.Contains("34101", ids);
                 Assert.DoesNotContain("34102", ids);

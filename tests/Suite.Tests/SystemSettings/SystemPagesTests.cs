@@ -306,7 +306,7 @@ namespace Suite.Tests.SystemSettingsTests
         {
             // the key a pnlSettingsVer2 save writes, the value it writes for a checked box (or a value),
             // the name LoadUI (pnlSettingsVer2.LoadUI) reads and compares that value with, the name
-            // UpdateSettings (MainWindow.20) reads it under (null: not read at the start)
+            // UpdateSettings (MainWindow.CloudSettings) reads it under (null: not read at the start)
             string[][] settings =
             {
                 // the formats as the save stores the combos' "DD/MM/YYYY", "12 Hours" and "DECIMAL"
