@@ -397,7 +397,7 @@ namespace Ingress.Access
 
             // The thumb value becomes an "hh:mm" string. set_TimeZoneDisplayByStringTime then
             // reformats it to the application's format.
-            String dt = TimeSpan.FromSeconds(slider.FirstValue).ToString(@"hh\:mm");
+            String dt = TimeSpan.FromMinutes(slider.FirstValue).ToString(@"hh\:mm");
 
             set_TimeZoneDisplayByStringTime(dt, true, true);
         }
