@@ -416,7 +416,7 @@ namespace Ingress.Access
 
             SixThumbSlider slider = sender as SixThumbSlider;
 
-            String dt = TimeSpan.FromSeconds(slider.SecondValue).ToString(@"hh\:mm");
+            String dt = TimeSpan.FromMinutes(slider.SecondValue).ToString(@"hh\:mm");
 
             set_TimeZoneDisplayByStringTime(dt, false, true);
         }
