@@ -103,8 +103,8 @@ namespace Ingress.Access
                         {
                             bool retLogin = await AppLib.Data.api.ADMSapi.LoginAsync(MainWindow.gAdmsUsername, MainWindow.gAdmsPassword, MainWindow.gAdmsDomainUrl);
                             // Removal runs only after a successful server sign-in; if sign-in
-                            // fails, nothing is removed and the failure count stays at zero, so
-                            // the summary below shows the no-failures message.
+                            // fails, nothing is removed and every user counts as failed, so the
+                            // summary below shows the failure message.
                             if (retLogin)
                             {
                                 // The time-set table is disposed once the removal has been
@@ -122,8 +122,10 @@ namespace Ingress.Access
                             else
                             {
                                 ShowCurrentUpdateStatus("", AppLib.lib.clsFuncs.PopulateMultilangual(ResourcesString._3323), true);
+                                iFailed = sUserList.Split(',').Length;
                             }
                         }
+                        else iFailed = sUserList.Split(',').Length;
 
                         ShowCurrentUpdateStatus(ResourcesString._3324, "", false);
 
