@@ -288,13 +288,13 @@ namespace Ingress.Attendance
 
                         // These offsets pick out the year (4 characters) and the two 2-character
                         // parts of the display text according to SystemSettings.DateFormat, so the
-                        // text can be rebuilt as yyyy-MM-dd. With a "y" format the month comes
-                        // from offset 3 and the day from offset 0. With an "m" format the month
-                        // comes from offset 0 and the day from offset 3. Any other format reads
-                        // year, month and day at offsets 0, 5 and 8.
+                        // text can be rebuilt as yyyy-MM-dd. A "y" format reads year, month and
+                        // day at offsets 0, 5 and 8. With an "m" format the month comes from
+                        // offset 0 and the day from offset 3. Any other format reads the day at
+                        // offset 0, the month at offset 3 and the year at offset 6.
                         if (SystemSettings.DateFormat.StartsWith("y"))
                         {
-                            from1 = 6; from2 = 3; from3 = 0;
+                            from1 = 0; from2 = 5; from3 = 8;
                         }
                         else if (SystemSettings.DateFormat.StartsWith("m"))
                         {
@@ -302,7 +302,7 @@ namespace Ingress.Attendance
                         }
                         else
                         {
-                            from1 = 0; from2 = 5; from3 = 8;
+                            from1 = 6; from2 = 3; from3 = 0;
                         }
 
                         DateTime DateTime1 = clsCommon.ToDateTime(
