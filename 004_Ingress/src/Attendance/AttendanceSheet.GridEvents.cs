@@ -289,14 +289,14 @@ namespace Ingress.Attendance
                         // These offsets pick out the year (4 characters) and the two 2-character
                         // parts of the display text according to SystemSettings.DateFormat, so the
                         // text can be rebuilt as yyyy-MM-dd. A "y" format reads year, month and
-                        // day at offsets 0, 5 and 8. With an "m" format the month comes from
+                        // day at offsets 0, 5 and 8. With an "m" or "M" format the month comes from
                         // offset 0 and the day from offset 3. Any other format reads the day at
                         // offset 0, the month at offset 3 and the year at offset 6.
                         if (SystemSettings.DateFormat.StartsWith("y"))
                         {
                             from1 = 0; from2 = 5; from3 = 8;
                         }
-                        else if (SystemSettings.DateFormat.StartsWith("m"))
+                        else if (SystemSettings.DateFormat.StartsWith("m", StringComparison.OrdinalIgnoreCase))
                         {
                             from1 = 6; from2 = 0; from3 = 3;
                         }
