@@ -294,9 +294,9 @@ namespace Ingress.Attendance
 
                 // A saved custom range is shown from its stored start and end dates, not from a
                 // dialog.
-                if (m_sDateSelection != "SelectDate")
+                if (dateSelectionTag != "SelectDate")
                 {
-                    ShowPanel(m_sDateSelection, false, false);
+                    ShowPanel(dateSelectionTag, false, false);
                 }
                 else
                 {
