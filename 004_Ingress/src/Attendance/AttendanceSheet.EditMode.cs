@@ -412,14 +412,14 @@ namespace Ingress.Attendance
                             fieldList.Add("PreviousMinute");
 
                             // Values pair with fieldList by position: Hour gets the leave hour,
-                            // Minute gets "0", and the leave minute lands on PreviousMinute.
+                            // Minute the leave minute, and the other fields -1 (not specified).
                             // Reordering either list changes which column receives which value.
                             valueList.Add(leave["Hour"].ToString());
-                            valueList.Add("0");
+                            valueList.Add(leave["Minute"].ToString());
                             valueList.Add(-1); // BranchID NOT specified
                             valueList.Add(-1); // PreviousCode NOT specified
                             valueList.Add(-1); // PreviousHour NOT specified
-                            valueList.Add(leave["Minute"].ToString());
+                            valueList.Add(-1); // PreviousMinute NOT specified
 
                             // Remark is written only when non-empty, so an existing planner remark
                             // is kept rather than blanked.
