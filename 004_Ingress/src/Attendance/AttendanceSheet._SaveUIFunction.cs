@@ -393,14 +393,14 @@ namespace Ingress.Attendance
                             string hoursC = dtNew.Rows[i][COL_BTN].ToString() == "" ? "00:00" : dtNew.Rows[i][COL_BTN].ToString();
                             string sCamIn = dtNew.Rows[i][COL_CAMERA_IN].ToString();
 
-                            // In HH:mm mode each hours value is cut to its first four characters
-                            // before conversion, e.g. "12:305" becomes "12:3". Conversion runs
+                            // In HH:mm mode each hours value is cut to its first five characters
+                            // before conversion, e.g. "12:305" becomes "12:30". Conversion runs
                             // after empty values have already been replaced by "00:00".
                             if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                             {
-                                if (hoursA.Length>4) hoursA = hoursA.Substring(0, 4);
-                                if (hoursB.Length > 4) hoursB = hoursB.Substring(0, 4);
-                                if (hoursC.Length > 4) hoursC = hoursC.Substring(0, 4);
+                                if (hoursA.Length>5) hoursA = hoursA.Substring(0, 5);
+                                if (hoursB.Length > 5) hoursB = hoursB.Substring(0, 5);
+                                if (hoursC.Length > 5) hoursC = hoursC.Substring(0, 5);
                                 hoursA = clsFuncs.ConvertHHTOHM(hoursA);
                                 hoursB = clsFuncs.ConvertHHTOHM(hoursB);
                                 hoursC = clsFuncs.ConvertHHTOHM(hoursC);
