@@ -262,9 +262,9 @@ namespace Ingress.Attendance
                     // first set.
                     int x = dt.Rows.Count;
 
-                    if (dt.Rows[x - 1]["TimeIn"].ToString() != String.Empty)
+                    if (dt.Rows[x - 1]["TimeOut"].ToString() != String.Empty)
                     {
-                        if (dt.Rows[x - 1]["IO"].ToString() == "1")
+                        if (dt.Rows[x - 1]["IO"].ToString() == "2")
                         {
                             if (!((index == x - 1 && att_type == "O") && ps_id != String.Empty))
                             {
@@ -273,12 +273,12 @@ namespace Ingress.Attendance
 
                                 if ((roundOut != 0) && (roundOutMin != 0))
                                 {
-                                    // The minute count for the last row is taken from its TimeIn
+                                    // The minute count for the last row is taken from its TimeOut
                                     // column, as in the test above.
                                     sub_i = clsFuncs.GetTotalMinute((AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
-                                        clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeIn"].ToString()) : dt.Rows[x - 1]["TimeIn"].ToString());
+                                        clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeOut"].ToString()) : dt.Rows[x - 1]["TimeOut"].ToString());
 
-                                    AttendanceAlgorithm.Get_Rounding_Audit(tmp, roundOut, roundOutMin, sub_i, clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeIn"].ToString()), ref round_sub_i, ref newTime);
+                                    AttendanceAlgorithm.Get_Rounding_Audit(tmp, roundOut, roundOutMin, sub_i, clsFuncs.ConvertAMPMTo2400(dt.Rows[x - 1]["TimeOut"].ToString()), ref round_sub_i, ref newTime);
                                     dt.Rows[x - 1]["edited_dt"] = (AppLib.IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12) ?
                                        clsFuncs.Convert2400ToAMPM(newTime) : newTime;
                                 }
