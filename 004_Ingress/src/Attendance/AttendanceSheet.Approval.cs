@@ -73,7 +73,7 @@ namespace Ingress.Attendance
                     // x is the row count before alignment. Rows can be added or removed below, so
                     // it is read again after alignment.
                     int x = dt.Rows.Count;
-                    if (dt.Rows[x - 1]["TimeIn"].ToString() != String.Empty && dt.Rows[x - 1]["IO"].ToString() == "1" && !(index == x - 1 && att_type == "O"))
+                    if (dt.Rows[x - 1]["TimeOut"].ToString() != String.Empty && dt.Rows[x - 1]["IO"].ToString() == "2" && !(index == x - 1 && att_type == "O"))
                     {
                         roundOut = tmp.round_out;
                         roundOutMin = tmp.round_out_min;
