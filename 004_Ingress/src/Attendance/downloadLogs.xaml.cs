@@ -41,8 +41,8 @@ namespace Ingress.Attendance
 
         private void btnOK_Click(object sender, RoutedEventArgs e)
         {
-            this.Close();
             this.DialogResult = true;
+            this.Close();
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
