@@ -47,8 +47,8 @@ namespace Ingress.Attendance
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            this.Close();
             this.DialogResult = false;
+            this.Close();
         }
     }
 }
