@@ -36,9 +36,9 @@ namespace Ingress.Attendance
                 sMinOT = txtMinOT.Text.Trim() == string.Empty ? "0" : txtMinOT.Text.Trim();
                 sMaxOT = txtMaxOT.Text.Trim() == string.Empty ? "0.00" : txtMaxOT.Text.Trim();
 
-                // In decimal hour mode the thresholds and MaxOT are converted before comparison;
-                // MinOT is left as typed.
-                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.Decimal)
+                // In hour-minute mode the thresholds and MaxOT are converted to HH:mm before
+                // comparison; MinOT is left as typed.
+                if (SystemSettings.HourFormat == DateTimeFormat_HourFormat.HourMinute)
                 {
                     sWorkExceeds = clsFuncs.ConvertHHTOHM(sWorkExceeds);
                     sTotalWorkAddOT = clsFuncs.ConvertHHTOHM(sTotalWorkAddOT);
