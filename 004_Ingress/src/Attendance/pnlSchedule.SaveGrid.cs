@@ -92,17 +92,17 @@ namespace Ingress.Attendance
                         strMinDone = clsFuncs.ProcessDateTimeFormat(gridControl1.GetCellDisplayText(rowHandle, "MinDone").ToString(), true);
 
                         sUpdate = "";
-                        // The grid is matched to dtbl by visible index i, not by WeekDayID. Group
-                        // rows still advance i, and sorting or filtering the grid changes the
-                        // order. Either one pairs a grid row with the wrong stored row, or indexes
-                        // past the end of dtbl.
-                        sUpdate += ChangedValues(sWeekDay, dtbl.Rows[i]["Day"].ToString());
-                        sUpdate += ChangedValues(strMinIn, "MinIn", "MIN_IN", dtbl.Rows[i]["MIN_IN"].ToString());
-                        sUpdate += ChangedValues(strMinBreak, "MinBreak", "MIN_BREAK", dtbl.Rows[i]["MIN_BREAK"].ToString());
-                        sUpdate += ChangedValues(strMinResume, "MinResume", "MIN_RESUME", dtbl.Rows[i]["MIN_RESUME"].ToString());
-                        sUpdate += ChangedValues(strMinOut, "MinOut", "MIN_OUT", dtbl.Rows[i]["MIN_OUT"].ToString());
-                        sUpdate += ChangedValues(strMinOT, "MinOT", "MIN_OT", dtbl.Rows[i]["MIN_OT"].ToString());
-                        sUpdate += ChangedValues(strMinDone, "MinDone", "MIN_DONE", dtbl.Rows[i]["MIN_DONE"].ToString());
+                        // The grid is matched to dtbl by the row's index in the grid's source,
+                        // which was read by the same query, so sorting, filtering or grouping the
+                        // grid does not pair a grid row with the wrong stored row.
+                        int iListIndex = gridControl1.GetListIndexByRowHandle(rowHandle);
+                        sUpdate += ChangedValues(sWeekDay, dtbl.Rows[iListIndex]["Day"].ToString());
+                        sUpdate += ChangedValues(strMinIn, "MinIn", "MIN_IN", dtbl.Rows[iListIndex]["MIN_IN"].ToString());
+                        sUpdate += ChangedValues(strMinBreak, "MinBreak", "MIN_BREAK", dtbl.Rows[iListIndex]["MIN_BREAK"].ToString());
+                        sUpdate += ChangedValues(strMinResume, "MinResume", "MIN_RESUME", dtbl.Rows[iListIndex]["MIN_RESUME"].ToString());
+                        sUpdate += ChangedValues(strMinOut, "MinOut", "MIN_OUT", dtbl.Rows[iListIndex]["MIN_OUT"].ToString());
+                        sUpdate += ChangedValues(strMinOT, "MinOT", "MIN_OT", dtbl.Rows[iListIndex]["MIN_OT"].ToString());
+                        sUpdate += ChangedValues(strMinDone, "MinDone", "MIN_DONE", dtbl.Rows[iListIndex]["MIN_DONE"].ToString());
 
                         // An empty result means neither the day nor any time differs from the
                         // stored values, so no write is issued for this row.
