@@ -19,7 +19,7 @@ namespace Ingress.Attendance
                     int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                     if (gridControl1.IsGroupRowHandle(rowHandle)) continue;
                     string dayType = Convert.ToString(gridControl1.GetCellValue(rowHandle, "Day_Type"));
-                    if (!dtbl.Columns.Contains(stored) || dayType == dtbl.Rows[i][stored].ToString()) continue;
+                    if (!dtbl.Columns.Contains(stored) || dayType == dtbl.Rows[gridControl1.GetListIndexByRowHandle(rowHandle)][stored].ToString()) continue;
                     clsSQL.Schedule_Weekday_UpdateMultiRecord(iScheduleID.ToString(), Convert.ToString(gridControl1.GetCellValue(rowHandle, "ID")), new[] { clsSQL.ScheduleWeekday_DayType }, new[] { dayType });
                 }
             }
