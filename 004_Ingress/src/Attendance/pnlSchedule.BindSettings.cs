@@ -145,7 +145,7 @@ namespace Ingress.Attendance
                 AddChangedValue(tmpShort, "00004", "03", tmpData.Rows[0]["R_Short"].ToString(), settingID, settingActualValue);
                 AddChangedValue(RoundTypeWork, "00004", "04", tmpData.Rows[0]["R_Work_Type"].ToString(), settingID, settingActualValue);
                 AddChangedValue(RoundTypeOvertime, "00004", "05", tmpData.Rows[0]["R_Overtime_Type"].ToString(), settingID, settingActualValue);
-                AddChangedValue(RoundTypeShort, "00004", "07", tmpData.Rows[0]["R_Short_Type"].ToString(), settingID, settingActualValue);
+                AddChangedValue(RoundTypeShort, "00004", "06", tmpData.Rows[0]["R_Short_Type"].ToString(), settingID, settingActualValue);
                 AddChangedValue(RoundFirstFrom, "00004", "07", tmpData.Rows[0]["R_First_From"].ToString(), settingID, settingActualValue);
                 AddChangedValue(RoundFirstTo, "00004", "08", tmpData.Rows[0]["R_First_To"].ToString(), settingID, settingActualValue);
                 AddChangedValue(RoundLastFrom, "00004", "10", tmpData.Rows[0]["R_Last_From"].ToString(), settingID, settingActualValue);
