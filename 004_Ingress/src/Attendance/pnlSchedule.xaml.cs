@@ -27,7 +27,7 @@ namespace Ingress.Attendance
         {
             // The docked panel caption lives on MainWindow, so MainWindow.layoutPanel_Inner must
             // already exist before this runs.
-            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("study");
+            MainWindow.layoutPanel_Inner.Caption = clsFuncs.PopulateMultilangual("Schedule");
             // Only the word for "schedule" is translated. The " ID" suffix stays the same in every
             // language.
             tblScheduleID.Text = clsFuncs.PopulateMultilangual("schedule") + " ID";
