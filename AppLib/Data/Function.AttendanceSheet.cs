@@ -49,8 +49,8 @@ namespace AppLib.Data
         }
 
         // The punches as the attendance record list shows them, with their terminal's name and
-        // their user's employee ID and name; each filter is a comma list ("(a,b)" or "a,b"),
-        // empty for all.
+        // their user's employee ID and name; each filter is a comma list ("(a,b)", "a,b", or
+        // "a,b) AND" as the list's search builds it), empty for all.
         private const string AuditListSql = "SELECT a.id AS nLogID, a.checktime AS nLogDate, a.checktime AS dTimeStamp, d.DeviceName AS device_name, " +
             "a.userid AS user_id, u.EmployeeID AS employee_id, u.Name AS user_name, a.verifytype AS verify, a.checktype AS check_type, " +
             "a.verifytype AS verify_code, a.workcode, a.checktime AS timestamp, a.downloadtime AS createddate, a.verifytype AS verify_type, " +
@@ -60,7 +60,7 @@ namespace AppLib.Data
         private static string AuditListFilter(string column, string values, string prefix, Dictionary<string, object> parameters)
         {
             List<string> names = new List<string>();
-            foreach (string part in (values ?? string.Empty).Trim().TrimStart('(').TrimEnd(')').Split(','))
+            foreach (string part in (values ?? string.Empty).Replace(") AND", ")").Trim().TrimStart('(').TrimEnd(')').Split(','))
             {
                 string value = part.Trim().Trim('\'', '"').Trim();
                 if (value.Length == 0) continue;
