@@ -46,7 +46,7 @@ namespace Ingress.Attendance
                     // Group rows have no time cells, so only data rows are read and saved.
                     if (!gridControl1.IsGroupRowHandle(rowHandle))
                     {
-                        int rowIndex = i;
+                        int rowIndex = gridControl1.GetListIndexByRowHandle(rowHandle);
                         // The cell's display text is read, not its edit value, so the time goes
                         // through ProcessDateTimeFormat as the user sees it formatted.
                         strIn = AppLib.lib.clsFuncs.ProcessDateTimeFormat((gridControl1.GetCellDisplayText(rowHandle, gridControl1.Columns[2])).ToString(), true);
@@ -59,12 +59,12 @@ namespace Ingress.Attendance
                         xmlStr = string.Empty;
                         // Each check returns text only for a changed value. The six results are
                         // joined, and the row is written when any one of them is non-empty.
-                        xmlStr += CheckValueAndAddToList(strIn, "In", "GraceIn", dtData.Rows[i]["GraceIn"].ToString());
-                        xmlStr += CheckValueAndAddToList(strBreak, "Break", "GraceBreak", dtData.Rows[i]["GraceBreak"].ToString());
-                        xmlStr += CheckValueAndAddToList(strResume, "Resume", "GraceResume", dtData.Rows[i]["GraceResume"].ToString());
-                        xmlStr += CheckValueAndAddToList(strOut, "Out", "GraceOut", dtData.Rows[i]["GraceOut"].ToString());
-                        xmlStr += CheckValueAndAddToList(strOT, "OT", "GraceOT", dtData.Rows[i]["GraceOT"].ToString());
-                        xmlStr += CheckValueAndAddToList(strOTDone, "OTDone", "GraceOTDone", dtData.Rows[i]["GraceOTDone"].ToString());
+                        xmlStr += CheckValueAndAddToList(strIn, "In", "GraceIn", dtData.Rows[rowIndex]["GraceIn"].ToString());
+                        xmlStr += CheckValueAndAddToList(strBreak, "Break", "GraceBreak", dtData.Rows[rowIndex]["GraceBreak"].ToString());
+                        xmlStr += CheckValueAndAddToList(strResume, "Resume", "GraceResume", dtData.Rows[rowIndex]["GraceResume"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOut, "Out", "GraceOut", dtData.Rows[rowIndex]["GraceOut"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOT, "OT", "GraceOT", dtData.Rows[rowIndex]["GraceOT"].ToString());
+                        xmlStr += CheckValueAndAddToList(strOTDone, "OTDone", "GraceOTDone", dtData.Rows[rowIndex]["GraceOTDone"].ToString());
                         //Update If Any
                         if (xmlStr != string.Empty)
                         {
