@@ -14,7 +14,7 @@ namespace Ingress.Attendance
             try
             {
                 string stored = dtbl.Columns.Contains("DAY_TYPE") ? "DAY_TYPE" : "Day_Type";
-                for (int i = 0; i < gridControl1.VisibleRowCount && i < dtbl.Rows.Count; i++)
+                for (int i = 0; i < gridControl1.VisibleRowCount; i++)
                 {
                     int rowHandle = gridControl1.GetRowHandleByVisibleIndex(i);
                     if (gridControl1.IsGroupRowHandle(rowHandle)) continue;
