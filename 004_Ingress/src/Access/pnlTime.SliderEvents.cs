@@ -126,9 +126,9 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.FirstValue;
-            // The slider value is in seconds and is sent on as hh:mm:ss text, so 30600 gives
-            // "08:30:00". The hh part is the hour within a day, so 86400 gives "00:00:00".
-            Depenedencies(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            // The slider value is in minutes and is sent on as hh:mm:ss text, so 510 gives
+            // "08:30:00". The hh part is the hour within a day, so 1440 gives "00:00:00".
+            Depenedencies(dXTabControl1.SelectedIndex, 1, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_SecondValueChanged(object sender, EventArgs e)
@@ -142,7 +142,7 @@ namespace Ingress.Access
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.SecondValue;
             // Range 1 with false, pairing with the first thumb's true.
-            Depenedencies(dXTabControl1.SelectedIndex, 1, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies(dXTabControl1.SelectedIndex, 1, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
        
         private void sixThumbSlider1_ThirdValueChanged(object sender, EventArgs e)
@@ -154,7 +154,7 @@ namespace Ingress.Access
             var val = sixThumb.ThirdValue;
             // Thumbs work in pairs. The third and fourth set range 2 and the fifth and sixth set
             // range 3. The first thumb of each pair passes true and the second passes false.
-            Depenedencies(dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            Depenedencies(dXTabControl1.SelectedIndex, 2, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_ForthValueChanged(object sender, EventArgs e)
@@ -164,7 +164,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.ForthValue;
-            Depenedencies(dXTabControl1.SelectedIndex, 2, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies(dXTabControl1.SelectedIndex, 2, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
 
         private void sixThumbSlider1_FifthValueChanged(object sender, EventArgs e)
@@ -174,7 +174,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.FifthValue;
-            Depenedencies(dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
+            Depenedencies(dXTabControl1.SelectedIndex, 3, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), true, sixThumb.Name.Contains('_'));
         }
 
 
@@ -185,7 +185,7 @@ namespace Ingress.Access
 
             Ingress.Access.SixThumbSlider sixThumb = sender as Ingress.Access.SixThumbSlider;
             var val = sixThumb.SixthValue;
-            Depenedencies(dXTabControl1.SelectedIndex, 3, TimeSpan.FromSeconds(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
+            Depenedencies(dXTabControl1.SelectedIndex, 3, TimeSpan.FromMinutes(val).ToString(@"hh\:mm\:ss"), false, sixThumb.Name.Contains('_'));
         }
                  
         /// <summary>
