@@ -197,21 +197,21 @@ namespace Ingress.Attendance
         string GetRotationalDevice(string[] strDevice)
         {
             // The list is seeded with '-1', so it is never empty even when no device is selected.
-            // For example, {"A"} first becomes '-1','A'.
-            string _strDevice = "'-1'";
+            // For example, {"A"} first becomes '-1','A',.
+            string _strDevice = "'-1',";
             foreach (string _itm in strDevice)
             {
-                _strDevice += ",'" + _itm.Trim() + "'";
+                _strDevice += "'" + _itm.Trim() + "',";
             }
-            // Removes the last character of the built list, then closes it with ")". The result is
-            // appended to "strWhereLogin" to form the Select filter.
+            // Removes the trailing comma of the built list, then closes it with ")". The result is
+            // appended to "DeviceID IN (" to form the Select filter.
             _strDevice = AppLib.lib.clsCommon.RemoveLastChar(_strDevice, 1);
             _strDevice += ")";
             DataTable dtDevice = AppLib.Data.Function.Device();
             StringBuilder strBuilder = new StringBuilder();
             // DataTable.Select returns the matching rows in table order, not in the order the user
             // selected them.
-            DataRow[] drDevice = dtDevice.Select("strWhereLogin" + _strDevice);
+            DataRow[] drDevice = dtDevice.Select("DeviceID IN (" + _strDevice);
             foreach (DataRow _dr in drDevice)
             {
                 // Reads the second column by position. A change to the column order of Device()
