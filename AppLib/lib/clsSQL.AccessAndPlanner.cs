@@ -198,12 +198,12 @@ namespace AppLib.lib
         /// <summary>
         /// The users that have planner days, as the duty planner's user list reads them: No, EmployeeID, Name,
         /// lName (the last name), Department (its name), GroupID (its ID), RosterGroupID/RosterGroupName (the
-        /// user's roster); Username and RoleName, which no user row stores: empty.
+        /// user's roster), IssueDate and ExpiryDate; Username and RoleName, which no user row stores: empty.
         /// </summary>
         public static DataTable Planner_GetUser()
         {
             return clsCommon.SQLDataTable("SELECT ROW_NUMBER() OVER (ORDER BY u.UserID) AS No, u.UserID, u.EmployeeID, u.Name, u.LastName AS lName, '' AS Username, "
-                + "COALESCE(d.DepartmentName, '') AS Department, '' AS RoleName, u.DepartmentID AS GroupID, NULLIF(u.DutyGroup, '') AS RosterGroupID, r.RosterName AS RosterGroupName "
+                + "COALESCE(d.DepartmentName, '') AS Department, '' AS RoleName, u.DepartmentID AS GroupID, NULLIF(u.DutyGroup, '') AS RosterGroupID, r.RosterName AS RosterGroupName, u.IssueDate, u.ExpiryDate "
                 + "FROM users u LEFT JOIN department d ON d.DepartmentID = u.DepartmentID LEFT JOIN roster r ON r.RosterID = u.DutyGroup "
                 + "WHERE u.UserID IN (SELECT p.userid FROM ts_t_planner p) ORDER BY u.UserID");
         }

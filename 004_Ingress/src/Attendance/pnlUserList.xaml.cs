@@ -99,6 +99,8 @@ namespace Ingress.Attendance
             dt.Columns.Add("RosterGroupID", typeof(int));
             dt.Columns.Add("RosterGroupName", typeof(string));
             dt.Columns.Add("Username_User", typeof(string));
+            dt.Columns.Add("IssueDate", typeof(string));
+            dt.Columns.Add("ExpiryDate", typeof(string));
             System.Data.DataRow Dr;
 
             try
@@ -126,6 +128,8 @@ namespace Ingress.Attendance
                             // group name.
                             Dr["RosterGroupName"] = Drow_1["RosterGroupName"].ToString();
                             Dr["Username_User"] = Drow_1["Username"].ToString();
+                            Dr["IssueDate"] = Drow_1["IssueDate"].ToString();
+                            Dr["ExpiryDate"] = Drow_1["ExpiryDate"].ToString();
                             dt.Rows.Add(Dr);
                         }
                     }

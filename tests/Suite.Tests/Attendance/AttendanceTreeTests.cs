@@ -56,5 +56,28 @@ namespace Suite.Tests.Attendance
                 clsSQL.Roster_Remove(id);
             }
         }
+
+        [Fact]
+        public void TheDutyPlannerUserListCarriesTheUsersIssueAndExpiryDates()
+        {
+            SystemSettings.Database = DatabaseType.MySQL;
+            SystemSettings.ConnectionString = "Server=127.0.0.1;Port=3306;Database=ingress;User ID=ingress;Password=ingress;";
+            string user = "T" + new Random().Next(100000, 999999);
+            var p = new Dictionary<string, object> { ["@user"] = user, ["@issue"] = new DateTime(2026, 1, 5), ["@expiry"] = new DateTime(2026, 11, 30) };
+            Assert.True(clsSQL.User_InsertUserInfo(user, "Ann", "", 0, true, "0", ""));
+            Assert.True(clsCommon.SQLUpdateCommand("UPDATE users SET IssueDate = @issue, ExpiryDate = @expiry WHERE UserID = @user", p));
+            Assert.True(clsSQL.Planner_Create(user, new DateTime(2026, 1, 6), ""));
+            try
+            {
+                // pnlUserList's double-click reads the row's IssueDate and ExpiryDate for the roster panel.
+                DataRow planned = clsSQL.Planner_GetUser().Select("UserID = '" + user + "'")[0];
+                Assert.Equal(new[] { new DateTime(2026, 1, 5), new DateTime(2026, 11, 30) }, new[] { clsCommon.ToDateTime(planned["IssueDate"]), clsCommon.ToDateTime(planned["ExpiryDate"]) });
+            }
+            finally
+            {
+                clsCommon.SQLUpdateCommand("DELETE FROM ts_t_planner WHERE userid = @user", p);
+                clsCommon.SQLUpdateCommand("DELETE FROM users WHERE UserID = @user", p);
+            }
+        }
     }
 }
