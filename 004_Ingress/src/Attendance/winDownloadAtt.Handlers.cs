@@ -198,22 +198,22 @@ namespace Ingress.Attendance
             string defaultDataDownAttnFlag = string.Empty;
             string dataDownAttnFlag = string.Empty;
 
-            defaultDataDownAttnFlag = "Success";
-            dataDownAttnFlag = "Success";
+            defaultDataDownAttnFlag = "Success','";
+            dataDownAttnFlag = "Success','";
 
             foreach (TransferDeviceInfo transferInfo in _device)
             {
                 // Each serial has its single quotes doubled so it can sit inside a SQL string
-                // literal. Each serial is followed by a comma.
-                defaultDataDownAttnFlag = defaultDataDownAttnFlag + transferInfo.drDevice["SerialNo"].ToString().Replace("'", "''") + ",";
-                dataDownAttnFlag = dataDownAttnFlag + transferInfo.drDevice["SerialNo"].ToString().Replace("'", "''") + ",";
+                // literal. Each serial is followed by ','.
+                defaultDataDownAttnFlag = defaultDataDownAttnFlag + transferInfo.drDevice["SerialNo"].ToString().Replace("'", "''") + "','";
+                dataDownAttnFlag = dataDownAttnFlag + transferInfo.drDevice["SerialNo"].ToString().Replace("'", "''") + "','";
             }
-            // The last two characters are removed, but only when at least one device was appended.
-            // With an empty list the text stays "Success".
-            defaultDataDownAttnFlag = _device.Count > 0 ? defaultDataDownAttnFlag.Remove(defaultDataDownAttnFlag.Length - 2, 2) : defaultDataDownAttnFlag;
+            // The last ',' is removed, but only when at least one device was appended.
+            // With an empty list the text stays "Success','".
+            defaultDataDownAttnFlag = _device.Count > 0 ? defaultDataDownAttnFlag.Remove(defaultDataDownAttnFlag.Length - 3, 3) : defaultDataDownAttnFlag;
             // This closes the quoted literal and the in( list that the UPDATE text opens.
             defaultDataDownAttnFlag += "')";
-            dataDownAttnFlag = _device.Count > 0 ? dataDownAttnFlag.Remove(dataDownAttnFlag.Length - 2, 2) : dataDownAttnFlag;
+            dataDownAttnFlag = _device.Count > 0 ? dataDownAttnFlag.Remove(dataDownAttnFlag.Length - 3, 3) : dataDownAttnFlag;
             dataDownAttnFlag += "')";
 
             sQueryDevice = "UPDATE DevList " +
