@@ -486,14 +486,14 @@ namespace Ingress.Attendance
             }
         }
         /// <summary>
-        /// Companies come from a .dbf table in the chosen database folder, each INTERFACE value
+        /// Companies come from the UBSA.dbf table in the chosen database folder, each INTERFACE value
         /// paired with its DESCRIP text; the first company is preselected when any exist.
         /// </summary>
         private void Call_GetCompany()
         {
             try
             {
-                string access = ".dbf";
+                string access = "UBSA.dbf";
                 string gtf = txtPathUBS.Text.Trim();
 
                 // The list is replaced on each call, so a folder with no rows leaves the combo
