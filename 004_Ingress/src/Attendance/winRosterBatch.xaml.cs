@@ -427,7 +427,7 @@ namespace Ingress.Attendance
           // Roster fields are keyed by day of month (1 to 31). Each update call also passes the
           // full date.
           sContent = (bDayType == true) ? (sDayType != "") ? ", dt" + day.Day.ToString() + "='" + sDayType + "'" : string.Empty : string.Empty;
-          sContent = (bLeaveType == true) ? (iLeave != 0) ? ", lt" + day.Day.ToString() + ",lg" + day.Day.ToString() + "='" + iLeave.ToString() + "'" : sContent : sContent;
+          sContent += (bLeaveType == true) ? (iLeave != 0) ? ", lt" + day.Day.ToString() + ",lg" + day.Day.ToString() + "='" + iLeave.ToString() + "'" : string.Empty : string.Empty;
           sContent += (bSche == true) ? (iSche1 != 0) ? ", s" + day.Day.ToString() + "='" + iSche1.ToString() + "'" : string.Empty : string.Empty;
           sContent = (sContent != string.Empty) ? sContent.Remove(0, 2) : sContent;
 
