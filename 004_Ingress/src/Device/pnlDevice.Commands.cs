@@ -25,7 +25,7 @@ namespace Ingress.Device
             {
                 if (AppLib.lib.clsFuncs.IsValidDevice(GetParentItemID()))
                 {
-                    if (MainWindow.ShowMessageBox(ConfirmMsgAddInfo(AppLib.lib.clsFuncs.PopulateMultilangual("This will delete the device from software and also initialize the device Amin level")), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
+                    if (MainWindow.ShowMessageBox(ConfirmMsgAddInfo(AppLib.lib.clsFuncs.PopulateMultilangual("Are you sure you want to synchronize the date and time of this device?")), SystemSettings.SoftwareName, MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.Yes)
                     {
                         // The audit trail entry and the success message follow only when
                         // TerminalAction reports success. The message states that the request was
