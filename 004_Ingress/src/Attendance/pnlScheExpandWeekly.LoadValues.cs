@@ -260,12 +260,11 @@ namespace Ingress.Attendance
                 deduct_break_from_ot_value = deduct_break_from_ot_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(deduct_break_from_ot_value) : deduct_break_from_ot_value;
                 ot_exceeded_value = ot_exceeded_value == "11:11" ? "00:00" : IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour12 ? clsFuncs.ConvertAMPMTo2400(ot_exceeded_value) : ot_exceeded_value;
 
-                // Strips "00" pairs and any leading zero from the converted time, for example
-                // "01:30" becomes "1:30". The "11:11" check repeats the one above, and "00:00"
-                // values pass through unchanged because the assignment above already replaced the
-                // marker.
-                deduct_break_from_ot_value = deduct_break_from_ot_value == "11:11" ? "00:00" : deduct_break_from_ot_value.Replace("00", "").TrimStart('0');
-                ot_exceeded_value = ot_exceeded_value == "11:11" ? "00:00" : ot_exceeded_value.Replace("00", "").TrimStart('0');
+                // Strips the leading zero of the hours from the converted time, for example
+                // "01:30" becomes "1:30" and "10:00" stays "10:00". "00:00", which the assignment
+                // above made of the marker, passes through unchanged.
+                deduct_break_from_ot_value = deduct_break_from_ot_value == "00:00" ? "00:00" : deduct_break_from_ot_value.StartsWith("0") ? deduct_break_from_ot_value.Substring(1) : deduct_break_from_ot_value;
+                ot_exceeded_value = ot_exceeded_value == "00:00" ? "00:00" : ot_exceeded_value.StartsWith("0") ? ot_exceeded_value.Substring(1) : ot_exceeded_value;
 
                 double_time = _objScheSettings[iIndex].double_time == "1";
                 double_time_o = _objScheSettings[iIndex].double_time_o;
