@@ -48,8 +48,8 @@ namespace Ingress.Door
                         if (((object[])MainWindow.selectedNode.Tag)[4].ToString() == "ReaderIntegratedKeylock") { }
                         else
                         {
-                            if (pDevice != null)
-                                return pDevice.StoreDeviceDetails();
+                            if (pnlDoor != null)
+                                return pnlDoor.StoreDoorDetails();
                         }
                         break;
                     case Glo.RowType.TIMEZONEGROUP:
