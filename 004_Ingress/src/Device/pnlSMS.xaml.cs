@@ -280,6 +280,15 @@ namespace Ingress.Device
             try
             {
                 if (!isEditState) return;
+                // The button edits the one checked row, which UpdateSMSToGrid writes: focus it, so
+                // the dialog and the duplicate check in btnOK_Click read that same row.
+                GridControl grd = GetCurrentGridControl();
+                for (int row = 0; row < grd.VisibleRowCount; row++)
+                {
+                    int rowHandle = grd.GetRowHandleByVisibleIndex(row);
+                    if (!grd.IsGroupRowHandle(rowHandle) && Convert.ToBoolean(grd.GetCellValue(rowHandle, "bSelect")))
+                        grd.View.FocusedRowHandle = rowHandle;
+                }
                 if (IsTerminalMessage())
                 {
                     focusedRow = grdTerminal.View.FocusedRowHandle;
