@@ -814,6 +814,7 @@ namespace Ingress.Door
                             th.Abort();
 
                             strSendServerMessage += GetSendServerMsg(th.Name);
+                            threadAlarmDoor.Remove(th);
                             break;
                         }
                     }
