@@ -213,9 +213,8 @@ namespace Ingress.Door
                 if (dt2.Rows.Count > 0)
                 {
                     // The camera name used for the server lookup and the group headers is taken
-                    // from this box, so it is "1" whenever a row exists. Only the first row is
-                    // read.
-                    txtName.Text = "1";
+                    // from this box, which shows the stored name. Only the first row is read.
+                    txtName.Text = dt2.Rows[0]["Name"].ToString();
                     txtDescription.Text = dt2.Rows[0]["Description"].ToString();
 
                     l_Camera.cameratype = dt2.Rows[0]["Type"].ToString();
