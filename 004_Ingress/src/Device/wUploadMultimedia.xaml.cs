@@ -589,16 +589,16 @@ namespace Ingress.Device
             {
                 foreach (DataRow dr in dtMultimedia.Rows)
                 {
-                    _filePath = dr["FilePath"].ToString();
+                    string filePath = dr["FilePath"].ToString();
                     // Each file is deleted right after it is sent. If an exception occurs, it
                     // stops the remaining files and is added to the log, and the caller still goes
                     // on to its completion step.
-                    sdk.UploadTheme(iMachineNo, _filePath);
+                    sdk.UploadTheme(iMachineNo, filePath);
                     changedValue = changedValue + step;
                     UpdateProgressBar(prgBar, changedValue);
 
                     //delete file
-                    File.Delete(_filePath);
+                    File.Delete(filePath);
                 }
             }
             catch (Exception ex)
@@ -789,15 +789,15 @@ namespace Ingress.Device
             {
                 foreach (DataRow dr in dtMultimedia.Rows)
                 {
-                    _filePath = dr["FilePath"].ToString();
+                    string filePath = dr["FilePath"].ToString();
                     // The same loop as the theme upload, but it sends each file with SendFile
                     // instead of UploadTheme.
-                    sdk.SendFile(iMachineNo, _filePath);
+                    sdk.SendFile(iMachineNo, filePath);
                     changedValue = changedValue + step;
                     UpdateProgressBar(prgBar, changedValue);
 
                     //delete file
-                    File.Delete(_filePath);
+                    File.Delete(filePath);
                 }
             }
             catch (Exception ex)
@@ -985,15 +985,15 @@ namespace Ingress.Device
             {
                 foreach (DataRow dr in dtMultimedia.Rows)
                 {
-                    _filePath = dr["FilePath"].ToString();
+                    string filePath = dr["FilePath"].ToString();
                     // The loop uses each FilePath both as the picture name removed on the terminal
                     // and as the local temp file deleted afterwards.
-                    bool bIsSuccess = sdk.DeletePicture(iMachineNo, _filePath);
+                    bool bIsSuccess = sdk.DeletePicture(iMachineNo, filePath);
                     changedValue = changedValue + step;
                     UpdateProgressBar(prgBar, changedValue);
 
                     //delete file
-                    File.Delete(_filePath);
+                    File.Delete(filePath);
                 }
             }
             catch (Exception ex)
