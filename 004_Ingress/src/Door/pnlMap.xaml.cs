@@ -2482,19 +2482,19 @@ namespace Ingress.Door
         /// <summary>
         /// Builds the ActionName clause for the event grid from the three category boxes. With
         /// "all" checked, the full six-pattern clause is returned, the same one the CheckFilter
-        /// field starts with. Otherwise each checked box appends its own pattern, with a closing
-        /// parenthesis, plus one of the IN/OUT/Door Open-Close patterns. The first four characters,
-        /// "AND ", are then cut off, and so are the last four. Any exception gives null, and that
-        /// null is passed straight to GridFilter.
+        /// field starts with. Otherwise each checked box appends its own pattern plus one of the
+        /// IN/OUT/Door Open-Close patterns. The first four characters, "AND ", are then cut off and
+        /// the parenthesis is closed. Any exception gives null, and that null is passed straight to
+        /// GridFilter.
         /// </summary>
         public string GetCheckFilter()
         {
             try
             {
                 string alarm, normal, fail;
-                alarm = " OR ActionName LIKE '%Alarm%') ";
-                normal = " OR ActionName LIKE '%Accessed%') ";
-                fail = " OR ActionName LIKE '%Invalid Access%') ";
+                alarm = " OR ActionName LIKE '%Alarm%'";
+                normal = " OR ActionName LIKE '%Accessed%'";
+                fail = " OR ActionName LIKE '%Invalid Access%'";
                 string filter = "AND (ActionName LIKE '%Door Open/Close%' OR ActionName LIKE '%IN%' OR ActionName LIKE '%OUT%'";
 
                 if (checkAll2.IsChecked == true)
@@ -2519,7 +2519,7 @@ namespace Ingress.Door
                     // Drops the leading "AND ", which is exactly four characters of the base
                     // string.
                     filter = filter.Remove(0, 4); 
-                    filter = filter.Remove(filter.Length - 4, 4);
+                    filter = filter + ")";
                 }
 
                 return filter;
