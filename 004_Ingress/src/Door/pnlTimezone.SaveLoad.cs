@@ -127,7 +127,7 @@ namespace Ingress.Door {
                 // Slot 1 is filled with the format pattern strings, not with times. The first call
                 // writes tf1 and the second writes tf2.
                 tf1 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) ? "HHmm" : "hh:mm tt";
-                tf2 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) ? "HHmm" : "hh:mm: tt";
+                tf2 = (IngressLib.SystemSettings.TimeFormat == DateTimeFormat_TimeFormat.Hour24) ? "HHmm" : "hh:mm tt";
 
                 // On tab 0, the day comes from editedDay, so Save still works from the overview
                 // tab. Load has no such fallback and does nothing on tab 0.
