@@ -61,7 +61,7 @@ namespace Ingress.Door
         private bool isElementSelected = false;
         private System.Drawing.Image imgBackground;
         string CheckFilter = "AND (ActionName LIKE '%Door Open/Close%' OR ActionName LIKE '%IN%' OR ActionName LIKE '%OUT%' OR ActionName LIKE '%Accessed%' OR ActionName LIKE '%Invalid Access%' OR ActionName LIKE '%Alarm%')";
-        string SelectDoor = "('')";
+        string SelectDoor = "ID='-1'";
 
         public pnlMap()
         {
@@ -2532,11 +2532,11 @@ namespace Ingress.Door
 
         /// <summary>
         /// Turns the door selection text into a DoorName condition list. When all doors are
-        /// selected it returns the sentinel "('')". The text is split on "&gt;&lt;". Every segment
-        /// after the first loses its first character, and each one is wrapped as "&gt;OR DoorName
-        /// ='name'&lt;". Single quotes are doubled so a name like O'Neil becomes 'O''Neil'. The
-        /// leading "&gt;OR" of the first entry is then removed. Two segments "A" and "xB" give "
-        /// DoorName ='A'&lt;&gt;OR DoorName ='B'&lt;".
+        /// selected it returns "ID='-1'", the grid's value for no door filter. The text is split on
+        /// "&gt;&lt;". Every segment after the first loses its first character, and each one is
+        /// wrapped as "&gt;OR DoorName ='name'&lt;". Single quotes are doubled so a name like
+        /// O'Neil becomes 'O''Neil'. The leading "&gt;OR" of the first entry is then removed. Two
+        /// segments "A" and "xB" give " DoorName ='A'&lt;&gt;OR DoorName ='B'&lt;".
         /// </summary>
         public string GetSelectDoor()
         {
@@ -2544,7 +2544,7 @@ namespace Ingress.Door
             {
                 if (showAllDoor)
                 {
-                    return "('')";
+                    return "ID='-1'";
                 }
 
                 string doorList = string.Empty;
