@@ -651,8 +651,8 @@ namespace Ingress
                 foreach (var myThread in gTempThreadListOfFloatingWindow)
                     myThread.Abort();
                 // Each loop always works on index 0 and expects Close to take the window out of
-                // its list. If a window stays in the list after closing, or throws before closing,
-                // the loop keeps retrying the same entry.
+                // its list. A window whose dispose or close throws is taken out by the catch, so
+                // the loop moves on to the next entry.
                 while (gTempListOfFloatingWindow.Count > 0)
                 {
                     try
@@ -661,7 +661,7 @@ namespace Ingress
                         gTempListOfFloatingWindow[0].Close();
 
                     }
-                    catch { }
+                    catch { gTempListOfFloatingWindow.RemoveAt(0); }
                 }
 
                 while (gTempListOfVisualMapForm.Count > 0)
@@ -671,7 +671,7 @@ namespace Ingress
                         gTempListOfVisualMapForm[0].DisposeObject();
                         gTempListOfVisualMapForm[0].Close();
                     }
-                    catch { }
+                    catch { gTempListOfVisualMapForm.RemoveAt(0); }
                 }
 
                 while (gTempListOfFloatingWindow_CP.Count > 0)
@@ -681,7 +681,7 @@ namespace Ingress
                         gTempListOfFloatingWindow_CP[0].DisposeObject();
                         gTempListOfFloatingWindow_CP[0].Close();
                     }
-                    catch { }
+                    catch { gTempListOfFloatingWindow_CP.RemoveAt(0); }
                 }
 
                 networkStream.Close();
