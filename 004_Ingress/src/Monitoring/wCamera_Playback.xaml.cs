@@ -394,7 +394,7 @@ namespace Ingress.Monitoring
         private void btnPause_Click(object a, RoutedEventArgs b)
         {
             int currentSpeed = _speed;
-            Milestone.VideoPlaybackCommand(_playbackController, "speed", _speed);
+            Milestone.VideoPlaybackCommand(_playbackController, "pause");
             _speed = currentSpeed;
             ShowSpeed();
         }
