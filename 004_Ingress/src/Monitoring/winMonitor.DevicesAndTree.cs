@@ -336,7 +336,7 @@ namespace Ingress.Monitoring
 
                 // The tree is disabled while rows are selected, because each check starts a
                 // connection. BlockTreeviewWhenConnected then waits on this UI thread until every
-                // selected device is connected.
+                // selected device is connected or has failed.
                 treeView.IsEnabled = false;
                 treeView.Cursor = Cursors.Wait;
 
@@ -372,12 +372,12 @@ namespace Ingress.Monitoring
             if (isConnect)
             {
                 // Busy-waits until the connected-device map has as many entries as the
-                // selected-device map, and at least one. Each pass sleeps half a second and then
-                // pumps the dispatcher. If a selected device never reaches the connected map, this
-                // loop never ends.
+                // selected-device map. Each pass sleeps half a second and then pumps the
+                // dispatcher. A device that fails to connect leaves the selected map
+                // (LoadDevicefail), so the wait also ends when every selected device failed.
                 while (true)
                 {
-                    if (deviceConnections.Count == objTreeViewSelectedDevice.Count && deviceConnections.Count != 0)
+                    if (deviceConnections.Count == objTreeViewSelectedDevice.Count)
                     {
                         break;
                     }
@@ -387,8 +387,8 @@ namespace Ingress.Monitoring
             }
             else
             {
-                // On disconnect the two maps only need to match in size, so an empty pair also
-                // ends the wait.
+                // On disconnect the two maps likewise need only match in size, so an empty pair
+                // also ends the wait.
                 while (true)
                 {
                     if (deviceConnections.Count == objTreeViewSelectedDevice.Count)
