@@ -1699,8 +1699,9 @@ namespace Ingress.Door
         }
 
         /// <summary>
-        /// "'0'" stands for all devices when the door dialog chose all. Otherwise txtDeviceID is
-        /// split on "; " and each part is quoted. Any error returns null.
+        /// "ID='-1'", the grid's value for no door filter, stands for all devices when the door
+        /// dialog chose all. Otherwise txtDeviceID is split on "; " and each part is quoted. Any
+        /// error returns null.
         /// </summary>
         public string GetSelectDoor()
         {
@@ -1709,7 +1710,7 @@ namespace Ingress.Door
                 //if not select or choose all - allow all
                 if (isAllChecked == true)
                 {
-                    return "'0'";
+                    return "ID='-1'";
                 }
 
                 string selectDeviceID = "";
