@@ -242,15 +242,15 @@ namespace Ingress.User
                             datarow["userIsValid"] = clsCommon.ToInt(dr["userIsValid"]);
                             datarow["TA_User_Status_ToolTips"] = PopulateFieldValidation(datarow);
 
-                            // CheckState 1 only means the EmployeeId was found in dGridSource.
-                            // fCardStatus and the MobileNo label additionally require that match's
-                            // IsValid to be "1".
-                            DataRow[] foundRow = dGridSource.Select("EmployeeId='" + dr["EmployeeId"].ToString() + "'");
+                            // CheckState 1 only means the FunCardID, the user ID sent to the
+                            // cloud, was found in dGridSource. fCardStatus and the MobileNo label
+                            // additionally require that match's Status to be 1 (active).
+                            DataRow[] foundRow = dGridSource.Select("UserId='" + dr["FunCardID"].ToString() + "'");
                             if (foundRow.Length > 0)
                             {
                                 // The int column stores true and false as 1 and 0.
-                                datarow["fCardStatus"] = (foundRow[0]["IsValid"].ToString() == "1") ? true : false;
-                                datarow["MobileNo"] = (foundRow[0]["IsValid"].ToString() == "1") ? clsFuncs.PopulateMultilangual("TS_AddUsersFingerPrintDevice_ATTENDTIME") : "";
+                                datarow["fCardStatus"] = (foundRow[0]["Status"].ToString() == "1") ? true : false;
+                                datarow["MobileNo"] = (foundRow[0]["Status"].ToString() == "1") ? clsFuncs.PopulateMultilangual("TS_AddUsersFingerPrintDevice_ATTENDTIME") : "";
                                 datarow["CheckState"] = 1; //isValid
                             }
                             else
@@ -357,11 +357,11 @@ namespace Ingress.User
                             datarow["userIsValid"] = clsCommon.ToInt(dr["userIsValid"]);
                             datarow["TA_User_Status_ToolTips"] = PopulateFieldValidation(datarow);
 
-                            DataRow[] foundRow = dGridSource.Select("EmployeeId='" + dr["EmployeeId"].ToString() + "'");
+                            DataRow[] foundRow = dGridSource.Select("UserId='" + dr["FunCardID"].ToString() + "'");
                             if (foundRow.Length > 0)
                             {
-                                datarow["fCardStatus"] = (foundRow[0]["IsValid"].ToString() == "1") ? true : false;
-                                datarow["MobileNo"] = (foundRow[0]["IsValid"].ToString() == "1") ? clsFuncs.PopulateMultilangual("TS_AddUsersFingerPrintDevice_ATTENDTIME") : "";
+                                datarow["fCardStatus"] = (foundRow[0]["Status"].ToString() == "1") ? true : false;
+                                datarow["MobileNo"] = (foundRow[0]["Status"].ToString() == "1") ? clsFuncs.PopulateMultilangual("TS_AddUsersFingerPrintDevice_ATTENDTIME") : "";
                                 datarow["CheckState"] = 1; //isValid
                             }
                             else
