@@ -836,7 +836,7 @@ namespace Ingress.User
                 }
                 else
                 {
-                    DataRow[] rows = this.dTable.Select("LastUpdate >= #" + FromDT.ToString("MM/dd/yyyy") + "#");
+                    DataRow[] rows = this.dTable.Select("LastUpdate >= #" + FromDT.ToString("MM/dd/yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "#");
                     // CopyToDataTable throws on an empty sequence, so an empty match clears the
                     // grid instead.
                     if (rows.Length > 0)
