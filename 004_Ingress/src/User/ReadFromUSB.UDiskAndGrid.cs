@@ -299,7 +299,7 @@ namespace Ingress.User
                                     {
                                         userId = tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_UserID].ToString(),
                                         valid = clsCommon.ToInt(tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_Valid]),
-                                        duress = clsCommon.ToInt(tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_Fingerid]),
+                                        duress = (clsCommon.ToInt(tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_Valid]) & 0x02) != 0 ? 1 : 0,
                                         bio_type = clsCommon.ToInt(tblUDiskTemplate.Rows[iCurRow][clsGeneral.Def.cTEMPLATES_col_TemplateType]),
                                         majorver = tblUDiskTemplate.Rows[iCurRow]["majorver"].ToString(),
                                         minorver = tblUDiskTemplate.Rows[iCurRow]["minover"].ToString(),
