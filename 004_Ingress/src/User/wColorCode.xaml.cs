@@ -561,10 +561,10 @@ namespace Ingress.User
                     tSelectedIndex = myColors[i].selectedIndex;
             }
 
-            // The selected index is set before the items are bound. Only the value set here is
+            // The selected index is set after the items are bound. Only the value set here is
             // used to open the dialog.
-            tabColor.SelectedIndex = tSelectedIndex;
             tabColor.ItemsSource = myColors;
+            tabColor.SelectedIndex = tSelectedIndex;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
