@@ -495,7 +495,7 @@ namespace Ingress.User
                 iSche = new int[iTotalDay];
 
                 sDutyGroup = addnewuser.cboDutyGroup.EditValue.ToString();
-                sPayClass = addnewuser.cboPayClass.EditValue.ToString();
+                sPayClass = Convert.ToString(addnewuser.cboPayClass.EditValue);
 
                 #endregion
 
