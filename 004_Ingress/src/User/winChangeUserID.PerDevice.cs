@@ -105,8 +105,8 @@ namespace Ingress.User
                                 concurrencySemaphore.WaitOne();
                                 try
                                 {
-                                    strAudit = await TransferToDeviceAsync(newDevice, UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
-                                    output.Add(strAudit);
+                                    StringBuilder audit = await TransferToDeviceAsync(newDevice, UserInfo_Existing, dtUserTemplateFP9, dtUserTemplateFP10, dtUserFace, isDownloadAttnPhoto);
+                                    lock (output) output.Add(audit);
                                 }
                                 finally
                                 {
@@ -126,8 +126,8 @@ namespace Ingress.User
                                 concurrencySemaphore.WaitOne();
                                 try
                                 {
-                                    strAudit = await CleanupADMSTransaction(dtUserTemplateFP10);
-                                    output.Add(strAudit);
+                                    StringBuilder audit = await CleanupADMSTransaction(dtUserTemplateFP10);
+                                    lock (output) output.Add(audit);
                                 }
                                 finally
                                 {
