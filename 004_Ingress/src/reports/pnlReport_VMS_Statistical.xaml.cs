@@ -175,7 +175,7 @@ namespace Ingress.reports
                     configreport.iTotalRecord = dtResult.Rows.Count;
                     configreport.sUserName = AppLib.IngressLib.SystemSettings.SystemUserName;
                     configreport.sLanguageCode = AppLib.IngressLib.SystemSettings.LanguageCode;
-                    if (this.cboReportOutput.SelectedIndex == 2)
+                    if (this.cboReportOutput.SelectedIndex == 0)
                     {
                         configreport.sTableName = string.Empty;
                         if (this.cboReportRangeSelection.SelectedIndex == 1)
