@@ -180,15 +180,15 @@ namespace Ingress.reports
                         configreport.sTableName = string.Empty;
                         if (this.cboReportRangeSelection.SelectedIndex == 1)
                         {
-                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("daily");
+                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("monthly");
                         }
                         else if (this.cboReportRangeSelection.SelectedIndex == 2)
                         {
-                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("monthly");
+                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("Yearly");
                         }
                         else
                         {
-                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("Yearly");
+                            configreport.sTableName = AppLib.lib.clsFuncs.PopulateMultilangual("daily");
                         }
                         //Table
                         AppLib.Data.reports.Statistical_Table report = new AppLib.Data.reports.Statistical_Table(configreport);
