@@ -155,9 +155,9 @@ namespace Ingress.systemsetting
                         //execution time
                         if (i == 0)
                         {
-                            // When the setting is _24_Hours, the stored value passes through
+                            // When the setting is 12 hours, the stored value passes through
                             // Convert2400ToAMPM. Otherwise it is shown exactly as stored.
-                            strExecTime = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour24 ?
+                            strExecTime = AppLib.IngressLib.SystemSettings.TimeFormat == AppLib.DateTimeFormat_TimeFormat.Hour12 ?
                                 AppLib.lib.clsFuncs.Convert2400ToAMPM(dt.Rows[i]["ExecutionTime"].ToString()) :
                                 dt.Rows[i]["ExecutionTime"].ToString();
                         }
