@@ -257,8 +257,8 @@ namespace Ingress.systemsetting
 
         /// <summary>
         /// A right-click selects the node under the pointer before any context menu opens. The
-        /// current setting ID is stored first, so TreeViewItem_Selected sees no ID change and skips
-        /// the save prompt.
+        /// current setting ID is stored after the selection, so TreeViewItem_Selected still sees
+        /// the ID change and asks to save the panel being left.
         /// </summary>
         private void treeView_PreviewMouseRightButtonDown(object sender, MouseButtonEventArgs e)
         {
@@ -266,12 +266,12 @@ namespace Ingress.systemsetting
             TreeViewItem item = clsFuncs.VisualUpwardSearch(e.OriginalSource as DependencyObject);
             if (item != null)
             {
+                item.Focus();
+                item.IsSelected = true;
                 MainWindow.selectedNode = item;
                 // Nodes built here always carry an object-array Tag. Any node without one would
                 // make this line throw.
                 MainWindow.selectedNodeID = clsCommon.ToInt((item.Tag as object[])[0].ToString());
-                item.Focus();
-                item.IsSelected = true;
                 // Marking the event handled stops the TreeView's default right-click handling for
                 // this node.
                 e.Handled = true;
