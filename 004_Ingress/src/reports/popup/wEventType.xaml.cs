@@ -194,18 +194,18 @@ namespace Ingress.reports.popup
                     }
                     else
                     {
-                        // An event already holding the priority this dialog was opened for is
-                        // blocked; its Select value is left untouched. For example, with priority
-                        // 2 a row whose Priority is "2" becomes Invalid.
+                        // An event already holding the priority this dialog was opened for stays
+                        // selectable; its Select value is left untouched. For example, with
+                        // priority 2 a row whose Priority is "2" becomes Valid.
                         if (dt.Rows[i]["Priority"].ToString() == prioritySelectedEvent.ToString())
                         {
-                            dt.Rows[i]["Status"] = STRNotPermitted;
+                            dt.Rows[i]["Status"] = STRPermitted;
                         }
                         else
                         {
-                            // An event with another priority stays selectable, but its tick is
-                            // cleared in the table.
-                            dt.Rows[i]["Status"] = STRPermitted;
+                            // An event with another priority is blocked, and its tick is cleared
+                            // in the table.
+                            dt.Rows[i]["Status"] = STRNotPermitted;
                             dt.Rows[i]["Select"] = false;
                         }
                     }
@@ -711,8 +711,9 @@ namespace Ingress.reports.popup
             key = string.Empty;
         }
         /// <summary>
-        /// When mustSelectOne is false only rows with an empty Priority are valid, and a rejected
-        /// row has its Select cleared as a side effect; any exception counts as not valid.
+        /// When mustSelectOne is false only rows with an empty Priority or this dialog's priority
+        /// are valid, and a rejected row has its Select cleared as a side effect; any exception
+        /// counts as not valid.
         /// </summary>
         protected bool IsValidEvent(DataRow dr)
         {
@@ -720,8 +721,8 @@ namespace Ingress.reports.popup
             {
                 if (!mustSelectOne)
                 {
-                    //jika tidak harus di centang, maka event yang bisa di pilih adalah event yang priority nya kosong
-                    if (dr["Priority"].ToString() == string.Empty)
+                    //jika tidak harus di centang, maka event yang bisa di pilih adalah event yang priority nya kosong atau priority ini
+                    if (dr["Priority"].ToString() == string.Empty || dr["Priority"].ToString() == prioritySelectedEvent.ToString())
                     {
                         return true;
                     }
