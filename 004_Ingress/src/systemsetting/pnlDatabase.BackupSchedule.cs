@@ -96,16 +96,17 @@ namespace Ingress.systemsetting
                             this.Cursor = Cursors.Arrow;
                             btnRestore.IsEnabled = true;
                             // The completed handler runs on the UI thread, so the cursor and
-                            // button are restored here rather than inside DoWork. Every result
-                            // string set in DoWork differs from this literal, so the message, the
-                            // update call and the shutdown follow each restore that finishes
-                            // without an error.
+                            // button are restored here rather than inside DoWork. A failure
+                            // status from the stored procedure is shown as an error; only the
+                            // success message is followed by the update call and the shutdown.
                             if (e1.Error != null)
                             {
                                 clsFuncs.WriteErrorLog("pnlGenerationMDB", "RestoreDatabase_MDB", "46", e1.Error.ToString());
                                 MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("系统无法还原备份文件!\n现有的数据库无法与备份文件中的数据库相兼容，请将备份文件的权限解除并再次重试!"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK, MessageBoxOptions.None);
                             }
-                            else if (e1.Result.ToString() != Environment.NewLine + "请注意，系统将重置。")
+                            else if (e1.Result.ToString() != clsFuncs.PopulateMultilangual("还原备份文件成功!" + Environment.NewLine + "请注意：系统已注销，请重启系统！"))
+                                MainWindow.ShowMessageBox(e1.Result.ToString(), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
+                            else
                             {
                                 MainWindow.ShowMessageBox(e1.Result.ToString(), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Information);
                                 MainWindow.callChildWindowAccessFunction("update");
