@@ -740,7 +740,7 @@ namespace Ingress
                     DoEvents();
                     foreach (DataRow dr in dt.Rows)
                     {
-                        dtAuditData.Rows.Add(dr["LogTime"].ToString(), dr["WorkCode"].ToString(), dr["EmpID"].ToString(), dr[Res.GetString2(29440)].ToString(), dr["DEVICE_NAME"].ToString(), dr["IP_ADDRESS"].ToString());
+                        dtAuditData.Rows.Add(dr[Res.GetString2(29440)].ToString(), dr["LogTime"].ToString(), dr["DEVICE_NAME"].ToString(), dr["WorkCode"].ToString(), dr["IP_ADDRESS"].ToString(), dr["EmpID"].ToString());
                     }
                 }
                 // LogTime is compared as text, which orders correctly only while both sides use
