@@ -334,8 +334,8 @@ namespace Ingress.User
                 dtExisting = GetExisting(_read);
                 barProgress.Visibility = Visibility.Visible;
                 barProgress.Maximum = _read.Count;
-                // The box is "Replace"; unchecked means matches are reported as errors and
-                // skipped, checked means they are updated.
+                // As in ReadFromFile, isReplace is true when the box is not checked: matches are
+                // then updated; with the box checked they are reported as errors and skipped.
                 bool isReplace = populateUserGrid.chkReplace.IsChecked == false;
                 using (BackgroundWorker worker = new BackgroundWorker())
                 {
