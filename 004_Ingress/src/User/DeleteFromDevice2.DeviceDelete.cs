@@ -94,7 +94,7 @@ namespace Ingress.User {
                                 result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmds[cmds.Length - 1]);
                                 Thread.Sleep(1000);
                             }
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, sb);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_userinfo_failed : DefaultAction.Str_delete_userinfo), result_done < 0, sb);
                         } else {
                             ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, sb);
                         }
@@ -112,7 +112,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_thumbprints_failed : DefaultAction.Str_delete_thumbprints) + " " + clsFuncs.PopulateMultilangual("(Controller)"), result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
@@ -132,7 +132,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_card_failed : DefaultAction.Str_delete_card) + " " + clsFuncs.PopulateMultilangual("(Controller)"), result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
@@ -151,7 +151,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + " " + clsFuncs.PopulateMultilangual("(Controller)"), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_access_failed : DefaultAction.Str_delete_access) + " " + clsFuncs.PopulateMultilangual("(Controller)"), result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + " " + clsFuncs.PopulateMultilangual("(Controller)"), true, sb);
                             }
@@ -362,7 +362,7 @@ namespace Ingress.User {
                                 result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmds[cmds.Length - 1]);
                                 Thread.Sleep(1000);
                             }
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_userinfo), false, sb);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_userinfo_failed : DefaultAction.Str_delete_userinfo), result_done < 0, sb);
                         } else {
                             ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_userinfo_failed), true, sb);
                         }
@@ -380,7 +380,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_thumbprints) + "(Controller)", false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_thumbprints_failed : DefaultAction.Str_delete_thumbprints) + "(Controller)", result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_thumbprints_failed) + "(Controller)", true, sb);
                             }
@@ -397,7 +397,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_card) + "(Controller)", false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_card_failed : DefaultAction.Str_delete_card) + "(Controller)", result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_card_failed) + "(Controller)", true, sb);
                             }
@@ -414,7 +414,7 @@ namespace Ingress.User {
                                     result_done = AppLib.lib.clsSQL.ClientCmd_GetStatus(cmdResult);
                                     Thread.Sleep(1000);
                                 }
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultAction.Str_delete_access) + "(Controller)", false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(result_done < 0 ? DefaultError.Str_delete_access_failed : DefaultAction.Str_delete_access) + "(Controller)", result_done < 0, sb);
                             } else {
                                 ShowCurrentUpdateStatus(objDevice.DeviceName, clsFuncs.PopulateMultilangual(DefaultError.Str_delete_access_failed) + "(Controller)", true, sb);
                             }

@@ -99,7 +99,7 @@ namespace Ingress.User
                                 System.Threading.Thread.Sleep(1000);
                             }
 
-                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual("Successfully Removed user(s)."), false, sb);
+                            ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(status < 0 ? "Failed: No Device Communication." : "Successfully Removed user(s)."), status < 0, sb);
                         }
                         else
                         {
@@ -131,7 +131,7 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_DELETE_VERIFICATION_DATA) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(status < 0 ? LANG_FAILED_COMMAND : LANG_SUCCESSFULLY_COMMAND), status < 0, sb);
                             }
                             else
                             {
@@ -162,7 +162,7 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_REMOVE_CARD) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(status < 0 ? LANG_FAILED_COMMAND : LANG_SUCCESSFULLY_COMMAND), status < 0, sb);
                             }
                             else
                             {
@@ -193,7 +193,7 @@ namespace Ingress.User
                                     System.Threading.Thread.Sleep(1000);
                                 }
 
-                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(LANG_SUCCESSFULLY_COMMAND), false, sb);
+                                ShowCurrentUpdateStatus(objDevice.DeviceName, AppLib.lib.clsFuncs.PopulateMultilangual(LANG_RESET_USER_ACCESS) + " " + AppLib.lib.clsFuncs.PopulateMultilangual(status < 0 ? LANG_FAILED_COMMAND : LANG_SUCCESSFULLY_COMMAND), status < 0, sb);
                             }
                             else
                             {
