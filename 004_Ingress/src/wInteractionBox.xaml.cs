@@ -80,10 +80,11 @@ namespace Ingress
                     if (controlName == "DeleteToProcessNext")
                     {
                         // Set before the delete starts, so the window cannot be closed partway
-                        // through. If the delete fails before DeleteUserInSingleDepartment resets
-                        // the flag, the window stays unclosable.
+                        // through. It is cleared again once the delete returns, so after a failed
+                        // delete the window can still be cancelled.
                         CloseFlag = true;
                         DeleteNodeByTreeViewItem(MainWindow.selectedNode);
+                        CloseFlag = false;
                     }
                     else
                     {
