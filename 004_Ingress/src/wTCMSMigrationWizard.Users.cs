@@ -61,10 +61,10 @@ namespace Ingress
                         sUsername = sUserID;
                     }
                     
-                    sCardNo = drUserInfo[0]["Password"].ToString().Trim();
+                    sCardNo = drUserInfo[0]["Card"].ToString().Trim();
                     sPrivilege = drUserInfo[0]["Privilege"].ToString();
 
-                    sPassword = drUserInfo[0]["Card"].ToString().Trim();
+                    sPassword = drUserInfo[0]["Password"].ToString().Trim();
                 }
                 else
                 {
