@@ -163,6 +163,8 @@ namespace Ingress.Attendance
                     // Pairs with EndDataUpdate below so the grid refreshes once after all the cell
                     // writes.
                     gridControl1.BeginDataUpdate();
+                    try
+                    {
                     // A result of "00:00" blanks the cell. Every computed cell gets "_H" = 0,
                     // because these values come from the schedule and not from a hand edit.
                     if (result[0] != "00:00")
@@ -267,7 +269,11 @@ namespace Ingress.Attendance
                         this.gridControl1.SetCellValue(focusedRowHandle, "Absent", 0);
                     }
                     SetLeaveAndMC(objAt, sche, focusedRowHandle);
-                    gridControl1.EndDataUpdate();
+                    }
+                    finally
+                    {
+                        gridControl1.EndDataUpdate();
+                    }
                 }
                 #endregion
 
