@@ -31,8 +31,12 @@ namespace Ingress
                 {
                     win.Cursor = System.Windows.Input.Cursors.Wait;
                     // The overlay is sized to the window's rendered size and centred on it, so it
-                    // covers the whole window. Each show call replaces loadingSplash, so only the
-                    // latest overlay is closed by a later hide.
+                    // covers the whole window. Each show call closes the overlay it replaces, so a
+                    // later hide leaves none open.
+                    if (loadingSplash != null)
+                    {
+                        loadingSplash.Close();
+                    }
                     loadingSplash = new SplashScreen.LoadingSplash() { Owner = win, WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner, Height = win.ActualHeight, Width = win.ActualWidth };
                     loadingSplash.SetLoadingText();
                     loadingSplash.Show();
