@@ -199,7 +199,11 @@ namespace Ingress.Attendance
                                             , datLoopDate.ToString(AppLib.AppLibConst.EN_DB_DATEFORMAT_DISPLAY));
                 }// of datLoopDate
             }// of try
-            catch { }
+            catch (Exception ex)
+            {
+                AppLib.lib.clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance", "InsertUserDuty"
+                                                            , ex.Message);
+            }
         }
 
         //Delegate method to assgin the Value of Progress to the ProgressBar
