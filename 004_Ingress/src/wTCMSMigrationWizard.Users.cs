@@ -78,9 +78,9 @@ namespace Ingress
                 sFirstName = dr["FirstName"].ToString().Trim();
                 sLastName = string.Empty;
                 sDesignation = dr["Designation"].ToString().Trim();
-                sEmail = dr["Address"].ToString().Trim();
+                sEmail = dr["Email"].ToString().Trim();
                 sPhoneNo = dr["Phone"].ToString().Trim();
-                sAddress = dr["Email"].ToString().Trim();
+                sAddress = dr["Address"].ToString().Trim();
                 dDOB = AppLib.lib.clsCommon.ToDateTime(dr["DOB"].ToString());
                 dtTimeIssue = AppLib.lib.clsCommon.ToDateTime(dr["DTIssue"].ToString());
                 dtTimeExpiry = AppLib.lib.clsCommon.ToDateTime(dr["DTExpiry"].ToString());
