@@ -248,8 +248,9 @@ namespace Ingress.Attendance
                     returnQuery = clsFuncs.Roster_Calendar_ReturnUpdateQuery(_iRosterNo.ToString(), dateTime, sqlCommand);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlRoster:CopyCalendarToEmployees():", "Ingress.Attendance.pnlRoster.cs", ex.ToString());
             }
 
             // When an exception is raised, this stays empty and the collected query is dropped.
@@ -324,8 +325,9 @@ namespace Ingress.Attendance
 
                 clsSQL.Roster_Calendar_UpdateMultiRecord(_iRosterNo.ToString(), dateTime, field, values);
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlRoster:SaveCalendarSetting_UpdateSingleDay():", "Ingress.Attendance.pnlRoster.cs", ex.ToString());
             }
         }
 
@@ -450,8 +452,9 @@ namespace Ingress.Attendance
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "pnlRoster:SaveCalendarSetting():", "Ingress.Attendance.pnlRoster.cs", ex.ToString());
             }
         }
 
