@@ -78,13 +78,15 @@ namespace Ingress.Attendance
             // allowed here. If DoWork throws, the grid is bound to null.
             bWorker.RunWorkerCompleted += delegate (object s, RunWorkerCompletedEventArgs args)
             {
-                gridControl1.ItemsSource = dtRoster;
+                if (args.Error != null)
+                    clsFuncs.WriteErrorLog(AppLib.IngressLib.SystemSettings.ModuleName, "Attendance - pnlUserRosterRTL", "Update_UserRoster", args.Error.ToString());
+                gridControl1.ItemsSource = args.Error == null ? dtRoster : null;
                 m_RosterDateStart = dTimeStart;
                 m_RosterDateEnd = dTimeEnd;
                 m_IsLeapYear = isLeapYear;
 
                 cboUserID.EditValue = sUserID;
-                m_RosterLoaded = true;
+                m_RosterLoaded = args.Error == null;
 
                 txtIssueDate.Text = clsFuncs.Process_DateTime(dTimeIssue, string.Empty, false, false);
                 txtExpiryDate.Text = clsFuncs.Process_DateTime(dTimeExpiry, string.Empty, false, false);
