@@ -72,7 +72,7 @@ namespace Ingress.Attendance
                 }
 
                 //delete attendance photos?
-                if (options.isDownloadAttnPhotos)
+                if (options.isDownloadAttnPhotos && Directory.Exists(SystemSettings.StartupPath + "Capture_Attendance"))
                 {
                     // The photo capture folder is removed with its contents once all devices are
                     // processed.
@@ -138,9 +138,11 @@ namespace Ingress.Attendance
 
                
             }
-            catch
+            catch (Exception ex)
             {
-
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, "winDownloadAtt.DisplayResults", "", ex.ToString());
+                setControlsEnabled(true);
+                this.Cursor = Cursors.Arrow;
             }
         }
 
