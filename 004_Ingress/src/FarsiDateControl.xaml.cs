@@ -72,8 +72,9 @@ namespace Ingress
                         }
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    clsFuncs.WriteErrorLog("FarsiDateControl", "DateTime", "ShowMessageAndWriteLog", ex.Message);
                     return DateTime.Now;
                 }
                 return dtResult;
@@ -329,8 +330,9 @@ namespace Ingress
                 fXDatePicker1.SelectedDateTime = objDate;
                 fXDatePicker1.IsDropDownOpen = true;
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog("FarsiDateControl", "image1_MouseLeftButtonDown", "ShowMessageAndWriteLog", ex.Message);
             }
         }
 
