@@ -23,8 +23,8 @@ namespace Ingress.User
         /// <summary>
         /// Builds the preview grid for an import: each mapping box with text adds a grid column and
         /// records the chosen file header, then the file is read by extension and its rows are
-        /// loaded into the grid. Any exception is swallowed by the empty catch, so a failure leaves
-        /// the grid as far as it got with no message.
+        /// loaded into the grid. Any exception is logged and its message shown; a failure leaves the
+        /// grid as far as it got.
         /// </summary>
         private void BtnImport_Click()
         {
@@ -430,8 +430,10 @@ namespace Ingress.User
                 // warning, giving two messages one after the other.
                 if (!isEnabled) MainWindow.ShowMessageBox(clsFuncs.PopulateMultilangual("Successfully import and default enable is false"), SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Asterisk);
             }
-            catch
+            catch (Exception ex)
             {
+                clsFuncs.WriteErrorLog(SystemSettings.ModuleName, System.Reflection.MethodBase.GetCurrentMethod().Name, AppLib.lib.clsCommon.GetExceptionData(ex), ex.ToString());
+                MainWindow.ShowMessageBox(ex.Message, SystemSettings.SoftwareName, MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
     }
