@@ -246,7 +246,7 @@ namespace Ingress.User
             }
             catch
             {
-
+                throw;
             }
         }
 
