@@ -192,6 +192,7 @@ namespace Ingress.User
             }
             catch
             {
+                throw;
             }
         }
 
