@@ -93,7 +93,7 @@ namespace Ingress.systemsetting
                     grdRecipient.RefreshData();
                 }
             }
-            catch { }
+            catch { btnOK.IsEnabled = false; }
         }
 
         protected void LoadDefault(DataTable dt)
