@@ -22,8 +22,8 @@ namespace Ingress
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void UpdateSystemSetting(DataTable dtSys)
         {
-            // Every failure is swallowed here. Statements that already ran stay applied, and the
-            // later tables are silently left unchanged.
+            // A failure is passed on to MigrateTCMSv2, which shows it. Statements that already ran
+            // stay applied, and the later tables are left unchanged.
             try
             {
                 string sCompanyName = string.Empty;
@@ -77,10 +77,9 @@ namespace Ingress
                 }
 
                 string SCardExpiration = "";
-                // A year of 1899 is treated as "no date" and writes an empty PanelCardDate. A
-                // DBNull value makes Convert.ToDateTime throw, which ends the whole method through
-                // the catch below.
-                if (Convert.ToDateTime(dtSys.Rows[0]["ValidityPeriodCard"]).Year == 1899)
+                // An empty value or a year of 1899 is treated as "no date" and writes an empty
+                // PanelCardDate.
+                if (Convert.IsDBNull(dtSys.Rows[0]["ValidityPeriodCard"]) || Convert.ToDateTime(dtSys.Rows[0]["ValidityPeriodCard"]).Year == 1899)
                     SCardExpiration = "";
                 else
                     SCardExpiration = Convert.ToDateTime(dtSys.Rows[0]["ValidityPeriodCard"]).ToString("yyyy-MM-dd");
@@ -175,6 +174,7 @@ namespace Ingress
             }
             catch
             {
+                throw;
             }
         }
 
