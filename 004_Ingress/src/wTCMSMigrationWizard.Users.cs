@@ -617,7 +617,7 @@ namespace Ingress
                     }
                 }
             }
-            catch { }
+            catch { throw; }
         }
         #endregion
     }

@@ -259,6 +259,7 @@ namespace Ingress
             }
             catch
             {
+                throw;
             }
         }
     }
