@@ -1357,6 +1357,10 @@ namespace Ingress.Access
                             clsFuncs.WriteUpdateSyncLog("UserAndGroup", false, false);
                         }
                     }
+                    else
+                    {
+                        return;
+                    }
                     break;
                 case "TimeZone_Normal":
                     if (clsSQL.Access_CheckTimeSetUsed_AccessGroup(((Object[])MainWindow.selectedNode.Tag)[0].ToString()))
@@ -1383,6 +1387,10 @@ namespace Ingress.Access
                         string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         clsFuncs.WriteClientAccessLog("Delete", _value, "TimeSet", "TimeSet", _name, "");
                     }
+                    else
+                    {
+                        return;
+                    }
                     break;
                 case "TimeZone_Normal_Holiday":
                     break;
@@ -1400,6 +1408,10 @@ namespace Ingress.Access
                         string _value = ((Object[])MainWindow.selectedNode.Tag)[0].ToString() + "," + _name + " Deleted";
                         clsFuncs.WriteClientAccessLog("Delete", _value, "Holiday TimeSet", "Holiday TimeSet", _name, "");
                     }
+                    else
+                    {
+                        return;
+                    }
                     break;
                 case "Verify_Type_Item":
                     int iModeTimeZone = clsSQL.Access_GetVerifyCount(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
@@ -1412,6 +1424,10 @@ namespace Ingress.Access
                         // has been deleted.
                         clsSQL.Access_UpdateVerifyMode_Door(((Object[])MainWindow.selectedNode.Tag)[0].ToString());
                         clsFuncs.WriteClientAccessLog("Delete", _value, "Verify", "Verify", _name, "");
+                    }
+                    else
+                    {
+                        return;
                     }
                     break;
             }
