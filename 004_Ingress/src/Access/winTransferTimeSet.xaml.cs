@@ -288,11 +288,12 @@ namespace Ingress.Access
                                     for (int row = 0; row < dtNewTimeSet.Rows.Count; row++)
                                     {
                                         // Each stored StandardTZ value is looked up again in the
-                                        // time set table, and the first matching row's segment and
-                                        // segment id replace the values sent to ADMS.
+                                        // time set table, and the first matching row's segment,
+                                        // segment id and time set id replace the values sent to ADMS.
                                         var g = db.Select("timeSetSeg = " + dtNewTimeSet.Rows[row]["StandardTZ"]?.ToString() + "");
                                         dtNewTimeSet.Rows[row]["StandardTZ"] = g[0]["timeSetSeg"].ToString();
                                         dtNewTimeSet.Rows[row]["StandardTZSegID"] = g[0]["timeSetSegID"].ToString();
+                                        dtNewTimeSet.Rows[row]["TimeSetID"] = g[0]["TimeSetID"].ToString();
                                     }
                                     // The device failure count is saved first so that ADMS
                                     // failures are added on top of it and not in place of it.
@@ -476,12 +477,12 @@ namespace Ingress.Access
                     string newID = await ADMSapi.AddAccTimeSeg(lstTimeSeg[i]);
                     if (!string.IsNullOrEmpty(newID)) {
                         // When the service returns an id that differs from the local TimeSetID,
-                        // the local record is updated by name to keep both sides matched. Rows are
+                        // the local record keeps it to keep both sides matched. Rows are
                         // paired by index, so lstTimeSeg and dtTimeSet must stay in the same
                         // order.
                         if (newID != dtTimeSet.Rows[i]["TimeSetID"].ToString())
                         {
-                            Function.Access_UpdateTimeSet(dtTimeSet.Rows[i]["TimeSetName"].ToString(), newID);
+                            Function.Access_UpdateTimeSet(dtTimeSet.Rows[i]["TimeSetID"].ToString(), newID);
                         }
                     }
                     // An empty id counts as one failed segment, but ADMS adds at most one to the
