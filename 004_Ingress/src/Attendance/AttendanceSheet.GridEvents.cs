@@ -44,7 +44,7 @@ namespace Ingress.Attendance
                 // Only fields named "stdColumn_<field>" are toggled. The second part is the base
                 // field name, so "stdColumn_att_in" toggles "att_in_edited". Any other column
                 // leaves the row unchanged.
-                string[] arrayColumn = gridControl1.CurrentColumn.FieldName.Split(new char[] { '_' });
+                string[] arrayColumn = gridControl1.CurrentColumn.FieldName.Split(new char[] { '_' }, 2);
 
                 if (arrayColumn[0] == "stdColumn")          //Std Columns
                 {
