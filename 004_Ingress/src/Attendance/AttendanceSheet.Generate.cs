@@ -35,11 +35,10 @@ namespace Ingress.Attendance {
                     string sLimit = "[Online] set java statement separator=';' and set jdbc outobtain=false;";
 
                     marqueeProgressBarEdit1.Visibility = Visibility.Visible;
+                    gridControl1.BeginDataUpdate();
                     BackgroundWorker bgw = new BackgroundWorker();
                     bgw.WorkerReportsProgress = true;
                     bgw.DoWork += delegate {
-                        gridControl1.BeginDataUpdate();
-
                         // The culture change applies only to the worker thread. It follows the
                         // configured date format.
                         if (clsFuncs.sReturnDateFormat() == "yyyy-MM-dd") Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
@@ -65,6 +64,7 @@ namespace Ingress.Attendance {
                             else gridControl1.ItemsSource = null;
                         }
                         else GetJobCostData(dtJobCost, m_dTimeStart, m_dTimeEnd, isCheckingDecimal, isCheckingTime);
+                        gridControl1.EndDataUpdate();
 
                         // Totals are computed after the grid has been loaded, so they reflect the
                         // new data.
