@@ -180,6 +180,7 @@ namespace Ingress.Attendance
                     }
 
                     marqueeProgressBarEdit1.Visibility = System.Windows.Visibility.Hidden;
+                    gridRecord.Visibility = System.Windows.Visibility.Visible;
                     gridControl1.ShowLoadingPanel = false;
                 });
 
