@@ -94,7 +94,7 @@ namespace Ingress.Attendance
                                 // The hand-edited flag is reset before recalculating, so the
                                 // recalculation sees the cell as no longer manual.
                                 workSheet.Rows[inRowHandle][arrCol[1] + "_H"] = 0;
-                                RecalculateField(workSheet, inRowHandle, arrCol[1], e.Value.ToString(),
+                                RecalculateField(workSheet, inRowHandle, arrCol[1], Convert.ToString(e.Value),
                                     e.OldValue.ToString());
                             }
                         }
@@ -102,7 +102,7 @@ namespace Ingress.Attendance
                 }
                 else if (arrCol.Length == 1)
                 {
-                    string val = e.Value.ToString();
+                    string val = Convert.ToString(e.Value);
                     if (arrCol[0] == "HOF01" || arrCol[0] == "HOF02" || arrCol[0] == "HOF04")
                         workSheet.Rows[inRowHandle][arrCol[0] + "_H"] = !string.IsNullOrEmpty(val) ? 1 : 0;
                     else if (arrCol[0] != "RD_START")
