@@ -114,7 +114,8 @@ namespace Ingress.Attendance
 
                 }
             };
-
+            backgroundWorker.RunWorkerCompleted += (sender, args) => GetJobCostData(dtAttnSheet, dTimeStart, dTimeEnd, isCheckingDecimal, isCheckingTime);
+            backgroundWorker.RunWorkerAsync();
         }
     }
 }
