@@ -117,19 +117,19 @@ namespace Ingress.Attendance
                     {
                         if (ucPlanner.Sche1 != strScheDesc1)
                         {
-                            strScheDesc1 = (ucPlanner.Sche1 == strSche2 ? "" : ucPlanner.Sche1);
+                            strScheDesc1 = (ucPlanner.Sche1 == strSche1 ? "" : ucPlanner.Sche1);
                             lstColumn.Add("Sche1");
                             lstData.Add(strScheDesc1);
                         }
                         if (ucPlanner.Sche2 != strScheDesc2)
                         {
-                            strScheDesc2 = (ucPlanner.Sche2 == strSche3 ? "" : ucPlanner.Sche2);
+                            strScheDesc2 = (ucPlanner.Sche2 == strSche2 ? "" : ucPlanner.Sche2);
                             lstColumn.Add("Sche2");
                             lstData.Add(strScheDesc2);
                         }
                         if (ucPlanner.Sche3 != strScheDesc3)
                         {
-                            strScheDesc3 = (ucPlanner.Sche3 == strLeaveCode ? "" : ucPlanner.Sche3);
+                            strScheDesc3 = (ucPlanner.Sche3 == strSche3 ? "" : ucPlanner.Sche3);
                             lstColumn.Add("Sche3");
                             lstData.Add(strScheDesc3);
                         }
