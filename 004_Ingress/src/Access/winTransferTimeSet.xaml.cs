@@ -288,8 +288,8 @@ namespace Ingress.Access
                                     for (int row = 0; row < dtNewTimeSet.Rows.Count; row++)
                                     {
                                         // Each stored StandardTZ value is looked up again in the
-                                        // time set table, and the first matching row's segment,
-                                        // segment id and time set id replace the values sent to ADMS.
+                                        // time set table, and the first matching row's segment and
+                                        // segment id replace the values sent to ADMS.
                                         var g = db.Select("timeSetSeg = " + dtNewTimeSet.Rows[row]["StandardTZ"]?.ToString() + "");
                                         dtNewTimeSet.Rows[row]["StandardTZ"] = g[0]["timeSetSeg"].ToString();
                                         dtNewTimeSet.Rows[row]["StandardTZSegID"] = g[0]["timeSetSegID"].ToString();
